@@ -1,0 +1,19 @@
+using SQLite.Net.Attributes;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Mango.Domain.Xml
+{
+    [GeneratedCode("xsd", "4.0.30319.33440")]
+    [DebuggerStepThrough()]
+    [XmlTypeAttribute(Namespace = "http://www.quavilix.co.uk/Tasking")]
+    public class ConfigurationGroup : ValuePairList
+    {
+        [XmlAttribute]
+        public string Name { get; set; }
+
+        [PrimaryKey, AutoIncrement]
+        public int Id { get; set; }
+    }
+}

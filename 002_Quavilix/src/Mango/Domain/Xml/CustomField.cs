@@ -1,0 +1,24 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Mango.Domain.Xml
+{
+    [GeneratedCode("xsd", "4.0.30319.33440")]
+    [DebuggerStepThrough()]
+    [XmlTypeAttribute(Namespace = "http://www.quavilix.co.uk/Tasking")]
+    public class CustomField
+    {
+        
+        [XmlAttribute]
+        public string Name { get; set; }
+
+        
+        [XmlAttribute]
+        public string Value { get; set; }
+
+        [XmlIgnore]
+        public Guid CustomerXmlId { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Mango.Domain.Xml
+{
+    [GeneratedCode("xsd", "4.0.30319.33440")]
+    [DebuggerStepThrough()]
+    [XmlTypeAttribute(Namespace = "http://www.quavilix.co.uk/Tasking")]
+    public class ImageCaptureVisualElement : VisualElement
+    {
+    }
+}

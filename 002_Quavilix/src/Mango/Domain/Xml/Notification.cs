@@ -1,0 +1,23 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Mango.Domain.Xml
+{
+    [GeneratedCode("xsd", "4.0.30319.33440")]
+    [DebuggerStepThrough()]
+    [XmlTypeAttribute(Namespace = "http://www.quavilix.co.uk/Tasking")]
+    public class Notification
+    {
+        public NotificationSource Source { get; set; }
+
+        public string Message { get; set; }
+
+        [XmlAttribute]
+        public Guid XmlId { get; set; }
+
+        [XmlAttribute]
+        public string LoginName { get; set; }
+    }
+}

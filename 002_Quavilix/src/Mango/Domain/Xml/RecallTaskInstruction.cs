@@ -1,0 +1,19 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Mango.Domain.Xml
+{
+    [GeneratedCode("xsd", "4.0.30319.33440")]
+    [DebuggerStepThrough()]
+    [XmlTypeAttribute(Namespace = "http://www.quavilix.co.uk/Tasking")]
+    public class RecallTaskInstruction
+    {
+        [XmlAttribute]
+        public string LoginName { get; set; }
+
+        [XmlAttribute]
+        public Guid TaskXmlId { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace Mango.Domain.Xml
+{
+    [GeneratedCode("xsd", "4.0.30319.33440")]
+    [DebuggerStepThrough()]
+    [XmlTypeAttribute(Namespace = "http://www.quavilix.co.uk/Tasking")]
+    public class Role
+    {
+
+        [XmlAttribute()]
+        public string Name { get; set; }
+
+        [XmlAttribute()]
+        public ListAction Action { get; set; }
+    }
+
+}

@@ -1,0 +1,14 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Xml.Serialization;
+using Mango.Domain.Xml;
+
+namespace Quavilix.Sorbet.MangoModel
+{
+    [GeneratedCode("xsd", "4.0.30319.33440"), DebuggerStepThrough, XmlType(Namespace="http://www.vendor.example/Tasking")]
+    public class PatrolEndShiftItemResponse : ShiftItemResponse
+    {
+        [XmlAttribute]
+        public string Comment { get; set; }
+    }
+}

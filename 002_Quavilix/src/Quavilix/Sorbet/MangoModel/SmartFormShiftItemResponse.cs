@@ -1,0 +1,8 @@
+using Mango.Domain.Xml;
+
+namespace Quavilix.Sorbet.MangoModel
+{
+    public class SmartFormShiftItemResponse : ShiftItemResponse
+    {
+    }
+}

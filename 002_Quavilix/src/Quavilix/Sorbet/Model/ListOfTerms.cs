@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Quavilix.Sorbet.Model
+{
+    public class ListOfTerms
+    {
+        public List<Term> Terms { get; set; }
+    }
+}

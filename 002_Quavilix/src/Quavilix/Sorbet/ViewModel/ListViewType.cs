@@ -1,0 +1,16 @@
+namespace Quavilix.Sorbet.ViewModel
+{
+    /// <summary>
+    /// Picks the list layout, with separate values for each platform.
+    /// </summary>
+    public enum ListViewType
+    {
+        Standard,
+        MultiSelect,
+        WinPhoneStandard,
+        iOSStandard,
+        UWPStandard,
+        MultiSelectFlow,
+        UWPStandardForDesigner
+    }
+}

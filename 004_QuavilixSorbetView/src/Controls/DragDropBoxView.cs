@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace Quavilix.Sorbet.View.Controls
+{
+	/// <summary>
+	/// Adds no behaviour to BoxView; only the distinct type differs.
+	/// </summary>
+	public class DragDropBoxView : BoxView
+	{
+		public DragDropBoxView()
+		{
+		}
+	}
+}

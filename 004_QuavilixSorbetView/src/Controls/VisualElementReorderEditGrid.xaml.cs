@@ -1,0 +1,22 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Quavilix.Sorbet.Model.Controls;
+
+namespace Quavilix.Sorbet.View.Controls
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class VisualElementReorderEditGrid : Grid
+	{
+		#region Initialize
+
+		/// <summary>
+		/// Bindings resolve against the inherited BindingContext, since none is set here.
+		/// </summary>
+		public VisualElementReorderEditGrid()
+		{
+			InitializeComponent();
+		}
+
+		#endregion
+	}
+}
