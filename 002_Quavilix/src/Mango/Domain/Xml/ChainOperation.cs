@@ -23,5 +23,6 @@ namespace Mango.Domain.Xml {
         GenerateBitwiseTotal,
         GenerateValidationRule,
         OutputElapsedTime,
+        Start,
     }
 }

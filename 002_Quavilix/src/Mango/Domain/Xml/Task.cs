@@ -496,7 +496,7 @@ namespace Mango.Domain.Xml
 
         public bool ShouldSerializeCaptureMethod()
         {
-            return Helpers.ShouldSerialize<Boolean>(this.CaptureMethod != CaptureType.None);
+            return Helpers.ShouldSerialize<Boolean>(this.CaptureMethod != CaptureType.NotSet);
         }
 
         public bool ShouldDescription() {

@@ -177,12 +177,12 @@ namespace Mango.Domain.Xml {
 
         public bool ShouldSerializeSteps()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Steps);
+            return Helpers.ShouldSerialize(this.Steps);
         }
 
         public bool ShouldSerializeExpiresString()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Expires);
+            return Helpers.ShouldSerialize(this.Expires);
         }
 
         public bool ShouldSerializeActive()
@@ -306,17 +306,17 @@ namespace Mango.Domain.Xml {
 
         public bool ShouldSerializeVisualElements()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.VisualElements);
+            return Helpers.ShouldSerialize(this.VisualElements);
         }
 
         public bool ShouldSerializeNavigation()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Navigation);
+            return Helpers.ShouldSerialize(this.Navigation);
         }
 
         public bool ShouldDescription()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Description);
+            return Helpers.ShouldSerialize(this.Description);
         }
 
 
@@ -376,11 +376,11 @@ namespace Mango.Domain.Xml {
 
         public bool ShouldSerializeSourceVisualElementXmlId()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.SourceVisualElementXmlId) && Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Match);
+            return Helpers.ShouldSerialize(this.SourceVisualElementXmlId) && Helpers.ShouldSerialize(this.Match);
         }
         public bool ShouldSerializeMatch()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.SourceVisualElementXmlId) && Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Match);
+            return Helpers.ShouldSerialize(this.SourceVisualElementXmlId) && Helpers.ShouldSerialize(this.Match);
         }
 
         [SQLite.Net.Attributes.PrimaryKey]
@@ -440,7 +440,7 @@ namespace Mango.Domain.Xml {
         }
         public bool ShouldSerializeDateCarriedOutString()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.DateCarriedOut);
+            return Helpers.ShouldSerialize(this.DateCarriedOut);
         }
     }
 
@@ -536,7 +536,7 @@ namespace Mango.Domain.Xml {
 
         public bool ShouldSerializeDateCreatedString()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.DateCreated);
+            return Helpers.ShouldSerialize(this.DateCreated);
         }
         #endregion
         [System.Xml.Serialization.XmlAttributeAttribute()]
@@ -625,12 +625,12 @@ namespace Mango.Domain.Xml {
 
         public bool ShouldSerializeRoles()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.Roles);
+            return Helpers.ShouldSerialize(this.Roles);
         }
 
         public bool ShouldSerializeCustomFields()
         {
-            return Quavilix.Sorbet.MangoModel.Helpers.ShouldSerialize(this.CustomFields);
+            return Helpers.ShouldSerialize(this.CustomFields);
         }
 
         public bool ShouldSerializeActive()
@@ -939,7 +939,7 @@ namespace Mango.Domain.Xml {
 
         public bool ShouldSerializeChainOperation()
         {
-            return this.ChainOperationSpecified && this.ChainOperation != ChainOperation.None;
+            return this.ChainOperationSpecified && this.ChainOperation != ChainOperation.NotSet;
         }
 
         private int _sequence;

@@ -9,6 +9,8 @@ namespace Quavilix.Sorbet.Model
     /// </summary>
     public static class Constants
     {
+        public const string NullTerminate = "\0";
+
         public const string CallTypeShiftEnd = "ShiftEnd";
         public const string CallTypeCheckCall = "CheckCall";
         public const string CallTypeCheckpoint = "Checkpoint";

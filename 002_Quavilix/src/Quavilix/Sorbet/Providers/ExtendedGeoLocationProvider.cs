@@ -13,7 +13,8 @@ namespace Quavilix.Sorbet.Providers
         NotSet = 0,
         STPOD = 1,
         Custard = 2,
-        Sorbet = 3
+        Sorbet = 3,
+        Cherry = 4
     }
 
     /// <summary>

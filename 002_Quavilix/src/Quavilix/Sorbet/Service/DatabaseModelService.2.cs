@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Messaging;
 using Mango.Domain.Xml;
-using Mango.Tasking;
 using Newtonsoft.Json;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.MangoModel;
@@ -10,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace Quavilix.Sorbet.Service
 {

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet;
-using Quavilix.Sorbet.Messages;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.MangoModel;
 using Quavilix.Sorbet.Service.Interfaces;
@@ -11,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace Quavilix.Sorbet.Service
 {

@@ -1,4 +1,3 @@
-using Mango.Domain.StrongNames;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.MangoModel;
 using Quavilix.Sorbet.Model;

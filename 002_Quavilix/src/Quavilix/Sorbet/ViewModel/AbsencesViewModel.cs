@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;

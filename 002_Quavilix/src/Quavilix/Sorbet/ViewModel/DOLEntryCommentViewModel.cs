@@ -1,13 +1,11 @@
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Collections;
 using Quavilix.Sorbet.ViewModel.Interfaces;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
-using Quavilix.Sorbet.ViewModel.Tasks;
 using System.Windows.Input;
 
 namespace Quavilix.Sorbet.ViewModel

@@ -1,7 +1,6 @@
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Collections;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
 
 namespace Quavilix.Sorbet.ViewModel

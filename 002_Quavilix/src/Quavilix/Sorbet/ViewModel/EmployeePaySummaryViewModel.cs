@@ -1,11 +1,9 @@
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Collections;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
-using Quavilix.Sorbet.ViewModel.Tasks;
 using System.Collections.Generic;
 using System.Linq;
 

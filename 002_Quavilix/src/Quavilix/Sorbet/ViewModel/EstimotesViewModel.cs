@@ -1,9 +1,8 @@
 using Quavilix.Sorbet.Estimotes;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Collections;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using System;
 using System.Collections.ObjectModel;

@@ -7,7 +7,7 @@ using Quavilix.Sorbet.Providers;
 using Quavilix.Sorbet.Providers.Interfaces;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.ViewModel.Interfaces;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;

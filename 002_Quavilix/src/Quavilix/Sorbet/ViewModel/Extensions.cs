@@ -78,7 +78,7 @@ namespace Quavilix.Sorbet.ViewModel
 
                 // The sign is kept as a separate operation, so the TimeSpan itself is always built
                 // from non-negative parts.
-                compareOffsetTimeSpan.CompareOffsetOperation = minus.Equals("-") ? CompareOffsetOperation.Minus : CompareOffsetOperation.Add;
+                compareOffsetTimeSpan.CompareOffsetOperation = minus.Equals("-") ? CompareOffsetOperation.Subtract : CompareOffsetOperation.Add;
 
                 compareOffsetTimeSpan.TimeSpan = new TimeSpan(days, hours, minutes, seconds);
             }

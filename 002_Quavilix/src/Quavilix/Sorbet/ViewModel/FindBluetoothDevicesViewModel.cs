@@ -6,7 +6,7 @@ using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
-using Quavilix.Sorbet.ViewModel.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 
 namespace Quavilix.Sorbet.ViewModel
 {

@@ -8,6 +8,7 @@ using Quavilix.Sorbet.Model;
 using System.Windows.Input;
 using Quavilix.Sorbet.Service.Interfaces;
 using Quavilix.Sorbet.MangoModel;
+using Quavilix.Sorbet.ViewModel.Interfaces;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
@@ -19,7 +20,6 @@ using Quavilix.Sorbet.View.Controls;
 using System.Linq.Expressions;
 using Mango.Domain.Xml;
 using Task = System.Threading.Tasks.Task;
-using Quavilix.Sorbet.Service.Interfaces.Helpers.BluetoothHelper;
 using System.Runtime.CompilerServices;
 
 namespace Quavilix.Sorbet.ViewModel

@@ -13,6 +13,7 @@ namespace Quavilix.Sorbet.ViewModel
     using System.Threading.Tasks;
     using System.Text;
     using System.Windows.Input;
+    using ViewModel.Interfaces;
     using ViewModel.Interfaces.Handlers;
     using ViewModel.Interfaces.Commanders;
 
@@ -489,8 +490,8 @@ namespace Quavilix.Sorbet.ViewModel
                 case NavigationMessageType.TaskList:
                     // The task list is reset before it is refreshed so that entries from the
                     // previous logon are not kept.
-                    SendActionMessage<TaskListViewModel>(ActionMessageType.Reset, null);
-                    SendActionMessage<TaskListViewModel>(ActionMessageType.Refresh, null);
+                    SendActionMessage<TaskListViewModel>(ActionMessageType.Reset);
+                    SendActionMessage<TaskListViewModel>(ActionMessageType.Refresh);
                     break;
                 case NavigationMessageType.SmartForms:
                     ViewModelLocator.Current.SmartFormsViewModel.EventMode = EventMode.Pre;
@@ -519,7 +520,7 @@ namespace Quavilix.Sorbet.ViewModel
 
             RaisePropertyChanged(() => AccountKeyEmpty);
 
-            SendActionMessage<WorkloadOptionsViewModel>(ActionMessageType.Refresh, null);
+            SendActionMessage<WorkloadOptionsViewModel>(ActionMessageType.Refresh);
 
             SendNavigationMessage(NavigationMessageType.WorkloadOptions);
 

@@ -3,7 +3,6 @@ using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
-using Quavilix.Sorbet.Service.Factories;
 
 namespace Quavilix.Sorbet.ViewModel
 {

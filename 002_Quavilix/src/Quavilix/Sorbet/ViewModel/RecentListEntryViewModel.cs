@@ -2,7 +2,6 @@ using System;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service.Interfaces;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
-using Quavilix.Sorbet.Service.Factories;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 
 namespace Quavilix.Sorbet.ViewModel

@@ -4,7 +4,7 @@ namespace Quavilix.Sorbet.ViewModel
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Input;
-    using Images;
+    using static Images;
     using Mango.Domain.Xml;
     using Model;
     using Service;

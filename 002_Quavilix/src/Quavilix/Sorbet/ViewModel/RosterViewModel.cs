@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Quavilix.Sorbet.Extensions;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.MangoModel;
 using Quavilix.Sorbet.Service;
@@ -13,7 +12,7 @@ using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 
 namespace Quavilix.Sorbet.ViewModel
 {

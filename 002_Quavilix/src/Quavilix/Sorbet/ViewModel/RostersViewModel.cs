@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
@@ -18,7 +19,7 @@ using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using System.Timers;
-using Images = Quavilix.Sorbet.ViewModel.Visual.Images;
+using Images = Quavilix.Sorbet.ViewModel.Images;
 
 namespace Quavilix.Sorbet.ViewModel
 {
@@ -528,7 +529,7 @@ namespace Quavilix.Sorbet.ViewModel
         {
             // The position and its fix flag are sampled when the request is built. Time is local
             // device time, not UTC.
-            rosterStatusChangeRequest.Gps = new Gps
+            rosterStatusChangeRequest.Gps = new Model.Gps
             {
                 Coordinate = new Coordinate
                 {
@@ -1072,7 +1073,7 @@ namespace Quavilix.Sorbet.ViewModel
                 if (rosterData != null)
                 {
                     rosterData.Gps =
-                        new Gps
+                        new Model.Gps
                         {
                             Coordinate = new Coordinate { Lat = GeoLocationProvider.Latitude, Long = GeoLocationProvider.Longitude },
                             Time = DateTime.Now,

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Mango.Domain.Xml;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.MangoModel;
 using Quavilix.Sorbet.Service;
@@ -635,7 +635,7 @@ namespace Quavilix.Sorbet.ViewModel
             get
             {
                 // A tag with no content type has nothing to launch.
-                return ScannedCheckpointTag != null && ScannedCheckpointTag.UriType != CheckpointUriType.None;
+                return ScannedCheckpointTag != null && ScannedCheckpointTag.UriType != CheckpointUriType.NotSet;
             }
         }
 
@@ -1630,13 +1630,13 @@ namespace Quavilix.Sorbet.ViewModel
 
         private bool GetCanExecuteStartRunSheetJob()
         {
-            if (Status == RunSheetJobStatus.None || Status == RunSheetJobStatus.Pending ||
+            if (Status == RunSheetJobStatus.Pending ||
                 Status == RunSheetJobStatus.Accepted)
             {
                 // A not-yet-started job can start only if no job on the sheet has moved past
                 // Accepted, so only one job runs at a time.
                 if (_runSheetViewModel.Jobs.All(x =>
-                    x.Status == RunSheetJobStatus.None || x.Status == RunSheetJobStatus.Pending ||
+                    x.Status == RunSheetJobStatus.Pending ||
                     x.Status == RunSheetJobStatus.Accepted))
                 {
                     return PatrolStartOrEndActivitiesPresent();
@@ -2005,7 +2005,7 @@ namespace Quavilix.Sorbet.ViewModel
             get
             {
 
-                if (ContainsAlarmInstruction && (Status == RunSheetJobStatus.None || Status == RunSheetJobStatus.Pending))
+                if (ContainsAlarmInstruction && (Status == RunSheetJobStatus.Pending))
                 {
                     return true;
                 }

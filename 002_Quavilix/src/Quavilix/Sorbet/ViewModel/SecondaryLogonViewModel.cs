@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Input;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;

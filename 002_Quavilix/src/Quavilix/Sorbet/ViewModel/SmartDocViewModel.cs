@@ -1,8 +1,7 @@
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.Service.Settings;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using System;
 using System.Windows.Input;
 using Quavilix.Sorbet.ViewModel.Interfaces;

@@ -1,5 +1,5 @@
 using Mango.Domain.Xml;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.Model;
 using System;
 using System.Collections;

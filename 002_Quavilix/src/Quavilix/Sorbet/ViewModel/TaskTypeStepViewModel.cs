@@ -4,18 +4,12 @@ using GalaSoft.MvvmLight;
 using Mango.Domain;
 using Mango.Domain.Xml;
 using Newtonsoft.Json;
-using Quavilix.Sorbet.Framework;
 using Quavilix.Sorbet.Service;
-using Quavilix.Sorbet.Service.Enum;
-using Quavilix.Sorbet.Service.Helpers;
 using Quavilix.Sorbet.Service.Interfaces;
 using System.Linq;
-using Quavilix.Sorbet.ViewModel.Handlers;
-using Mango.Domain.Utilities;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 
-using Quavilix.Sorbet.ViewModel.Enum;
 using System.ComponentModel;
 using Quavilix.Sorbet.MangoModel;
 

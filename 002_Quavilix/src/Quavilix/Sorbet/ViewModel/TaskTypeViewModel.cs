@@ -14,7 +14,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using System.Threading.Tasks;
-using Quavilix.Sorbet.ViewModel.Images;
+using Task = System.Threading.Tasks.Task;
+using static Quavilix.Sorbet.ViewModel.Images;
 
 namespace Quavilix.Sorbet.ViewModel
 {
@@ -231,7 +232,7 @@ namespace Quavilix.Sorbet.ViewModel
 						{
 							// We are not interested in chaining a textbox or label to one another.
 							// They have no value...and we only chain simple text values, not expressions.
-							if (visualElement.ChainOperation == ChainOperation.Nothing && string.IsNullOrEmpty(visualElement.ChainPrefix) && string.IsNullOrEmpty(visualElement.ChainSuffix))
+							if (visualElement.ChainOperation == ChainOperation.NotSet && string.IsNullOrEmpty(visualElement.ChainPrefix) && string.IsNullOrEmpty(visualElement.ChainSuffix))
 							{
 								if (visualElementViewModel.AreSameType(visualElement))
 								{
@@ -549,7 +550,7 @@ namespace Quavilix.Sorbet.ViewModel
 		{
 			get
 			{
-				return CreateCommand(ExecuteItemTapped, item => CanExecuteItemTapped);
+				return CreateCommand<object>(ExecuteItemTapped, item => CanExecuteItemTapped);
 			}
 		}
 
@@ -998,8 +999,8 @@ namespace Quavilix.Sorbet.ViewModel
 							var dolEntryComment = DOLService.CreateEntryComment(Guid.NewGuid(), TaskXmlId, TaskType.CancelStepXmlId, NavigationStack);
 							ModelService.Process(dolEntry);
 							ModelService.Process(dolEntryComment);
-							SendActionMessage<DOL.DOLEntryListViewModel>(ActionMessageType.Reset);
-							SendActionMessage<DOL.DOLEntryListViewModel>(ActionMessageType.Refresh);
+							SendActionMessage<DOLEntryListViewModel>(ActionMessageType.Reset);
+							SendActionMessage<DOLEntryListViewModel>(ActionMessageType.Refresh);
 						}
 						else if (IsDOLEntryCommentTaskType)
 						{
@@ -1611,7 +1612,7 @@ namespace Quavilix.Sorbet.ViewModel
 			}
 		}
 
-		public DOL.DOLEntryViewModel CurrentDOLEntryViewModel { get; set; }
+		public DOLEntryViewModel CurrentDOLEntryViewModel { get; set; }
 		#endregion // INfcResultHandler
 
 		#region IDeviceInfoCommander

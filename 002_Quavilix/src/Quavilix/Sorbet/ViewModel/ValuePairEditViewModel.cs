@@ -1,7 +1,7 @@
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using System.Linq;
 using System.Windows.Input;

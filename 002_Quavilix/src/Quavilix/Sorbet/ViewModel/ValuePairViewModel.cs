@@ -2,7 +2,7 @@ using Mango.Domain.Xml;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using System;
@@ -60,8 +60,8 @@ namespace Quavilix.Sorbet.ViewModel
 			switch (ClientDevice.OS)
 			{
 				case OS.Android:
-				case OS.IOS:
-				case OS.Windows:
+				case OS.iOS:
+				case OS.Windows8:
 				case OS.WindowsPhone:
 					RaisePropertyChanged(() => BackgroundColour);
 					break;

@@ -8,10 +8,8 @@ using GalaSoft.MvvmLight.Command;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.MangoModel;
-using Quavilix.Sorbet.Model.Services;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.Service.Services;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 
 namespace Quavilix.Sorbet.ViewModel

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Mango.Domain.Xml;
 using Newtonsoft.Json;
-using Quavilix.Sorbet.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.MangoModel;
 using Quavilix.Sorbet.Service;
@@ -984,11 +984,7 @@ namespace Quavilix.Sorbet.ViewModel
                 {
                     // remove coloured lists and auto-complete for now
                     if (listStyle == ListStyle.ListBox ||
-                        listStyle == ListStyle.FlowListBox ||
-                        listStyle == ListStyle.ListBoxRed ||
-                        listStyle == ListStyle.ListBoxYellow ||
-                        listStyle == ListStyle.ListBoxGreen ||
-                        listStyle == ListStyle.Picker)
+                        listStyle == ListStyle.FlowListBox)
                     {
                         _listStyles.Add(listStyle);
                     }

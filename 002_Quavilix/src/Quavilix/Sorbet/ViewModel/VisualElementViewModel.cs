@@ -18,7 +18,6 @@ using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using Quavilix.Sorbet.ViewModel.Interfaces;
 
-using GalaSoft.MvvmLight.CommandWpf;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NCalc;
@@ -86,7 +85,7 @@ namespace Quavilix.Sorbet.ViewModel
             Mango.Domain.Xml.VisualElement visualElement,
             VisualElementBase visualElementBase,
             IAggregateService aggregateService,
-            TaskTypeStepViewModel taskTypeStepViewModel)
+            TaskTypeStepViewModel taskTypeStepViewModel = null)
             : base(aggregateService)
         {
             VisualElement = visualElement;

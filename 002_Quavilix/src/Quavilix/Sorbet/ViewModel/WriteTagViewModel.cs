@@ -6,10 +6,9 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.Model;
-using Quavilix.Sorbet.Provider;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.ViewModel.Images;
+using static Quavilix.Sorbet.ViewModel.Images;
 using Quavilix.Sorbet.ViewModel.Interfaces.Commanders;
 using Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using Quavilix.Sorbet.ViewModel.Interfaces.Providers;
@@ -553,7 +552,7 @@ namespace Quavilix.Sorbet.ViewModel
                 switch (ClientDevice.OS)
                 {
                     case OS.iOS:
-                    case OS.Windows:
+                    case OS.Windows8:
                         return false;
                 }
 

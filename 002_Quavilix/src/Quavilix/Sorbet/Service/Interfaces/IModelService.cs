@@ -3,6 +3,7 @@ using ViewModel = Quavilix.Sorbet.ViewModel;
 using ViewModelInterfaces = Quavilix.Sorbet.ViewModel.Interfaces;
 using ViewModelInterfacesHandlers = Quavilix.Sorbet.ViewModel.Interfaces.Handlers;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.Model;
 using System.Collections.Generic;
