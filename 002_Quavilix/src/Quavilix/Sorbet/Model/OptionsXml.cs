@@ -134,4 +134,27 @@ namespace Quavilix.Sorbet.Model
         [XmlAttribute]
         public int AppIdentifier { get; set; }
     }
+
+    [XmlType(AnonymousType = true)]
+    public class OptionsXmlGps
+    {
+        [XmlAttribute]
+        public double Lat { get; set; }
+
+        [XmlAttribute]
+        public double Long { get; set; }
+
+        [XmlAttribute]
+        public DateTime Time { get; set; }
+    }
+
+    [XmlType(AnonymousType = true)]
+    public class OptionsXmlRequestTaskingExtras
+    {
+        [XmlAttribute]
+        public Guid RosterXmlId { get; set; }
+
+        [XmlAttribute]
+        public ActionToPerformType ActionToPerform { get; set; }
+    }
 }

@@ -664,7 +664,7 @@ namespace Quavilix.Sorbet.Service
         {
             try
             {
-                var xml = XmlSerializationUtilities.ToXml<Mango.Domain.Xml.Tasking>(Extensions.CreateTaskingWithTaskType(taskType));
+                var xml = XmlSerializationUtilities.ToXml<Mango.Domain.Xml.Tasking>(CreateTaskingWithTaskTypes(new List<TaskType> { taskType }));
 
                 var taskingResponses = new List<TaskingResponse>
                 {

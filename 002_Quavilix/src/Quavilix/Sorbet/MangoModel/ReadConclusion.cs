@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace Quavilix.Sorbet.MangoModel
+{
+    [XmlType(AnonymousType = true)]
+    public class ReadConclusion
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+
+namespace Quavilix.Sorbet.Model
+{
+    [XmlType(Namespace = "http://www.vendor.example/Tasking", AnonymousType = true)]
+    public class ServerCompatibilityVersion
+    {
+    }
+}
