@@ -1,0 +1,8 @@
+// Stand-in for Telerik UI for Xamarin's Telerik.XamarinForms.Common.DataSync namespace: 004 only
+// imports it (DarkThemeIssueView) and uses nothing from it, so this holds no members.
+namespace Telerik.XamarinForms.Common.DataSync
+{
+    internal static class DataSyncNamespace
+    {
+    }
+}
