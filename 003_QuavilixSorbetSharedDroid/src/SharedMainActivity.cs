@@ -242,7 +242,7 @@ namespace Quavilix.Sorbet.Shared.Droid
 
                 // Analytics start only on a fresh start, not when an existing app instance
                 // resumes.
-                if (app.StartUpType == StartUpType.Fresh)
+                if (app.StartUpType == StartUpType.New)
                 {
                     StartAnalyticsService();
                 }

@@ -265,6 +265,25 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
                 return Task.FromResult(results);
             }
         }
+
+        /// <summary>
+        /// Whether two detected faces are the same person's: the same face (confidence 1) or not
+        /// (confidence 0).
+        /// </summary>
+        public Task<VerifyResult> VerifyFaceToFaceAsync(Guid faceId1, Guid faceId2)
+        {
+            _client.CheckKey();
+            lock (FaceClient.Store)
+            {
+                if (!FaceClient.Store.DetectedFaces.TryGetValue(faceId1, out var key1))
+                    throw new KeyNotFoundException($"Face '{faceId1}' was not detected.");
+                if (!FaceClient.Store.DetectedFaces.TryGetValue(faceId2, out var key2))
+                    throw new KeyNotFoundException($"Face '{faceId2}' was not detected.");
+
+                var identical = key1 == key2;
+                return Task.FromResult(new VerifyResult { IsIdentical = identical, Confidence = identical ? 1 : 0 });
+            }
+        }
     }
 
     internal class FaceStore

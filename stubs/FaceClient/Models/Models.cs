@@ -41,4 +41,10 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face.Models
         public Guid PersonId { get; set; }
         public double Confidence { get; set; }
     }
+
+    public class VerifyResult
+    {
+        public bool IsIdentical { get; set; }
+        public double Confidence { get; set; }
+    }
 }

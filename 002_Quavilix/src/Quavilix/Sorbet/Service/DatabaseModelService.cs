@@ -50,10 +50,12 @@ namespace Quavilix.Sorbet.Service
 			this._applicationVersionProvider = applicationVersionProvider;
 
 			this._secureStorageService = secureStorageService;
-			// A new key is generated and saved under this type's name on every construction, then
-			// read back as the database password, so the password handed to the database service
-			// is always the one just stored.
-			this._secureStorageService.Save(GetType().Name, encryptionService.GenerateKey());
+			// A key is generated and saved under this type's name only when none is stored yet, then
+			// read back as the database password, so every later start opens the same database.
+			if (string.IsNullOrEmpty(this._secureStorageService.Retrieve(GetType().Name)))
+			{
+				this._secureStorageService.Save(GetType().Name, encryptionService.GenerateKey());
+			}
 			this._databaseService.DatabasePassword = this._secureStorageService.Retrieve(GetType().Name);
 
 			// Tables are created only after the password is set, since the database is encrypted
