@@ -85,7 +85,21 @@ namespace Quavilix.Sorbet.ViewModel
 
         public string Notes => ShiftItem.Notes;
 
-        public PatrolType PatrolType => (Parent?._patrol ?? _patrol)?.Type == Constants.PatrolTypeJob ? PatrolType.Job : PatrolType.Patrol;
+        public PatrolType PatrolType
+        {
+            get
+            {
+                switch ((Parent?._patrol ?? _patrol)?.Type)
+                {
+                    case Constants.PatrolTypeJob:
+                        return PatrolType.Job;
+                    case Constants.PatrolTypePatrol:
+                        return PatrolType.Patrol;
+                    default:
+                        return PatrolType.NotSet;
+                }
+            }
+        }
 
         public string CheckpointCode => Checkpoint?.CheckPointCode ?? string.Empty;
 
