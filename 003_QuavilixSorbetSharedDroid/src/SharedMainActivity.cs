@@ -543,12 +543,12 @@ namespace Quavilix.Sorbet.Shared.Droid
                         var nfcResult = await AndroidNfcService.WriteTag(tag, CurrentNdefMessage, MakeReadOnly);
                         ForwardNfcResult(nfcResult);
                         // The payload is cleared after one write attempt, whatever its outcome, so
-                        // a second tag tap reports Error until a new payload is staged.
+                        // a second tag tap reports Failure until a new payload is staged.
                         ResetPayload();
                     }
                     else
                     {
-                        ForwardNfcResult(new Model.NfcResult(Model.NfcResultStatus.Error));
+                        ForwardNfcResult(new Model.NfcResult(Model.NfcResultStatus.Failure));
                     }
                 }
             }
@@ -897,13 +897,13 @@ namespace Quavilix.Sorbet.Shared.Droid
         public Task<bool> RequestLocationPermission()
         {
             Service.SorbetPermissionRequester.Current.Activity = this;
-            // After a location grant, the current view model is asked to refresh its location
-            // data.
+            // After the location request, the view models are told that a permission request
+            // ended, so they re-read the location state.
             Service.SorbetPermissionRequester.Current.PostRequestLocationPermissionAction = delegate
             {
                 if (View.NavigationManager.CurrentBindingContext != null)
                 {
-                    (View.NavigationManager.CurrentBindingContext as ExtendedViewModelBase)?.SendActionMessage(ActionMessageType.RefreshLocationData);
+                    (View.NavigationManager.CurrentBindingContext as ExtendedViewModelBase)?.SendActionMessage(ActionMessageType.PostPermissionRequest);
                 }
             };
             return Service.SorbetPermissionRequester.Current.RequestLocationPermission();
@@ -924,12 +924,13 @@ namespace Quavilix.Sorbet.Shared.Droid
         public Task<bool> RequestReadContactsPermission()
         {
             Service.SorbetPermissionRequester.Current.Activity = this;
-            // After the read-contacts request, the current view is refreshed.
+            // After the read-contacts request, the view models are told that a permission
+            // request ended.
             Service.SorbetPermissionRequester.Current.PostRequestReadContactsPermissionAction = delegate
             {
                 if (View.NavigationManager.CurrentBindingContext != null)
                 {
-                    (View.NavigationManager.CurrentBindingContext as ExtendedViewModelBase)?.SendActionMessage(ActionMessageType.RefreshCurrentView);
+                    (View.NavigationManager.CurrentBindingContext as ExtendedViewModelBase)?.SendActionMessage(ActionMessageType.PostPermissionRequest);
                 }
             };
 
@@ -1088,8 +1089,8 @@ namespace Quavilix.Sorbet.Shared.Droid
         }
 
         /// <summary>
-        /// Returns Unknown when no matching contact row exists or the query returns null. It
-        /// returns Error on an exception or a denied permission, and Success once the call intent
+        /// Returns NumberNotPresent when no matching contact row exists or the query returns null. It
+        /// returns Failure on an exception or a denied permission, and Success once the call intent
         /// has been started.
         /// </summary>
         public async Task<Sorbet.Service.VideoCallResult> Call(string name)
@@ -1097,7 +1098,7 @@ namespace Quavilix.Sorbet.Shared.Droid
             try
             {
                 // The read-contacts permission is requested before call-phone. A denial of either
-                // one ends in Error.
+                // one ends in Failure.
                 bool requestReadContactsPermissionResult = await RequestReadContactsPermission();
                 if (requestReadContactsPermissionResult)
                 {
@@ -1118,7 +1119,7 @@ namespace Quavilix.Sorbet.Shared.Droid
                                 cursor.Close();
 
                             if (contactId == -1L)
-                                return Sorbet.Service.VideoCallResult.Unknown;
+                                return Sorbet.Service.VideoCallResult.NumberNotPresent;
 
                             // Start video call
                             Intent intent = new Intent();
@@ -1130,7 +1131,7 @@ namespace Quavilix.Sorbet.Shared.Droid
                             return Sorbet.Service.VideoCallResult.Success;
                         }
                         else
-                            return Sorbet.Service.VideoCallResult.Unknown;
+                            return Sorbet.Service.VideoCallResult.NumberNotPresent;
                     }
                 }
             }
@@ -1139,7 +1140,7 @@ namespace Quavilix.Sorbet.Shared.Droid
                 exception.Tag(nameof(Call));
             }
 
-            return Sorbet.Service.VideoCallResult.Error;
+            return Sorbet.Service.VideoCallResult.Failure;
         }
 
         /// <summary>
@@ -1229,8 +1230,8 @@ namespace Quavilix.Sorbet.Shared.Droid
         }
 
         /// <summary>
-        /// Each time the window regains focus, the current view model is sent AfterInitialized, so
-        /// it can act once the screen is visible again.
+        /// Each time the window regains focus, the current view model is sent OnWindowFocusChanged,
+        /// so it can act once the screen is visible again.
         /// </summary>
         public override void OnWindowFocusChanged(bool hasFocus)
         {
@@ -1239,11 +1240,11 @@ namespace Quavilix.Sorbet.Shared.Droid
             {
                 if (View.ViewLocator.Current.BindingContext is ExtendedViewModelBase viewModelBase)
                 {
-                    viewModelBase.SendActionMessage(ActionMessageType.AfterInitialized, viewModelBase.GetType());
+                    viewModelBase.SendActionMessage(ActionMessageType.OnWindowFocusChanged, viewModelBase.GetType());
                 }
             }
         }
 
-        public Model.LocationState LocationState { get; set; } = Model.LocationState.Unknown;
+        public Model.LocationState LocationState { get; set; } = Model.LocationState.NotSet;
     }
 }

@@ -2,7 +2,6 @@ namespace Quavilix.Sorbet.View
 {
 	using System;
 	using System.Threading.Tasks;
-	using Quavilix.Sorbet.BusinessLogic;
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 
@@ -12,22 +11,14 @@ namespace Quavilix.Sorbet.View
 	/// - One with the pending absences and the data to the given holiday.
 	/// - The other with the completed absences.
 	/// </summary>
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AbsencesView : Xamarin.Forms.TabbedPage
 	{
-		public AbsencesView()
-		{
-			this.InitializeComponent();
-
-			// Swiping between tabs is turned off on Android, so tabs change only through the tab
-			// bar.
-			Xamarin.Forms.PlatformConfiguration.AndroidSpecific.TabbedPage.SetIsSwipePagingEnabled(this, false);
-
-			if (Device.RuntimePlatform == Device.iOS)
-			{
-				Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
-			}
-		}
+		private ContentPage PendingAbsencesContentPage;
+		private Grid PendingAbsencesGrid;
+		private StackLayout PlatformToolbarPending;
+		private ContentPage CompletedAbsencesContentPage;
+		private Grid CompletedAbsencesGrid;
+		private StackLayout PlatformToolbarCompleted;
 
 		private static T GetResource<T>(string key)
 		{
@@ -226,11 +217,25 @@ namespace Quavilix.Sorbet.View
 		}
 
 		/// <summary>
+		/// Pending rows carry the toggle (AbsencesView.6); completed rows are read-only
+		/// (AbsencesView.4).
+		/// </summary>
+		private object LoadPendingAbsenceTemplate()
+		{
+			return new AbsenceCellTemplate().LoadDataTemplate();
+		}
+
+		private object LoadCompletedAbsenceTemplate()
+		{
+			return this.LoadDataTemplate();
+		}
+
+		/// <summary>
 		/// Runs whenever the selected tab changes. The icon is compared by file name, so only
 		/// FileImageSource icons can match; any other source gives null and leaves the icon alone.
 		/// The cast throws if a child other than a ContentPage is ever added.
 		/// </summary>
-		private void AbsencesView_OnCurrentPageChanged(object sender, EventArgs e)
+		private void SwapSelectedTabIcon()
 		{
 			ContentPage vSelectedPage = (ContentPage)this.CurrentPage;
 			string vIconFile = (vSelectedPage.IconImageSource as FileImageSource)?.File;

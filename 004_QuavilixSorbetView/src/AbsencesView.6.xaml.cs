@@ -14,7 +14,7 @@ namespace Quavilix.Sorbet.View
 			{
 				var cell = new ViewCell ();
 				var grid = new Grid ();
-				grid.SetValue (Layout.PaddingProperty, new Thickness (5, 15));
+				grid.SetValue (Xamarin.Forms.Layout.PaddingProperty, new Thickness (5, 15));
 				grid.SetValue (Grid.RowSpacingProperty, 3.0);
 
 				// The tap sits on the whole grid, so tapping anywhere in the row opens the
@@ -38,12 +38,12 @@ namespace Quavilix.Sorbet.View
 				// Spans the first three rows (from, to, status), which are always present, so the
 				// icon sits centred beside them and not beside the optional rows.
 				typeStack.SetValue (Grid.RowSpanProperty, 3);
-				typeStack.SetValue (View.VerticalOptionsProperty, LayoutOptions.Center);
-				typeStack.SetValue (View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
+				typeStack.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.Center);
+				typeStack.SetValue (Xamarin.Forms.View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
 				var typeImage = new Image ();
 				typeImage.SetBinding (Image.SourceProperty, new Binding ("AbsenceTypeImage"));
-				typeImage.SetValue (View.VerticalOptionsProperty, LayoutOptions.Center);
-				typeImage.SetValue (View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
+				typeImage.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.Center);
+				typeImage.SetValue (Xamarin.Forms.View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
 				// Every visible element except the toggle button binds to IsFake, so placeholder
 				// entries appear faded.
 				typeImage.SetBinding (VisualElement.OpacityProperty, FakeOpacityBinding ());
@@ -80,13 +80,13 @@ namespace Quavilix.Sorbet.View
 				// of the optional rows are shown.
 				toggleStack.SetValue (Grid.RowSpanProperty, 5);
 				toggleStack.SetValue (VisualElement.BackgroundColorProperty, AppTheme.Color);
-				toggleStack.SetValue (View.VerticalOptionsProperty, LayoutOptions.Center);
-				toggleStack.SetValue (View.HorizontalOptionsProperty, LayoutOptions.Center);
+				toggleStack.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.Center);
+				toggleStack.SetValue (Xamarin.Forms.View.HorizontalOptionsProperty, LayoutOptions.Center);
 				// Converter parameter "0" is passed to BooleanToOpacityConverter, so the button's
 				// opacity follows CanExecuteToggleState rather than being hidden by IsVisible.
 				toggleStack.SetBinding (VisualElement.OpacityProperty, new Binding ("CanExecuteToggleState", converter: FindResource<IValueConverter> ("BooleanToOpacityConverter"), converterParameter: "0"));
 				var toggleImage = new Image ();
-				toggleImage.SetValue (View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
+				toggleImage.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
 				toggleImage.SetBinding (Image.SourceProperty, new Binding ("ToggleStateCommandImage"));
 				var toggleTap = new TapGestureRecognizer ();
 				toggleTap.SetBinding (TapGestureRecognizer.CommandProperty, new Binding ("PerformToggleState"));
@@ -116,7 +116,7 @@ namespace Quavilix.Sorbet.View
 				prefixLabel.SetBinding (Label.TextProperty, new Binding (prefixPath));
 				prefixLabel.SetValue (Label.FontProperty, Fonts.MediumFont);
 				prefixLabel.TextColor = FindResource<Color> ("TextColor");
-				prefixLabel.SetValue (View.VerticalOptionsProperty, LayoutOptions.Start);
+				prefixLabel.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.Start);
 				periodGrid.Children.Add (prefixLabel);
 
 				var valueLabel = new Label ();
@@ -125,7 +125,7 @@ namespace Quavilix.Sorbet.View
 				valueLabel.SetBinding (Label.TextProperty, new Binding (textPath));
 				valueLabel.SetValue (Label.FontProperty, Fonts.MediumFont);
 				valueLabel.TextColor = FindResource<Color> ("TextColor");
-				valueLabel.SetValue (View.VerticalOptionsProperty, LayoutOptions.Start);
+				valueLabel.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.Start);
 				periodGrid.Children.Add (valueLabel);
 
 				return periodGrid;
@@ -139,7 +139,7 @@ namespace Quavilix.Sorbet.View
 				label.SetBinding (Label.TextProperty, new Binding (textPath));
 				label.SetValue (Label.FontProperty, Fonts.MediumFont);
 				label.TextColor = FindResource<Color> ("TextColor");
-				label.SetValue (View.VerticalOptionsProperty, LayoutOptions.End);
+				label.SetValue (Xamarin.Forms.View.VerticalOptionsProperty, LayoutOptions.End);
 				label.SetBinding (VisualElement.OpacityProperty, FakeOpacityBinding ());
 				return label;
 			}

@@ -14,6 +14,15 @@ namespace Quavilix.Sorbet.View
         {
             this.InitializeComponent();
 
+            // Swiping between tabs is turned off on Android, so tabs change only through the tab
+            // bar.
+            Xamarin.Forms.PlatformConfiguration.AndroidSpecific.TabbedPage.SetIsSwipePagingEnabled(this, false);
+
+            if (Device.RuntimePlatform == Device.iOS)
+            {
+                Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
+            }
+
             // The view model is only taken from a BindingContext set during InitializeComponent; a
             // context assigned later gets no PropertyChanged subscription here.
             if (BindingContext is AbsencesViewModel viewModel)
@@ -69,14 +78,15 @@ namespace Quavilix.Sorbet.View
         }
 
         /// <summary>
-        /// Only a NewAbsenceCompleted notification opens the completed tab; every other value,
-        /// including none, opens the pending tab.
+        /// Only an absence approval or rejection notification opens the completed tab; every
+        /// other value, including none, opens the pending tab.
         /// </summary>
         private void SetCurrentPage()
         {
             if (this.BindingContext is AbsencesViewModel viewModel)
             {
-                if (viewModel.LastPushNotificationType == PushNotificationType.NewAbsenceCompleted)
+                if (viewModel.LastPushNotificationType == PushNotificationType.AbsenceApproval
+                    || viewModel.LastPushNotificationType == PushNotificationType.AbsenceRejection)
                 {
                     this.CurrentPage = this.CompletedAbsencesContentPage;
                 }
@@ -117,6 +127,7 @@ namespace Quavilix.Sorbet.View
         private void AbsencesView_OnCurrentPageChanged(object sender, EventArgs e)
         {
             this.PopulateToolbar(this.BindingContext as AbsencesViewModel);
+            this.SwapSelectedTabIcon();
         }
     }
 }

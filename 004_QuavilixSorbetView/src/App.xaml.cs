@@ -49,14 +49,14 @@ namespace Quavilix.Sorbet.View
                     if (ViewModelLocator.Current.AggregateService.ModelService.Configuration != null)
                     {
                         // The task-version check is skipped on Windows clients.
-                        if (ViewModelLocator.Current.AggregateService.ClientDevice.OS != OS.Window)
+                        if (ViewModelLocator.Current.AggregateService.ClientDevice.OS != OS.UWP)
                         {
                             // The checks below all write the same NavigationMessageType, so the
                             // last matching one wins. A mock location provider outranks clock or
                             // time zone problems, and those outrank an outdated task version.
                             if (ViewModelLocator.Current.AggregateService.ModelService.AnyNonCurrentVersionTaskTypes)
                             {
-                                ViewModelLocator.Current.AggregateService.ConfigurationService.NavigationMessageType = NavigationMessageType.TaskVersionOutOfDate;
+                                ViewModelLocator.Current.AggregateService.ConfigurationService.NavigationMessageType = NavigationMessageType.Logon;
                             }
                         }
 
@@ -75,17 +75,17 @@ namespace Quavilix.Sorbet.View
                             ViewModelLocator.Current.AggregateService.ConfigurationService.NavigationMessageType = NavigationMessageType.MockGeoLocationProviderIssue;
                         }
 
-                        // TaskVersionOutOfDate has no case of its own, so it falls through to the
-                        // logon view.
+                        // An outdated task version is stored as Logon, which has no case of its
+                        // own, so it falls through to the logon view.
                         switch (ViewModelLocator.Current.AggregateService.ConfigurationService.NavigationMessageType)
                         {
-                            case NavigationMessageType.AvailableReportableTasks:
+                            case NavigationMessageType.TaskList:
                                 {
                                     SetCurrentNavigationPage(ViewLocator.Current.TaskListView, ViewModelLocator.Current.TaskListViewModel);
                                     break;
                                 }
 
-                            case NavigationMessageType.HomeView:
+                            case NavigationMessageType.WorkloadOptions:
                                 {
                                     SetCurrentNavigationPage(ViewLocator.Current.WorkloadOptionsView, ViewModelLocator.Current.WorkloadOptionsViewModel);
                                     break;
@@ -97,23 +97,22 @@ namespace Quavilix.Sorbet.View
                                     break;
                                 }
 
-                            case NavigationMessageType.HomeViewContinueAssignment:
-                            case NavigationMessageType.HomeViewRemoteAssistance:
+                            case NavigationMessageType.Home:
                                 {
-                                    // Both continue-assignment and remote-assistance open the home
-                                    // view already in progress.
-                                    ViewModelLocator.Current.HomeViewModel.EventMode = EventMode.InProgress;
+                                    // The home view reopens after logon (Post), so NavigationManager's
+                                    // once-only post-logon step (Pre) does not run again.
+                                    ViewModelLocator.Current.HomeViewModel.EventMode = EventMode.Post;
                                     SetCurrentNavigationPage(ViewLocator.Current.HomeView, ViewModelLocator.Current.HomeViewModel);
                                     break;
                                 }
 
-                            case NavigationMessageType.SmartFormsProvideFeedback:
+                            case NavigationMessageType.SmartForms:
                                 {
-                                    ViewModelLocator.Current.SmartFormsViewModel.EventMode = EventMode.SmartForms;
+                                    ViewModelLocator.Current.SmartFormsViewModel.EventMode = EventMode.Pre;
                                     // On Windows the edit view is shown with
                                     // SmartFormsEditViewModel. The EventMode set above stays on
                                     // SmartFormsViewModel.
-                                    if (ViewModelLocator.Current.AggregateService.ClientDevice.OS == OS.Window)
+                                    if (ViewModelLocator.Current.AggregateService.ClientDevice.OS == OS.UWP)
                                     {
                                         SetCurrentNavigationPage(ViewLocator.Current.SmartFormsEditView, ViewModelLocator.Current.SmartFormsEditViewModel);
                                     }
@@ -270,7 +269,7 @@ namespace Quavilix.Sorbet.View
             {
                 if (ViewLocator.Current.BindingContext as ExtendedViewModelBase is var baseVm && baseVm != null)
                 {
-                    baseVm.SendActionMessage(ActionMessageType.AppBackground, baseVm.GetType());
+                    baseVm.SendActionMessage(ActionMessageType.OnSleep, baseVm.GetType());
                 }
             }
         }
@@ -287,7 +286,7 @@ namespace Quavilix.Sorbet.View
             {
                 if (ViewLocator.Current.BindingContext as ExtendedViewModelBase is var baseVm && baseVm != null)
                 {
-                    baseVm.SendActionMessage(ActionMessageType.AppForeground, baseVm.GetType());
+                    baseVm.SendActionMessage(ActionMessageType.OnResume, baseVm.GetType());
                 }
             }
         }

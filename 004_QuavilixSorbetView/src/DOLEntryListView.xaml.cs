@@ -4,7 +4,6 @@ using Quavilix.Sorbet.ViewModel;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Quavilix.Sorbet.ViewModel.Text;
 
 namespace Quavilix.Sorbet.View
 {

@@ -1,16 +1,7 @@
 using Acr.UserDialogs;
 using GalaSoft.MvvmLight.Command;
-using Quavilix.Sorbet.Enums;
-using Quavilix.Sorbet.Extensions;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.View.Controls;
-using Quavilix.Sorbet.View.Extensions;
-using Quavilix.Sorbet.View.Helpers;
-using Quavilix.Sorbet.View.Services;
-using Quavilix.Sorbet.View.ViewModel;
-using Quavilix.Sorbet.View.ViewModel.BaseViewModels;
-using Quavilix.Sorbet.View.ViewModel.DynamicForm;
-using Quavilix.Sorbet.View.ViewModel.Resource;
 using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
@@ -20,6 +11,19 @@ namespace Quavilix.Sorbet.View
 {
     public partial class DOLEntryView : TidyTabbedPage
     {
+	    /// <summary>
+	    /// Both platform variants of the comment list show the same comment row.
+	    /// </summary>
+	    private object LoadWinPhoneCommentTemplate()
+	    {
+		    return LoadDataTemplate().CreateContent();
+	    }
+
+	    private object LoadiOSCommentTemplate()
+	    {
+		    return LoadDataTemplate().CreateContent();
+	    }
+
 	    private DataTemplate LoadDataTemplate()
 	    {
 		    // The factory runs once per realized cell, so every row gets its own controls and

@@ -4,6 +4,8 @@ namespace Quavilix.Sorbet.View
 {
     public partial class DOLEntryView : Controls.TidyTabbedPage
     {
+        private Controls.ListView DOLEntryCommentList;
+
         /// <summary>
         /// Builds the page in code: a header and comment list, then a dimming overlay and centred
         /// image added later to the same root grid cell so they draw on top.
@@ -11,7 +13,7 @@ namespace Quavilix.Sorbet.View
         private void InitializeComponent()
         {
             Style = AppResource<Style>("TabbedPageStyle");
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(IsBusyProperty, "IsBusy");
 
             var winPhoneTemplate = new DataTemplate(LoadWinPhoneCommentTemplate);
             var iOSTemplate = new DataTemplate(LoadiOSCommentTemplate);

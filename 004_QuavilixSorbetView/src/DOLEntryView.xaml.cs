@@ -1,4 +1,3 @@
-using Quavilix.Sorbet.Utility;
 using Quavilix.Sorbet.ViewModel;
 using System;
 using System.ComponentModel;

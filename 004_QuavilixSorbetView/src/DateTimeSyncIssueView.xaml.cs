@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Quavilix.Sorbet.Utility;
 using Quavilix.Sorbet.ViewModel;
 
 namespace Quavilix.Sorbet.View

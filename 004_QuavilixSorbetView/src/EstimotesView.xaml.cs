@@ -1,4 +1,3 @@
-using Quavilix.Sorbet.Core;
 using Quavilix.Sorbet.ViewModel;
 using System.Linq.Expressions;
 using Xamarin.Forms;

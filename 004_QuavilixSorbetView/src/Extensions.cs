@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Ioc;
 using Quavilix.Sorbet.ViewModel;
-using Quavilix.Sorbet.ViewModel.Interfaces.Manager;
 using Xamarin.Forms;
 using Quavilix.Sorbet.Service.Interfaces;
 
@@ -207,9 +206,9 @@ namespace Quavilix.Sorbet.View
                     return new ListBoxVisualElementMultiSelectView { BindingContext = bindingContext };
                 case ListViewType.MultiSelectFlow:
                     return new ListBoxVisualElementMultiSelectFlowView { BindingContext = bindingContext };
-                case ListViewType.WinphoneStandard:
+                case ListViewType.WinPhoneStandard:
                     return new ListBoxVisualElementWinPhoneStandardView { BindingContext = bindingContext };
-                case ListViewType.IOSStandard:
+                case ListViewType.iOSStandard:
                     return new ListBoxVisualElementiOSStandardView { BindingContext = bindingContext };
                 case ListViewType.UWPStandard:
                     return new ListBoxVisualElementUWPStandardView { BindingContext = bindingContext };

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using GalaSoft.MvvmLight;
-using Quavilix.Sorbet.Services;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.ViewModel;
 using System;

@@ -26,7 +26,7 @@ namespace Quavilix.Sorbet.View
                         // iOS sizes run smaller than Windows Phone: 10 against 12 here, and each
                         // step below keeps a similar gap (14/16, 16/20, 20/24).
                         return Font.SystemFontOfSize(10);
-                    case Device.WinPhone:
+                    case "WinPhone":
                         return Font.SystemFontOfSize(12);
                     // Unknown platforms reuse the Windows Phone size, so adding a platform case
                     // changes only that platform.
@@ -51,7 +51,7 @@ namespace Quavilix.Sorbet.View
                         return Font.SystemFontOfSize(NamedSize.Small);
                     case Device.iOS:
                         return Font.SystemFontOfSize(14);
-                    case Device.WinPhone:
+                    case "WinPhone":
                         return Font.SystemFontOfSize(16);
                     default:
                         return Font.SystemFontOfSize(16);
@@ -73,7 +73,7 @@ namespace Quavilix.Sorbet.View
                         return Font.SystemFontOfSize(NamedSize.Medium);
                     case Device.iOS:
                         return Font.SystemFontOfSize(16);
-                    case Device.WinPhone:
+                    case "WinPhone":
                         return Font.SystemFontOfSize(20);
                     default:
                         return Font.SystemFontOfSize(20);
@@ -95,7 +95,7 @@ namespace Quavilix.Sorbet.View
                         return Font.SystemFontOfSize(NamedSize.Large);
                     case Device.iOS:
                         return Font.SystemFontOfSize(20);
-                    case Device.WinPhone:
+                    case "WinPhone":
                         return Font.SystemFontOfSize(24);
                     default:
                         return Font.SystemFontOfSize(24);

@@ -6,7 +6,6 @@ namespace Quavilix.Sorbet.View
     using Xamarin.Forms.Internals;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomeView : TidyContentPage
     {
         /// <summary>
@@ -18,9 +17,9 @@ namespace Quavilix.Sorbet.View
             var nameScope = NameScope.GetNameScope(this) ?? new NameScope();
             NameScope.SetNameScope(this, nameScope);
 
-            SetBinding(TitleProperty, "ViewTitle");
+            this.SetBinding(TitleProperty, "ViewTitle");
             BackgroundColor = GetStaticResource<Color>("BackgroundColor");
-            SetBinding(IsBusyProperty, "IsUploading");
+            this.SetBinding(IsBusyProperty, "IsUploading");
 
             var rootGrid = new Grid { RowSpacing = 0d };
             rootGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });

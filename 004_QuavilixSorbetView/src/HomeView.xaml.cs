@@ -34,7 +34,7 @@ namespace Quavilix.Sorbet.View
             base.OnAppearing(sender, eventArgs);
 
             (ViewModelLocator.Current.HomeViewModel as ExtendedViewModelBase)
-                .SendActionMessage<HomeViewModel>(ActionMessageType.SubscribeToRefreshUpdates);
+                .SendActionMessage<HomeViewModel>(ActionMessageType.Refresh);
 
             // Rebuilt on each appearance so that only currently visible tiles take part.
             MetroTiles.Clear();

@@ -1,10 +1,5 @@
-using Quavilix.Sorbet.View.LookAndFeel;
-using Quavilix.Sorbet.ViewModel.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using Quavilix.Sorbet.View.Framework;
-using Quavilix.Sorbet.ViewModel.Constants;
-using Quavilix.Sorbet.ViewModel.ViewModels;
 
 namespace Quavilix.Sorbet.View
 {
@@ -41,6 +36,13 @@ namespace Quavilix.Sorbet.View
         {
             get { return ViewModel.Images.Icon.Scheduled; }
         }
+
+        /// <summary>
+        /// Tab icons of the absences view: "icon_incomplete.png" and "icon_completedselected.png",
+        /// named the way the catalogue names its icons.
+        /// </summary>
+        public static string IncompleteIcon = ViewModel.Images.GetImage<ViewModel.Images.Icon>("Incomplete");
+        public static string CompletedIconSelected = ViewModel.Images.GetImage<ViewModel.Images.Icon>("CompletedSelected");
 
         public static string TitleLogoImage = ViewModel.Images.Logo.Title;
 

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Microcharts.Forms;
 using Quavilix.Sorbet.ViewModel.Interfaces;
 using Quavilix.Sorbet.ViewModel;
 using Quavilix.Sorbet.View.Interfaces;
@@ -49,7 +48,7 @@ namespace Quavilix.Sorbet.View
 		 }
 
 		 // Setup the page
-		 ViewModelLocator.Current.LogonViewModel.SendActionMessage<LogonViewModel>(ActionMessageType.UpdateForm);
+		 ViewModelLocator.Current.LogonViewModel.SendActionMessage<LogonViewModel>(ActionMessageType.Refresh);
 	 };
 		}
 

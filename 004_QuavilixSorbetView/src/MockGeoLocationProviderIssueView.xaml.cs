@@ -1,4 +1,3 @@
-using Quavilix.Sorbet.Properties;
 using Quavilix.Sorbet.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -78,7 +78,7 @@ namespace Quavilix.Sorbet.View
 			switch (NavigationMessageType)
 			{
 				case NavigationMessageType.TaskList:
-				case NavigationMessageType.TaskType:
+				case NavigationMessageType.SmartForms:
 				case NavigationMessageType.WorkloadOptions:
 				case NavigationMessageType.SmartDocs:
 				case NavigationMessageType.Rosters:
@@ -132,7 +132,7 @@ namespace Quavilix.Sorbet.View
 							StartSnailTrailTimer();
 							break;
 
-						case NavigationMessageType.TaskType:
+						case NavigationMessageType.SmartForms:
 						case NavigationMessageType.SmartDocs:
 						case NavigationMessageType.Home:
 						case NavigationMessageType.Roster:
@@ -310,7 +310,7 @@ namespace Quavilix.Sorbet.View
 			{
 				// Snail trail points are raised in background only when GPS mode is AlwaysOn;
 				// errors are tagged and reported as no point raised.
-				if (ModelService.AppInForeground || ModelService.Config.GpsMode == GpsMode.AlwaysOn)
+				if (ModelService.AppInForeground || ModelService.Config.GpsMode == GpsMode.Active)
 				{
 					_taskingResponseService.RaiseSnailTrailResponse();
 					return true;
@@ -432,22 +432,22 @@ namespace Quavilix.Sorbet.View
 		{
 			_aggregateService.Messenger.Register<MessageResponse>(
 				this,
-				MessageToken.NavigationMessageToken,
+				MessageToken.Navigation,
 				NavigationMessageHandler);
 
 			_aggregateService.Messenger.Register<MessageResponse>(
 				this,
-				MessageToken.AlertMessageToken,
+				MessageToken.Alert,
 				AlertMessageHandler);
 
 			_aggregateService.Messenger.Register<IPushNotification>(
 				this,
-				MessageToken.PushNotificationMessageToken,
+				MessageToken.PushNotificationAlert,
 				PushNotificationHandler);
 
 			_aggregateService.Messenger.Register<NfcResult>(
 				this,
-				MessageToken.NfcResultMessageToken,
+				MessageToken.NfcResult,
 				NfcResultHandler);
 		}
 
@@ -467,19 +467,19 @@ namespace Quavilix.Sorbet.View
 
 				switch (messageResponse.NavigationMessageType)
 				{
-					case NavigationMessageType.Back:
+					case NavigationMessageType.GoBack:
 						// Pops are awaited one after another; if the stack is shallower than
 						// requested, the exception lands in the generic catch and is shown as an
 						// alert.
 						await CurrentNavigationPage.Navigation.PopAsync();
 						break;
 
-					case NavigationMessageType.TwoBack:
+					case NavigationMessageType.GoBackTwice:
 						await CurrentNavigationPage.Navigation.PopAsync();
 						await CurrentNavigationPage.Navigation.PopAsync();
 						break;
 
-					case NavigationMessageType.ThreeBack:
+					case NavigationMessageType.GoBackThrice:
 						await CurrentNavigationPage.Navigation.PopAsync();
 						await CurrentNavigationPage.Navigation.PopAsync();
 						await CurrentNavigationPage.Navigation.PopAsync();
@@ -506,11 +506,11 @@ namespace Quavilix.Sorbet.View
 						{
 							PerformNavigationToPostLogOnView<TaskListView>(ViewLocator.Current.TaskListView, ViewModelLocator.Current.TaskListViewModel);
 							NavigationMessageType = NavigationMessageType.TaskList;
-							ViewModelLocator.Current.TaskListViewModel.SendActionMessage<TaskListViewModel>(ActionMessageType.ShiftActivityChanged);
+							ViewModelLocator.Current.TaskListViewModel.SendActionMessage<TaskListViewModel>(ActionMessageType.PostLogon);
 						}
 						break;
 
-					case NavigationMessageType.TaskType:
+					case NavigationMessageType.SmartForms:
 						// ReSharper disable once PossibleNullReferenceException
 						var smartFormsEventMode = ViewModelLocator.Current.SmartFormsViewModel.EventMode;
 						// On UWP the edit view model's event mode decides which branch runs, not
@@ -521,37 +521,38 @@ namespace Quavilix.Sorbet.View
 						}
 						switch (smartFormsEventMode)
 						{
-							case global::Quavilix.Sorbet.ViewModel.EventMode.New:
-							case global::Quavilix.Sorbet.ViewModel.EventMode.Edit:
-								// New and Edit push the form on top of the current stack instead
-								// of replacing the main page.
+							case global::Quavilix.Sorbet.ViewModel.EventMode.Post:
+							case global::Quavilix.Sorbet.ViewModel.EventMode.PreTaskList:
+								// Opened from the task list (Post) or from home (PreTaskList), the
+								// forms are pushed on top of the current stack instead of
+								// replacing the main page.
 								await PushForPlatform(ViewLocator.Current.SmartFormsView, ViewLocator.Current.SmartFormsEditView,
 									ViewModelLocator.Current.SmartFormsViewModel, ViewModelLocator.Current.SmartFormsEditViewModel);
 								break;
 
-							case global::Quavilix.Sorbet.ViewModel.EventMode.View:
+							case global::Quavilix.Sorbet.ViewModel.EventMode.PostSave:
 								PerformNavigationToPostLogOnViewForPlatform<SmartFormsView, SmartFormsEditView>(ViewLocator.Current.SmartFormsView,
 									ViewLocator.Current.SmartFormsEditView, ViewModelLocator.Current.SmartFormsViewModel, ViewModelLocator.Current.SmartFormsEditViewModel);
-								NavigationMessageType = NavigationMessageType.TaskType;
+								NavigationMessageType = NavigationMessageType.SmartForms;
 								break;
 
 							default:
 								PerformNavigationToPostLogOnViewForPlatform<SmartFormsView, SmartFormsEditView>(ViewLocator.Current.SmartFormsView,
 									ViewLocator.Current.SmartFormsEditView, ViewModelLocator.Current.SmartFormsViewModel, ViewModelLocator.Current.SmartFormsEditViewModel);
-								NavigationMessageType = NavigationMessageType.TaskType;
+								NavigationMessageType = NavigationMessageType.SmartForms;
 								if (ClientDevice.OS == OS.UWP)
 								{
-									_ = ViewModelLocator.Current.SmartFormsEditViewModel.SendActionMessage<SmartFormsEditViewModel>(ActionMessageType.ShiftActivityChanged);
+									ViewModelLocator.Current.SmartFormsEditViewModel.SendActionMessage<SmartFormsEditViewModel>(ActionMessageType.PostLogon);
 								}
 								else
 								{
-									_ = ViewModelLocator.Current.SmartFormsViewModel.SendActionMessage<SmartFormsViewModel>(ActionMessageType.ShiftActivityChanged);
+									ViewModelLocator.Current.SmartFormsViewModel.SendActionMessage<SmartFormsViewModel>(ActionMessageType.PostLogon);
 								}
 								break;
 						}
 						break;
 
-					case NavigationMessageType.TaskTypeEdit:
+					case NavigationMessageType.TaskType:
 						if (ClientDevice.OS == OS.UWP)
 						{
 							if (messageResponse.BindingContext is TaskTypeEditViewModel taskTypeEditViewModel)
@@ -601,7 +602,7 @@ namespace Quavilix.Sorbet.View
 						break;
 
 					case NavigationMessageType.SmartDocs:
-						if (ViewModelLocator.Current.SmartDocsViewModel.EventMode == global::Quavilix.Sorbet.ViewModel.EventMode.New)
+						if (ViewModelLocator.Current.SmartDocsViewModel.EventMode == global::Quavilix.Sorbet.ViewModel.EventMode.Post)
 						{
 							await Push(ViewLocator.Current.SmartDocsView, ViewModelLocator.Current.SmartDocsViewModel);
 							// Returns rather than breaks so the navigation type is left unchanged
@@ -624,7 +625,7 @@ namespace Quavilix.Sorbet.View
 						await Push(ViewLocator.Current.EstimotesView);
 						break;
 
-					case NavigationMessageType.TaskListAndSmartForms:
+					case NavigationMessageType.TaskListByPassToSmartForms:
 						using (new StopwatchWrapper())
 						{
 							PerformNavigationToPostLogOnView<TaskListView>(ViewLocator.Current.TaskListView, ViewModelLocator.Current.TaskListViewModel);
@@ -641,12 +642,12 @@ namespace Quavilix.Sorbet.View
 					case NavigationMessageType.Home:
 						PerformNavigationToPostLogOnView<HomeView>(ViewLocator.Current.HomeView, ViewModelLocator.Current.HomeViewModel);
 						NavigationMessageType = NavigationMessageType.Home;
-						// A LogOff mode is consumed once: the shift-changed message is sent and
-						// the mode reset to New.
-						if (ViewModelLocator.Current.HomeViewModel.EventMode == global::Quavilix.Sorbet.ViewModel.EventMode.LogOff)
+						// The Pre mode set by logon is consumed once: the post-logon message is
+						// sent and the mode reset to NotSet.
+						if (ViewModelLocator.Current.HomeViewModel.EventMode == global::Quavilix.Sorbet.ViewModel.EventMode.Pre)
 						{
-							_ = ViewModelLocator.Current.HomeViewModel.SendActionMessage<HomeViewModel>(ActionMessageType.ShiftActivityChanged);
-							ViewModelLocator.Current.HomeViewModel.EventMode = global::Quavilix.Sorbet.ViewModel.EventMode.New;
+							ViewModelLocator.Current.HomeViewModel.SendActionMessage<HomeViewModel>(ActionMessageType.PostLogon);
+							ViewModelLocator.Current.HomeViewModel.EventMode = global::Quavilix.Sorbet.ViewModel.EventMode.NotSet;
 						}
 						break;
 
@@ -673,7 +674,7 @@ namespace Quavilix.Sorbet.View
 						await Push(ViewLocator.Current.TaskTypeReviewView, messageResponse.BindingContext);
 						break;
 
-					case NavigationMessageType.RunSheet:
+					case NavigationMessageType.RunSheetJob:
 						await Push(ViewLocator.Current.RunSheetJobView, messageResponse.BindingContext);
 						// The per-minute timer only starts here and for RunSheet_JobCentric; it
 						// stops itself once the shown view model disables it.
@@ -718,7 +719,7 @@ namespace Quavilix.Sorbet.View
 						StartPerMinuteActionTimer();
 						break;
 
-					case NavigationMessageType.HomeAndTaskListAndSmartForms:
+					case NavigationMessageType.HomeByPassToSmartForms:
 						using (new StopwatchWrapper())
 						{
 							PerformNavigationToPostLogOnView<HomeView>(ViewLocator.Current.HomeView, ViewModelLocator.Current.HomeViewModel);
@@ -728,18 +729,18 @@ namespace Quavilix.Sorbet.View
 						}
 						break;
 
-					case NavigationMessageType.PushNotification:
+					case NavigationMessageType.PushNotifications:
 						await Push(ViewLocator.Current.PushNotificationsView, messageResponse.BindingContext);
 						break;
 				}
 			}
 			catch (TargetInvocationException targetInvocationException)
 			{
-				AlertMessageHandler(new MessageResponse(NavigationMessageType.Alert, "TargetInvocationException", targetInvocationException.GetBaseException().Message));
+				AlertMessageHandler(new MessageResponse(NavigationMessageType.Message, "TargetInvocationException", targetInvocationException.GetBaseException().Message));
 			}
 			catch (Exception ex)
 			{
-				AlertMessageHandler(new MessageResponse(NavigationMessageType.Alert, "Navigation Message Handler", ex.Message));
+				AlertMessageHandler(new MessageResponse(NavigationMessageType.Message, "Navigation Message Handler", ex.Message));
 			}
 		}
 
@@ -827,7 +828,7 @@ namespace Quavilix.Sorbet.View
 
 				switch (actionResponse.NavigationMessageType)
 				{
-					case NavigationMessageType.AlertWithAction:
+					case NavigationMessageType.OkCancelMessageRequiringResponse:
 						// DisplayAlert returns true for the OK button; the matching optional
 						// callback runs afterwards.
 						var response = await CurrentNavigationPage.CurrentPage.DisplayAlert(
@@ -845,7 +846,7 @@ namespace Quavilix.Sorbet.View
 						}
 						break;
 
-					case NavigationMessageType.AlertWithCallBack:
+					case NavigationMessageType.OkMessageRequiringResponse:
 						await CurrentNavigationPage.CurrentPage.DisplayAlert(
 								actionResponse.MessageBoxTitle,
 								actionResponse.MessageBoxMessage,
@@ -899,7 +900,7 @@ namespace Quavilix.Sorbet.View
 
 				switch (pushNotification.GetPushNotificationType())
 				{
-					case PushNotificationType.Roster:
+					case PushNotificationType.RosterChange:
 						await ProcessRosterChange(pushNotification);
 						break;
 
@@ -907,7 +908,7 @@ namespace Quavilix.Sorbet.View
 						ProcessShiftItem(pushNotification);
 						break;
 
-					case PushNotificationType.Work:
+					case PushNotificationType.WorkChange:
 						await ProcessWorkChange(pushNotification);
 						break;
 
@@ -919,7 +920,7 @@ namespace Quavilix.Sorbet.View
 						await ProcessAbsenceRejection(pushNotification);
 						break;
 
-					case PushNotificationType.RunSheet:
+					case PushNotificationType.RunSheetChange:
 						await ProcessRunSheetChange(pushNotification);
 						break;
 
@@ -1190,7 +1191,7 @@ namespace Quavilix.Sorbet.View
 				AttachScanEventHandler(page);
 				// ReSharper disable once PossibleNullReferenceException
 				var commander = page.BindingContext as ExtendedViewModelBase;
-				commander?.SendActionMessage(ActionMessageType.Appearing);
+				commander?.SendActionMessage(ActionMessageType.OnAppearing);
 			}
 		}
 

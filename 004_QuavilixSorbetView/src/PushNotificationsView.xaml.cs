@@ -47,7 +47,7 @@ namespace Quavilix.Sorbet.View
 
 			Appearing += (sender, args) =>
 			{
-				if (Device.RuntimePlatform == Device.WinPhone)
+				if (Device.RuntimePlatform == "WinPhone")
 				{
 					PopulateGroupModeOffToolbar(ViewModelLocator.Current.LogonViewModel);
 				}

@@ -124,7 +124,7 @@ namespace Quavilix.Sorbet.View
                 listView.SetBinding(ListView.IsRefreshingProperty, isRefreshingPath);
                 listView.SetBinding(VisualElement.HeightRequestProperty, "ListViewHeightRequest");
                 listView.SeparatorVisibility = SeparatorVisibility.None;
-                listView.ItemTemplate = new DataTemplate(typeof(RosterListCell));
+                listView.ItemTemplate = new DataTemplate(new bo(this).LoadDataTemplate);
                 return listView;
             }
 

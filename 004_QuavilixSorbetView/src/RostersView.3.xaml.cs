@@ -5,6 +5,17 @@ namespace Quavilix.Sorbet.View
         private sealed partial class bo
         {
             /// <summary>
+            /// The page the rows belong to: static resources not found on a row's own elements are
+            /// looked up on it next, then in the application resources.
+            /// </summary>
+            private readonly object[] parentValues;
+
+            internal bo(RostersView page)
+            {
+                parentValues = new object[] { page };
+            }
+
+            /// <summary>
             /// Builds one roster row cell per call, so each row gets its own controls, bindings and
             /// name scope. Grid rows are 0-5: name, town, service, date/duration, status and notes
             /// in column 1. Column 0 holds the type panel over rows 0-4, and column 2 holds the
@@ -197,9 +208,9 @@ namespace Quavilix.Sorbet.View
                 smartDocsImage.SetBinding(global::Xamarin.Forms.Image.SourceProperty, ToBinding(new global::Xamarin.Forms.Xaml.BindingExtension { Path = "SmartDocsThemeImage" }));
                 global::Xamarin.Forms.TapGestureRecognizer smartDocsTapGesture = new global::Xamarin.Forms.TapGestureRecognizer();
                 smartDocsTapGesture.SetBinding(global::Xamarin.Forms.TapGestureRecognizer.CommandProperty, ToBinding(new global::Xamarin.Forms.Xaml.BindingExtension { Path = "PerformSmartDocs" }));
-                // A fixed CommandParameter tells PerformSmartDocs that the tap came from the shift
-                // view and not from another screen that uses the same command.
-                smartDocsTapGesture.CommandParameter = global::Quavilix.Sorbet.ViewModel.CommandOrigin.ShiftView;
+                // A fixed CommandParameter tells PerformSmartDocs that the tap came from the parent
+                // rosters list and not from another screen that uses the same command.
+                smartDocsTapGesture.CommandParameter = global::Quavilix.Sorbet.ViewModel.CommandOrigin.Parent;
                 smartDocsImage.GestureRecognizers.Add(smartDocsTapGesture);
                 smartDocsPanel.Children.Add(smartDocsImage);
                 mainGrid.Children.Add(smartDocsPanel);

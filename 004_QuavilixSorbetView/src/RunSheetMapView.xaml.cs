@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 namespace Quavilix.Sorbet.View
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("RunSheetMapView.xaml")]
 
     public partial class RunSheetMapView : TidyContentPage
     {

@@ -7,10 +7,10 @@ namespace Quavilix.Sorbet.View
 	public partial class RunSheetView : TabbedPage
 	{
         /// <summary>
-        /// Builds the run-sheet list item template; each item binds to its own visit object, so
-        /// every binding path below names a property on that item.
+        /// Builds one run-sheet list cell; each item binds to its own visit object, so every
+        /// binding path below names a property on that item.
         /// </summary>
-        private DataTemplate LoadDataTemplate()
+        private object LoadListViewItemTemplate()
         {
             // The factory runs once per realised cell, so each item gets its own controls and
             // bindings.
@@ -97,8 +97,8 @@ namespace Quavilix.Sorbet.View
                 navigateButton.SetBinding(Button.CommandProperty, "PerformNavigate");
                 // Navigate stays visible when unavailable and is only faded to the "0.5"
                 // parameter, keeping the three-button row the same width on every item.
-                navigateButton.SetBinding(VisualElement.OpacityProperty, "CanExecuteNavigate",
-                    converter: (IValueConverter)Application.Current.Resources["BooleanToOpacityConverter"], converterParameter: "0.5");
+                navigateButton.SetBinding(VisualElement.OpacityProperty, new Binding("CanExecuteNavigate",
+                    converter: (IValueConverter)Application.Current.Resources["BooleanToOpacityConverter"], converterParameter: "0.5"));
                 // A fixed width of 100 gives all three buttons equal size regardless of their
                 // bound text length.
                 navigateButton.WidthRequest = 100;
@@ -109,8 +109,8 @@ namespace Quavilix.Sorbet.View
                 callPatientButton.SetBinding(Button.CommandProperty, "PerformCall");
                 // Like navigate, call is faded rather than hidden, so its slot in the row never
                 // disappears.
-                callPatientButton.SetBinding(VisualElement.OpacityProperty, "CanExecuteCall",
-                    converter: (IValueConverter)Application.Current.Resources["BooleanToOpacityConverter"], converterParameter: "0.5");
+                callPatientButton.SetBinding(VisualElement.OpacityProperty, new Binding("CanExecuteCall",
+                    converter: (IValueConverter)Application.Current.Resources["BooleanToOpacityConverter"], converterParameter: "0.5"));
                 callPatientButton.WidthRequest = 100;
                 buttons.Children.Add(callPatientButton);
 
@@ -126,7 +126,7 @@ namespace Quavilix.Sorbet.View
                 grid.Children.Add(buttons, 0, 6);
                 cell.View = grid;
                 return cell;
-            });
+            }).CreateContent();
         }
 	}
 }

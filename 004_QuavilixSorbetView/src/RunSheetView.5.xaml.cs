@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Quavilix.Sorbet.View.Helpers;
 
 
 namespace Quavilix.Sorbet.View
@@ -12,7 +11,7 @@ namespace Quavilix.Sorbet.View
 		/// <summary>
 		/// Builds one group header as three columns: arrow, name and alarm icon.
 		/// </summary>
-		private object LoadDataTemplate ()
+		private object LoadListViewGroupHeaderTemplate ()
 		{
 			var grid = new Grid
 			{

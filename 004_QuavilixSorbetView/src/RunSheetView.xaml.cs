@@ -2,7 +2,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Quavilix.Sorbet.MangoModel;
-using Quavilix.Sorbet.Presenter;
 using Quavilix.Sorbet.View.Controls;
 using Telerik.XamarinForms.DataControls;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -11,9 +10,13 @@ using Xamarin.Forms.Xaml;
 
 namespace Quavilix.Sorbet.View
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RunSheetView : TabbedPage
-    {                
+    {
+        private ContentPage RunSheetContentPage;
+        private Grid RunSheetGrid;
+        private StackLayout PlatformToolbar;
+        private RadListView JobsListView;
+
         /// <summary>
         /// Overlay and prompt are added to contentGrid after RunSheetGrid so they draw over the job
         /// list; reordering would hide them.

@@ -9,16 +9,8 @@ using Quavilix.Sorbet.View.Controls;
 
 namespace Quavilix.Sorbet.View
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class RunSheet_JobCentricView : TabbedPage
 	{
-		public RunSheet_JobCentricView ()
-		{
-			InitializeComponent ();
-            // The sync menu item is added after InitializeComponent, so it follows any toolbar
-            // items declared in XAML.
-            this.ToolbarItems.Add(Model.ContinueWithSyncMenuItem());
-        }
 
 		/// <summary>
 		/// Resources on this page take precedence over application-wide ones. If the key is missing

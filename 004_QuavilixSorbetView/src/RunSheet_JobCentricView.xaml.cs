@@ -15,6 +15,9 @@ namespace Quavilix.Sorbet.View
         public RunSheet_JobCentricView()
         {
             InitializeComponent();
+
+            // Each job is one expander row, built in code (RunSheet_JobCentricView.3).
+            JobsListView.ItemTemplate = new DataTemplate(LoadJobTemplate);
         }
 
         #region Events

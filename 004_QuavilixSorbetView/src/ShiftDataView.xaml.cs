@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace Quavilix.Sorbet.View
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("ShiftDataView.xaml")]
     public partial class ShiftDataView : TidyTabbedPage
     {
         public ShiftDataView()

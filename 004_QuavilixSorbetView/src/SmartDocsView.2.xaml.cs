@@ -4,8 +4,12 @@ namespace Quavilix.Sorbet.View
 {
 	public partial class SmartDocsView : global::Quavilix.Sorbet.View.Controls.TidyTabbedPage, global::Quavilix.Sorbet.View.Interfaces.IToolbarPopulator
 	{
+		private StackLayout PlatformToolbar;
+		private global::Quavilix.Sorbet.View.Controls.ListView SmartDocsList;
+
 		/// <summary>
-		/// Builds one tab; list cells pick a per-platform template via selector.
+		/// Builds one tab; list cells pick a per-platform template via selector (each a row of
+		/// SmartDocsView.4).
 		/// </summary>
 		private void InitializeComponent()
 		{
@@ -15,11 +19,11 @@ namespace Quavilix.Sorbet.View
 			var rootPage = new ContentPage();
 			rootPage.Resources = dictionaryResources;
 
-			var windowsTemplate = new DataTemplate(typeof(global::Quavilix.Sorbet.View.Controls.SmartDocsDataTemplateCell));
+			var windowsTemplate = new DataTemplate(LoadDocumentCell);
 			dictionaryResources.Add("SmartDocsWinPhoneDataTemplate", windowsTemplate);
-			var iOSTemplate = new DataTemplate(typeof(global::Quavilix.Sorbet.View.Controls.SmartDocsDataTemplateCell));
+			var iOSTemplate = new DataTemplate(LoadDocumentCell);
 			dictionaryResources.Add("SmartDocsiOSDataTemplate", iOSTemplate);
-			var androidTemplate = new DataTemplate(typeof(global::Quavilix.Sorbet.View.Controls.SmartDocsDataTemplateCell));
+			var androidTemplate = new DataTemplate(LoadDocumentCell);
 			dictionaryResources.Add("SmartDocsAndroidDataTemplate", androidTemplate);
 
 			var templateSelector = new global::Quavilix.Sorbet.View.Controls.SmartDocsDataTemplateSelector();

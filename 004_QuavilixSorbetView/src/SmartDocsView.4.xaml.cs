@@ -3,18 +3,11 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.View.Interfaces;
-using Quavilix.Sorbet.View.Helpers;
 
 namespace Quavilix.Sorbet.View
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SmartDocsView : TidyTabbedPage,  IToolbarPopulator
     {
-        public SmartDocsView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Looks in the page's own resources first, then the application's. A key found in neither
         /// throws from the application dictionary's indexer, and a value of the wrong type throws

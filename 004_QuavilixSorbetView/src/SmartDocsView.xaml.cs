@@ -1,12 +1,6 @@
 using System;
-using Quavilix.Sorbet.View.Base;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.View.Interfaces;
-using Quavilix.Sorbet.View.Platform;
-using Quavilix.Sorbet.View.Resources.Definitions;
-using Quavilix.Sorbet.View.Resources.Extensions;
-using Quavilix.Sorbet.View.Resources.Tagging;
-using Quavilix.Sorbet.View.Utilities;
 using Quavilix.Sorbet.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -45,9 +39,9 @@ namespace Quavilix.Sorbet.View
 
                 ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformDone, ToolbarItemOrder.Primary);
 
-                // In this viewing mode only refresh and done are added; home and log-off are left
-                // out.
-                if (viewModel.EventMode != EventMode.JamboreeCareTopicsViewer)
+                // When the documents are pushed over another page (Post) only refresh and done are
+                // added; home and log-off are left out.
+                if (viewModel.EventMode != EventMode.Post)
                 {
                     if (viewModel.CanExecuteHome)
                     {

@@ -18,11 +18,12 @@ namespace Quavilix.Sorbet.View
 			// item.
 			ToolbarItems.Clear();
 
-			// Modes other than Offline and Online leave the toolbar empty.
+			// Only the modes in which the forms are the main page (Pre, PostSave) get the log-off
+			// item; pushed forms leave the toolbar empty.
 			switch (viewModel.EventMode)
 			{
-				case EventMode.Offline:
-				case EventMode.Online:
+				case EventMode.Pre:
+				case EventMode.PostSave:
 
 					ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformLogOff, ToolbarItemOrder.Primary);
 					break;

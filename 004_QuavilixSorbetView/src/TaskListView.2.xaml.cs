@@ -1,4 +1,3 @@
-using Quavilix.Sorbet.Common;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.View.Controls.DataTemplates;
 using Quavilix.Sorbet.View.Interfaces;
@@ -10,6 +9,14 @@ namespace Quavilix.Sorbet.View
 {
     public partial class TaskListView : TidyTabbedPage, IToolbarPopulator
     {
+        private StackLayout PlatformToolbar;
+        private ListView PatrolShiftList;
+        private PinEntry PinDigit1;
+        private PinEntry PinDigit2;
+        private PinEntry PinDigit3;
+        private PinEntry PinDigit4;
+        private PinEntry PinDigit5;
+
         #region Methods
 
         /// <summary>
@@ -54,7 +61,7 @@ namespace Quavilix.Sorbet.View
             resources.Add(nameof(TaskListDataTemplateSelector), bindingDataTemplateSelector);
 
             Style = (Style) resource("TabbedPageStyle");
-            SetBinding(Page.IsBusyProperty, "IsUploading");
+            this.SetBinding(Page.IsBusyProperty, "IsUploading");
 
             var tasksPage = new ContentPage();
             tasksPage.SetBinding(TitleProperty, "TasksTitle");

@@ -38,8 +38,8 @@ namespace Quavilix.Sorbet.View
             switch (Device.RuntimePlatform)
             {
                 case Device.iOS:
-                case Device.Windows:
-                case Device.WinPhone:
+                case "Windows":
+                case "WinPhone":
                 case Device.UWP:
                     AttachPropertyChanged();
                     break;
@@ -74,7 +74,7 @@ namespace Quavilix.Sorbet.View
                 if (_addTaskTypeViewModel == null)
                 {
                     var taskTypeViewModel = BindingContext as TaskTypeEditViewModel;
-                    var addTaskType = ViewModelLocator.Current.AggregateService.ModelService.CreateTaskType(Constants.AddTaskTypeXmlId, DesignerMode.Edit, taskTypeViewModel.XmlId);
+                    var addTaskType = ViewModelLocator.Current.AggregateService.ModelService.CreateTaskType(Constants.AddTaskTypeXmlId, DesignerMode.Add, taskTypeViewModel.XmlId);
                     _addTaskTypeViewModel = new TaskTypeEditViewModel(addTaskType, ViewModelLocator.Current.AggregateService, null);
 
                     // A freshly created palette has no current step. It shows its first step, and
@@ -264,9 +264,9 @@ namespace Quavilix.Sorbet.View
             {
                 switch (Device.RuntimePlatform)
                 {
-                    case Device.WinPhone:
+                    case "WinPhone":
                         return 0;
-                    case Device.Windows:
+                    case "Windows":
                     case Device.UWP:
                         return int.MaxValue;
                 }
@@ -311,15 +311,15 @@ namespace Quavilix.Sorbet.View
 
                     if (viewModel.AllowSmartFormDesigner)
                     {
-                        // Front-end users get the reorder and report toggles. Back-end users get
+                        // Basic users get the reorder and report toggles. Advanced users get
                         // Edit instead.
                         switch (viewModel.SmartFormDesignerUserType)
                         {
-                            case SmartFormDesignerUserType.FrontEnd:
+                            case SmartFormDesignerUserType.Basic:
                                 ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformToggleCanReorder, ToolbarItemOrder.Secondary);
                                 ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformToggleCanShowInReports, ToolbarItemOrder.Secondary);
                                 break;
-                            case SmartFormDesignerUserType.BackEnd:
+                            case SmartFormDesignerUserType.Advanced:
                                 ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformEdit, ToolbarItemOrder.Secondary);
                                 break;
                         }
@@ -342,8 +342,8 @@ namespace Quavilix.Sorbet.View
             {
                 switch (Device.RuntimePlatform)
                 {
-                    case Device.WinPhone:
-                    case Device.Windows:
+                    case "WinPhone":
+                    case "Windows":
                         ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformDeviceInfo, ToolbarItemOrder.Primary);
                         break;
                 }
@@ -595,7 +595,7 @@ namespace Quavilix.Sorbet.View
             {
                 case ListViewType.Standard:
                     return CreateVisualElementView<ListBoxVisualElementStandardView, ListBoxVisualElementEditView>(visualElementEditViewModel);
-                case ListViewType.MultiSelectInline:
+                case ListViewType.MultiSelect:
                     return CreateVisualElementView<ListBoxVisualElementMultiSelectInlineEditView, ListBoxVisualElementEditView>(visualElementEditViewModel);
                 case ListViewType.MultiSelectFlow:
                     return CreateVisualElementView<ListBoxVisualElementMultiSelectFlowView, ListBoxVisualElementEditView>(visualElementEditViewModel);

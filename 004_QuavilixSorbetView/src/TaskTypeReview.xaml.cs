@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Acr.UserDialogs;
-using Quavilix.Sorbet.ServiceProxy;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.View.Interfaces;
 using Quavilix.Sorbet.ViewModel;

@@ -6,9 +6,6 @@ using GalaSoft.MvvmLight.Views;
 using Quavilix.Sorbet.Service.Interfaces;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.ViewModel;
-using Quavilix.Sorbet.Resources;
-using Quavilix.Sorbet.View.Controls.DefaultValueConverter;
-using Quavilix.Sorbet.Service.Entity;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
@@ -33,8 +30,8 @@ namespace Quavilix.Sorbet.View {
             // instead.
             switch (Device.RuntimePlatform) {
                 case Device.iOS:
-                case Device.Windows:
-                case Device.WinPhone:
+                case "Windows":
+                case "WinPhone":
                 case Device.UWP:
                     AttachPropertyChanged();
                     break;
@@ -68,7 +65,7 @@ namespace Quavilix.Sorbet.View {
                     viewModel.IsBusy = true;
 
                     // delay it for a very short time to allow IsBusy popup to appear
-                    ViewModelLocator.Current.AggregateService.DelayedActionService.ProcessDelayedAction(time: TimeSpan.FromMilliseconds(1), action: () => {
+                    ViewModelLocator.Current.AggregateService.DelayedActionService.ProcessDelayedAction(TimeSpan.FromMilliseconds(1), () => {
                         visualElementStackLayout.Children.Clear();
                         using(new StopwatchWrapper("PopulateTaskTypeView")) {
                             PopulateVisualElementsStackLayout(visualElementStackLayout, taskTypeViewModel);
@@ -106,9 +103,9 @@ namespace Quavilix.Sorbet.View {
         public int VisualElementsMaximum {
             get {
                 switch (Device.RuntimePlatform) {
-                    case Device.WinPhone:
+                    case "WinPhone":
                         return 0;
-                    case Device.Windows:
+                    case "Windows":
                         return int.MaxValue;
                     default: {
                         return 5;
@@ -135,8 +132,8 @@ namespace Quavilix.Sorbet.View {
                     ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformPause, ToolbarItemOrder.Secondary);
                 }
             } else {
-                if (Device.RuntimePlatform == Device.WinPhone ||
-                    Device.RuntimePlatform == Device.Windows) {
+                if (Device.RuntimePlatform == "WinPhone" ||
+                    Device.RuntimePlatform == "Windows") {
                     ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformDeviceInfo, ToolbarItemOrder.Primary);
                 }
             }
@@ -372,8 +369,8 @@ namespace Quavilix.Sorbet.View {
                     // No reason to update nav bar here, we do it in the below three properties
                     break;
                 case nameof(TaskTypeViewModel.CanEdit):
-                case nameof(TaskTypeViewModel.CanChain):
-                case nameof(TaskTypeViewModel.CanBind):
+                case nameof(TaskTypeEditViewModel.CanChain):
+                case nameof(TaskTypeEditViewModel.CanBind):
                     this.PopulateToolbar(BindingContext as TaskTypeViewModel);
                     this.FixToolBarItemsNotAppearingOnAndroid();
                     break;

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight;
 using Quavilix.Sorbet.View.Controls;
 using Quavilix.Sorbet.View.Interfaces;
 using Quavilix.Sorbet.ViewModel;
-using Quavilix.Sorbet.ViewModel.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -111,7 +110,7 @@ namespace Quavilix.Sorbet.View
             {
                 // The user item shows LogonName, so a change rebuilds the toolbar on the platforms
                 // that display it.
-                case nameof(ViewModelLocator.Current.IncidentViewModel.LogonName):
+                case nameof(WorkloadOptionsViewModel.LogonName):
                     switch (Device.OS)
                     {
                         case TargetPlatform.Android:

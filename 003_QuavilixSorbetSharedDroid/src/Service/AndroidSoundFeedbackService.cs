@@ -20,7 +20,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 			_rawLookup = new Dictionary<NotificationType, int>
 			{
 				{ NotificationType.Success, Resource.Raw.Success },
-				{ NotificationType.Failure, Resource.Raw.Error }
+				{ NotificationType.Error, Resource.Raw.Error }
 			};
 		}
 

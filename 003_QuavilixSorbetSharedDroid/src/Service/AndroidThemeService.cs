@@ -13,7 +13,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         {
             try
             {
-                // Devices below API level 8 skip the night-mode check and always get Theme.Normal.
+                // Devices below API level 8 skip the night-mode check and always get Theme.Light.
                 if ((int)VERSION.SdkInt >= 8)
                 {
                     var uiMode = CrossCurrentActivity.Current.AppContext.Resources.Configuration.UiMode &
@@ -22,17 +22,17 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                     switch (uiMode)
                     {
                         case UiMode.NightNo:
-                            return Theme.Normal;
+                            return Theme.Light;
                         case UiMode.NightYes:
                             return Theme.Dark;
                         default:
                             // Any other night value, such as undefined, throws here and is caught
-                            // below, so it ends as Theme.Normal.
+                            // below, so it ends as Theme.Light.
                             throw new NotSupportedException($"UiMode {uiMode} not supported");
                     }
                 }
 
-                return Theme.Normal;
+                return Theme.Light;
             }
             catch (Exception ex)
             {
@@ -40,7 +40,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
             }
 
             // Reached only after an exception, so failures never reach the caller.
-            return Theme.Normal;
+            return Theme.Light;
         }
     }
 }

@@ -60,9 +60,9 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
             if (file == null)
             {
                 _analyticsService.TagWarning(new Exception("AndroidVideoGalleryService : File Null"), nameof(PerformPickVideo));
-                // A null file means the user left the picker, so it reports Cancelled rather than
+                // A null file means the user left the picker, so it reports VideoNull rather than
                 // Failure.
-                return VideoGalleryServiceResult.Cancelled;
+                return VideoGalleryServiceResult.VideoNull;
             }
 
             try

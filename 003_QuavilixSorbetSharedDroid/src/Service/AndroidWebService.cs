@@ -126,13 +126,13 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         public async Task<Response> RequestTasking(
             Logon logon,
             Guid? rosterXmlId = null,
-            ActionToPerformType actionToPerform = ActionToPerformType.ExecuteTasking)
+            ActionToPerformType actionToPerform = ActionToPerformType.OpenScanning)
         {
             try
             {
                 SetUrl();
                 // Only this call adds the roster id and action to perform to the options. With no
-                // roster id given, the default action ExecuteTasking is still sent.
+                // roster id given, the default action OpenScanning is still sent.
                 var optionsXml = GetOptionsXml()
                     .WithRequestTaskingExtras(rosterXmlId, actionToPerform);
 

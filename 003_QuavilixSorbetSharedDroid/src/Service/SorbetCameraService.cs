@@ -33,11 +33,11 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 if (!CrossMedia.Current.IsCameraAvailable ||!CrossMedia.Current.IsTakePhotoSupported)
                 {
                     _analyticsService.TagWarning(new Exception("SorbetCameraService : Camera Not Available"), "TakePhoto", null);
-                    return CameraServiceResult.CameraRetrievalError;
+                    return CameraServiceResult.Failure;
                 }
 
                 // Storage is requested only after camera permission is granted. Either denial
-                // gives CameraRetrievalError, the same result as a hardware or exception failure.
+                // gives Failure, the same result as a hardware or exception failure.
                 var cameraPermIsGranted = await ((IPermissionRequester)_permissionRequester).RequestCameraPermission().ConfigureAwait(true);
                 if (cameraPermIsGranted)
                 {
@@ -45,12 +45,12 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                     if (storagePermGranted)
                         return await PerformTakePhoto().ConfigureAwait(true);
                 }
-                return CameraServiceResult.CameraRetrievalError;
+                return CameraServiceResult.Failure;
             }
             catch (Exception ex)
             {
                 ex.Tag("TakePhoto");
-                return CameraServiceResult.CameraRetrievalError;
+                return CameraServiceResult.Failure;
             }
         }
 
@@ -64,11 +64,11 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 PhotoSize = PhotoSize.Small
             });
 
-            // A null file means no photo came back. Unlike video, this is reported as Cancelled.
+            // A null file means no photo came back. Unlike video, this is reported as PhotoNull.
             if (file == null)
             {
                 _analyticsService.TagWarning(new Exception("SorbetCameraService : File Null"), "PerformTakePhoto", null);
-                return CameraServiceResult.Cancelled;
+                return CameraServiceResult.PhotoNull;
             }
 
             try
@@ -86,7 +86,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 // Cleared so a photo from an earlier successful capture is not read after a
                 // failure.
                 PhotoAsBase64String = string.Empty;
-                return CameraServiceResult.CameraRetrievalError;
+                return CameraServiceResult.Failure;
             }
             finally
             {
@@ -139,7 +139,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 if (!CrossMedia.Current.IsCameraAvailable ||!CrossMedia.Current.IsTakeVideoSupported)
                 {
                     _analyticsService.TagWarning(new Exception("SorbetCameraService : Camera Not Available"), "TakeVideo", null);
-                    return CameraServiceResult.CameraRetrievalError;
+                    return CameraServiceResult.Failure;
                 }
 
                 var cameraPermIsGranted = await ((IPermissionRequester)_permissionRequester).RequestCameraPermission().ConfigureAwait(true);
@@ -150,12 +150,12 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                         return await PerformTakeVideo().ConfigureAwait(true);
                 }
 
-                return CameraServiceResult.CameraRetrievalError;
+                return CameraServiceResult.Failure;
             }
             catch (Exception ex)
             {
                 ex.Tag("TakeVideo");
-                return CameraServiceResult.CameraRetrievalError;
+                return CameraServiceResult.Failure;
             }
         }
 
@@ -174,9 +174,8 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
             if (file == null)
             {
                 _analyticsService.TagWarning(new Exception("SorbetCameraService : File Null"), "PerformTakeVideo", null);
-                // Unlike a photo, a null video is reported as CameraRetrievalError rather than
-                // Cancelled.
-                return CameraServiceResult.CameraRetrievalError;
+                // Unlike a photo, a null video is reported as Failure rather than PhotoNull.
+                return CameraServiceResult.Failure;
             }
 
             try
@@ -193,7 +192,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 ex.Tag("PerformTakeVideo");
                 VideoAsBase64String = string.Empty;
                 VideoPath = string.Empty;
-                return CameraServiceResult.CameraRetrievalError;
+                return CameraServiceResult.Failure;
             }
         }
     }

@@ -1,4 +1,3 @@
-using Quavilix.Sorbet.View.VisualElements;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using Quavilix.Sorbet.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

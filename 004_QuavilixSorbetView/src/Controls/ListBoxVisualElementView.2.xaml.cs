@@ -14,16 +14,16 @@ namespace Quavilix.Sorbet.View.Controls
         /// </summary>
         private void InitializeComponent()
         {
-            this.SetBinding(Frame.BackgroundColorProperty, new Binding(nameof(ListBoxItemViewModel.IsValidWithoutWarning), BindingMode.Default, (IValueConverter)Application.Current.Resources["BooleanToColorConverter"], Application.Current.Resources["ErrorBackgroundColor"]));
+            this.SetBinding(Frame.BackgroundColorProperty, new Binding(nameof(VisualElementViewModel.IsValidWithoutWarning), BindingMode.Default, (IValueConverter)Application.Current.Resources["BooleanToColorConverter"], Application.Current.Resources["ErrorBackgroundColor"]));
             this.Padding = new Thickness(2);
-            this.SetBinding(Frame.IsVisibleProperty, nameof(ListBoxItemViewModel.CanShow));
+            this.SetBinding(Frame.IsVisibleProperty, nameof(VisualElementViewModel.CanShow));
 
             Frame border = new Frame();
             border.Padding = new Thickness(1);
             border.BackgroundColor = Color.White;
 
             StackLayout mainLayout = new StackLayout();
-            mainLayout.SetBinding(Frame.IsVisibleProperty, nameof(ListBoxItemViewModel.CanShow));
+            mainLayout.SetBinding(Frame.IsVisibleProperty, nameof(VisualElementViewModel.CanShow));
             mainLayout.BackgroundColor = (Color)Application.Current.Resources["BackgroundColor"];
 
             StackLayout linearLayout = new StackLayout();
@@ -35,19 +35,19 @@ namespace Quavilix.Sorbet.View.Controls
             StackLayout linearLayoutTitleSmallGrey = new StackLayout();
 
             Label labelTitleSmallGrey = new Label();
-            labelTitleSmallGrey.SetBinding(Label.TextProperty, nameof(ListBoxItemViewModel.Title));
+            labelTitleSmallGrey.SetBinding(Label.TextProperty, nameof(VisualElementViewModel.Title));
             labelTitleSmallGrey.Font = Fonts.MediumFont;
-            labelTitleSmallGrey.SetBinding(Label.IsVisibleProperty, nameof(ListBoxItemViewModel.Title), BindingMode.Default, (IValueConverter)Application.Current.Resources["PopulatedStringToBooleanConverter"]);
+            labelTitleSmallGrey.SetBinding(Label.IsVisibleProperty, nameof(VisualElementViewModel.Title), BindingMode.Default, (IValueConverter)Application.Current.Resources["PopulatedStringToBooleanConverter"]);
             labelTitleSmallGrey.FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold");
 
-            labelTitleSmallGrey.SetBinding(Label.TextColorProperty, new Binding(nameof(ListBoxItemViewModel.Title), BindingMode.Default, (IValueConverter)Application.Current.Resources["PopulatedStringToColorConverter"], Color.Red));
+            labelTitleSmallGrey.SetBinding(Label.TextColorProperty, new Binding(nameof(VisualElementViewModel.Title), BindingMode.Default, (IValueConverter)Application.Current.Resources["PopulatedStringToColorConverter"], Color.Red));
 
             linearLayoutTitleSmallGrey.Children.Add(labelTitleSmallGrey);
 
             Label labelPromptSmallGrey = new Label();
-            labelPromptSmallGrey.SetBinding(Label.TextProperty, nameof(ListBoxItemViewModel.Prompt));
+            labelPromptSmallGrey.SetBinding(Label.TextProperty, nameof(VisualElementViewModel.Prompt));
             labelPromptSmallGrey.Font = Fonts.SmallFont;
-            labelPromptSmallGrey.SetBinding(Label.IsVisibleProperty, nameof(ListBoxItemViewModel.Prompt), BindingMode.Default, (IValueConverter)Application.Current.Resources["PopulatedStringToBooleanConverter"]);
+            labelPromptSmallGrey.SetBinding(Label.IsVisibleProperty, nameof(VisualElementViewModel.Prompt), BindingMode.Default, (IValueConverter)Application.Current.Resources["PopulatedStringToBooleanConverter"]);
             labelPromptSmallGrey.FontAttributes = (FontAttributes)new FontAttributesConverter().ConvertFromInvariantString("Bold");
 
             linearLayoutTitleSmallGrey.Children.Add(labelPromptSmallGrey);
@@ -57,14 +57,14 @@ namespace Quavilix.Sorbet.View.Controls
             StackLayout listLayout = new StackLayout();
 
             SorbetListView listBoxList = new SorbetListView();
-            listBoxList.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            listBoxList.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             listBoxList.VerticalOptions = LayoutOptions.Start;
             listBoxList.HorizontalOptions = LayoutOptions.FillAndExpand;
             listBoxList.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
-            listBoxList.SetBinding(SorbetListView.ItemClickCommandProperty, nameof(ListBoxItemViewModel.PerformItemTapped));
+            listBoxList.SetBinding(SorbetListView.ItemClickCommandProperty, nameof(VisualElementViewModel.PerformItemTapped));
 
             listBoxList.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ListViewType", BindingMode.Default, (IValueConverter)Application.Current.Resources["ListViewTypeToBooleanConverter"], ListViewType.ListBoxList));
-            listBoxList.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(ListBoxItemViewModel.SelectedValuePair), BindingMode.TwoWay);
+            listBoxList.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(VisualElementViewModel.SelectedValuePair), BindingMode.TwoWay);
 
             listBoxList.ItemTemplate = new DataTemplate(() =>
                 {
@@ -81,7 +81,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Label fsNameSpace = new Label();
 
                     fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Text));
+                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
                     nameGrid.Children.Add(fsNameSpace, 0, 0);
                     control.Content = nameGrid;
 
@@ -90,11 +90,11 @@ namespace Quavilix.Sorbet.View.Controls
             listLayout.Children.Add(listBoxList);
 
             SorbetListView listBoxListView = new SorbetListView();
-            listBoxListView.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            listBoxListView.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             listBoxListView.VerticalOptions = LayoutOptions.Start;
             listBoxListView.HorizontalOptions = LayoutOptions.FillAndExpand;
             listBoxListView.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
-            listBoxListView.SetBinding(SorbetListView.ItemClickCommandProperty, nameof(ListBoxItemViewModel.PerformItemTapped));
+            listBoxListView.SetBinding(SorbetListView.ItemClickCommandProperty, nameof(VisualElementViewModel.PerformItemTapped));
             listBoxListView.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ListViewType", BindingMode.Default, (IValueConverter)Application.Current.Resources["ListViewTypeToBooleanConverter"], ListViewType.ListBoxListView));
             listBoxListView.ItemTemplate = new DataTemplate(() =>
                 {
@@ -111,7 +111,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Label fsNameSpace = new Label();
 
                     fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Text));
+                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
                     nameGrid.Children.Add(fsNameSpace, 0, 0);
                     control.Content = nameGrid;
                     return new ViewCell { View = control };
@@ -129,7 +129,7 @@ namespace Quavilix.Sorbet.View.Controls
             flowListViewList.SetBinding(FlowListView.FlowColumnCountProperty, "ListBoxVisualElementListViewColumnCount");
             flowListViewList.SeparatorVisibility = SeparatorVisibility.None;
             flowListViewList.HasUnevenRows = true;
-            flowListViewList.SetBinding(FlowListView.FlowItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            flowListViewList.SetBinding(FlowListView.FlowItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             flowListViewList.VerticalOptions = LayoutOptions.Start;
             flowListViewList.HorizontalOptions = LayoutOptions.FillAndExpand;
             flowListViewList.SetBinding(Xamarin.Forms.VisualElement.HeightRequestProperty, "ListBoxVisualElementListViewHeight");
@@ -156,7 +156,7 @@ namespace Quavilix.Sorbet.View.Controls
             listLayout.Children.Add(flowListViewList);
 
             ListView listBoxListViewWithLeftColumn = new ListView();
-            listBoxListViewWithLeftColumn.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            listBoxListViewWithLeftColumn.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             listBoxListViewWithLeftColumn.VerticalOptions = LayoutOptions.Start;
             listBoxListViewWithLeftColumn.HorizontalOptions = LayoutOptions.FillAndExpand;
             listBoxListViewWithLeftColumn.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
@@ -181,7 +181,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Label fsNameSpace = new Label();
 
                     fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Text));
+                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
                     nameGrid.Children.Add(fsNameSpace, 0, 0);
                     control.Content = nameGrid;
 
@@ -190,7 +190,7 @@ namespace Quavilix.Sorbet.View.Controls
             listLayout.Children.Add(listBoxListViewWithLeftColumn);
 
             ListView listBoxListViewWithBigLeftColumn = new ListView();
-            listBoxListViewWithBigLeftColumn.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            listBoxListViewWithBigLeftColumn.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             listBoxListViewWithBigLeftColumn.VerticalOptions = LayoutOptions.Start;
             listBoxListViewWithBigLeftColumn.HorizontalOptions = LayoutOptions.FillAndExpand;
             listBoxListViewWithBigLeftColumn.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
@@ -211,7 +211,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Label fsNameSpace = new Label();
 
                     fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Text));
+                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
                     nameGrid.Children.Add(fsNameSpace, 0, 0);
                     control.Content = nameGrid;
 
@@ -220,13 +220,13 @@ namespace Quavilix.Sorbet.View.Controls
             listLayout.Children.Add(listBoxListViewWithBigLeftColumn);
 
             SorbetListView secondaryListBoxList = new SorbetListView();
-            secondaryListBoxList.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            secondaryListBoxList.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             secondaryListBoxList.VerticalOptions = LayoutOptions.Start;
             secondaryListBoxList.HorizontalOptions = LayoutOptions.FillAndExpand;
             secondaryListBoxList.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
-            secondaryListBoxList.SetBinding(SorbetListView.ItemClickCommandProperty, nameof(ListBoxItemViewModel.PerformItemTapped));
+            secondaryListBoxList.SetBinding(SorbetListView.ItemClickCommandProperty, nameof(VisualElementViewModel.PerformItemTapped));
             secondaryListBoxList.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ListViewType", BindingMode.Default, (IValueConverter)Application.Current.Resources["ListViewTypeToBooleanConverter"], ListViewType.SecondaryListBoxList));
-            secondaryListBoxList.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(ListBoxItemViewModel.SelectedValuePair), BindingMode.TwoWay);
+            secondaryListBoxList.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(VisualElementViewModel.SelectedValuePair), BindingMode.TwoWay);
             secondaryListBoxList.ItemTemplate = new DataTemplate(() =>
                 {
                     ContentView control = new ContentView();
@@ -242,7 +242,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Label fsNameSpace = new Label();
 
                     fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Text));
+                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
                     nameGrid.Children.Add(fsNameSpace, 0, 0);
                     control.Content = nameGrid;
 
@@ -251,12 +251,12 @@ namespace Quavilix.Sorbet.View.Controls
             listLayout.Children.Add(secondaryListBoxList);
 
             DragDropListView dragDropListBoxList = new DragDropListView();
-            dragDropListBoxList.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(ListBoxItemViewModel.ValuePairs));
+            dragDropListBoxList.SetBinding(Xamarin.Forms.ItemsView<Cell>.ItemsSourceProperty, nameof(VisualElementViewModel.ValuePairs));
             dragDropListBoxList.VerticalOptions = LayoutOptions.Start;
             dragDropListBoxList.HorizontalOptions = LayoutOptions.FillAndExpand;
             dragDropListBoxList.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
             dragDropListBoxList.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ListViewType", BindingMode.Default, (IValueConverter)Application.Current.Resources["ListViewTypeToBooleanConverter"], ListViewType.DragDropListView));
-            dragDropListBoxList.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(ListBoxItemViewModel.SelectedValuePair), BindingMode.TwoWay);
+            dragDropListBoxList.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(VisualElementViewModel.SelectedValuePair), BindingMode.TwoWay);
             dragDropListBoxList.ItemTemplate = new DataTemplate(() =>
                 {
                     ContentView control = new ContentView();
@@ -272,7 +272,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Label fsNameSpace = new Label();
 
                     fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Text));
+                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
                     nameGrid.Children.Add(fsNameSpace, 0, 0);
                     control.Content = nameGrid;
 

@@ -1,12 +1,10 @@
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.ViewModel;
-using Quavilix.Sorbet.ViewModel.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Quavilix.Sorbet.Service;
 
 namespace Quavilix.Sorbet.View.Controls {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class ListBoxVisualElementView : Frame {
 
 		private DataTemplate CreateItemTemplate ()

@@ -7,7 +7,7 @@ namespace Quavilix.Sorbet.View.Controls
     /// This view draws nothing itself. Its IsVisible only shows or hides the shared UserDialogs
     /// loading popup.
     /// </summary>
-    public class LoadingDialog : View
+    public class LoadingDialog : Xamarin.Forms.View
     {
         // Using a BindableProperty as the backing store for IsVisible. This enables animation, styling, binding, etc...
         public static readonly BindableProperty IsVisibleProperty =

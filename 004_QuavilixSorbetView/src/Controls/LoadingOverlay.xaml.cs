@@ -17,12 +17,12 @@ namespace Quavilix.Sorbet.View.Controls
             // The label binds to this control's own Text rather than the inherited page binding
             // context.
             LoadingOverlayLabel.BindingContext = this;
-            LoadingOverlayLabel.SetBinding(Label.TextProperty, label => Text);
+            LoadingOverlayLabel.SetBinding(Label.TextProperty, nameof(Text));
 
             // Binding IsRunning to IsVisible means the spinner animates only while the overlay is
             // shown.
             LoadingOverlayActivityIndicator.BindingContext = this;
-            LoadingOverlayActivityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, activityIndicator => IsVisible);
+            LoadingOverlayActivityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, nameof(IsVisible));
         }
 
         public string Text

@@ -34,12 +34,12 @@ namespace Quavilix.Sorbet.View.Controls
             if (entry != null && 
                 !string.IsNullOrEmpty(entry.EntryText) &&
                 entry.EntryText.Length > 0 &&
-                entry.ScanSource == ScanSource.Scanner)
+                entry.ScanSource == ScanSource.Scanned)
             {
                 entry.SendCompleted();
                 // Resetting the source means each scan submits once. Later text changes do not
-                // send again until ScanSource is Scanner once more.
-                entry.ScanSource = ScanSource.None;
+                // send again until ScanSource is Scanned once more.
+                entry.ScanSource = ScanSource.NotSet;
             }
         }
 

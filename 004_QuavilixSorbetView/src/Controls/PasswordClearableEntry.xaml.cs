@@ -42,7 +42,7 @@ namespace Quavilix.Sorbet.View.Controls
                     Completed(this, new EventArgs());
                 }
 
-                if (Device.RuntimePlatform == Device.WinPhone)
+                if (Device.RuntimePlatform == "WinPhone")
                 {
                     TextBoxEntry.IsEnabled = false;
                     TextBoxEntry.IsEnabled = true;

@@ -1,6 +1,5 @@
 using System;
 
-using Quavilix.Sorbet.Helper;
 
 using Xamarin.Forms;
 using System.Linq.Expressions;

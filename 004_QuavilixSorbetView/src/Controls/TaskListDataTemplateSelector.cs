@@ -45,21 +45,21 @@ namespace Quavilix.Sorbet.View.Controls
                     case CallType.CheckCall:
                         return this.CheckCallDataTemplate;
                     case CallType.Checkpoint:
-                    case CallType.TaskType:
+                    case CallType.SmartForm:
                         // Child rows never look at CanExecuteDisplayNotes; only parent rows choose
                         // a notes variant.
                         if (Task.IsChild)
                         {
-                            // A child TaskType with a real expected time gets
+                            // A child smart form with a real expected time gets
                             // ChildTaskTypeDataTemplate; with DateTime.MinValue it gets
                             // ChildUnscheduledTaskTypeDataTemplate.
                             if (Task.CallTimeExpected != DateTime.MinValue)
                             {
-                                return Task.CallType == CallType.TaskType ? this.ChildTaskTypeDataTemplate : this.ChildCheckpointDataTemplate;
+                                return Task.CallType == CallType.SmartForm ? this.ChildTaskTypeDataTemplate : this.ChildCheckpointDataTemplate;
                             }
                             else
                             {
-                                return Task.CallType == CallType.TaskType ? this.ChildUnscheduledTaskTypeDataTemplate: this.ChildUnscheduledCheckpointDataTemplate;
+                                return Task.CallType == CallType.SmartForm ? this.ChildUnscheduledTaskTypeDataTemplate: this.ChildUnscheduledCheckpointDataTemplate;
                             }                          
                         }
                         else

@@ -10,7 +10,7 @@ namespace Quavilix.Sorbet.View.Controls
         /// Defaults to true and binds two-way, so changes made on the label flow back to the
         /// source.
         /// </summary>
-        public static readonly Xamarin.Forms.BindableProperty AllowToolTipProperty = Xamarin.Forms.BindableProperty.Create("AllowToolTip", typeof(bool), typeof(EditableLabel), true, Xamarin.Forms.BindingMode.TwoWay);
+        public static readonly Xamarin.Forms.BindableProperty AllowToolTipProperty = Xamarin.Forms.BindableProperty.Create("AllowToolTip", typeof(bool), typeof(ToolTipLabel), true, Xamarin.Forms.BindingMode.TwoWay);
 
         public string ToolTipText
         {

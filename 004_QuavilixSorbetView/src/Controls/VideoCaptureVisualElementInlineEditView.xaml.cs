@@ -1,10 +1,7 @@
 using System.Runtime.CompilerServices;
-using Quavilix.Sorbet.Elements.Models;
-using Quavilix.Sorbet.View.Views;
 using Quavilix.Sorbet.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Quavilix.Sorbet.View.Helpers;
 
 namespace Quavilix.Sorbet.View.Controls
 {

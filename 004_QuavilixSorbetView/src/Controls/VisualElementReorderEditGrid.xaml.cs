@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Quavilix.Sorbet.Model.Controls;
 
 namespace Quavilix.Sorbet.View.Controls
 {

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Command;
-using Quavilix.Sorbet.View.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Model;
-using Quavilix.Sorbet.Service.Data;
 using Acr.UserDialogs;
 
 namespace Quavilix.Sorbet.View.Controls

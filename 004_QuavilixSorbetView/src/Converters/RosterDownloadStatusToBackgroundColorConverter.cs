@@ -17,11 +17,11 @@ namespace Quavilix.Sorbet.View.Converters
         {
             RosterDownloadStatus rosterDownloadStatus;
 
-            // Parsing ignores case, so "complete" matches. A null value throws here because
+            // Parsing ignores case, so "new" matches. A null value throws here because
             // nothing catches it.
             if(Enum.TryParse(value.ToString(), true, out rosterDownloadStatus))
             {
-                if(rosterDownloadStatus == RosterDownloadStatus.Complete)
+                if(rosterDownloadStatus == RosterDownloadStatus.New)
                 {
                     // Needs "QuavilixGreenColor" in the application resources, otherwise the lookup
                     // throws.

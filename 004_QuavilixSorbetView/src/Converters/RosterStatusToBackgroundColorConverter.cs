@@ -20,7 +20,7 @@ namespace Quavilix.Sorbet.View.Converters
             // Parsing ignores case. A null value throws because nothing catches it.
             if(Enum.TryParse(value.ToString(), true, out rosterStatus))
             {
-                if(rosterStatus == RosterStatus.Complete)
+                if(rosterStatus == RosterStatus.Completed)
                 {
                     return Application.Current.Resources["QuavilixGreenColor"];
                 }

@@ -21,7 +21,7 @@ namespace Quavilix.Sorbet.View.Converters
             // colour.
             if(Enum.TryParse(value.ToString(), true, out rosterStatus))
             {
-                if(rosterStatus == RosterStatus.Complete)
+                if(rosterStatus == RosterStatus.Completed)
                 {
                     // Both resource keys must exist in the application resources.
                     return Application.Current.Resources["AlternateTextColor"];

@@ -6,7 +6,7 @@ using Xamarin.Forms;
 namespace Quavilix.Sorbet.View.Converters
 {
     /// <summary>
-    /// True only for Daily rosters.
+    /// True only for IVR rosters.
     /// </summary>
     public class RosterTypeToBooleanConverter : IValueConverter
     {
@@ -16,7 +16,7 @@ namespace Quavilix.Sorbet.View.Converters
         {
             // Enum.Parse is case-sensitive and throws on null or unknown text, so the bound value
             // must be a valid RosterType.
-            return (RosterType)Enum.Parse(typeof(RosterType), value.ToString()) == RosterType.Daily;
+            return (RosterType)Enum.Parse(typeof(RosterType), value.ToString()) == RosterType.IVR;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -25,10 +25,10 @@ namespace Quavilix.Sorbet.View.Converters
 
                 if(Enum.TryParse(value.ToString(), true, out textRestriction))
                 {
-                    // NumericOnly and Number both map to the numeric keyboard. A new numeric
+                    // Integer and Decimal both map to the numeric keyboard. A new numeric
                     // restriction must be added here as well.
-                    if( textRestriction == TextRestriction.NumericOnly ||
-                        textRestriction == TextRestriction.Number)
+                    if( textRestriction == TextRestriction.Integer ||
+                        textRestriction == TextRestriction.Decimal)
                     {
                         result = Keyboard.Numeric;
                     }

@@ -12,6 +12,7 @@ namespace Quavilix.Sorbet.ViewModel
         Object,
         Notification,
         NfcResult,
-        OnResume
+        OnResume,
+        PushNotificationAlert
     }
 }

@@ -144,6 +144,10 @@ namespace Quavilix.Sorbet.ViewModel
 
         public bool IsCheckpointShiftItem => CallType == CallType.Checkpoint;
 
+        public bool IsSmartFormShiftItem => CallType == CallType.SmartForm;
+
+        public bool IsSmartDocShiftItem => CallType == CallType.SmartDoc;
+
         public bool IsShiftEndShiftItem => CallType == CallType.ShiftEnd;
 
         #endregion

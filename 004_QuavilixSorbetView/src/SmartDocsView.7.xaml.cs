@@ -4,10 +4,20 @@ namespace Quavilix.Sorbet.View
 	using Xamarin.Forms;
 	
 	
-	public partial class DOLEntryView : global::Quavilix.Sorbet.View.Controls.TidyTabbedPage
+	public partial class SmartDocsView : global::Quavilix.Sorbet.View.Controls.TidyTabbedPage, global::Quavilix.Sorbet.View.Interfaces.IToolbarPopulator
 	{
 		private sealed partial class r
 		{
+			/// <summary>
+			/// The page the rows belong to, searched for resources before the application.
+			/// </summary>
+			private readonly object[] parentValues;
+
+			internal r(SmartDocsView page)
+			{
+				parentValues = new object[] { page };
+			}
+
 			/// <summary>
 			/// Builds one list row: a 4-row by 3-column grid inside a ViewCell. Rows 0 and 1 hold
 			/// name and description, row 2 the notes editor, row 3 a one-unit divider; columns are

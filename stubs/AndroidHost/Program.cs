@@ -1,0 +1,26 @@
+// The host program's entry: starts the app (see Host), prints its first page and then acts on one
+// typed line at a time until "quit" or the end of input.
+using System;
+
+namespace Quavilix.AndroidHost
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var serverIndex = Array.IndexOf(args, "--server");
+            var host = Host.Start(serverIndex >= 0 && serverIndex + 1 < args.Length ? args[serverIndex + 1] : null);
+            Console.WriteLine(host.Execute("show"));
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                Console.WriteLine(host.Execute(line));
+                if (line.Trim() == "quit")
+                {
+                    break;
+                }
+            }
+        }
+    }
+}
