@@ -34,15 +34,19 @@ namespace Quavilix.Sorbet.View
 
 		/// <summary>
 		/// SimpleIoc returns the one instance registered for this type, unlike the view properties,
-		/// which hand out new pages.
+		/// which (all but LogonView) hand out new pages.
 		/// </summary>
 		public NavigationManager NavigationManager => SimpleIoc.Default.GetInstance<NavigationManager>();
 
+	    private LogonView _logonView;
+
 	    /// <summary>
-	    /// Every view property builds a new page on each read, so callers always get a separate
-	    /// instance and must keep the reference if they need the same page again.
+	    /// The logon page is built once and the same page is handed out on every read: the
+	    /// navigation manager attaches its events, shows it and attaches or detaches its portrait
+	    /// handler through separate reads. Every other view property builds a new page on each
+	    /// read, so callers must keep the reference if they need the same page again.
 	    /// </summary>
-	    public LogonView LogonView => new LogonView();
+	    public LogonView LogonView => _logonView ?? (_logonView = new LogonView());
 
         public TaskListView TaskListView => new TaskListView();
 

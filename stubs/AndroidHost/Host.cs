@@ -36,13 +36,15 @@ namespace Quavilix.AndroidHost
 
         /// <summary>
         /// Starts the app on its own main thread. A server URL is given to the web service as its
-        /// test and live addresses, so no call goes to an address the code names.
+        /// test and live addresses (a setting), so no call goes to an address the code names.
         /// </summary>
         public static Host Start(string serverUrl)
         {
             if (serverUrl != null)
             {
-                WebService.Test1Url = WebService.Test2Url = WebService.Live1Url = WebService.Live2Url = serverUrl;
+                // The server's SOAP service; its REST calls go to the same host.
+                var soapUrl = serverUrl.EndsWith(".asmx") ? serverUrl : serverUrl.TrimEnd('/') + "/Soap/Salsa.asmx";
+                WebService.Test1Url = WebService.Test2Url = WebService.Live1Url = WebService.Live2Url = soapUrl;
             }
 
             var ready = new ManualResetEventSlim();
@@ -62,8 +64,16 @@ namespace Quavilix.AndroidHost
                 host.Activity = new MainActivity();
                 host.Activity.PerformCreate(null);
                 host.Activity.PerformStart();
-                host.Activity.PerformResume();
             });
+            try
+            {
+                host.Run(() => host.Activity.PerformResume());
+            }
+            catch (InvalidOperationException)
+            {
+                Console.Error.WriteLine(string.Join(Environment.NewLine, AlertDialog.Showing.Select(d => d.Title + ": " + d.Message)));
+                throw;
+            }
             return host;
         }
 
@@ -238,6 +248,10 @@ namespace Quavilix.AndroidHost
             {
                 text.AppendLine($"  ToolbarItem \"{item.Text}\"");
             }
+            foreach (var dialog in AlertDialog.Showing)
+            {
+                text.AppendLine($"DIALOG \"{dialog.Title}\": {dialog.Message}");
+            }
             foreach (var alert in _alerts)
             {
                 text.AppendLine($"ALERT \"{alert.Title}\": {alert.Message} [{alert.Accept}{(alert.Cancel != null ? "|" + alert.Cancel : string.Empty)}]");
@@ -398,7 +412,13 @@ namespace Quavilix.AndroidHost
 
         private string Type(string name, string text)
         {
-            switch (Find(name))
+            var target = Find(name);
+            if (target is Element element && !(target is InputView || target is Picker || target is DatePicker))
+            {
+                // A compound control such as a clearable entry: its own entry takes the text.
+                target = Elements(element).FirstOrDefault(inner => inner is InputView) ?? target;
+            }
+            switch (target)
             {
                 case InputView input:
                     input.Text = text;

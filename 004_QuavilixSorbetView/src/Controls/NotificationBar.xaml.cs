@@ -6,13 +6,8 @@ namespace Quavilix.Sorbet.View.Controls
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("Controls\\NotificationBar.xaml")]
-    public class NotificationBar : StackLayout
+    public partial class NotificationBar : StackLayout
     {
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Image NotificationBarImage;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Label NotificationBarLabel;
         public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(NotificationBar), null, BindingMode.TwoWay, null, new BindableProperty.BindingPropertyChangedDelegate(NotificationBar.CommandPropertyChanged), null, null, null);
         public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create("CommandParameter", typeof(object), typeof(NotificationBar), null, BindingMode.TwoWay, null, new BindableProperty.BindingPropertyChangedDelegate(NotificationBar.CommandParameterPropertyChanged), null, null, null);
         public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(NotificationBar), null, BindingMode.OneWay, null, null, null, null, null);
@@ -182,14 +177,6 @@ namespace Quavilix.Sorbet.View.Controls
             catch (Exception)
             {
             }
-        }
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private void InitializeComponent()
-        {
-            Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(NotificationBar));
-            NotificationBarLabel = this.FindByName<Label>("NotificationBarLabel");
-            NotificationBarImage = this.FindByName<Image>("NotificationBarImage");
         }
 
         public ICommand Command

@@ -188,6 +188,20 @@ namespace Quavilix.Sorbet.ViewModel
     };
 
     public string DescriptionText => _absence.Description;
+
+    /// <summary>
+    /// The absences lists hold no placeholder rows, so this stays false unless set; the rows and
+    /// the absence page fade a fake one.
+    /// </summary>
+    public bool IsFake { get; set; }
+
+    /// <summary>
+    /// Tapping a row of the absences list opens that absence on the absence page.
+    /// </summary>
+    public ICommand PerformAbsenceTapped => CreateCommand(ExecuteAbsenceTapped, () => CanExecuteAbsenceTapped);
+    public bool CanExecuteAbsenceTapped => !IsFake;
+    public void ExecuteAbsenceTapped() => SendNavigationMessage(NavigationMessageType.Absence, this);
+
     public ICommand PerformToggleState => CreateCommand(ExecuteToggleState, () => CanExecuteToggleState);
     /// <summary>
     /// A completed absence cannot be toggled.

@@ -1586,6 +1586,8 @@ namespace Quavilix.Sorbet.ViewModel
             }
         }
 
+        public string PasswordPlaceholder => TermValue.PasswordPlaceholder;
+
         public string Password
         {
             get
