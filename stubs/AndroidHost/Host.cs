@@ -29,6 +29,7 @@ namespace Quavilix.AndroidHost
     {
         private readonly Handler _handler = new Handler(Looper.MainLooper);
         private readonly List<AlertArguments> _alerts = new List<AlertArguments>();
+        private Thread _mainThread;
 
         public MainActivity Activity { get; private set; }
 
@@ -57,7 +58,7 @@ namespace Quavilix.AndroidHost
             mainThread.Start();
             ready.Wait();
 
-            var host = new Host();
+            var host = new Host { _mainThread = mainThread };
             host.Run(() =>
             {
                 MessagingCenter.Subscribe<Page, AlertArguments>(host, Page.AlertSignalName, (page, alert) => host._alerts.Add(alert));
@@ -78,10 +79,15 @@ namespace Quavilix.AndroidHost
         }
 
         /// <summary>
-        /// Runs the action on the main thread and waits for it.
+        /// Runs the action on the main thread and waits for it (at once when called there).
         /// </summary>
         public T Run<T>(Func<T> action)
         {
+            if (Thread.CurrentThread == _mainThread)
+            {
+                return action();
+            }
+
             var done = new ManualResetEventSlim();
             T result = default(T);
             Exception error = null;

@@ -9,10 +9,10 @@ namespace Quavilix.Tests
 {
     /// <summary>
     /// The app as the host program starts it (MainActivity created, started and resumed on its own
-    /// main thread, headless Xamarin.Forms). The app is a process-wide singleton, so it is started
+    /// main thread, headless Xamarin.Forms), pointed at the stand-in tasking server. The app is a process-wide singleton, so it is started
     /// once and every test class of the "App" collection shares it.
     /// </summary>
-    public sealed class AppFixture
+    public sealed class AppFixture : IDisposable
     {
         public AppFixture()
         {
@@ -29,7 +29,8 @@ namespace Quavilix.Tests
                 Directory.CreateDirectory(home);
             }
 
-            Host = Host.Start(null);
+            Server = new ServerFixture();
+            Host = Host.Start(Server.SoapUrl);
             StartErrors = string.Join(Environment.NewLine, AlertDialog.Showing.Select(dialog => dialog.Title + ": " + dialog.Message));
         }
 
@@ -37,10 +38,17 @@ namespace Quavilix.Tests
 
         public Host Host { get; }
 
+        public ServerFixture Server { get; }
+
         /// <summary>
         /// What the activity's error dialog shows after the start; empty when the app started.
         /// </summary>
         public string StartErrors { get; }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+        }
     }
 
     [CollectionDefinition("App")]

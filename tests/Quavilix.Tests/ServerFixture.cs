@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -36,7 +37,7 @@ namespace Quavilix.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             });
-            _server.OutputDataReceived += (sender, args) => { };
+            _server.OutputDataReceived += (sender, args) => Log.Enqueue(args.Data);
             _server.ErrorDataReceived += (sender, args) => { };
             _server.BeginOutputReadLine();
             _server.BeginErrorReadLine();
@@ -63,6 +64,11 @@ namespace Quavilix.Tests
         public string Url { get; }
 
         public string SoapUrl => Url + "/Soap/Salsa.asmx";
+
+        /// <summary>
+        /// What the server printed, a line for each call it answered.
+        /// </summary>
+        public ConcurrentQueue<string> Log { get; } = new ConcurrentQueue<string>();
 
         public void Dispose()
         {

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Messaging;
+using Mango.Domain.Xml;
+using Quavilix.Sorbet.MangoModel;
+using Quavilix.Sorbet.Model;
+using Quavilix.Sorbet.Providers.Interfaces;
+using Quavilix.Sorbet.Service;
+using Quavilix.Sorbet.Service.Interfaces;
+using Quavilix.Sorbet.Shared.Droid.Service;
+using Quavilix.Sorbet.View;
+using Quavilix.Sorbet.ViewModel;
+using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
+
+namespace Quavilix.Tests
+{
+    /// <summary>
+    /// The jobs, each through the app as the host starts it, against the stand-in server. They
+    /// share one app, so they run in name order: each starts where the one before left it.
+    /// </summary>
+    [Collection("App")]
+    [TestCaseOrderer("Quavilix.Tests.ByNameOrderer", "Quavilix.Tests")]
+    public class AppJobTests
+    {
+        private readonly AppFixture _app;
+
+        public AppJobTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        private static IAggregateService Services => ViewModelLocator.Current.AggregateService;
+
+        private void LogOn(string password)
+        {
+            _app.Host.Execute("type AccountKeyClearableEntry DEMO");
+            _app.Host.Execute("type UsernameClearableEntry alex");
+            _app.Host.Execute("type PasswordClearableEntry " + password);
+            _app.Host.Execute("tap Logon");
+        }
+
+        [Fact]
+        public void Job01_TheAppStartsOnTheLogonPageAndRefusesAWrongPassword()
+        {
+            Assert.Equal(string.Empty, _app.StartErrors);
+            Assert.IsType<LogonView>(_app.Host.CurrentPage);
+            Assert.IsType<LogonViewModel>(_app.Host.Run(() => _app.Host.CurrentPage.BindingContext));
+
+            _app.Host.Execute("tap Logon");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.AccountKeyNotProvidedMessage)));
+
+            LogOn("wrong");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.InvalidLogonTitle)));
+            Assert.IsType<LogonView>(_app.Host.CurrentPage);
+        }
+
+        [Fact]
+        public void Job02_ALogonReachesHomeWithTheServersData()
+        {
+            LogOn("alex123");
+
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Services.ModelService.Tasking != null, 30));
+            _app.Host.Run(() =>
+            {
+                Assert.Equal("alex", Services.ModelService.Logon.Username);
+                Assert.True(Services.ModelService.Logon.Current);
+            });
+            Assert.Contains(_app.Server.Log, line => line.StartsWith("SOAP Authenticate alex: Success=true"));
+            Assert.Contains(_app.Server.Log, line => line.StartsWith("SOAP RequestTasking alex"));
+        }
+
+        [Fact]
+        public void Job03_WhatIsSavedIsReadBackAfterARestart()
+        {
+            var shiftItemXmlId = Guid.NewGuid();
+            Services.ModelService.SetShiftItems(new List<ShiftItemBase> { new ShiftItemBase { XmlId = shiftItemXmlId, CallType = CallType.CheckCall } }).Wait();
+            _app.Host.Run(() =>
+            {
+                var modelService = Services.ModelService;
+                modelService.MarkShiftItemAsComplete(modelService.ShiftItems.Single(item => item.XmlId == shiftItemXmlId));
+                modelService.Process(new PushNotification { Title = "Roster changed", Message = "Tomorrow starts at 07:00", ReceivedDateTime = DateTime.Now });
+            });
+
+            var restarted = _app.Host.Run(() => new DatabaseModelService(new SorbetSqliteDatabaseService(), new Messenger(),
+                SimpleIoc.Default.GetInstance<IEncryptionService>(), SimpleIoc.Default.GetInstance<ISecureStorageService>(),
+                SimpleIoc.Default.GetInstance<IResolver>(), SimpleIoc.Default.GetInstance<IApplicationVersionProvider>()));
+
+            _app.Host.Run(() =>
+            {
+                Assert.Equal("alex", restarted.Logon.Username);
+                Assert.True(restarted.ShiftItems.Single(item => item.XmlId == shiftItemXmlId).State.IsCompleted);
+                Assert.Contains(restarted.PushNotifications, notification => notification.Title == "Roster changed");
+            });
+        }
+
+        [Fact]
+        public void Job04_UploadSendsEachQueuedResponseOnce()
+        {
+            int queued = 0;
+            _app.Host.Run(() =>
+            {
+                var shiftItem = new ShiftItemBase { XmlId = Guid.NewGuid(), CallType = CallType.CheckCall };
+                Services.TaskingResponseService.RaiseCheckCallResponse(shiftItem, "1234");
+                queued = Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty);
+            });
+            Assert.True(queued > 0);
+            var sentBefore = _app.Server.Log.Count(line => line.StartsWith("SOAP TaskingResponse"));
+
+            _app.Host.Run(() => System.Threading.Tasks.Task.WhenAll(Services.UploadService.UploadTaskingResponses(), Services.UploadService.UploadTaskingResponses()));
+            Assert.True(_app.Host.WaitFor(() => Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty) == 0, 30));
+            _app.Host.Run(() => Services.UploadService.UploadTaskingResponses());
+            Assert.True(_app.Host.WaitFor(() => !Services.UploadService.UploadInProgress));
+
+            Assert.Equal(queued, _app.Server.Log.Count(line => line.StartsWith("SOAP TaskingResponse")) - sentBefore);
+        }
+
+        [Fact]
+        public void Job05_TheTaskListOrdersItsRowsAndActsOnTaps()
+        {
+            var now = DateTime.Now;
+            Guid patrol1 = Guid.NewGuid(), patrol2 = Guid.NewGuid(), gate = Guid.NewGuid(), lobby = Guid.NewGuid(), roof = Guid.NewGuid();
+            CheckpointShiftItem Checkpoint(Guid patrol, int identifier, int sequence, Guid checkpoint, int minutes) => new CheckpointShiftItem
+            {
+                XmlId = Guid.NewGuid(), CallType = "Checkpoint", CallSequence = sequence, CallTimeExpectedAsString = now.AddMinutes(minutes).ToString("s"),
+                PatrolXmlId = patrol, PatrolIdentifier = identifier, CheckPointXmlId = checkpoint,
+            };
+            var tasking = new Tasking
+            {
+                Patrols = new List<Patrol> { new Patrol { XmlId = patrol1, Type = Constants.PatrolTypePatrol }, new Patrol { XmlId = patrol2, Type = Constants.PatrolTypePatrol } },
+                CheckPoints = new List<CheckPoint>
+                {
+                    new CheckPoint { XmlId = gate, CheckPointCode = "HP-GATE", Name = "Main gate" },
+                    new CheckPoint { XmlId = lobby, CheckPointCode = "HP-LOBBY", Name = "Lobby" },
+                    new CheckPoint { XmlId = roof, CheckPointCode = "HP-ROOF", Name = "Roof" },
+                },
+                Customers = new List<Customer>(),
+                ShiftItems = new List<ShiftItem>
+                {
+                    Checkpoint(patrol1, 1, 1, gate, -5),
+                    Checkpoint(patrol1, 1, 2, lobby, 10),
+                    Checkpoint(patrol2, 2, 3, roof, 120),
+                    new CheckCallShiftItem { XmlId = Guid.NewGuid(), CallType = "CheckCall", CallSequence = 11, CallTimeExpectedAsString = now.AddMinutes(-2).ToString("s") },
+                    new ShiftEndShiftItem { XmlId = Guid.NewGuid(), CallType = "ShiftEnd", CallSequence = 99, CallTimeExpectedAsString = now.AddHours(8).ToString("s") },
+                },
+                UnplannedTaskTypeLists = new List<UnplannedTaskTypeList> { new UnplannedTaskTypeList() },
+            };
+
+            var taskList = ViewModelLocator.Current.TaskListViewModel;
+            _app.Host.Run(() =>
+            {
+                Services.ModelService.Tasking = tasking;
+                Services.ConfigurationService.CurrentRosterXmlId = Guid.NewGuid();
+                taskList.SendActionMessage<TaskListViewModel>(ActionMessageType.PostLogon);
+            });
+            Assert.True(_app.Host.WaitFor(() => taskList.ShiftItems.Count(row => !row.IsChild && row.IsCheckpointShiftItem) == 2));
+
+            _app.Host.Run(() =>
+            {
+                var rows = taskList.ShiftItems;
+                Assert.True(rows.First().IsCheckCallShiftItem);
+                Assert.True(rows.Last().IsShiftEndShiftItem);
+                Assert.Equal("Main gate", taskList.NextShiftItem.CheckpointName);
+                Assert.False(rows.Any(row => row.IsChild), "a patrol's checkpoints show only once it is opened");
+
+                var firstPatrol = rows.Single(row => !row.IsChild && row.IsCheckpointShiftItem && row.CheckpointName == "Main gate");
+                var secondPatrol = rows.Single(row => !row.IsChild && row.IsCheckpointShiftItem && row.CheckpointName == "Roof");
+
+                secondPatrol.PerformParentShiftItemItemTapped.Execute(null);
+                Assert.False(secondPatrol.IsChecked, "a patrol that does not hold the next item can't be selected");
+
+                firstPatrol.PerformParentShiftItemItemTapped.Execute(null);
+                Assert.True(firstPatrol.IsChecked);
+                Assert.Same(firstPatrol, taskList.CheckedShiftItem);
+                Assert.Contains(taskList.ShiftItems, row => row.IsChild && row.Parent == firstPatrol);
+                Assert.True(firstPatrol.Children.First().CanProcess(taskList.NextShiftItem.ShiftItem.XmlId));
+                Assert.False(firstPatrol.Children.Last().CanProcess(taskList.NextShiftItem.ShiftItem.XmlId));
+
+                var checkCall = rows.First();
+                Assert.True(checkCall.IsLate);
+                checkCall.PerformCheckCallItemTapped.Execute(null);
+                Assert.True(taskList.AcceptsPin);
+                Assert.Same(checkCall, taskList.CurrentCheckCallShiftItem);
+                checkCall.PinDigit1 = "1";
+                checkCall.PerformConfirm.Execute(null);
+                Assert.False(checkCall.IsCompleted, "an incomplete PIN is refused");
+                checkCall.PinDigit2 = checkCall.PinDigit3 = checkCall.PinDigit4 = checkCall.PinDigit5 = "2";
+                checkCall.PerformConfirm.Execute(null);
+                Assert.True(checkCall.IsCompleted);
+                Assert.False(taskList.AcceptsPin);
+                Assert.DoesNotContain(taskList.ShiftItems, row => row.IsCheckCallShiftItem);
+            });
+        }
+    }
+
+    /// <summary>
+    /// Runs a class's tests in the order of their names.
+    /// </summary>
+    public class ByNameOrderer : ITestCaseOrderer
+    {
+        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
+        {
+            return testCases.OrderBy(testCase => testCase.TestMethod.Method.Name);
+        }
+    }
+}
