@@ -24,7 +24,7 @@ namespace Quavilix.Tests
     /// </summary>
     [Collection("App")]
     [TestCaseOrderer("Quavilix.Tests.ByNameOrderer", "Quavilix.Tests")]
-    public class AppJobTests
+    public partial class AppJobTests
     {
         private readonly AppFixture _app;
 
