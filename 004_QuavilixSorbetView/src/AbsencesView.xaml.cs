@@ -110,6 +110,7 @@ namespace Quavilix.Sorbet.View
                 {
                     this.ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformAdd, ToolbarItemOrder.Primary);
                     this.ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformBalance, ToolbarItemOrder.Primary);
+                    this.ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformDone, ToolbarItemOrder.Primary);
                     this.PlatformToolbarPending.Populate(this.ToolbarItems);
                     // Returns so the completed branch is never checked once the pending toolbar is
                     // built.
@@ -118,7 +119,6 @@ namespace Quavilix.Sorbet.View
 
                 if (this.CurrentPage == this.CompletedAbsencesContentPage)
                 {
-                    this.ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformDone, ToolbarItemOrder.Primary);
                     this.PlatformToolbarCompleted.Populate(this.ToolbarItems);
                 }
             }

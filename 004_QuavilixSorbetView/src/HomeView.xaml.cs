@@ -20,6 +20,8 @@ namespace Quavilix.Sorbet.View
             InitializeComponent();
 
             BindingContext = ViewModelLocator.Current.HomeViewModel;
+
+            PopulateToolbar(ViewModelLocator.Current.HomeViewModel);
         }
 
         private void PopulateToolbar(HomeViewModel viewModel)

@@ -98,7 +98,7 @@ namespace TaskingServer
 
                 return operation == "PreAuthenticate"
                     ? Reply(true, null, new XElement(Vendor + "WebServiceLocation", new XAttribute("Url", baseUrl + Path)))
-                    : Reply(true, null, new XElement(Vendor + "CompatibilityCheck", new XAttribute("AppAction", Store.Text(store.Section(null, "AppAction")) ?? "Acceptable")));
+                    : Reply(true, null, new XElement(Vendor + "CompatibilityCheck", new XAttribute("AppAction", store.AppAction(Arg("accountKey")) ?? Store.Text(store.Section(null, "AppAction")) ?? "Acceptable")));
             }
 
             if (!Operations.Contains(operation))

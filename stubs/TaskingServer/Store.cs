@@ -105,7 +105,18 @@ namespace TaskingServer
 
         public bool IsAccount(string accountKey)
         {
-            return string.Equals(accountKey?.Trim(), AccountKey, StringComparison.OrdinalIgnoreCase);
+            return string.Equals(accountKey?.Trim(), AccountKey, StringComparison.OrdinalIgnoreCase) || AppAction(accountKey) != null;
+        }
+
+        /// <summary>
+        /// The compatibility check's answer for an account key: the data's AppActions name other
+        /// keys of the account whose devices are asked to update; the account's own key gets AppAction.
+        /// </summary>
+        public string AppAction(string accountKey)
+        {
+            var actions = _data["AppActions"] as JsonObject;
+            var key = actions?.Select(p => p.Key).FirstOrDefault(k => string.Equals(k, accountKey?.Trim(), StringComparison.OrdinalIgnoreCase));
+            return key != null ? Text(actions[key]) : null;
         }
 
         /// <summary>The user with this login name and password in this account, or null.</summary>

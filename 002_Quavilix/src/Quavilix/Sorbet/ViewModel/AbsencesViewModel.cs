@@ -131,8 +131,8 @@ namespace Quavilix.Sorbet.ViewModel
                 // Returns false while a post is running so the Done button disables itself, and
                 // DoneCommandImage switches to the disabled image.
                 if (DownloadInProgress) return false;
-                // only permit when one or more absence has a state;
-                return CompletedAbsences.Count(vm => vm.CanExecuteToggleState) > 0;
+                // only permit when one or more pending absence can be cancelled;
+                return PendingAbsences.Count(vm => vm.CanExecuteToggleState) > 0;
             }
         }
 
@@ -232,12 +232,12 @@ namespace Quavilix.Sorbet.ViewModel
         }
 
         /// <summary>
-        /// Only completed absences are searched, so a pending absence is never sent here whatever
-        /// its change type.
+        /// Only pending absences are searched: those are the ones the list lets the user mark for
+        /// cancelling.
         /// </summary>
         private List<Absence> GetAbsences(AbsenceChangeType absenceChangeType)
         {
-            var absences = (from vm in CompletedAbsences
+            var absences = (from vm in PendingAbsences
                 where vm.AbsenceChangeType == absenceChangeType
                 select vm.Absence).ToList();
 

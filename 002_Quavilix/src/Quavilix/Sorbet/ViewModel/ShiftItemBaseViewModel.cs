@@ -163,9 +163,13 @@ namespace Quavilix.Sorbet.ViewModel
 
         public bool IsChild { get; set; }
 
+        /// <summary>
+        /// A child counts as checked while its patrol is: a scan matches a child of the checked
+        /// patrol and then asks the child whether it is checked.
+        /// </summary>
         public bool IsChecked
         {
-            get => _isChecked;
+            get => _isChecked || (IsChild && Parent != null && Parent.IsChecked);
             set
             {
                 _isChecked = value;

@@ -1,0 +1,242 @@
+using System.Collections.Generic;
+using System.Linq;
+using Quavilix.Sorbet.MangoModel;
+using Quavilix.Sorbet.Model;
+using Quavilix.Sorbet.Service;
+using Quavilix.Sorbet.View;
+using Quavilix.Sorbet.ViewModel;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Quavilix.Tests
+{
+    /// <summary>
+    /// The patrol jobs as sam works them: workload choice, the task list, scans, a check call, a
+    /// skipped checkpoint, reminders and the shift end. Job20 logs alex off and sam on; Job21-Job24
+    /// leave sam on the task list; Job25 ends the shift and logs alex on again, on Home.
+    /// </summary>
+    public partial class AppJobTests
+    {
+        private static TaskListViewModel TaskList => ViewModelLocator.Current.TaskListViewModel;
+
+        private int PatrolServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
+
+        private void PatrolClick(string text)
+        {
+            _app.Host.Run(() =>
+            {
+                var button = PatrolElements(_app.Host.CurrentPage).OfType<Button>().First(b => b.IsVisible && b.Text == text);
+                ((IButtonController)button).SendClicked();
+            });
+        }
+
+        private static IEnumerable<Element> PatrolElements(Element element)
+        {
+            yield return element;
+            foreach (var inner in ((IElementController)element).LogicalChildren.SelectMany(PatrolElements))
+            {
+                yield return inner;
+            }
+        }
+
+        /// <summary>
+        /// Waits until the page showing is a T or lies in one (a tabbed page shows its tab).
+        /// </summary>
+        private bool PatrolOn<T>() where T : Page
+        {
+            return _app.Host.WaitFor(() =>
+            {
+                for (Element element = _app.Host.CurrentPage; element != null; element = element.Parent)
+                {
+                    if (element is T)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }, 30);
+        }
+
+        private void PatrolAnswer(string alertText, string button)
+        {
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(alertText), 30), _app.Host.Execute("show"));
+            Assert.StartsWith("answered", _app.Host.Execute("tap " + button));
+        }
+
+        private void PatrolLogOn(string username, string password)
+        {
+            _app.Host.Execute("type AccountKeyClearableEntry DEMO");
+            _app.Host.Execute("type UsernameClearableEntry " + username);
+            _app.Host.Execute("type PasswordClearableEntry " + password);
+            _app.Host.Execute("tap Logon");
+        }
+
+        // Leaves sam logged on, on the task list of the roster he picked.
+        [Fact]
+        public void Job20_SamPicksAWorkloadAndItsTasksArrive()
+        {
+            Assert.IsType<HomeView>(_app.Host.CurrentPage);
+            PatrolClick(TermValue.LogOffCommandText);
+            PatrolAnswer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+
+            PatrolLogOn("sam", "sam123");
+            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Assert.Contains("Mobile patrol (SSO)", _app.Host.Execute("show"));
+
+            // A site's tag filters the options to that site's.
+            var optionsBefore = PatrolServerLines("SOAP RequestWorkloadOptions sam");
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=RO-DOOR"));
+            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP RequestWorkloadOptions sam") > optionsBefore, 30));
+            Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Mobile patrol (SSO)")), _app.Host.Execute("show"));
+            Assert.Contains("Reception (SO)", _app.Host.Execute("show"));
+
+            var taskingBefore = PatrolServerLines("SOAP RequestTasking sam");
+            _app.Host.Execute("tap Reception (SO)");
+            PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.Equal(taskingBefore + 1, PatrolServerLines("SOAP RequestTasking sam"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), _app.Host.Execute("show"));
+        }
+
+        // Leaves sam on the task list, the Harbour Point patrol selected, the main gate scanned.
+        [Fact]
+        public void Job21_APatrolsCheckpointsAreScannedByNfc()
+        {
+            // A patrol is selected no sooner than ten seconds after the last selection.
+            var canCheck = (TaskListCanCheckService)Services.CanCheckService;
+            var pause = canCheck.LastSuccessfulCheck.AddSeconds(10.5) - System.DateTime.Now;
+            if (pause > System.TimeSpan.Zero)
+            {
+                System.Threading.Thread.Sleep(pause);
+            }
+            _app.Host.Execute("tap Main gate");
+            Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), _app.Host.Execute("show"));
+
+            var sentBefore = PatrolServerLines("SOAP TaskingResponse sam");
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Main gate"), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+            _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.IsChild && row.CheckpointName == "Main gate"));
+
+            _app.Host.Execute("tap Close");
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag == null));
+
+            // A tag of no checkpoint of the selected patrol is refused.
+            _app.Host.Execute("nfc tid=chk|cod=XX-NONE");
+            PatrolAnswer(TermValue.CheckpointNotInTaskMessage, TermValue.OkText);
+        }
+
+        // Leaves sam on the task list.
+        [Fact]
+        public void Job22_ACheckCallIsCompletedWithItsPin()
+        {
+            var sentBefore = PatrolServerLines("SOAP TaskingResponse sam");
+            _app.Host.Execute("tap " + TermValue.CheckCallText);
+            Assert.True(_app.Host.WaitFor(() => TaskList.AcceptsPin), _app.Host.Execute("show"));
+
+            // An incomplete PIN is refused; the app checks only that every digit is given.
+            _app.Host.Execute("type PinDigit1 4");
+            _app.Host.Execute("tap Confirm");
+            PatrolAnswer(TermValue.IncompletePinProvidedMessage, TermValue.OkText);
+            Assert.True(_app.Host.Run(() => TaskList.AcceptsPin));
+
+            foreach (var digit in new[] { 2, 3, 4 })
+            {
+                _app.Host.Execute($"type PinDigit{digit} {digit}");
+            }
+            _app.Host.Execute("tap Confirm");
+            Assert.True(_app.Host.WaitFor(() => !TaskList.AcceptsPin));
+            Assert.True(_app.Host.WaitFor(() => _app.Server.Log.Any(line => line != null && line.StartsWith("kept: TaskingResponse sam") && line.Contains("<CheckCallShiftItem")), 30));
+            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+        }
+
+        // Leaves sam on the task list, the car park skipped.
+        [Fact]
+        public void Job23_ACheckpointIsSkippedWithAReason()
+        {
+            // The popup's Manually Complete button waits for a ManualCompletionScan tag, which no
+            // scan makes; the row's own command opens the page.
+            var carPark = _app.Host.Run(() => TaskList.ShiftItems.Single(row => row.IsChild && row.CheckpointName == "Car park"));
+            _app.Host.Run(() => carPark.PerformManuallyCompleteShift.Execute(null));
+            Assert.True(PatrolOn<ManuallyCompleteShiftView>(), _app.Host.Execute("show"));
+
+            var sentBefore = PatrolServerLines("SOAP TaskingResponse sam");
+            Assert.StartsWith("picked", _app.Host.Execute("type SkippedReasonPicker Tag missing or damaged"));
+            _app.Host.Execute("type AdditionalInfoEditor Tag gone from the post");
+            _app.Host.Execute("tap ConfirmButton");
+
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+            Assert.True(carPark.IsCompleted);
+            _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.CheckpointName == "Car park"));
+        }
+
+        // Leaves sam on the task list, the app resumed.
+        [Fact]
+        public void Job24_OnSleepRemindersAreSetAndTheirNotificationReopensTheApp()
+        {
+            var alarmManager = _app.Host.Run(() => (Android.App.AlarmManager)_app.Host.Activity.GetSystemService(Android.Content.Context.AlarmService));
+            var notificationManager = _app.Host.Run(() => (Android.App.NotificationManager)_app.Host.Activity.GetSystemService(Android.Content.Context.NotificationService));
+
+            _app.Host.Execute("sleep");
+            Assert.Contains(alarmManager.Alarms, alarm => alarm.Operation.Intent.Component?.ClassName == typeof(Quavilix.Custard.Droid.AlarmReceiver).FullName);
+
+            Assert.Equal("alarm fired", _app.Host.Execute("alarm"));
+            Assert.True(_app.Host.WaitFor(() => notificationManager.Posted.Count > 0), string.Join(", ", alarmManager.Alarms.Select(alarm => alarm.Operation.Intent.Component?.ClassName)));
+            var posted = notificationManager.Posted.First();
+            Assert.False(string.IsNullOrEmpty(posted.Value.Title));
+
+            Assert.Equal("notification tapped", _app.Host.Execute("notification " + posted.Key));
+            Assert.True(_app.Host.WaitFor(() => notificationManager.Posted.Count == 0), _app.Host.Execute("notification"));
+            _app.Host.Execute("resume");
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+        }
+
+        // Leaves sam logged off, alex logged on, on Home.
+        [Fact]
+        public void Job25_TheShiftEndsAtTheServer()
+        {
+            var endsBefore = PatrolServerLines("SOAP ShiftEnd sam");
+            _app.Host.Execute("tap " + TermValue.ShiftEndText);
+            // The prompt is the normal, premature or in-progress one, by the time of day.
+            var prompts = new[] { TermValue.ConfirmShiftEndMessage, TermValue.ConfirmShiftEndPrematurelyMessage, TermValue.ConfirmInprogressShiftEndMessage };
+            Assert.True(_app.Host.WaitFor(() => prompts.Any(_app.Host.LastAlert.Contains), 30), _app.Host.Execute("show"));
+            Assert.StartsWith("answered", _app.Host.Execute("tap " + TermValue.OkText));
+            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP ShiftEnd sam") > endsBefore, 30), _app.Host.Execute("show"));
+            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+
+            _app.Host.Run(() => ViewModelLocator.Current.WorkloadOptionsViewModel.PerformLogOff.Execute(null));
+            PatrolAnswer(TermValue.AreYouSureLogoutMessage, TermValue.ConfirmOkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+
+            PatrolLogOn("alex", "alex123");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+        }
+        // Leaves alex on Home, nothing queued.
+        [Fact]
+        public void Job26_AnUnsentResponseSurvivesARestartAndIsSentOnce()
+        {
+            int CheckCallsKept() => _app.Server.Log.Count(line => line != null && line.StartsWith("kept: TaskingResponse alex") && line.Contains("<CheckCallShiftItem"));
+            var sentBefore = CheckCallsKept();
+            var shiftItemXmlId = System.Guid.NewGuid();
+            bool Queued(TaskingResponse response) => response.Xml.Contains(shiftItemXmlId.ToString());
+            var afterRestart = _app.Host.Run(() =>
+            {
+                Services.TaskingResponseService.RaiseCheckCallResponse(new ShiftItemBase { XmlId = shiftItemXmlId, CallType = CallType.CheckCall }, "2468");
+                // The app's database as a restarted app opens it: its model service first, then the queue.
+                var database = new Quavilix.Sorbet.Shared.Droid.Service.SorbetSqliteDatabaseService();
+                new DatabaseModelService(database, new GalaSoft.MvvmLight.Messaging.Messenger(),
+                    GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.IEncryptionService>(), GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.ISecureStorageService>(),
+                    GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.IResolver>(), GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Providers.Interfaces.IApplicationVersionProvider>());
+                return database.GetTable<TaskingResponse>().Count(Queued);
+            });
+            Assert.Equal(1, afterRestart);
+
+            _app.Host.Run(() => Services.UploadService.UploadTaskingResponses());
+            Assert.True(_app.Host.WaitFor(() => Services.TaskingResponseService.GetTaskingResponseCount(Queued) == 0, 30));
+            Assert.True(_app.Host.WaitFor(() => !Services.UploadService.UploadInProgress));
+            Assert.Equal(sentBefore + 1, CheckCallsKept());
+        }
+    }
+}
