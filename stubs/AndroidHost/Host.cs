@@ -334,7 +334,7 @@ namespace Quavilix.AndroidHost
             }
             if (value != null)
             {
-                text.Append(" \"").Append(value).Append('"');
+                text.Append(" \"").Append(value.Replace(Environment.NewLine, " ").Replace("\n", " ")).Append('"');
             }
             if (element is Page page && !string.IsNullOrEmpty(page.Title))
             {
@@ -353,7 +353,8 @@ namespace Quavilix.AndroidHost
         }
 
         /// <summary>
-        /// The visible element named so (x:Name, AutomationId or StyleId), else the one with that text.
+        /// The visible element named so (x:Name, AutomationId or StyleId), else the one with that text
+        /// (line breaks read as spaces).
         /// </summary>
         private object Find(string nameOrText)
         {
@@ -363,7 +364,7 @@ namespace Quavilix.AndroidHost
             return elements.FirstOrDefault(e => names.TryGetValue(e, out var name) && name == nameOrText)
                 ?? elements.FirstOrDefault(e => e.AutomationId == nameOrText || e.StyleId == nameOrText)
                 ?? (object)page.ToolbarItems.FirstOrDefault(item => item.Text == nameOrText)
-                ?? elements.FirstOrDefault(e => string.Equals(TextOf(e), nameOrText, StringComparison.OrdinalIgnoreCase));
+                ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Replace(Environment.NewLine, " ").Replace("\n", " "), nameOrText, StringComparison.OrdinalIgnoreCase));
         }
 
         #endregion
@@ -412,6 +413,12 @@ namespace Quavilix.AndroidHost
                     listView.NotifyRowTapped(0, cells.GetGlobalIndexOfItem(cell.BindingContext), cell);
                     return $"tapped row {cell.BindingContext}";
                 }
+            }
+            // A compound control such as a tile: its own button takes the tap.
+            if (target is Element compound && Elements(compound).OfType<Button>().FirstOrDefault() is Button inner)
+            {
+                ((IButtonController)inner).SendClicked();
+                return $"tapped {target.GetType().Name}";
             }
             return $"{target.GetType().Name} does not take taps";
         }
