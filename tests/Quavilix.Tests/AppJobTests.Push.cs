@@ -1,0 +1,125 @@
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Quavilix.Sorbet.Model;
+using Quavilix.Sorbet.View;
+using Xunit;
+
+namespace Quavilix.Tests
+{
+    /// <summary>
+    /// Push notifications: a message handed in as Firebase would hand it in, shown as a
+    /// notification and acted on by its type. Each test starts and ends logged on as alex on Home.
+    /// </summary>
+    public partial class AppJobTests
+    {
+        private string Push(PushNotificationType type, string title, string message)
+        {
+            return _app.Host.Execute("push {\"Title\":\"" + title + "\",\"Message\":\"" + message + "\",\"Type\":\"" + (int)type + "\"}");
+        }
+
+        private string PostedNotifications()
+        {
+            return _app.Host.Run(() => string.Join("|", ((NotificationManager)Application.Context.GetSystemService(Context.NotificationService)).Posted.Values.Select(n => n.Title + ":" + n.Text)));
+        }
+
+        [Fact]
+        public void Job50_ARosterChangePushIsNotifiedAndOpensTheRosters()
+        {
+            Assert.IsType<HomeView>(_app.Host.CurrentPage);
+            var rostersRequests = _app.Server.Log.Count(line => line.StartsWith("REST GET /api/rosters"));
+
+            Push(PushNotificationType.RosterChange, "Roster", "changed");
+
+            Assert.Contains("Roster:changed", PostedNotifications());
+            Answer("changed", "OK");
+            Assert.True(_app.Host.WaitFor(() => Showing<RostersView>()), _app.Host.Execute("show"));
+            Assert.True(_app.Server.Log.Count(line => line.StartsWith("REST GET /api/rosters")) > rostersRequests);
+
+            _app.Host.Execute("back");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+        }
+
+        [Fact]
+        public void Job51_AMessagePushIsShownAsAnAlertAndLeavesHome()
+        {
+            Push(PushNotificationType.Message, "Hello", "Test message");
+
+            Answer("Test message", "Ok");
+            Assert.IsType<HomeView>(_app.Host.CurrentPage);
+        }
+
+        private int StartedWith(string scheme)
+        {
+            return _app.Host.Run(() => ActivityManager.FromContext(Application.Context).StartedActivities.Count(i => i.Data?.ToString().StartsWith(scheme) == true));
+        }
+
+        [Fact]
+        public void Job52_TheHomeTilesCallAndEmailTheControlRoom()
+        {
+            var calls = StartedWith("tel:");
+            var emails = StartedWith("mailto:");
+
+            _app.Host.Execute("tap Call Control Room");
+            Assert.True(_app.Host.WaitFor(() => StartedWith("tel:") > calls), _app.Host.Execute("show"));
+            _app.Host.Execute("tap Email Control Room");
+            Assert.True(_app.Host.WaitFor(() => StartedWith("mailto:") > emails), _app.Host.Execute("show"));
+            Assert.IsType<HomeView>(_app.Host.CurrentPage);
+        }
+
+        [Fact]
+        public void Job53_TheSosTileSendsAVideoCallRequestAfterItsCountdown()
+        {
+            int Requests() => _app.Server.Log.Count(line => line.StartsWith("REST POST /api/videocallrequest"));
+            var requests = Requests();
+
+            _app.Host.Execute("tap SOS");
+
+            Assert.True(_app.Host.WaitFor(() => Requests() > requests), _app.Host.Execute("show"));
+            Assert.IsType<HomeView>(_app.Host.CurrentPage);
+        }
+
+        [Fact]
+        public void Job54_MyMessagesListsTheMessagesReceived()
+        {
+            // The tile reads "My Messages" and its counter on a second line.
+            _app.Host.Run(() =>
+            {
+                var button = Descendants(_app.Host.CurrentPage).OfType<Xamarin.Forms.Button>().First(b => b.IsVisible && b.Text?.StartsWith("My Messages") == true);
+                ((Xamarin.Forms.IButtonController)button).SendClicked();
+            });
+
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is PushNotificationsView), _app.Host.Execute("show"));
+            var messages = _app.Host.Run(() => ((Quavilix.Sorbet.ViewModel.ExtendedViewModelBase)_app.Host.CurrentPage.BindingContext).PushNotifications.Count);
+            Assert.True(messages > 0, _app.Host.Execute("show"));
+
+            _app.Host.Execute("back");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+        }
+
+        [Fact]
+        public void Job58_PushTypeNamesMatchTheEnumNumbers()
+        {
+            // The wire carries the number; the names are the ones the app switches on.
+            Assert.Equal(1, (int)PushNotificationType.RosterChange);
+            Assert.Equal(3, (int)PushNotificationType.WorkChange);
+            Assert.Equal(6, (int)PushNotificationType.RunSheetChange);
+            Assert.Equal(7, (int)PushNotificationType.VideoCallRequest);
+            Assert.Equal(8, (int)PushNotificationType.Message);
+        }
+
+        [Fact]
+        public void Job59_AnAcknowledgedMessageIsNotShownAgain()
+        {
+            Push(PushNotificationType.Message, "Ack", "Once only");
+            Answer("Once only", "Ok");
+
+            _app.Host.Execute("sleep");
+            _app.Host.Execute("resume");
+            _app.Host.Execute("notification 0");
+
+            Assert.False(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains("Once only"), 3), _app.Host.Execute("show"));
+            Assert.IsType<HomeView>(_app.Host.CurrentPage);
+        }
+    }
+}
