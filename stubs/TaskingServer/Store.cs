@@ -45,8 +45,9 @@ namespace TaskingServer
         }
 
         /// <summary>
-        /// Loads the data file. When it names a BaseDate (the day its dates were written for), every
-        /// date in it is moved by the days between that date and today, so shifts stay current.
+        /// Loads the data file. When it names a BaseDate (the moment its dates were written for),
+        /// every date in it is moved by the time between that moment and now, so shifts stay current
+        /// and what is due stays due at any hour.
         /// </summary>
         public static Store Load(string path)
         {
@@ -54,8 +55,8 @@ namespace TaskingServer
             var data = JsonNode.Parse(File.ReadAllText(path), documentOptions: options).AsObject();
             if (data["BaseDate"] != null)
             {
-                var days = (DateTime.Today - DateTime.Parse((string)data["BaseDate"], CultureInfo.InvariantCulture).Date).Days;
-                ShiftDates(data, days);
+                var shift = DateTime.Now - DateTime.Parse((string)data["BaseDate"], CultureInfo.InvariantCulture);
+                ShiftDates(data, new TimeSpan(shift.Days, shift.Hours, shift.Minutes, 0));
             }
 
             return new Store(data);
@@ -63,7 +64,7 @@ namespace TaskingServer
 
         private static readonly Regex DateTimeText = new Regex(@"^\d{4}-\d{2}-\d{2}T\d{2}:\d{2}");
 
-        private static void ShiftDates(JsonNode node, int days)
+        private static void ShiftDates(JsonNode node, TimeSpan shift)
         {
             foreach (var (child, replace) in Children(node))
             {
@@ -71,13 +72,13 @@ namespace TaskingServer
                 {
                     var text = (string)value;
                     var moved = Regex.IsMatch(text, @"(Z|[+-]\d{2}:\d{2})$")
-                        ? DateTimeOffset.Parse(text, CultureInfo.InvariantCulture).AddDays(days).ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture)
-                        : DateTime.Parse(text, CultureInfo.InvariantCulture).AddDays(days).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+                        ? DateTimeOffset.Parse(text, CultureInfo.InvariantCulture).Add(shift).ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture)
+                        : DateTime.Parse(text, CultureInfo.InvariantCulture).Add(shift).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
                     replace(JsonValue.Create(moved));
                 }
                 else if (child != null)
                 {
-                    ShiftDates(child, days);
+                    ShiftDates(child, shift);
                 }
             }
         }
