@@ -57,11 +57,6 @@ namespace Quavilix.Tests
             });
         }
 
-        private static IEnumerable<T> All<T>(Element element)
-        {
-            return ((IElementController)element).LogicalChildren.SelectMany(All<T>).Concat(element is T self ? new[] { self } : new T[0]);
-        }
-
         private int ServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
 
         [Fact]
@@ -154,7 +149,7 @@ namespace Quavilix.Tests
             ShowTab(0);
 
             TapToolbar("Balance");
-            Assert.Contains("14.5", _app.Host.Run(() => ((HtmlWebViewSource)All<WebView>(_app.Host.CurrentPage).Single().Source).Html));
+            Assert.Contains("14.5", _app.Host.Run(() => ((HtmlWebViewSource)Descendants(_app.Host.CurrentPage).OfType<WebView>().Single().Source).Html));
             _app.Host.Execute("tap Close");
 
             // Request a holiday.
@@ -165,7 +160,7 @@ namespace Quavilix.Tests
             var from = DateTime.Today.AddDays(40);
             _app.Host.Run(() =>
             {
-                var dates = All<DatePicker>(_app.Host.CurrentPage).ToList();
+                var dates = Descendants(_app.Host.CurrentPage).OfType<DatePicker>().ToList();
                 dates[0].Date = from;
                 dates[1].Date = from.AddDays(2);
             });
@@ -178,7 +173,7 @@ namespace Quavilix.Tests
 
             // Cancel it: its row's toggle marks it, Done sends the cancelling.
             Shown();
-            _app.Host.Run(() => All<Xamarin.Forms.ListView>(_app.Host.CurrentPage).Single().ItemsSource.Cast<AbsenceViewModel>()
+            _app.Host.Run(() => Descendants(_app.Host.CurrentPage).OfType<Xamarin.Forms.ListView>().Single().ItemsSource.Cast<AbsenceViewModel>()
                 .Single(absence => absence.Absence.Description == "Walking trip").PerformToggleState.Execute(null));
             TapToolbar("Done");
             Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Walking trip")), _app.Host.Execute("show"));

@@ -19,26 +19,6 @@ namespace Quavilix.Tests
     {
         private static TaskListViewModel TaskList => ViewModelLocator.Current.TaskListViewModel;
 
-        private int PatrolServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
-
-        private void PatrolClick(string text)
-        {
-            _app.Host.Run(() =>
-            {
-                var button = PatrolElements(_app.Host.CurrentPage).OfType<Button>().First(b => b.IsVisible && b.Text == text);
-                ((IButtonController)button).SendClicked();
-            });
-        }
-
-        private static IEnumerable<Element> PatrolElements(Element element)
-        {
-            yield return element;
-            foreach (var inner in ((IElementController)element).LogicalChildren.SelectMany(PatrolElements))
-            {
-                yield return inner;
-            }
-        }
-
         /// <summary>
         /// Waits until the page showing is a T or lies in one (a tabbed page shows its tab).
         /// </summary>
@@ -76,7 +56,7 @@ namespace Quavilix.Tests
         public void Job20_SamPicksAWorkloadAndItsTasksArrive()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            PatrolClick(TermValue.LogOffCommandText);
+            ClickButtonReading(TermValue.LogOffCommandText);
             PatrolAnswer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
 
@@ -85,17 +65,17 @@ namespace Quavilix.Tests
             Assert.Contains("Mobile patrol (SSO)", _app.Host.Execute("show"));
 
             // A site's tag filters the options to that site's.
-            var optionsBefore = PatrolServerLines("SOAP RequestWorkloadOptions sam");
+            var optionsBefore = ServerLines("SOAP RequestWorkloadOptions sam");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=RO-DOOR"));
-            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP RequestWorkloadOptions sam") > optionsBefore, 30));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP RequestWorkloadOptions sam") > optionsBefore, 30));
             Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Mobile patrol (SSO)")), _app.Host.Execute("show"));
             Assert.Contains("Reception (SO)", _app.Host.Execute("show"));
 
-            var taskingBefore = PatrolServerLines("SOAP RequestTasking sam");
+            var taskingBefore = ServerLines("SOAP RequestTasking sam");
             _app.Host.Execute("tap Reception (SO)");
             PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
             Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
-            Assert.Equal(taskingBefore + 1, PatrolServerLines("SOAP RequestTasking sam"));
+            Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking sam"));
             Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), _app.Host.Execute("show"));
         }
 
@@ -113,10 +93,10 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Main gate");
             Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), _app.Host.Execute("show"));
 
-            var sentBefore = PatrolServerLines("SOAP TaskingResponse sam");
+            var sentBefore = ServerLines("SOAP TaskingResponse sam");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Main gate"), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
             _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.IsChild && row.CheckpointName == "Main gate"));
 
             _app.Host.Execute("tap Close");
@@ -131,7 +111,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job22_ACheckCallIsCompletedWithItsPin()
         {
-            var sentBefore = PatrolServerLines("SOAP TaskingResponse sam");
+            var sentBefore = ServerLines("SOAP TaskingResponse sam");
             _app.Host.Execute("tap " + TermValue.CheckCallText);
             Assert.True(_app.Host.WaitFor(() => TaskList.AcceptsPin), _app.Host.Execute("show"));
 
@@ -148,7 +128,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Confirm");
             Assert.True(_app.Host.WaitFor(() => !TaskList.AcceptsPin));
             Assert.True(_app.Host.WaitFor(() => _app.Server.Log.Any(line => line != null && line.StartsWith("kept: TaskingResponse sam") && line.Contains("<CheckCallShiftItem")), 30));
-            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
         }
 
         // Leaves sam on the task list, the car park skipped.
@@ -161,13 +141,13 @@ namespace Quavilix.Tests
             _app.Host.Run(() => carPark.PerformManuallyCompleteShift.Execute(null));
             Assert.True(PatrolOn<ManuallyCompleteShiftView>(), _app.Host.Execute("show"));
 
-            var sentBefore = PatrolServerLines("SOAP TaskingResponse sam");
+            var sentBefore = ServerLines("SOAP TaskingResponse sam");
             Assert.StartsWith("picked", _app.Host.Execute("type SkippedReasonPicker Tag missing or damaged"));
             _app.Host.Execute("type AdditionalInfoEditor Tag gone from the post");
             _app.Host.Execute("tap ConfirmButton");
 
             Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
             Assert.True(carPark.IsCompleted);
             _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.CheckpointName == "Car park"));
         }
@@ -197,13 +177,13 @@ namespace Quavilix.Tests
         [Fact]
         public void Job25_TheShiftEndsAtTheServer()
         {
-            var endsBefore = PatrolServerLines("SOAP ShiftEnd sam");
+            var endsBefore = ServerLines("SOAP ShiftEnd sam");
             _app.Host.Execute("tap " + TermValue.ShiftEndText);
             // The prompt is the normal, premature or in-progress one, by the time of day.
             var prompts = new[] { TermValue.ConfirmShiftEndMessage, TermValue.ConfirmShiftEndPrematurelyMessage, TermValue.ConfirmInprogressShiftEndMessage };
             Assert.True(_app.Host.WaitFor(() => prompts.Any(_app.Host.LastAlert.Contains), 30), _app.Host.Execute("show"));
             Assert.StartsWith("answered", _app.Host.Execute("tap " + TermValue.OkText));
-            Assert.True(_app.Host.WaitFor(() => PatrolServerLines("SOAP ShiftEnd sam") > endsBefore, 30), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP ShiftEnd sam") > endsBefore, 30), _app.Host.Execute("show"));
             Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
 
             _app.Host.Run(() => ViewModelLocator.Current.WorkloadOptionsViewModel.PerformLogOff.Execute(null));
