@@ -250,7 +250,7 @@ namespace Quavilix.AndroidHost
             }
 
             Print(page, 0, text, Names(page));
-            foreach (var item in page.ToolbarItems)
+            foreach (var item in ToolbarItemsOf(page))
             {
                 text.AppendLine($"  ToolbarItem \"{item.Text}\"");
             }
@@ -263,6 +263,23 @@ namespace Quavilix.AndroidHost
                 text.AppendLine($"ALERT \"{alert.Title}\": {alert.Message} [{alert.Accept}{(alert.Cancel != null ? "|" + alert.Cancel : string.Empty)}]");
             }
             return text.ToString();
+        }
+
+        /// <summary>
+        /// The toolbar items of the page and of the pages that hold it (a tabbed page's own items show over each tab).
+        /// </summary>
+        private static IEnumerable<ToolbarItem> ToolbarItemsOf(Page page)
+        {
+            for (Element element = page; element != null; element = element.Parent)
+            {
+                if (element is Page holder)
+                {
+                    foreach (var item in holder.ToolbarItems)
+                    {
+                        yield return item;
+                    }
+                }
+            }
         }
 
         private static Dictionary<object, string> Names(Element element)
@@ -363,7 +380,7 @@ namespace Quavilix.AndroidHost
             var elements = Elements(page).ToList();
             return elements.FirstOrDefault(e => names.TryGetValue(e, out var name) && name == nameOrText)
                 ?? elements.FirstOrDefault(e => e.AutomationId == nameOrText || e.StyleId == nameOrText)
-                ?? (object)page.ToolbarItems.FirstOrDefault(item => item.Text == nameOrText)
+                ?? (object)ToolbarItemsOf(page).FirstOrDefault(item => item.Text == nameOrText)
                 ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Replace(Environment.NewLine, " ").Replace("\n", " "), nameOrText, StringComparison.OrdinalIgnoreCase));
         }
 

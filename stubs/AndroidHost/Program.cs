@@ -1,5 +1,6 @@
 // The host program's entry: starts the app (see Host), prints its first page and then acts on one
-// typed line at a time until "quit" or the end of input.
+// typed line at a time until "quit" or the end of input. "--setting NAME=VALUE" sets a device
+// setting (such as auto_time=0) before the app starts.
 using System;
 
 namespace Quavilix.AndroidHost
@@ -8,6 +9,11 @@ namespace Quavilix.AndroidHost
     {
         public static void Main(string[] args)
         {
+            for (var i = Array.IndexOf(args, "--setting"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--setting", i + 1))
+            {
+                var setting = args[i + 1].Split('=');
+                Android.Provider.Settings.Global.PutInt(null, setting[0], int.Parse(setting[1]));
+            }
             var serverIndex = Array.IndexOf(args, "--server");
             var host = Host.Start(serverIndex >= 0 && serverIndex + 1 < args.Length ? args[serverIndex + 1] : null);
             Console.WriteLine(host.Execute("show"));

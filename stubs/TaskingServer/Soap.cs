@@ -119,7 +119,7 @@ namespace TaskingServer
                         new XAttribute("Name", (string)user["Name"]),
                         new XAttribute("AccountKey", store.AccountKey),
                         new XAttribute("LoginName", (string)user["LoginName"]),
-                        user["Features"] == null ? null : Xml.Element("Features", user["Features"], Vendor)));
+                        Xml.Element("Features", user["Features"] ?? new JsonObject(), Vendor)));
 
                 case "RequestConfiguration":
                     var filter = (Arg("groupFilter") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);

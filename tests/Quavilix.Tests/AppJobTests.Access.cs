@@ -196,6 +196,96 @@ namespace Quavilix.Tests
         }
 
         /// <summary>
+        /// On the task list of a shared roster a second guard logs on through the menu, the list is
+        /// theirs, and the work summary lists both guards' shifts, the first one ended.
+        /// </summary>
+        [Fact]
+        public void Job15_ASecondGuardLogsOnOverASharedRosterAndTheWorkSummaryListsBoth()
+        {
+            _app.Host.Execute("tap " + TermValue.ClearCommandText);
+            PatrolLogOn("kim", "kim123");
+            Answer(TermValue.AllowSecondaryLogonMessage, TermValue.OkText);
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Shown();
+
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.LogonPromptCommandText));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is SecondaryLogonView), _app.Host.Execute("show"));
+            _app.Host.Execute("type UsernameClearableEntry sam");
+            _app.Host.Execute("type PasswordClearableEntry sam123");
+            _app.Host.Execute("tap " + TermValue.LogonCommandText);
+            Answer("Sam Patel " + TermValue.SuccessfullyLogonMessage, TermValue.OkText);
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            _app.Host.Run(() => Assert.Equal("sam", Services.ModelService.Logon.Username));
+
+            Shown();
+            Assert.Contains("ToolbarItem \"Current : Sam Patel\"", _app.Host.Execute("show"));
+            _app.Host.Execute("tap " + TermValue.ShiftDataCommandText);
+            Assert.True(PatrolOn<ShiftDataView>(), _app.Host.Execute("show"));
+            Shown();
+            Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Sam Patel")), _app.Host.Execute("show"));
+            Assert.Contains("Kim Lee", _app.Host.Execute("show"));
+            _app.Host.Run(() => Assert.Single(Services.ModelService.ShiftDataItems, item => item.EndDateTime < DateTime.Now.AddDays(1)));
+            _app.Host.Execute("back");
+
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            _app.Host.Execute("tap " + TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show") + string.Join("\n", _app.Server.Log));
+        }
+
+        /// <summary>
+        /// A fresh start of the host program on a copy of the app's data: with the automatic date
+        /// or time zone off the date/time page shows first, else it does not.
+        /// </summary>
+        [Fact]
+        public void Job16_TheIntegrityGuardsShowTheirPageAtAFreshStart()
+        {
+            _app.Host.Execute("tap " + TermValue.ClearCommandText);
+            LogOn("alex123");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+
+            var home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quavilix-restart-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(copy);
+            foreach (var file in System.IO.Directory.GetFiles(home).Where(file => !file.EndsWith("-journal")))
+            {
+                System.IO.File.Copy(file, System.IO.Path.Combine(copy, System.IO.Path.GetFileName(file)));
+            }
+            string FirstPage(string settings)
+            {
+                var start = new System.Diagnostics.ProcessStartInfo("mono", $"AndroidHost.exe --server {_app.Server.Url} {settings}")
+                {
+                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true
+                };
+                start.EnvironmentVariables["HOME"] = copy;
+                using (var host = System.Diagnostics.Process.Start(start))
+                {
+                    host.StandardInput.WriteLine("quit");
+                    var output = host.StandardOutput.ReadToEnd();
+                    host.WaitForExit();
+                    return output;
+                }
+            }
+            try
+            {
+                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", FirstPage("--setting auto_time=0"));
+                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", FirstPage("--setting auto_time_zone=0"));
+                Assert.DoesNotContain("DateTimeSyncIssue", FirstPage(string.Empty));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(copy, true);
+            }
+
+            ClickButtonReading(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+        }
+
+        /// <summary>
         /// Without a connection the logon is checked against the logon stored by the last online
         /// one, and log off forgets it (the host's connectivity is the machine's, so the rule is
         /// tried on the model).
