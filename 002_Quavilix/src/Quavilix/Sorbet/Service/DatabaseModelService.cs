@@ -185,6 +185,7 @@ namespace Quavilix.Sorbet.Service
 		void RemovePushNotification(PushNotification pushNotification)
 		{
 			this._databaseService.DeleteFromTable(pushNotification);
+			_pushNotifications = null;
 		}
 
 		void RemoveShiftItemReminder(ShiftItemReminder shiftItemReminder)
