@@ -30,6 +30,7 @@ namespace Quavilix.AndroidHost
         private readonly Handler _handler = new Handler(Looper.MainLooper);
         private readonly List<AlertArguments> _alerts = new List<AlertArguments>();
         private Thread _mainThread;
+        private Tag _tag;
 
         public MainActivity Activity { get; private set; }
 
@@ -165,6 +166,10 @@ namespace Quavilix.AndroidHost
                         return Alarm();
                     case "notification":
                         return Notification(rest);
+                    case "tag":
+                        return TagText();
+                    case "beacon":
+                        return Beacon(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? int.Parse(words[2]) : -59);
                     case "bluetooth":
                         BluetoothAdapter.DefaultAdapter.DeviceFound(new BluetoothDevice(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? words[2] : string.Empty, BluetoothDeviceType.Classic, Bond.None, new BluetoothClass(MajorDeviceClass.Phone)));
                         return "bluetooth device found";
@@ -184,7 +189,7 @@ namespace Quavilix.AndroidHost
                     case "":
                         return string.Empty;
                     default:
-                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], bluetooth ADDRESS NAME, sleep, resume, quit";
+                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], bluetooth ADDRESS NAME, beacon UUID [RSSI], tag, sleep, resume, quit";
                 }
             });
         }
@@ -250,7 +255,7 @@ namespace Quavilix.AndroidHost
             }
 
             Print(page, 0, text, Names(page));
-            foreach (var item in page.ToolbarItems)
+            foreach (var item in ToolbarItems(page))
             {
                 text.AppendLine($"  ToolbarItem \"{item.Text}\"");
             }
@@ -263,6 +268,14 @@ namespace Quavilix.AndroidHost
                 text.AppendLine($"ALERT \"{alert.Title}\": {alert.Message} [{alert.Accept}{(alert.Cancel != null ? "|" + alert.Cancel : string.Empty)}]");
             }
             return text.ToString();
+        }
+
+        /// <summary>
+        /// The page's toolbar items, and those of the tabbed page it is a tab of.
+        /// </summary>
+        private static IEnumerable<ToolbarItem> ToolbarItems(Page page)
+        {
+            return page.Parent is TabbedPage tabbedPage ? tabbedPage.ToolbarItems.Concat(page.ToolbarItems) : page.ToolbarItems;
         }
 
         private static Dictionary<object, string> Names(Element element)
@@ -363,7 +376,7 @@ namespace Quavilix.AndroidHost
             var elements = Elements(page).ToList();
             return elements.FirstOrDefault(e => names.TryGetValue(e, out var name) && name == nameOrText)
                 ?? elements.FirstOrDefault(e => e.AutomationId == nameOrText || e.StyleId == nameOrText)
-                ?? (object)page.ToolbarItems.FirstOrDefault(item => item.Text == nameOrText)
+                ?? (object)ToolbarItems(page).FirstOrDefault(item => item.Text == nameOrText)
                 ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Replace(Environment.NewLine, " ").Replace("\n", " "), nameOrText, StringComparison.OrdinalIgnoreCase));
         }
 
@@ -449,13 +462,42 @@ namespace Quavilix.AndroidHost
 
         /// <summary>
         /// A tag holding the payload as the app's tags do: one external-type record named after
-        /// the payload's kind ("tid=chk|..." is a checkpoint tag, "tid=log|..." a logon tag).
+        /// the payload's kind ("tid=chk|..." is a checkpoint tag, "tid=log|..." a logon tag); with
+        /// no payload a blank tag, with "again" the last tag again.
         /// </summary>
         private string Nfc(string payload)
         {
-            var kind = payload.StartsWith("tid=log") ? "log" : "chk";
-            var record = new NdefRecord(NdefRecord.TnfExternalType, Encoding.UTF8.GetBytes("com.quavilix.smarttask:" + kind), new byte[0], Encoding.UTF8.GetBytes(payload));
-            return NfcAdapter.DeviceAdapter.Discover(new Tag(Guid.NewGuid().ToByteArray(), new NdefMessage(record))) ? "tag read" : "no app took the tag";
+            if (payload == "again" && _tag == null)
+            {
+                return "no tag yet";
+            }
+            if (payload != "again")
+            {
+                var kind = payload.StartsWith("tid=log") ? "log" : "chk";
+                var record = new NdefRecord(NdefRecord.TnfExternalType, Encoding.UTF8.GetBytes("com.quavilix.smarttask:" + kind), new byte[0], Encoding.UTF8.GetBytes(payload));
+                _tag = payload.Length == 0 ? new Tag(Guid.NewGuid().ToByteArray()) : new Tag(Guid.NewGuid().ToByteArray(), new NdefMessage(record));
+            }
+            return NfcAdapter.DeviceAdapter.Discover(_tag) ? "tag read" : "no app took the tag";
+        }
+
+        /// <summary>
+        /// What the last tag holds: each record's payload, or "blank".
+        /// </summary>
+        private string TagText()
+        {
+            var payloads = _tag?.Messages.SelectMany(message => message.GetRecords()).Select(record => Encoding.UTF8.GetString(record.GetPayload())).Where(text => text.Length > 0).ToList();
+            return payloads == null || payloads.Count == 0 ? "blank" : string.Join(Environment.NewLine, payloads);
+        }
+
+        /// <summary>
+        /// The beacon manager ranges a beacon of this proximity UUID at this signal strength (dBm;
+        /// -59 is about 1 m).
+        /// </summary>
+        private string Beacon(string uuid, int rssi)
+        {
+            var beacon = new EstimoteSdk.Recognition.Packets.Beacon(Java.Util.UUID.FromString(uuid), 1, 1, -59, rssi);
+            ((AndroidEstimoteService)GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.IEstimoteService>()).Ranged(new[] { beacon });
+            return "beacon ranged";
         }
 
         private string Alarm()

@@ -21,7 +21,9 @@ namespace Quavilix.Sorbet.ViewModel
 
 		public EstimotesViewModel(IAggregateService aggregateService) : base(aggregateService)
 		{
-			Messenger.Register<IEstimoteDevice>(this, MessageToken.Process, ProcessEstimoteDevice);
+			// Beacons are sent as EstimoteDevice (as the task list takes them), so devices of any
+			// IEstimoteDevice type are taken.
+			Messenger.Register<IEstimoteDevice>(this, MessageToken.Process, true, ProcessEstimoteDevice);
 		}
 
 		private void ProcessEstimoteDevice(IEstimoteDevice estimoteDevice)

@@ -1,0 +1,122 @@
+using System;
+using Quavilix.Sorbet.Model;
+using Quavilix.Sorbet.Service;
+using Quavilix.Sorbet.View;
+using Quavilix.Sorbet.ViewModel;
+using Xunit;
+
+namespace Quavilix.Tests
+{
+    /// <summary>
+    /// Job 23: logon tags and erasing through the tag writer's screens, with the tag that the host
+    /// hands in ("nfc" with no payload is a blank tag, "nfc again" the last tag again, "tag" shows
+    /// what it holds). Each test leaves alex logged on, on Home.
+    /// </summary>
+    public partial class AppJobTests
+    {
+        /// <summary>
+        /// From Home through Advanced (the workload options) and its Tag Writer toolbar item, then
+        /// the tag writer's toolbar item named so; ends on the write tag page, shown.
+        /// </summary>
+        private WriteTagViewModel OpenTagWriter(string command)
+        {
+            Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30));
+            TapTile(TermValue.AdvancedCommandText);
+            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Shown();
+            Assert.Equal("tapped \"" + TermValue.TagWriterCommandText + "\"", _app.Host.Execute("tap " + TermValue.TagWriterCommandText));
+            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
+            Shown();
+            Assert.Equal("tapped \"" + command + "\"", _app.Host.Execute("tap " + command));
+            Assert.True(PatrolOn<WriteTagView>(), _app.Host.Execute("show"));
+            return (WriteTagViewModel)Shown().BindingContext;
+        }
+
+        /// <summary>
+        /// Back from the tag writer page to the workload options, and Home from there.
+        /// </summary>
+        private void TagWriterBackToHome()
+        {
+            _app.Host.Execute("back");
+            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Assert.Equal("tapped \"" + TermValue.HomeCommandText + "\"", _app.Host.Execute("tap " + TermValue.HomeCommandText));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));
+        }
+
+        // A logon tag written onto a blank tag, read on the tag writer page, then used to log on.
+        [Fact]
+        public void Job43_ALogonTagWrittenByTheAppLogsOn()
+        {
+            var writeTag = OpenTagWriter(TermValue.CreateLogonTagCommandText);
+            _app.Host.Execute("type AccountKeyClearableEntry DEMO");
+            _app.Host.Execute("type UsernameClearableEntry alex");
+            _app.Host.Execute("type PasswordClearableEntry alex123");
+            Assert.Equal("tapped \"" + TermValue.DoneCommandText + "\"", _app.Host.Execute("tap " + TermValue.DoneCommandText));
+            Assert.True(writeTag.ReadyToWriteTag);
+            Assert.Contains(TermValue.WriteTagInstructionsText, _app.Host.Execute("show"));
+
+            Assert.Equal("tag read", _app.Host.Execute("nfc"));
+            PatrolAnswer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
+            var written = _app.Host.Execute("tag");
+            Assert.StartsWith("tid=enc|", written);
+            Assert.DoesNotContain("alex123", written);
+
+            // Back on the tag writer page, the tag is read and shown.
+            _app.Host.Execute("back");
+            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
+            _app.Host.Execute("nfc again");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Username : alex")), _app.Host.Execute("show"));
+            TagWriterBackToHome();
+
+            ClickButtonReading(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            Assert.Equal("tag read", _app.Host.Execute("nfc again"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30), "the logon's saving ends");
+        }
+
+        [Fact]
+        public void Job44_ATagIsErasedThroughTheTagWriterScreens()
+        {
+            var writeTag = OpenTagWriter(TermValue.EraseTagCommandText);
+            _app.Host.Run(() => Assert.Equal(NfcMode.Erase, writeTag.NfcProvider.NfcMode));
+            Assert.Contains(TermValue.EraseTagInstructionsText, _app.Host.Execute("show"));
+
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
+            PatrolAnswer(TermValue.TagEraseSuccessMessage, TermValue.OkText);
+            Assert.Equal("blank", _app.Host.Execute("tag"));
+            _app.Host.Execute("back");
+            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
+            TagWriterBackToHome();
+        }
+
+        // Rewriting a tag in the field (the task list's and run sheet job's tag popup) needs a
+        // tag scanned as a manual completion scan, a type that nothing assigns: every type the
+        // code gives a scanned tag leaves it off.
+        [Fact]
+        public void Job45_RewritingATagInTheFieldIsNeverOffered()
+        {
+            _app.Host.Run(() =>
+            {
+                var scanned = TaskList.ScannedCheckpointTag;
+                try
+                {
+                    Assert.True(Services.NfcProvider.HasNfc && Services.ConfigurationService.AllowTagWriter);
+                    var tag = Services.PayloadService.GetCheckpointTag("tid=chk|cod=HP-GATE");
+                    foreach (var type in new[] { tag.CheckpointTagType, CheckpointTagType.PlannedScan, CheckpointTagType.OpenScan })
+                    {
+                        TaskList.ScannedCheckpointTag = new CheckpointTag { Code = "HP-GATE", CheckpointTagType = type };
+                        Assert.False(TaskList.CanExecuteWriteTag);
+                    }
+                }
+                finally
+                {
+                    TaskList.ScannedCheckpointTag = scanned;
+                }
+            });
+        }
+    }
+}
