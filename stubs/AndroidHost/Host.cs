@@ -170,6 +170,8 @@ namespace Quavilix.AndroidHost
                         return TagText();
                     case "beacon":
                         return Beacon(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? int.Parse(words[2]) : -59);
+                    case "barcode":
+                        return Barcode(rest);
                     case "bluetooth":
                         BluetoothAdapter.DefaultAdapter.DeviceFound(new BluetoothDevice(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? words[2] : string.Empty, BluetoothDeviceType.Classic, Bond.None, new BluetoothClass(MajorDeviceClass.Phone)));
                         return "bluetooth device found";
@@ -189,7 +191,7 @@ namespace Quavilix.AndroidHost
                     case "":
                         return string.Empty;
                     default:
-                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], bluetooth ADDRESS NAME, beacon UUID [RSSI], tag, sleep, resume, quit";
+                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], barcode TEXT, bluetooth ADDRESS NAME, beacon UUID [RSSI], tag, sleep, resume, quit";
                 }
             });
         }
@@ -498,6 +500,30 @@ namespace Quavilix.AndroidHost
             var beacon = new EstimoteSdk.Recognition.Packets.Beacon(Java.Util.UUID.FromString(uuid), 1, 1, -59, rssi);
             ((AndroidEstimoteService)GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.IEstimoteService>()).Ranged(new[] { beacon });
             return "beacon ranged";
+        }
+
+        /// <summary>
+        /// The camera of the scanner on screen sees a QR code holding the text.
+        /// </summary>
+        private static string Barcode(string text)
+        {
+            if (ZXing.Mobile.MobileBarcodeScanner.Active == null)
+            {
+                return "no scanner on screen";
+            }
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                using (var image = new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.QR_CODE, Options = { Width = 200, Height = 200 } }.Write(text))
+                {
+                    image.Save(path);
+                }
+                return ZXing.Mobile.MobileBarcodeScanner.Active.PresentImage(path) ? "barcode read" : "no barcode read";
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
         }
 
         private string Alarm()

@@ -79,9 +79,9 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), _app.Host.Execute("show"));
         }
 
-        // Leaves sam on the task list, the Harbour Point patrol selected, the main gate scanned.
+        // Leaves sam on the task list, the Harbour Point patrol selected, the main gate and the car park scanned.
         [Fact]
-        public void Job21_APatrolsCheckpointsAreScannedByNfc()
+        public void Job21_APatrolsCheckpointsAreScannedByNfcAndBarcode()
         {
             // A patrol is selected no sooner than ten seconds after the last selection.
             var canCheck = (TaskListCanCheckService)Services.CanCheckService;
@@ -105,6 +105,19 @@ namespace Quavilix.Tests
             // A tag of no checkpoint of the selected patrol is refused.
             _app.Host.Execute("nfc tid=chk|cod=XX-NONE");
             PatrolAnswer(TermValue.CheckpointNotInTaskMessage, TermValue.OkText);
+
+            // The patrol's checkpoints go in their order: the roof before the car park is refused.
+            _app.Host.Execute("nfc tid=chk|cod=HP-ROOF");
+            PatrolAnswer(string.Format(TermValue.WrongCheckpointMessage, "Roof plant room", "Car park"), TermValue.OkText);
+
+            // A checkpoint's barcode, through the scanner screen.
+            Shown();
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.ScanCommandText));
+            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
+            Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=HP-CAR"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Car park"), _app.Host.Execute("show"));
+            _app.Host.Execute("tap Close");
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag == null));
         }
 
         // Leaves sam on the task list.
@@ -131,14 +144,14 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
         }
 
-        // Leaves sam on the task list, the car park skipped.
+        // Leaves sam on the task list, the roof plant room skipped.
         [Fact]
         public void Job23_ACheckpointIsSkippedWithAReason()
         {
             // The popup's Manually Complete button waits for a ManualCompletionScan tag, which no
             // scan makes; the row's own command opens the page.
-            var carPark = _app.Host.Run(() => TaskList.ShiftItems.Single(row => row.IsChild && row.CheckpointName == "Car park"));
-            _app.Host.Run(() => carPark.PerformManuallyCompleteShift.Execute(null));
+            var roof = _app.Host.Run(() => TaskList.ShiftItems.Single(row => row.IsChild && row.CheckpointName == "Roof plant room"));
+            _app.Host.Run(() => roof.PerformManuallyCompleteShift.Execute(null));
             Assert.True(PatrolOn<ManuallyCompleteShiftView>(), _app.Host.Execute("show"));
 
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
@@ -148,8 +161,8 @@ namespace Quavilix.Tests
 
             Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
-            Assert.True(carPark.IsCompleted);
-            _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.CheckpointName == "Car park"));
+            Assert.True(roof.IsCompleted);
+            _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.CheckpointName == "Roof plant room"));
         }
 
         // Leaves sam on the task list, the app resumed.

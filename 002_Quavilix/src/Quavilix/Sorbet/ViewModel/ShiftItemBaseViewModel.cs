@@ -154,7 +154,11 @@ namespace Quavilix.Sorbet.ViewModel
 
         #region State
 
-        public bool IsCompleted => ShiftItem.State != null && ShiftItem.State.IsCompleted;
+        /// <summary>
+        /// A patrol's row shares its first checkpoint's shift item, whose child completes it: the
+        /// patrol is completed once all its children are.
+        /// </summary>
+        public bool IsCompleted => Children.Count > 0 ? Children.All(child => child.IsCompleted) : ShiftItem.State != null && ShiftItem.State.IsCompleted;
 
         /// <summary>
         /// A child shows only while its patrol is expanded.
