@@ -424,6 +424,7 @@ namespace TaskingServer
                 var doc = docs.FirstOrDefault(d => Id(d["XmlId"]) == Id(Value(read, "XmlId")));
                 if (doc == null)
                     continue;
+                Console.WriteLine($"read: {user["LoginName"]} {Id(doc["XmlId"])} presented {Value(read, "DatePresented")} confirmed {Value(read, "DateConfirmed")} notes {Value(read, "Notes")}");
                 if (IsSet(Value(read, "DatePresented")))
                     doc["PreviouslyPresented"] = true;
                 if (IsSet(Value(read, "DateConfirmed")))

@@ -101,9 +101,6 @@ namespace Quavilix.Tests
             {
                 modelService.Config = new Config { TermsSummaryInfo = new TermsSummaryInfo(), ControlRoomContactInfo = new ControlRoomContactInfo() };
             }
-            var databaseModelService = (DatabaseModelService)modelService;
-            databaseModelService.DOLEntries = databaseModelService.DOLEntries ?? new List<DOLEntry>();
-            databaseModelService.DOLEntryComments = databaseModelService.DOLEntryComments ?? new List<DOLEntryComment>();
             ViewModelLocator.Current.RosterViewModel = new RosterViewModel(new Roster(), ViewModelLocator.Current.LogonViewModel, ViewModelLocator.Current.AggregateService);
         }
 

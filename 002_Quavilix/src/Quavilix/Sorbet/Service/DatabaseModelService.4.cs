@@ -342,8 +342,8 @@ namespace Quavilix.Sorbet.Service
             }
         }
 
-        public List<DOLEntry> DOLEntries { get; set; }
-        public List<DOLEntryComment> DOLEntryComments { get; set; }
+        public List<DOLEntry> DOLEntries => _databaseService.GetTable<DOLEntry>();
+        public List<DOLEntryComment> DOLEntryComments => _databaseService.GetTable<DOLEntryComment>();
 
         public void Process(DOLEntry entry)
         {

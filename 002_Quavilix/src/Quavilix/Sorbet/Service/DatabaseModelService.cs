@@ -125,6 +125,8 @@ namespace Quavilix.Sorbet.Service
 			CreateThenMigrate<Model.EmployeePaySummaryData>();
 			CreateThenMigrate<EmployeePaySummaryRecord>();
 			CreateThenMigrate<Model.VideoCallConfig>();
+			CreateThenMigrate<DOLEntry>();
+			CreateThenMigrate<DOLEntryComment>();
 		}
 
 		public void Update<T>(T item)

@@ -171,7 +171,6 @@ namespace Quavilix.Sorbet.ViewModel
 			if (entryTaskType != null)
 			{
 				SendNavigationMessage(NavigationMessageType.TaskType, entryTaskType);
-				entryTaskType.PerformNext.Execute(null);
 			}
 		}
 

@@ -67,7 +67,6 @@ namespace Quavilix.Sorbet.ViewModel
 			{
 				commentTaskType.CurrentDOLEntryViewModel = this;
 				SendNavigationMessage(NavigationMessageType.TaskType, commentTaskType);
-				commentTaskType.PerformNext.Execute(null);
 			}
 		}
 

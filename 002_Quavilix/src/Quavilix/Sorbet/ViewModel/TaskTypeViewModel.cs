@@ -1021,7 +1021,7 @@ namespace Quavilix.Sorbet.ViewModel
 		public bool IsDOLEntryTaskType
 		{
 			// Compared with a fixed id that identifies the DOL entry form.
-			get { return TaskType.XmlId == Guid.Parse("3c81fde1-676d-4ab8-a8ed-93cd2ab03c25"); }
+			get { return TaskType.XmlId == Guid.Parse("7cf848f1-85b3-45f2-a729-1d55ae78088d"); }
 		}
 
 		public bool IsDOLEntryCommentTaskType
