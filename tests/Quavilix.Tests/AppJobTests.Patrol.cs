@@ -93,6 +93,10 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Main gate");
             Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), _app.Host.Execute("show"));
 
+            // The patrol's checkpoints go in their order: the car park before the main gate is refused.
+            _app.Host.Execute("nfc tid=chk|cod=HP-CAR");
+            PatrolAnswer(string.Format(TermValue.WrongCheckpointMessage, "Car park", "Main gate"), TermValue.OkText);
+
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Main gate"), _app.Host.Execute("show"));
@@ -105,10 +109,6 @@ namespace Quavilix.Tests
             // A tag of no checkpoint of the selected patrol is refused.
             _app.Host.Execute("nfc tid=chk|cod=XX-NONE");
             PatrolAnswer(TermValue.CheckpointNotInTaskMessage, TermValue.OkText);
-
-            // The patrol's checkpoints go in their order: the roof before the car park is refused.
-            _app.Host.Execute("nfc tid=chk|cod=HP-ROOF");
-            PatrolAnswer(string.Format(TermValue.WrongCheckpointMessage, "Roof plant room", "Car park"), TermValue.OkText);
 
             // A checkpoint's barcode, through the scanner screen.
             Shown();
