@@ -50,6 +50,10 @@ namespace Quavilix.Sorbet.View
                 ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformTagWriter,
                     Device.RuntimePlatform.ToToolbarItemOrder());
 
+            // The sheet's own end command: no other page of the run sheet offers it.
+            ToolbarItems.CreateToolbarItem(viewModel, () => viewModel.PerformEndRunSheet,
+                Device.RuntimePlatform.ToToolbarItemOrder());
+
             PlatformToolbar.Populate(ToolbarItems);
         }
     }

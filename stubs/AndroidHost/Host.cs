@@ -334,7 +334,7 @@ namespace Quavilix.AndroidHost
             }
             if (value != null)
             {
-                text.Append(" \"").Append(value.Replace(Environment.NewLine, " ").Replace("\n", " ")).Append('"');
+                text.Append(" \"").Append(value.Replace("\r\n", " ").Replace(Environment.NewLine, " ").Replace("\n", " ")).Append('"');
             }
             if (element is Page page && !string.IsNullOrEmpty(page.Title))
             {
@@ -364,7 +364,7 @@ namespace Quavilix.AndroidHost
             return elements.FirstOrDefault(e => names.TryGetValue(e, out var name) && name == nameOrText)
                 ?? elements.FirstOrDefault(e => e.AutomationId == nameOrText || e.StyleId == nameOrText)
                 ?? (object)page.ToolbarItems.FirstOrDefault(item => item.Text == nameOrText)
-                ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Replace(Environment.NewLine, " ").Replace("\n", " "), nameOrText, StringComparison.OrdinalIgnoreCase));
+                ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Replace("\r\n", " ").Replace(Environment.NewLine, " ").Replace("\n", " "), nameOrText, StringComparison.OrdinalIgnoreCase));
         }
 
         #endregion

@@ -302,6 +302,8 @@ namespace Quavilix.Sorbet.ViewModel
             RaisePropertyChanged(() => RunSheetTitle);
             RaisePropertyChanged(() => CanExecuteEndRunSheet);
             RaisePropertyChanged(() => EmployeeDetailText);
+            // The jobs were rebuilt, so the prompt's bindings move to the new job's view model.
+            RaisePropertyChanged(() => PatrolSiteSafeJobViewModel);
 
             // Setting MinValue makes the next Notify pass its time check straight away.
             LastNotifyDateTime = DateTime.MinValue;
