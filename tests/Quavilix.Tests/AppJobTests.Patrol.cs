@@ -124,6 +124,23 @@ namespace Quavilix.Tests
         [Fact]
         public void Job22_ACheckCallIsCompletedWithItsPin()
         {
+            // The five-minutely check finds the first check call (08:00 on the sample's clock) very late.
+            var checkCall = _app.Host.Run(() => TaskList.ShiftItems.First(row => row.IsCheckCallShiftItem));
+            _app.Host.Run(() =>
+            {
+                TaskList.LastNotifyDateTime = System.DateTime.MinValue;
+                TaskList.PerformPeriodicAction();
+            });
+            PatrolAnswer(string.Format(TermValue.CheckCallVeryLateReminderMessage, checkCall.CallTimeExpectedText), TermValue.OkText);
+            Assert.Contains(TermValue.CheckCallVeryLateText, Plugin.TextToSpeech.TextToSpeech.Spoken);
+            // Due from ten minutes before its time, late from its time, very late twenty minutes after.
+            _app.Host.Run(() =>
+            {
+                ShiftItemBaseViewModel CheckCallAt(int minutes) => new ShiftItemBaseViewModel(new ShiftItemBase { XmlId = System.Guid.NewGuid(), CallType = CallType.CheckCall, CallTimeExpected = System.DateTime.Now.AddMinutes(minutes) }, Services, TaskList);
+                var states = new[] { 15, 5, -5, -25 }.Select(CheckCallAt).Select(row => (row.IsDue, row.IsLate, row.IsVeryLate));
+                Assert.Equal(new[] { (false, false, false), (true, false, false), (false, true, false), (false, false, true) }, states);
+            });
+
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
             _app.Host.Execute("tap " + TermValue.CheckCallText);
             Assert.True(_app.Host.WaitFor(() => TaskList.AcceptsPin), _app.Host.Execute("show"));
@@ -230,6 +247,30 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => Services.TaskingResponseService.GetTaskingResponseCount(Queued) == 0, 30));
             Assert.True(_app.Host.WaitFor(() => !Services.UploadService.UploadInProgress));
             Assert.Equal(sentBefore + 1, CheckCallsKept());
+        }
+
+        // Alex starts open scanning from the workload options that Home's Advanced tile opens:
+        // every tag scanned is sent; ends on Home.
+        [Fact]
+        public void Job27_OpenScanningSendsEachTagScanned()
+        {
+            Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30));
+            TapTile(TermValue.AdvancedCommandText);
+            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Shown();
+            var taskingBefore = ServerLines("SOAP RequestTasking alex");
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.OpenScanningCommandText));
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking alex"));
+
+            var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-LOBBY"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.OpenScan), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("kept: TaskingResponse alex <Tasking") > sentBefore && _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")).Contains("<Responses><CheckpointShiftItem "), 30));
+            _app.Host.Execute("tap Close");
+
+            _app.Host.Run(() => TaskList.PerformHome.Execute(null));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }
     }
 }
