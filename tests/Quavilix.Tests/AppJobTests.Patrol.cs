@@ -272,5 +272,21 @@ namespace Quavilix.Tests
             _app.Host.Run(() => TaskList.PerformHome.Execute(null));
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }
+
+        // On Home the snail-trail timer runs; each tick queues the position and uploads it.
+        [Fact]
+        public void Job28_TheSnailTrailSendsThePosition()
+        {
+            Assert.True(Quavilix.Sorbet.View.NavigationManager.SnailTrailTimerActive);
+            var geolocator = (Plugin.Geolocator.GeolocatorImplementation)Plugin.Geolocator.CrossGeolocator.Current;
+            geolocator.ReportPosition(new Plugin.Geolocator.Abstractions.Position { Latitude = 50.7963, Longitude = -1.1086, Timestamp = System.DateTimeOffset.Now });
+            var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
+
+            _app.Host.Run(() => Services.TaskingResponseService.RaiseSnailTrailResponse());
+            _app.Host.Run(() => Services.UploadService.UploadTaskingResponses());
+            Assert.True(_app.Host.WaitFor(() => ServerLines("kept: TaskingResponse alex <Tasking") > sentBefore, 30));
+            Assert.Contains("<Responses><SnailTrail ", _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")));
+            Assert.Contains("<Gps Lat=\"50.7963\"", _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")));
+        }
     }
 }
