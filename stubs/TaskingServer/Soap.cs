@@ -286,8 +286,8 @@ namespace TaskingServer
 
         /// <summary>
         /// The workload: the section's action (and message), with one option per roster of the
-        /// account that is not finished, the user's own first. A site filter keeps the rosters that
-        /// list the scanned checkpoint.
+        /// account that is not finished, the user's own first, then the shift patterns. A site
+        /// filter keeps those that list the scanned checkpoint.
         /// </summary>
         private static XElement WorkloadOptions(Store store, JsonObject user, XElement filterXml)
         {
@@ -317,6 +317,20 @@ namespace TaskingServer
                     new XAttribute("GradeAbbreviation", Store.Text(roster["GradeAbbreviation"]) ?? ""),
                     new XAttribute("AssociatedSmartDocs", Store.Text(roster["AssociatedSmartDocs"]) ?? "false"),
                     new XAttribute("RosterTypeId", Store.Text(roster["TypeId"]) ?? "0")));
+            }
+            foreach (var pattern in (store.Section(user, "ShiftPatterns") as JsonArray ?? new JsonArray()).OfType<JsonObject>()
+                .Where(p => string.IsNullOrEmpty(code) || (p["CheckPointCodes"] as JsonArray)?.Any(c => Same(c, code)) == true))
+            {
+                element.Add(new XElement(Mango + "Option",
+                    new XAttribute("XmlId", Store.Text(pattern["XmlId"])),
+                    new XAttribute("Nature", "ShiftPattern"),
+                    new XAttribute("ServiceName", Store.Text(pattern["ServiceName"]) ?? ""),
+                    new XAttribute("LocationName", Store.Text(pattern["LocationName"]) ?? ""),
+                    new XAttribute("StartTime", Store.Text(pattern["From"])),
+                    new XAttribute("EndTime", Store.Text(pattern["To"])),
+                    new XAttribute("TaskingUserName", (string)user["Name"]),
+                    new XAttribute("TaskingUserSelf", "true"),
+                    new XAttribute("GradeAbbreviation", Store.Text(pattern["GradeAbbreviation"]) ?? "")));
             }
 
             return element;

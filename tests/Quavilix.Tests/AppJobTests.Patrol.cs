@@ -51,7 +51,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Logon");
         }
 
-        // Leaves sam logged on, on the task list of the roster he picked.
+        // Leaves sam logged on, on the task list of the shift pattern he picked.
         [Fact]
         public void Job20_SamPicksAWorkloadAndItsTasksArrive()
         {
@@ -71,11 +71,13 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Mobile patrol (SSO)")), _app.Host.Execute("show"));
             Assert.Contains("Reception (SO)", _app.Host.Execute("show"));
 
+            // The site's shift pattern is offered beside its rosters, and picked.
             var taskingBefore = ServerLines("SOAP RequestTasking sam");
-            _app.Host.Execute("tap Reception (SO)");
+            _app.Host.Execute("tap Front desk cover (SO)");
             PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
             Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking sam"));
+            _app.Host.Run(() => Assert.Equal(System.Guid.Parse("5b000000-0000-4000-8000-000000000001"), Services.ConfigurationService.CurrentRosterXmlId));
             Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), _app.Host.Execute("show"));
         }
 
