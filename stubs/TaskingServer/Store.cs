@@ -338,6 +338,13 @@ namespace TaskingServer
         /// </summary>
         public void ApplyTaskingResponse(JsonObject user, XElement tasking)
         {
+            // Each answer of a form (a Result), its values shortened, for whoever watches the log.
+            foreach (var result in tasking.Descendants().Where(e => e.Name.LocalName == "Result" && e.Attribute("Key") != null))
+            {
+                var values = result.DescendantsAndSelf().SelectMany(e => e.Attributes()).Where(a => a.Name != "Key")
+                    .Select(a => $"{a.Name}={(a.Value.Length > 40 ? a.Value.Substring(0, 40) + "..." : a.Value)}");
+                Console.WriteLine($"answer: {user["LoginName"]} {(string)result.Attribute("Key")} {string.Join(" ", values)}");
+            }
             foreach (var response in tasking.Descendants().Where(e => e.Attribute("ShiftItemXmlId") != null))
             {
                 var shiftItemXmlId = Id((string)response.Attribute("ShiftItemXmlId"));

@@ -23,7 +23,7 @@ namespace Quavilix.Sorbet.View.Controls
                 var lines = new List<Model.Point[]>();
                 var line = new List<Model.Point>();
                 //确保x0 y0是不同的点
-                ZeroTolerance = 0;
+                ZeroTolerance = double.Epsilon;
                 foreach (var p in clone)
                 {
                     if (

@@ -276,6 +276,7 @@ namespace Mango.Domain.Xml {
         [System.Xml.Serialization.XmlArrayItemAttribute("LabelVisualElement", typeof(LabelVisualElement), IsNullable=false)]
         [SQLite.Net.Attributes.Ignore]
         [System.Xml.Serialization.XmlArrayItemAttribute("MapVisualElement", typeof(MapVisualElement), IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayItemAttribute("VideoCaptureVisualElement", typeof(VideoCaptureVisualElement), IsNullable=false)]
         public System.Collections.Generic.List<VisualElement> VisualElements { get; set; }
 
 

@@ -195,6 +195,13 @@ namespace Quavilix.Sorbet.Service
                     response.Add(el);
                 }
             }
+            else if (visualElement.IsVideoCapture)
+            {
+                if (!string.IsNullOrEmpty(visualElement.VideoAsBase64String))
+                {
+                    response.Add(new XElement("VideoCaptureVisualElementResult", new XAttribute("MimeType", "video/mp4"), new XAttribute("Content", visualElement.VideoAsBase64String)));
+                }
+            }
             else if (visualElement.IsCheckBox)
             {
                 response.Add(visualElement.BooleanValue.HasValue ? new XAttribute("Value", visualElement.BooleanValue.Value) : new XAttribute("Value", false));
