@@ -178,6 +178,7 @@ namespace Quavilix.Tests
             TapToolbar("Done");
             Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Walking trip")), _app.Host.Execute("show"));
             Assert.Equal(posted + 2, ServerLines("REST POST /api/absencechange alex"));
+            Answer(TermValue.AbsenceChangeSuccessTitle, TermValue.OkText);
             // The server no longer lists it (it answers cancelled absences no more).
             Assert.True(_app.Host.WaitFor(() => Services.ModelService.AbsenceWrapper.Absences.All(absence => absence.Description != "Walking trip")));
 
@@ -266,6 +267,41 @@ namespace Quavilix.Tests
 
             _app.Host.Execute("back");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+        }
+
+        // A confirmed roster's detail offers the drive to its site and its notes; its site's
+        // barcode clocks alex in, and with check calls on the shift's tasks open; ends on Home.
+        [Fact]
+        public void Job36_ARostersDriveAndNotesAndClockInByBarcode()
+        {
+            TapTile("My Rosters");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView));
+            Shown();
+            ShowTab(0);
+            _app.Host.Execute("tap Harbour Point");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is RosterView), _app.Host.Execute("show"));
+            Shown();
+            var activityManager = (Android.App.ActivityManager)_app.Host.Activity.GetSystemService(Android.Content.Context.ActivityService);
+            var started = _app.Host.Run(() => activityManager.StartedActivities.Count);
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.DriveCommandText));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => activityManager.StartedActivities.Skip(started).Any(intent => intent.Data?.ToString().Contains("PO1") == true))), _app.Host.Run(() => string.Join(", ", activityManager.StartedActivities.Select(intent => intent.Data?.ToString()))));
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.DisplayNotesCommandText));
+            Answer("Keys are in the gatehouse safe.", TermValue.OkText);
+            _app.Host.Execute("back");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView), _app.Host.Execute("show"));
+
+            var posted = ServerLines("REST POST /api/rosterstatuschange alex");
+            TapToolbar(TermValue.ScanCommandText);
+            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
+            Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=HP-GATE"));
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.Equal(posted + 1, ServerLines("REST POST /api/rosterstatuschange alex"));
+            _app.Host.Run(() => Assert.Equal(System.Guid.Parse("a0000000-0000-4000-8000-000000000001"), Services.ConfigurationService.SelectedRosterXmlId));
+
+            // Home is offered once the tasks are saved.
+            Assert.True(_app.Host.WaitFor(() => ViewModelLocator.Current.TaskListViewModel.CanExecuteHome, 30));
+            _app.Host.Run(() => ViewModelLocator.Current.TaskListViewModel.PerformHome.Execute(null));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }
     }
 }

@@ -126,20 +126,20 @@ namespace Quavilix.Tests
         [Fact]
         public void Job22_ACheckCallIsCompletedWithItsPin()
         {
-            // The five-minutely check finds the first check call (08:00 on the sample's clock) very late.
-            var checkCall = _app.Host.Run(() => TaskList.ShiftItems.First(row => row.IsCheckCallShiftItem));
+            // The five-minutely check finds the first check call (08:00 on the sample's clock) late.
             _app.Host.Run(() =>
             {
                 TaskList.LastNotifyDateTime = System.DateTime.MinValue;
                 TaskList.PerformPeriodicAction();
             });
-            PatrolAnswer(string.Format(TermValue.CheckCallVeryLateReminderMessage, checkCall.CallTimeExpectedText), TermValue.OkText);
-            Assert.Contains(TermValue.CheckCallVeryLateText, Plugin.TextToSpeech.TextToSpeech.Spoken);
-            // Due from ten minutes before its time, late from its time, very late twenty minutes after.
+            Assert.Contains(TermValue.CheckCallLateText, Plugin.TextToSpeech.TextToSpeech.Spoken);
+
+            // With the configuration's windows (999 minutes unless the server says otherwise): due
+            // from that long before its time, late from its time, very late that long after.
             _app.Host.Run(() =>
             {
                 ShiftItemBaseViewModel CheckCallAt(int minutes) => new ShiftItemBaseViewModel(new ShiftItemBase { XmlId = System.Guid.NewGuid(), CallType = CallType.CheckCall, CallTimeExpected = System.DateTime.Now.AddMinutes(minutes) }, Services, TaskList);
-                var states = new[] { 15, 5, -5, -25 }.Select(CheckCallAt).Select(row => (row.IsDue, row.IsLate, row.IsVeryLate));
+                var states = new[] { 1000, 5, -5, -1000 }.Select(CheckCallAt).Select(row => (row.IsDue, row.IsLate, row.IsVeryLate));
                 Assert.Equal(new[] { (false, false, false), (true, false, false), (false, true, false), (false, false, true) }, states);
             });
 
@@ -271,6 +271,7 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => ServerLines("kept: TaskingResponse alex <Tasking") > sentBefore && _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")).Contains("<Responses><CheckpointShiftItem "), 30));
             _app.Host.Execute("tap Close");
 
+            Assert.True(_app.Host.WaitFor(() => TaskList.CanExecuteHome, 30));
             _app.Host.Run(() => TaskList.PerformHome.Execute(null));
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }

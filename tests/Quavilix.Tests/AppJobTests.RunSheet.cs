@@ -86,7 +86,7 @@ namespace Quavilix.Tests
 
             // The accepted job offers navigation, a call and the start.
             _app.Host.Execute("tap " + AlarmJob);
-            int maps = StartedWith(TermValue.NavigationUri), calls = StartedWith("tel:02079460003");
+            int maps = StartedWith(TermValue.NavigationUri + "PO13TZ"), calls = StartedWith("tel:02079460003");
             _app.Host.Execute("tap " + TermValue.NavigateCommandText);
             _app.Host.Execute("tap " + TermValue.CallCommandText);
             Assert.Equal(maps + 1, StartedWith(TermValue.NavigationUri + "PO13TZ"));
