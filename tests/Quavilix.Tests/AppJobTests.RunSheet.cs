@@ -79,6 +79,19 @@ namespace Quavilix.Tests
         {
             var accepted = RobinSent("PatrolAcceptShiftItem");
             _app.Host.Execute("tap " + AlarmJob);
+
+            // Decline asks for a comment, then for a confirmation; declined, nothing is sent.
+            var rejected = RobinSent("PatrolRejectShiftItem");
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
+            Answer(TermValue.NoRejectCommentProvidedMessage, TermValue.OkText);
+            _app.Host.Run(() => RunSheet.Jobs.Single(j => j.NameText == AlarmJob).RejectComment = "Another unit is closer");
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RejectRunSheetJobMessage)), _app.Host.Execute("show"));
+            Assert.StartsWith("answered", _app.Host.Execute("tap Cancel"));
+            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.CancelCommandText));
+            Assert.Equal(rejected, RobinSent("PatrolRejectShiftItem"));
+
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.AcceptCommandText));
             Answer(TermValue.AcceptRunSheetJobMessage, TermValue.OkText);
             Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolAcceptShiftItem") > accepted, 30));
