@@ -184,6 +184,39 @@ namespace Quavilix.Tests
             _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.CheckpointName == "Roof plant room"));
         }
 
+        // Leaves sam on the task list, the lobby checked through its form.
+        [Fact]
+        public void Job23_ThenTheNextPatrolsCheckpointOpensItsForm()
+        {
+            var canCheck = (TaskListCanCheckService)Services.CanCheckService;
+            var pause = canCheck.LastSuccessfulCheck.AddSeconds(10.5) - System.DateTime.Now;
+            if (pause > System.TimeSpan.Zero)
+            {
+                System.Threading.Thread.Sleep(pause);
+            }
+            _app.Host.Execute("tap Lobby");
+            Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem?.CheckpointName == "Lobby"), _app.Host.Execute("show"));
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-LOBBY"));
+
+            // Its popup offers the checkpoint's form.
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Lobby"), _app.Host.Execute("show"));
+            Assert.StartsWith("tapped", _app.Host.Execute("tap SmartForm"));
+            Assert.True(PatrolOn<TaskTypeView>(), _app.Host.Execute("show"));
+            Shown();
+            Until(() => Screen.Contains("Doors secure"));
+            _app.Host.Run(() =>
+            {
+                Field("Doors secure").BooleanValue = true;
+                Field("Lights off").BooleanValue = true;
+            });
+            var answersBefore = ServerLines("answer: sam 7c000000-0000-4000-8000-000000000201");
+            FormCommand(TermValue.NextCommandText);
+            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("answer: sam 7c000000-0000-4000-8000-000000000201") > answersBefore, 30));
+            _app.Host.Execute("tap Close");
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag == null));
+        }
+
         // Leaves sam on the task list, the app resumed.
         [Fact]
         public void Job24_OnSleepRemindersAreSetAndTheirNotificationReopensTheApp()
@@ -266,7 +299,7 @@ namespace Quavilix.Tests
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking alex"));
 
             var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
-            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-LOBBY"));
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-CAR"));
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.OpenScan), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => ServerLines("kept: TaskingResponse alex <Tasking") > sentBefore && _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")).Contains("<Responses><CheckpointShiftItem "), 30));
             _app.Host.Execute("tap Close");
