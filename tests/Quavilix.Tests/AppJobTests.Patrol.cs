@@ -43,6 +43,21 @@ namespace Quavilix.Tests
             Assert.StartsWith("answered", _app.Host.Execute("tap " + button));
         }
 
+        /// <summary>
+        /// Taps the row of the patrol that starts at this checkpoint, no sooner than ten seconds
+        /// after the last selection (a patrol is selected no sooner).
+        /// </summary>
+        private void SelectPatrol(string checkpointName)
+        {
+            var canCheck = (TaskListCanCheckService)Services.CanCheckService;
+            var pause = canCheck.LastSuccessfulCheck.AddSeconds(10.5) - System.DateTime.Now;
+            if (pause > System.TimeSpan.Zero)
+            {
+                System.Threading.Thread.Sleep(pause);
+            }
+            _app.Host.Execute("tap " + checkpointName);
+        }
+
         private void PatrolLogOn(string username, string password)
         {
             _app.Host.Execute("type AccountKeyClearableEntry DEMO");
@@ -85,14 +100,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job21_APatrolsCheckpointsAreScannedByNfcAndBarcode()
         {
-            // A patrol is selected no sooner than ten seconds after the last selection.
-            var canCheck = (TaskListCanCheckService)Services.CanCheckService;
-            var pause = canCheck.LastSuccessfulCheck.AddSeconds(10.5) - System.DateTime.Now;
-            if (pause > System.TimeSpan.Zero)
-            {
-                System.Threading.Thread.Sleep(pause);
-            }
-            _app.Host.Execute("tap Main gate");
+            SelectPatrol("Main gate");
             Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), _app.Host.Execute("show"));
 
             // The patrol's checkpoints go in their order: the car park before the main gate is refused.
@@ -188,13 +196,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job23_ThenTheNextPatrolsCheckpointOpensItsForm()
         {
-            var canCheck = (TaskListCanCheckService)Services.CanCheckService;
-            var pause = canCheck.LastSuccessfulCheck.AddSeconds(10.5) - System.DateTime.Now;
-            if (pause > System.TimeSpan.Zero)
-            {
-                System.Threading.Thread.Sleep(pause);
-            }
-            _app.Host.Execute("tap Lobby");
+            SelectPatrol("Lobby");
             Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem?.CheckpointName == "Lobby"), _app.Host.Execute("show"));
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-LOBBY"));
 
