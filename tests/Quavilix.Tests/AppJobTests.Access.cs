@@ -358,5 +358,33 @@ namespace Quavilix.Tests
             _app.Host.Execute("back");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
         }
+
+        /// <summary>
+        /// The smart docs page, shown before sam's tasks, logs off as Home does: the device
+        /// registration is deleted and the logon page shows; alex is logged on again, on Home.
+        /// (The forms page offers log off only when forms are all a user has.)
+        /// </summary>
+        [Fact]
+        public void Job86_TheSmartDocsPageLogsOff()
+        {
+            ClickButtonReading(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            PatrolLogOn("sam", "sam123");
+            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            _app.Host.Execute("tap Mobile patrol (SSO)");
+            PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            Assert.True(PatrolOn<SmartDocsView>(), _app.Host.Execute("show"));
+            Shown();
+
+            var deletesBefore = ServerLines("REST DELETE /api/deviceregistrations/");
+            Assert.StartsWith("tapped", TapToolbar(TermValue.LogOffCommandText));
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.ConfirmOkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => ServerLines("REST DELETE /api/deviceregistrations/") == deletesBefore + 1));
+
+            PatrolLogOn("alex", "alex123");
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+        }
     }
 }

@@ -292,6 +292,15 @@ namespace Quavilix.Tests
             Answer(TermValue.CloningCompletedMessage, TermValue.OkText);
             Until(() => copy.TaskType.Steps.Count == 2 && copy.TaskType.Steps[1].Title.StartsWith(TermValue.ClonedFromText));
 
+            // A field moved up takes the place of the one before it.
+            _app.Host.Run(() =>
+            {
+                var fields = copy.CurrentTaskTypeStep.VisualElements.OrderBy(field => field.Sequence).Cast<VisualElementEditViewModel>().ToList();
+                Assert.True(fields.Count > 1 && fields[1].CanExecuteMoveUp);
+                fields[1].PerformMoveUp.Execute(null);
+                Assert.Same(fields[1], copy.CurrentTaskTypeStep.VisualElements.OrderBy(field => field.Sequence).First());
+            });
+
             var keptBefore = ServerLines("kept: TaskingResponse alex");
             _app.Host.Run(() => copy.PerformExport.Execute(null));
             Answer("Gate log Exported Successfully", TermValue.OkText);
