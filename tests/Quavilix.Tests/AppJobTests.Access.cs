@@ -240,8 +240,11 @@ namespace Quavilix.Tests
         [Fact]
         public void Job16_TheIntegrityGuardsShowTheirPageAtAFreshStart()
         {
+            // Logged on by a logon barcode this time.
             _app.Host.Execute("tap " + TermValue.ClearCommandText);
-            LogOn("alex123");
+            TapImageShowing(ViewModelLocator.Current.LogonViewModel.ScanCommandImage);
+            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
+            Assert.Equal("barcode read", _app.Host.Execute("barcode tid=log|acc=DEMO|usr=alex|pwd=alex123"));
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
 
             var home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
