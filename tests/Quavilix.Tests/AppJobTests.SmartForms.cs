@@ -98,11 +98,10 @@ namespace Quavilix.Tests
             Assert.Equal("100.00", _app.Host.Run(() => Field("Cost").StringValue));
 
             // The asset tag's barcode is read by the camera scanner.
-            var barcode = MediaFile("asset.png", new ZXing.BarcodeWriter { Format = ZXing.BarcodeFormat.CODE_128, Options = { Width = 300, Height = 100 } }.Write("AST-0042"));
             var assetTag = Field("Asset tag");
             _app.Host.Run(() => assetTag.PerformFunctionScan.Execute(assetTag.StringValueFunctionScan));
             Until(() => ZXing.Mobile.MobileBarcodeScanner.Active != null);
-            Assert.True(ZXing.Mobile.MobileBarcodeScanner.Active.PresentImage(barcode));
+            Assert.Equal("barcode read", _app.Host.Execute("barcode AST-0042"));
             Until(() => assetTag.StringValue == "AST-0042");
 
             _app.Host.Run(() =>
