@@ -75,6 +75,16 @@ namespace Quavilix.Tests
             return _app.Host.Run(() => _app.Host.CurrentPage is T || _app.Host.CurrentPage?.Parent is T);
         }
 
+        /// <summary>
+        /// Logs off through Home's button, confirmed, and waits for the logon page.
+        /// </summary>
+        private void LogOffFromHome()
+        {
+            ClickButtonReading(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+        }
+
         private void SleepAndResume()
         {
             _app.Host.Execute("sleep");
@@ -167,9 +177,7 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
             Assert.Equal(2, StoreOpenings());
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
         }
 
         /// <summary>
@@ -190,9 +198,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("back");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
         }
 
         /// <summary>
@@ -283,9 +289,7 @@ namespace Quavilix.Tests
                 System.IO.Directory.Delete(copy, true);
             }
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
         }
 
         /// <summary>
@@ -306,9 +310,7 @@ namespace Quavilix.Tests
                 Assert.False(Services.ModelService.LocalLogon("DEMO", "sam", "sam123"));
             });
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
             _app.Host.Run(() => Assert.False(Services.ModelService.LocalLogon("DEMO", "alex", "alex123")));
         }
 
@@ -341,9 +343,7 @@ namespace Quavilix.Tests
                 WebService.Live2Url = live2;
             }
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
         }
 
         // Ends on Home, logged on as alex.
@@ -370,9 +370,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job86_TheSmartDocsPageLogsOff()
         {
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
             PatrolLogOn("sam", "sam123");
             Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
             _app.Host.Execute("tap Mobile patrol (SSO)");

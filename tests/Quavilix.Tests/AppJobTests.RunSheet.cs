@@ -52,9 +52,7 @@ namespace Quavilix.Tests
         public void Job60_TheRunSheetIsShownAndRefreshed()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
             PatrolLogOn("robin", "robin123");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
 
@@ -232,9 +230,7 @@ namespace Quavilix.Tests
 
             _app.Host.Execute("back");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
             PatrolLogOn("alex", "alex123");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }

@@ -69,9 +69,7 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Username : alex")), _app.Host.Execute("show"));
             TagWriterBackToHome();
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
             Assert.Equal("tag read", _app.Host.Execute("nfc again"));
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
             _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
