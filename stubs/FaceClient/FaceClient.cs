@@ -22,8 +22,9 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
 
     /// <summary>
     /// A client of the face service. The service is one for the process (every client sees the
-    /// same groups and persons). It finds a face only in an image that a test or the host declared
-    /// to show one (AddKnownFace); the same image bytes are the same face. A call without an API
+    /// same groups and persons) and is held in memory, so no endpoint is called. An image with
+    /// content (any bytes) shows one face, and the same image bytes are the same face: a face is
+    /// identified as the person whose registered image is the same image. A call without an API
     /// key is refused.
     /// </summary>
     public class FaceClient
@@ -43,30 +44,6 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
         public PersonGroupOperations PersonGroup { get; }
         public PersonGroupPersonOperations PersonGroupPerson { get; }
         public FaceOperations Face { get; }
-
-        /// <summary>
-        /// Declares that this image shows one face, as the service's detector would find.
-        /// </summary>
-        public static void AddKnownFace(byte[] image)
-        {
-            lock (Store)
-            {
-                Store.KnownFaces.Add(FaceStore.KeyOf(image));
-            }
-        }
-
-        /// <summary>
-        /// Empties the service: no known faces, groups or persons.
-        /// </summary>
-        public static void ResetService()
-        {
-            lock (Store)
-            {
-                Store.KnownFaces.Clear();
-                Store.DetectedFaces.Clear();
-                Store.Groups.Clear();
-            }
-        }
 
         internal void CheckKey()
         {
@@ -185,17 +162,17 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
         }
 
         /// <summary>
-        /// Adds the face the image shows to the person; an image with no known face is refused.
+        /// Adds the face the image shows to the person; an empty image is refused.
         /// </summary>
         public Task<PersistedFace> AddFaceFromStreamAsync(string personGroupId, Guid personId, Stream image)
         {
             _client.CheckKey();
-            var key = FaceStore.KeyOf(image);
+            var key = FaceStore.FaceOf(image);
             lock (FaceClient.Store)
             {
                 var group = FaceClient.Store.GetGroup(personGroupId);
                 var person = FaceClient.Store.GetPerson(personGroupId, personId);
-                if (!FaceClient.Store.KnownFaces.Contains(key))
+                if (key == null)
                     throw new InvalidOperationException("There is no face in the image.");
 
                 var face = new PersistedFace { PersistedFaceId = Guid.NewGuid() };
@@ -216,16 +193,16 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
         }
 
         /// <summary>
-        /// One face for an image declared with AddKnownFace, none for any other image.
+        /// One face for an image with content, none for an empty one.
         /// </summary>
         public Task<IList<DetectedFace>> DetectWithStreamAsync(Stream image, bool? returnFaceId = true)
         {
             _client.CheckKey();
-            var key = FaceStore.KeyOf(image);
+            var key = FaceStore.FaceOf(image);
             IList<DetectedFace> faces = new List<DetectedFace>();
             lock (FaceClient.Store)
             {
-                if (FaceClient.Store.KnownFaces.Contains(key))
+                if (key != null)
                 {
                     var faceId = Guid.NewGuid();
                     FaceClient.Store.DetectedFaces[faceId] = key;
@@ -288,7 +265,6 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
 
     internal class FaceStore
     {
-        public readonly HashSet<string> KnownFaces = new HashSet<string>();
         public readonly Dictionary<Guid, string> DetectedFaces = new Dictionary<Guid, string>();
         public readonly Dictionary<string, Group> Groups = new Dictionary<string, Group>();
 
@@ -313,24 +289,18 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
                 ?? throw new KeyNotFoundException($"Person '{personId}' is not found.");
         }
 
-        public static string KeyOf(byte[] image)
-        {
-            if (image == null)
-                throw new ArgumentNullException(nameof(image));
-            using (var sha = SHA256.Create())
-            {
-                return Convert.ToBase64String(sha.ComputeHash(image));
-            }
-        }
-
-        public static string KeyOf(Stream image)
+        /// <summary>
+        /// The face an image shows, as a key of its bytes; null for an empty image.
+        /// </summary>
+        public static string FaceOf(Stream image)
         {
             if (image == null)
                 throw new ArgumentNullException(nameof(image));
             using (var copy = new MemoryStream())
+            using (var sha = SHA256.Create())
             {
                 image.CopyTo(copy);
-                return KeyOf(copy.ToArray());
+                return copy.Length == 0 ? null : Convert.ToBase64String(sha.ComputeHash(copy.ToArray()));
             }
         }
 

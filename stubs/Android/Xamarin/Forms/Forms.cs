@@ -2,7 +2,7 @@
 // services (Device.PlatformServices: the main thread is Android.OS.Looper's; Device.Info; the
 // idiom from the configuration's smallest width) and registers the ISystemResourcesProvider that
 // Application needs, so Xamarin.Forms runs with no renderer. ViewInitialized is raised when a
-// renderer creates a native view, which never happens here.
+// renderer has set up its view, which only the exported renderers do here (ViewRenderer.cs).
 using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms
@@ -13,9 +13,12 @@ namespace Xamarin.Forms
 
         public static bool IsInitialized { get; private set; }
 
-#pragma warning disable CS0067
         public static event System.EventHandler<ViewInitializedEventArgs> ViewInitialized;
-#pragma warning restore CS0067
+
+        internal static void RaiseViewInitialized(VisualElement view, global::Android.Views.View nativeView)
+        {
+            ViewInitialized?.Invoke(view, new ViewInitializedEventArgs { View = view, NativeView = nativeView });
+        }
 
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {

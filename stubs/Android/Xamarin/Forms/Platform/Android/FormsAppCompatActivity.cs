@@ -2,7 +2,8 @@
 // Forms Application. LoadApplication makes it Application.Current; the activity's lifecycle drives
 // the application's (start after the first OnStart, sleep on OnStop, resume on the next OnStart),
 // and Back goes to the application's main page first. OnCreate inflates ToolbarResource (when set)
-// so its views are found by FindViewById.
+// so its views are found by FindViewById. The application's views get their exported renderers
+// (ViewRenderer.cs).
 using System;
 using global::Android.OS;
 
@@ -31,6 +32,7 @@ namespace Xamarin.Forms.Platform.Android
         {
             _application = application ?? throw new ArgumentNullException(nameof(application));
             global::Xamarin.Forms.Application.SetCurrentApplication(application);
+            Renderers.Attach(application, this);
         }
 
         protected override void OnStart()
