@@ -1802,8 +1802,9 @@ namespace Quavilix.Sorbet.ViewModel
             if (permissionGranted)
             {
                 // Facial logon is switched on before capture starts. It stays on even if the user
-                // leaves capture without registering.
+                // leaves capture without registering. The logon page shows its face image from now.
                 ConfigurationService.AllowFacialLogon = true;
+                SendActionMessage<LogonViewModel>(ActionMessageType.Refresh);
                 var register = new ImageCaptureViewModel(AggregateService, null)
                 {
                     LiveCamHelperMode = LiveCamHelperMode.Register,

@@ -801,6 +801,7 @@ namespace Quavilix.Sorbet.ViewModel
             RaisePropertyChanged(() => Password);
             RaisePropertyChanged(() => AccountKey);
             RaisePropertyChanged(() => AccountKeyEmpty);
+            RaisePropertyChanged(() => CanExecuteImageCapture);
         }
         #endregion
 
