@@ -172,6 +172,8 @@ namespace Quavilix.AndroidHost
                         return Beacon(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? int.Parse(words[2]) : -59);
                     case "barcode":
                         return Barcode(rest);
+                    case "camera":
+                        return Camera(rest);
                     case "bluetooth":
                         BluetoothAdapter.DefaultAdapter.DeviceFound(new BluetoothDevice(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? words[2] : string.Empty, BluetoothDeviceType.Classic, Bond.None, new BluetoothClass(MajorDeviceClass.Phone)));
                         return "bluetooth device found";
@@ -191,7 +193,7 @@ namespace Quavilix.AndroidHost
                     case "":
                         return string.Empty;
                     default:
-                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], barcode TEXT, bluetooth ADDRESS NAME, beacon UUID [RSSI], tag, sleep, resume, quit";
+                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], barcode TEXT, camera FILE, bluetooth ADDRESS NAME, beacon UUID [RSSI], tag, sleep, resume, quit";
                 }
             });
         }
@@ -524,6 +526,15 @@ namespace Quavilix.AndroidHost
             {
                 System.IO.File.Delete(path);
             }
+        }
+
+        /// <summary>
+        /// The camera on screen sees the picture in the file.
+        /// </summary>
+        private static string Camera(string path)
+        {
+            var camera = Android.Gms.Vision.CameraSource.Active;
+            return camera == null ? "no camera on screen" : camera.PresentImage(path) ? "face seen" : "no face seen";
         }
 
         private string Alarm()
