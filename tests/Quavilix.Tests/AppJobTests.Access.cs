@@ -40,7 +40,7 @@ namespace Quavilix.Tests
         {
             _app.Host.Run(() =>
             {
-                var image = Descendants(_app.Host.CurrentPage).OfType<Image>().First(i => (i.Source as FileImageSource)?.File == source);
+                var image = Descendants(_app.Host.CurrentPage).OfType<Image>().First(i => i.IsVisible && (i.Source as FileImageSource)?.File == source);
                 var tap = image.GestureRecognizers.OfType<TapGestureRecognizer>().Single();
                 tap.Command.Execute(tap.CommandParameter);
             });
@@ -181,22 +181,44 @@ namespace Quavilix.Tests
         }
 
         /// <summary>
-        /// Face registration from Home opens the camera page, ready; with no camera frames and no
-        /// face service key nothing further happens (LiveCamHelper is never initialised).
+        /// Alex registers a face on Home from the camera page, logs off and logs on by the face
+        /// image of the logon page with the same picture; another face is not recognised.
         /// </summary>
         [Fact]
-        public void Job14_FaceRegistrationOpensTheCameraPage()
+        public void Job14_AFaceRegisteredOnHomeLogsOnFromTheLogonPage()
         {
+            string Picture(string name, System.Drawing.Color color)
+            {
+                var picture = new System.Drawing.Bitmap(64, 48);
+                using (var graphics = System.Drawing.Graphics.FromImage(picture))
+                using (var brush = new System.Drawing.SolidBrush(color))
+                {
+                    graphics.Clear(System.Drawing.Color.White);
+                    graphics.FillEllipse(brush, 16, 8, 32, 32);
+                }
+                return MediaFile(name, picture);
+            }
+            bool Shows(string text) => _app.Host.WaitFor(() => _app.Host.Execute("show").Contains(text.Replace("\r\n", " ")));
+            var alex = Picture("face-alex.png", System.Drawing.Color.SteelBlue);
+            var other = Picture("face-other.png", System.Drawing.Color.OrangeRed);
+
             _app.Host.Execute("tap " + TermValue.ClearCommandText);
             LogOn("alex123");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
-
             ClickButtonReading(ViewModelLocator.Current.HomeViewModel.RegisterFaceCommandText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is ImageCaptureView), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains(TermValue.FaceReadyMessage)));
-            _app.Host.Run(() => Assert.True(Services.ConfigurationService.AllowFacialLogon));
-            _app.Host.Execute("back");
+            Assert.True(Shows(TermValue.FaceReadyMessage), _app.Host.Execute("show"));
+            Assert.Equal("face seen", _app.Host.Execute("camera " + alex));
+            Assert.True(Shows(TermValue.FaceRegisteredMessage), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            LogOffFromHome();
+
+            TapImageShowing(ViewModelLocator.Current.LogonViewModel.ImageCaptureCommandImage);
+            Assert.True(Shows(TermValue.FaceReadyMessage), _app.Host.Execute("show"));
+            Assert.Equal("face seen", _app.Host.Execute("camera " + other));
+            Assert.True(Shows(TermValue.FaceUnknownDetectedMessage), _app.Host.Execute("show"));
+            Assert.Equal("face seen", _app.Host.Execute("camera " + alex));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
 
             LogOffFromHome();
         }
