@@ -23,28 +23,31 @@ namespace Quavilix.Sorbet.View
                 Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
             }
 
-            // The view model is only taken from a BindingContext set during InitializeComponent; a
-            // context assigned later gets no PropertyChanged subscription here.
-            if (BindingContext is AbsencesViewModel viewModel)
+            // The view model is followed from when it is set as the binding context, which the
+            // navigation does after InitializeComponent.
+            this.BindingContextChanged += (s, e) =>
             {
-                viewModel.PropertyChanged += (sender, args) =>
+                if (BindingContext is AbsencesViewModel viewModel)
                 {
-                    // A new pending list can follow a push notification, so the tab is reselected
-                    // and the toolbar rebuilt for it.
-                    if (args.PropertyName == nameof(viewModel.PendingAbsences))
+                    viewModel.PropertyChanged += (sender, args) =>
                     {
-                        this.PopulateToolbar(this.BindingContext as AbsencesViewModel);
-                        this.SetCurrentPage();
-                    }
+                        // A new pending list can follow a push notification, so the tab is reselected
+                        // and the toolbar rebuilt for it.
+                        if (args.PropertyName == nameof(viewModel.PendingAbsences))
+                        {
+                            this.PopulateToolbar(this.BindingContext as AbsencesViewModel);
+                            this.SetCurrentPage();
+                        }
 
-                    // PerformDone is itself a toolbar item, so replacing it needs the toolbar
-                    // built again.
-                    if (args.PropertyName == nameof(viewModel.PerformDone))
-                    {
-                        this.PopulateToolbar(this.BindingContext as AbsencesViewModel);
-                    }
-                };
-            }
+                        // PerformDone is itself a toolbar item, so replacing it needs the toolbar
+                        // built again.
+                        if (args.PropertyName == nameof(viewModel.PerformDone))
+                        {
+                            this.PopulateToolbar(this.BindingContext as AbsencesViewModel);
+                        }
+                    };
+                }
+            };
 
             this.Appearing += async (sender, args) =>
             {

@@ -38,7 +38,7 @@ namespace Acr.UserDialogs
 
         public FormsUserDialogs()
         {
-            _loadingPage = new ContentPage
+            _loadingPage = new LoadingPage
             {
                 BackgroundColor = Color.FromRgba(0, 0, 0, 0.5),
                 Content = new StackLayout
@@ -74,6 +74,14 @@ namespace Acr.UserDialogs
             {
                 navigation.PopModalAsync(false);
             }
+        }
+
+        /// <summary>
+        /// A dialog over the app's pages, not a page of the app's: Android tells the page beneath
+        /// nothing when it shows.
+        /// </summary>
+        private sealed class LoadingPage : ContentPage
+        {
         }
     }
 }

@@ -1,10 +1,13 @@
 // Stands in for Android running the app. It creates MainActivity as Android would and runs its
 // lifecycle on the main looper, hands it intents (an NFC tag, a push message, an alarm firing, a
 // Bluetooth device found), and in place of a screen renderer prints the current page as indented
-// text (element type, x:Name or AutomationId, Text, IsVisible) and acts on typed lines.
+// text (element type, x:Name or AutomationId, Text, IsVisible), each element numbered, and acts on
+// typed lines. As Android's renderer does, it tells a page that comes on screen that it appears and
+// one that leaves that it disappears.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -18,6 +21,8 @@ using Firebase.Messaging;
 using Newtonsoft.Json;
 using Quavilix.Custard.Droid;
 using Quavilix.Sorbet.Service;
+using Quavilix.Sorbet.Shared.Droid.Controls;
+using SignatureView = Quavilix.Sorbet.View.Controls.SignatureView;
 using Quavilix.Sorbet.Shared.Droid.Service;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -25,10 +30,13 @@ using Application = Xamarin.Forms.Application;
 
 namespace Quavilix.AndroidHost
 {
-    public class Host
+    public class Host : MessageQueue.IIdleHandler
     {
         private readonly Handler _handler = new Handler(Looper.MainLooper);
         private readonly List<AlertArguments> _alerts = new List<AlertArguments>();
+        private readonly Dictionary<VisualElement, Android.Views.View> _nativeViews = new Dictionary<VisualElement, Android.Views.View>();
+        private List<Page> _onScreen = new List<Page>();
+        private int _spokenShown;
         private Thread _mainThread;
         private Tag _tag;
 
@@ -45,8 +53,12 @@ namespace Quavilix.AndroidHost
             if (serverUrl != null)
             {
                 // The server's SOAP service; its REST calls go to the same host.
+                // The backups are the same service under its path in capitals, so a server that is
+                // down fails over once and then ends in the app's network alert.
                 var soapUrl = serverUrl.EndsWith(".asmx") ? serverUrl : serverUrl.TrimEnd('/') + "/Soap/Salsa.asmx";
-                WebService.Test1Url = WebService.Test2Url = WebService.Live1Url = WebService.Live2Url = soapUrl;
+                var backupUrl = new UriBuilder(soapUrl) { Path = new Uri(soapUrl).AbsolutePath.ToUpperInvariant() }.Uri.ToString();
+                WebService.Test1Url = WebService.Live1Url = soapUrl;
+                WebService.Test2Url = WebService.Live2Url = backupUrl;
             }
 
             var ready = new ManualResetEventSlim();
@@ -63,6 +75,8 @@ namespace Quavilix.AndroidHost
             host.Run(() =>
             {
                 MessagingCenter.Subscribe<Page, AlertArguments>(host, Page.AlertSignalName, (page, alert) => host._alerts.Add(alert));
+                Forms.ViewInitialized += (sender, e) => host._nativeViews[e.View] = e.NativeView;
+                Looper.MainLooper.Queue.AddIdleHandler(host);
                 host.Activity = new MainActivity();
                 host.Activity.PerformCreate(null);
                 host.Activity.PerformStart();
@@ -98,6 +112,7 @@ namespace Quavilix.AndroidHost
                 {
                     EnablePages();
                     result = action();
+                    Render();
                 }
                 catch (Exception exception)
                 {
@@ -154,6 +169,32 @@ namespace Quavilix.AndroidHost
                         return Tap(rest);
                     case "type":
                         return Type(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? words[2] : string.Empty);
+                    case "tab":
+                        return Tab(rest);
+                    case "pull":
+                        return Pull(rest);
+                    case "sign":
+                        return Sign(rest);
+                    case "photo":
+                        return Photo(rest);
+                    case "gps":
+                        var position = rest.Split(' ');
+                        ((Plugin.Geolocator.GeolocatorImplementation)Plugin.Geolocator.CrossGeolocator.Current).ReportPosition(new Plugin.Geolocator.Abstractions.Position
+                        {
+                            Latitude = double.Parse(position[0], CultureInfo.InvariantCulture),
+                            Longitude = double.Parse(position[1], CultureInfo.InvariantCulture),
+                            Timestamp = DateTimeOffset.Now,
+                            IsFromMockProvider = position.Length > 2 && position[2] == "mock"
+                        });
+                        return "position reported";
+                    case "setting":
+                        var setting = rest.Split('=');
+                        Android.Provider.Settings.Global.PutInt(null, setting[0], int.Parse(setting[1]));
+                        return "set " + rest;
+                    case "network":
+                        ((Android.Net.ConnectivityManager)Activity.GetSystemService(Context.ConnectivityService)).Connected = rest != "off";
+                        Activity.SendBroadcast(new Intent(Android.Net.ConnectivityManager.ConnectivityAction));
+                        return "network " + (rest == "off" ? "off" : "on");
                     case "back":
                         Activity.OnBackPressed();
                         return "back";
@@ -172,8 +213,6 @@ namespace Quavilix.AndroidHost
                         return Beacon(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? int.Parse(words[2]) : -59);
                     case "barcode":
                         return Barcode(rest);
-                    case "camera":
-                        return Camera(rest);
                     case "bluetooth":
                         BluetoothAdapter.DefaultAdapter.DeviceFound(new BluetoothDevice(words.Length > 1 ? words[1] : string.Empty, words.Length > 2 ? words[2] : string.Empty, BluetoothDeviceType.Classic, Bond.None, new BluetoothClass(MajorDeviceClass.Phone)));
                         return "bluetooth device found";
@@ -193,7 +232,7 @@ namespace Quavilix.AndroidHost
                     case "":
                         return string.Empty;
                     default:
-                        return "commands: show, tap NAME|TEXT, type NAME TEXT, back, nfc PAYLOAD, push JSON, alarm, notification [ID], barcode TEXT, camera FILE, bluetooth ADDRESS NAME, beacon UUID [RSSI], tag, sleep, resume, quit";
+                        return "commands: show, tap N|NAME|TEXT, type N|NAME TEXT, tab TITLE, pull [N|NAME], photo FILE, sign [N] X,Y X,Y ..., back, nfc PAYLOAD, push JSON, alarm, notification [ID], barcode TEXT, bluetooth ADDRESS NAME, beacon UUID [RSSI], gps LAT LON [mock], network on|off, setting NAME=VALUE, tag, sleep, resume, quit";
                 }
             });
         }
@@ -202,29 +241,65 @@ namespace Quavilix.AndroidHost
 
         private static Page Current(Page page)
         {
-            while (true)
+            return Chain(page, true).LastOrDefault();
+        }
+
+        /// <summary>
+        /// The pages on screen, outermost first: the top modal page or else the main page, then
+        /// each one's current page, detail or tab. Without dialogs, a dialog that a dialogs library
+        /// draws over the pages (the loading popup) is not one of them, as on Android.
+        /// </summary>
+        private static List<Page> Chain(Page page, bool withDialogs)
+        {
+            var chain = new List<Page>();
+            while (page != null)
             {
-                if (page?.Navigation?.ModalStack.Count > 0)
+                var modal = page.Navigation?.ModalStack.LastOrDefault(inner => withDialogs || inner.GetType().Assembly != typeof(Acr.UserDialogs.UserDialogs).Assembly);
+                if (modal != null && modal != page && !chain.Contains(modal))
                 {
-                    page = page.Navigation.ModalStack.Last();
+                    page = modal;
+                    continue;
                 }
-                else if (page is NavigationPage navigationPage && navigationPage.CurrentPage != null)
+                chain.Add(page);
+                page = page is NavigationPage navigationPage ? navigationPage.CurrentPage
+                    : page is MasterDetailPage masterDetailPage ? masterDetailPage.Detail
+                    : (page as TabbedPage)?.CurrentPage;
+            }
+            return chain;
+        }
+
+        /// <summary>
+        /// Tells the pages that left the screen that they disappear and those that came on it that
+        /// they appear, as Android's renderer does, until what is on screen stays.
+        /// </summary>
+        private void Render()
+        {
+            for (var pass = 0; pass < 10; pass++)
+            {
+                var onScreen = Chain(Application.Current?.MainPage, false);
+                if (onScreen.SequenceEqual(_onScreen))
                 {
-                    page = navigationPage.CurrentPage;
+                    return;
                 }
-                else if (page is MasterDetailPage masterDetailPage)
+                var gone = _onScreen.Except(onScreen).Reverse().ToList();
+                var come = onScreen.Except(_onScreen).ToList();
+                _onScreen = onScreen;
+                foreach (IPageController page in gone)
                 {
-                    page = masterDetailPage.Detail;
+                    page.SendDisappearing();
                 }
-                else if (page is TabbedPage tabbedPage && tabbedPage.CurrentPage != null)
+                foreach (IPageController page in come)
                 {
-                    page = tabbedPage.CurrentPage;
-                }
-                else
-                {
-                    return page;
+                    page.SendAppearing();
                 }
             }
+        }
+
+        bool MessageQueue.IIdleHandler.QueueIdle()
+        {
+            EnablePages();
+            Render();
+            return true;
         }
 
         /// <summary>
@@ -258,11 +333,23 @@ namespace Quavilix.AndroidHost
                 return "(no page)";
             }
 
-            Print(page, 0, text, Names(page));
-            foreach (var item in ToolbarItems(page))
+            if (page.Parent is TabbedPage tabbedPage)
             {
-                text.AppendLine($"  ToolbarItem \"{item.Text}\"");
+                text.AppendLine("Tabs: " + string.Join(" | ", tabbedPage.Children.Select(tab => tab == page ? "[" + tab.Title + "]" : tab.Title)));
             }
+            var elements = Elements(page).ToList();
+            Print(page, 0, text, Names(page), elements);
+            var number = elements.Count;
+            foreach (var item in ToolbarItems())
+            {
+                text.AppendLine($"  [{number++}] ToolbarItem \"{item.Text}\"{(item.IsEnabled ? string.Empty : " (disabled)")}");
+            }
+            var spoken = Plugin.TextToSpeech.TextToSpeech.Spoken;
+            foreach (var said in spoken.Skip(_spokenShown))
+            {
+                text.AppendLine($"SPOKEN \"{said}\"");
+            }
+            _spokenShown = spoken.Count;
             foreach (var dialog in AlertDialog.Showing)
             {
                 text.AppendLine($"DIALOG \"{dialog.Title}\": {dialog.Message}");
@@ -275,11 +362,12 @@ namespace Quavilix.AndroidHost
         }
 
         /// <summary>
-        /// The page's toolbar items, and those of the tabbed page it is a tab of.
+        /// The toolbar items of the pages on screen (a tabbed page's and its tab's), the innermost
+        /// page's last.
         /// </summary>
-        private static IEnumerable<ToolbarItem> ToolbarItems(Page page)
+        private static IEnumerable<ToolbarItem> ToolbarItems()
         {
-            return page.Parent is TabbedPage tabbedPage ? tabbedPage.ToolbarItems.Concat(page.ToolbarItems) : page.ToolbarItems;
+            return Chain(Application.Current?.MainPage, true).SelectMany(page => page.ToolbarItems);
         }
 
         private static Dictionary<object, string> Names(Element element)
@@ -332,26 +420,58 @@ namespace Quavilix.AndroidHost
             }
         }
 
+        /// <summary>
+        /// The element's text, or for an image the file it shows (that is what the eye reads).
+        /// </summary>
         private static string TextOf(object element)
         {
+            if (element is Image image)
+            {
+                return (image.Source as FileImageSource)?.File;
+            }
             var property = element.GetType().GetProperty("Text");
             return property?.PropertyType == typeof(string) ? (string)property.GetValue(element) : null;
         }
 
-        private static void Print(Element element, int depth, StringBuilder text, Dictionary<object, string> names)
+        /// <summary>
+        /// What a picker, date or time picker or switch shows.
+        /// </summary>
+        private static string ValueOf(Element element)
+        {
+            switch (element)
+            {
+                case Picker picker:
+                    return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty;
+                case DatePicker datePicker:
+                    return datePicker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+                case TimePicker timePicker:
+                    return timePicker.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture);
+                case Switch toggle:
+                    return toggle.IsToggled ? "on" : "off";
+                default:
+                    return null;
+            }
+        }
+
+        private static string OneLine(string text)
+        {
+            return text?.Replace("\r\n", " ").Replace(Environment.NewLine, " ").Replace("\n", " ");
+        }
+
+        private static void Print(Element element, int depth, StringBuilder text, Dictionary<object, string> names, List<Element> elements)
         {
             var visual = element as VisualElement;
             names.TryGetValue(element, out var name);
             name = name ?? element.AutomationId ?? element.StyleId;
-            var value = TextOf(element);
-            text.Append(' ', depth * 2).Append(element.GetType().Name);
+            var value = TextOf(element) ?? ValueOf(element);
+            text.Append(' ', depth * 2).Append('[').Append(elements.IndexOf(element)).Append("] ").Append(element.GetType().Name);
             if (!string.IsNullOrEmpty(name))
             {
                 text.Append(" #").Append(name);
             }
             if (value != null)
             {
-                text.Append(" \"").Append(value.Replace("\r\n", " ").Replace(Environment.NewLine, " ").Replace("\n", " ")).Append('"');
+                text.Append(" \"").Append(OneLine(value)).Append('"');
             }
             if (element is Page page && !string.IsNullOrEmpty(page.Title))
             {
@@ -362,26 +482,34 @@ namespace Quavilix.AndroidHost
                 text.AppendLine(" (hidden)");
                 return;
             }
-            text.AppendLine();
+            text.AppendLine(visual?.IsEnabled == false ? " (disabled)" : string.Empty);
             foreach (var child in Children(element).ToList())
             {
-                Print(child, depth + 1, text, names);
+                Print(child, depth + 1, text, names, elements);
             }
         }
 
         /// <summary>
-        /// The visible element named so (x:Name, AutomationId or StyleId), else the one with that text
-        /// (line breaks read as spaces).
+        /// The element of that number in "show", else the shown element named so (x:Name,
+        /// AutomationId or StyleId), else the one with that text (line breaks read as spaces), else
+        /// the one whose text's first line reads so (a tile's title above its counters).
         /// </summary>
         private object Find(string nameOrText)
         {
             var page = Current(Application.Current.MainPage);
-            var names = Names(page);
             var elements = Elements(page).ToList();
+            var toolbarItems = ToolbarItems().ToList();
+            if (int.TryParse(nameOrText, out var number) && number >= 0 && number < elements.Count + toolbarItems.Count)
+            {
+                return number < elements.Count ? elements[number] : (object)toolbarItems[number - elements.Count];
+            }
+            var names = Names(page);
+            elements.RemoveAll(e => (e as VisualElement)?.IsVisible == false);
             return elements.FirstOrDefault(e => names.TryGetValue(e, out var name) && name == nameOrText)
                 ?? elements.FirstOrDefault(e => e.AutomationId == nameOrText || e.StyleId == nameOrText)
-                ?? (object)ToolbarItems(page).FirstOrDefault(item => item.Text == nameOrText)
-                ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Replace("\r\n", " ").Replace(Environment.NewLine, " ").Replace("\n", " "), nameOrText, StringComparison.OrdinalIgnoreCase));
+                ?? (object)toolbarItems.FirstOrDefault(item => item.Text == nameOrText)
+                ?? elements.FirstOrDefault(e => string.Equals(OneLine(TextOf(e)), nameOrText, StringComparison.OrdinalIgnoreCase))
+                ?? elements.FirstOrDefault(e => string.Equals(TextOf(e)?.Split('\r', '\n')[0], nameOrText, StringComparison.OrdinalIgnoreCase));
         }
 
         #endregion
@@ -442,11 +570,12 @@ namespace Quavilix.AndroidHost
 
         private string Type(string name, string text)
         {
+            bool TakesText(object element) => element is InputView || element is Picker || element is DatePicker || element is TimePicker;
             var target = Find(name);
-            if (target is Element element && !(target is InputView || target is Picker || target is DatePicker))
+            if (target is Element element && !TakesText(target))
             {
-                // A compound control such as a clearable entry: its own entry takes the text.
-                target = Elements(element).FirstOrDefault(inner => inner is InputView) ?? target;
+                // A compound control such as a clearable entry: its own entry or picker takes the text.
+                target = Elements(element).FirstOrDefault(TakesText) ?? target;
             }
             switch (target)
             {
@@ -457,11 +586,68 @@ namespace Quavilix.AndroidHost
                     picker.SelectedIndex = picker.Items.IndexOf(text);
                     return $"picked {text}";
                 case DatePicker datePicker:
-                    datePicker.Date = DateTime.Parse(text);
+                    datePicker.Date = DateTime.Parse(text, CultureInfo.InvariantCulture);
+                    return $"set {name} to {text}";
+                case TimePicker timePicker:
+                    timePicker.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture);
                     return $"set {name} to {text}";
                 default:
                     return $"nothing to type into named \"{name}\"";
             }
+        }
+
+        /// <summary>
+        /// Chooses the tab whose title starts so.
+        /// </summary>
+        private string Tab(string title)
+        {
+            var tabbedPage = Chain(Application.Current?.MainPage, true).OfType<TabbedPage>().LastOrDefault();
+            var tab = tabbedPage?.Children.FirstOrDefault(page => page.Title?.StartsWith(title, StringComparison.OrdinalIgnoreCase) == true);
+            if (tab == null)
+            {
+                return $"no tab \"{title}\"";
+            }
+            tabbedPage.CurrentPage = tab;
+            return $"tab \"{tab.Title}\"";
+        }
+
+        /// <summary>
+        /// Pulls down the list (or refresh view) of that number or name, or the first one on screen
+        /// that refreshes.
+        /// </summary>
+        private string Pull(string nameOrNumber)
+        {
+            var target = nameOrNumber.Length > 0 ? Find(nameOrNumber)
+                : Elements(Current(Application.Current.MainPage)).FirstOrDefault(e => e is RefreshView || (e as ListView)?.IsPullToRefreshEnabled == true);
+            switch (target)
+            {
+                case RefreshView refreshView when refreshView.IsEnabled:
+                    refreshView.IsRefreshing = true;
+                    return "pulled";
+                case ListView listView when listView.IsPullToRefreshEnabled:
+                    ((IListViewController)listView).SendRefreshing();
+                    return "pulled";
+                default:
+                    return "nothing to pull";
+            }
+        }
+
+        /// <summary>
+        /// Draws one stroke through the points on the signature pad of that number, or the first
+        /// one on screen.
+        /// </summary>
+        private string Sign(string line)
+        {
+            var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            var target = words.Count > 0 && !words[0].Contains(",") ? Find(words[0]) : Elements(Current(Application.Current.MainPage)).OfType<SignatureView>().FirstOrDefault(pad => pad.IsVisible);
+            var pad = target as SignatureView ?? (target is Element element ? Elements(element).OfType<SignatureView>().FirstOrDefault() : null);
+            if (pad == null)
+            {
+                return "no signature pad";
+            }
+            ((SignatureViewRenderer)_nativeViews[pad]).Draw(words.Where(word => word.Contains(",")).Select(word => word.Split(','))
+                .Select(xy => new Quavilix.Sorbet.Model.Point { X = double.Parse(xy[0], CultureInfo.InvariantCulture), Y = double.Parse(xy[1], CultureInfo.InvariantCulture) }).ToList());
+            return "signed";
         }
 
         /// <summary>
@@ -529,12 +715,16 @@ namespace Quavilix.AndroidHost
         }
 
         /// <summary>
-        /// The camera on screen sees the picture in the file.
+        /// The camera sees the picture in the file: the camera on screen (the face camera) takes it
+        /// as a frame, and the next photo or video that the app takes is it.
         /// </summary>
-        private static string Camera(string path)
+        private static string Photo(string path)
         {
+            var media = (Plugin.Media.MediaImplementation)Plugin.Media.CrossMedia.Current;
+            media.IsCameraAvailable = true;
+            media.PhotoSource = media.VideoSource = System.IO.Path.GetFullPath(path);
             var camera = Android.Gms.Vision.CameraSource.Active;
-            return camera == null ? "no camera on screen" : camera.PresentImage(path) ? "face seen" : "no face seen";
+            return camera == null ? "the camera sees " + path : camera.PresentImage(path) ? "face seen" : "no face seen";
         }
 
         private string Alarm()

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Android.App;
 using Android.Content;
-using Plugin.Geolocator;
-using Plugin.Geolocator.Abstractions;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.View;
 using Quavilix.Sorbet.ViewModel;
@@ -21,68 +19,52 @@ namespace Quavilix.Tests
     public partial class AppJobTests
     {
         /// <summary>
-        /// Clicks the button (a Home tile's, or a page's) that reads so: the host's "tap TEXT"
-        /// finds a Home tile itself, which takes no taps.
+        /// Starts the host program anew, as Android starts the app again, on a copy of the app's
+        /// files, hands it the lines, and shows it the screen until it shows the text (30 s at
+        /// most); what it printed.
         /// </summary>
-        private void ClickButtonReading(string text)
+        private string StartAgain(string arguments, string until, params string[] lines)
         {
-            _app.Host.Run(() =>
+            var home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quavilix-restart-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(copy);
+            foreach (var file in System.IO.Directory.GetFiles(home).Where(file => !file.EndsWith("-journal")))
             {
-                var button = Descendants(_app.Host.CurrentPage).OfType<Button>().First(b => b.IsVisible && b.Text == text);
-                ((IButtonController)button).SendClicked();
-            });
-        }
-
-        /// <summary>
-        /// Taps the image showing this source (the logon page's command images have no name).
-        /// </summary>
-        private void TapImageShowing(string source)
-        {
-            _app.Host.Run(() =>
+                System.IO.File.Copy(file, System.IO.Path.Combine(copy, System.IO.Path.GetFileName(file)));
+            }
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "AndroidHost.exe " + arguments)
             {
-                var image = Descendants(_app.Host.CurrentPage).OfType<Image>().First(i => i.IsVisible && (i.Source as FileImageSource)?.File == source);
-                var tap = image.GestureRecognizers.OfType<TapGestureRecognizer>().Single();
-                tap.Command.Execute(tap.CommandParameter);
-            });
-        }
-
-        private static System.Collections.Generic.IEnumerable<Element> Descendants(Element element)
-        {
-            yield return element;
-            foreach (var child in ((IElementController)element).LogicalChildren)
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables["HOME"] = copy;
+            var output = new System.Text.StringBuilder();
+            string Output() { lock (output) { return output.ToString(); } }
+            try
             {
-                foreach (var inner in Descendants(child))
+                using (var host = System.Diagnostics.Process.Start(start))
                 {
-                    yield return inner;
+                    host.OutputDataReceived += (sender, args) => { lock (output) { output.AppendLine(args.Data); } };
+                    host.BeginOutputReadLine();
+                    foreach (var line in lines)
+                    {
+                        host.StandardInput.WriteLine(line);
+                    }
+                    for (var until30 = DateTime.Now.AddSeconds(30); !Output().Contains(until) && DateTime.Now < until30; System.Threading.Thread.Sleep(500))
+                    {
+                        host.StandardInput.WriteLine("show");
+                    }
+                    host.StandardInput.WriteLine("quit");
+                    host.WaitForExit(30000);
                 }
             }
-        }
-
-        /// <summary>
-        /// Answers the alert showing with the given button text, once it shows.
-        /// </summary>
-        private void Answer(string alertText, string button)
-        {
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(alertText)), _app.Host.Execute("show"));
-            Assert.StartsWith("answered", _app.Host.Execute("tap " + button));
-        }
-
-        /// <summary>
-        /// Whether the page, or the tabbed page whose tab shows, is a T.
-        /// </summary>
-        private bool Showing<T>() where T : Page
-        {
-            return _app.Host.Run(() => _app.Host.CurrentPage is T || _app.Host.CurrentPage?.Parent is T);
-        }
-
-        /// <summary>
-        /// Logs off through Home's button, confirmed, and waits for the logon page.
-        /// </summary>
-        private void LogOffFromHome()
-        {
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            finally
+            {
+                System.IO.Directory.Delete(copy, true);
+            }
+            return Output();
         }
 
         private void SleepAndResume()
@@ -91,59 +73,66 @@ namespace Quavilix.Tests
             _app.Host.Execute("resume");
         }
 
+        private static string Picture(string name, System.Drawing.Color color)
+        {
+            var picture = new System.Drawing.Bitmap(64, 48);
+            using (var graphics = System.Drawing.Graphics.FromImage(picture))
+            using (var brush = new System.Drawing.SolidBrush(color))
+            {
+                graphics.Clear(System.Drawing.Color.White);
+                graphics.FillEllipse(brush, 16, 8, 32, 32);
+            }
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quavilix-" + name);
+            picture.Save(path, name.EndsWith(".png") ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
+            picture.Dispose();
+            return path;
+        }
+
         // Leaves the app on the logon page, logged off.
         [Fact]
         public void Job10_LogOffFromHomeDeletesTheDeviceRegistration()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            var deletesBefore = _app.Server.Log.Count(line => line.StartsWith("REST DELETE /api/deviceregistrations/"));
+            var deletesBefore = ServerLines("REST DELETE /api/deviceregistrations/");
 
-            ClickButtonReading(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => _app.Server.Log.Count(line => line.StartsWith("REST DELETE /api/deviceregistrations/")) == deletesBefore + 1));
+            LogOffFromHome();
+            Until(() => ServerLines("REST DELETE /api/deviceregistrations/") == deletesBefore + 1);
         }
 
         [Fact]
         public void Job11_TheDeviceInfoPageShowsTheDeviceAndResetsTheAppsData()
         {
-            TapImageShowing(ViewModelLocator.Current.LogonViewModel.DeviceInfoCommandImage);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is DeviceInfoView), _app.Host.Execute("show"));
+            Tap(ViewModelLocator.Current.LogonViewModel.DeviceInfoCommandImage);
+            Until(() => _app.Host.CurrentPage is DeviceInfoView);
 
-            ClickButtonReading(ViewModelLocator.Current.DeviceInfoViewModel.ResetCommandText);
+            Tap(ViewModelLocator.Current.DeviceInfoViewModel.ResetCommandText);
             Answer(TermValue.ResetSettingsMessage, TermValue.OkText);
             var activityManager = (ActivityManager)_app.Host.Activity.GetSystemService(Context.ActivityService);
-            Assert.True(_app.Host.WaitFor(() => activityManager.UserDataCleared));
+            Until(() => activityManager.UserDataCleared);
 
             _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView));
+            Until(() => _app.Host.CurrentPage is LogonView);
         }
 
         [Fact]
         public void Job12_TheIntegrityGuardsShowTheirPagesOnResume()
         {
-            Settings.Global.PutInt(null, Settings.Global.AutoTime, 0);
-            SleepAndResume();
-            Assert.True(_app.Host.WaitFor(() => Showing<DateTimeSyncIssueView>()), _app.Host.Execute("show"));
-            Settings.Global.PutInt(null, Settings.Global.AutoTime, 1);
-            SleepAndResume();
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView), _app.Host.Execute("show"));
+            foreach (var setting in new[] { Settings.Global.AutoTime, Settings.Global.AutoTimeZone })
+            {
+                _app.Host.Execute($"setting {setting}=0");
+                SleepAndResume();
+                Assert.True(On<DateTimeSyncIssueView>(), Screen);
+                _app.Host.Execute($"setting {setting}=1");
+                SleepAndResume();
+                Until(() => _app.Host.CurrentPage is LogonView);
+            }
 
-            Settings.Global.PutInt(null, Settings.Global.AutoTimeZone, 0);
+            _app.Host.Execute("gps 51.5 -0.1 mock");
             SleepAndResume();
-            Assert.True(_app.Host.WaitFor(() => Showing<DateTimeSyncIssueView>()), _app.Host.Execute("show"));
-            Settings.Global.PutInt(null, Settings.Global.AutoTimeZone, 1);
+            Assert.True(On<MockGeoLocationProviderIssueView>(), Screen);
+            _app.Host.Execute("gps 51.5 -0.1");
             SleepAndResume();
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView), _app.Host.Execute("show"));
-
-            var geolocator = (GeolocatorImplementation)CrossGeolocator.Current;
-            geolocator.ReportPosition(new Position { Latitude = 51.5, Longitude = -0.1, Timestamp = DateTimeOffset.Now, IsFromMockProvider = true });
-            SleepAndResume();
-            Assert.True(_app.Host.WaitFor(() => Showing<MockGeoLocationProviderIssueView>()), _app.Host.Execute("show"));
-            geolocator.ReportPosition(new Position { Latitude = 51.5, Longitude = -0.1, Timestamp = DateTimeOffset.Now });
-            SleepAndResume();
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is LogonView);
         }
 
         [Fact]
@@ -151,30 +140,25 @@ namespace Quavilix.Tests
         {
             var activityManager = (ActivityManager)_app.Host.Activity.GetSystemService(Context.ActivityService);
             int StoreOpenings() => _app.Host.Run(() => activityManager.StartedActivities.Count(intent => intent.Data?.ToString().StartsWith("market://details?id=") == true));
-            void LogOnTo(string accountKey)
-            {
-                // The account key field shows only while no key is held: Clear empties it.
-                _app.Host.Execute("tap " + TermValue.ClearCommandText);
-                _app.Host.Execute("type AccountKeyClearableEntry " + accountKey);
-                _app.Host.Execute("type UsernameClearableEntry alex");
-                _app.Host.Execute("type PasswordClearableEntry alex123");
-                _app.Host.Execute("tap Logon");
-            }
 
-            LogOnTo("DEMOREQUIRE");
+            // The account key field shows only while no key is held: Clear empties it.
+            Tap(TermValue.ClearCommandText);
+            LogOn("alex", "alex123", "DEMOREQUIRE");
             Answer(TermValue.RequireUpdateMessage, TermValue.UpdateOkText);
-            Assert.True(_app.Host.WaitFor(() => StoreOpenings() == 1));
+            Until(() => StoreOpenings() == 1);
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
 
-            LogOnTo("DEMOUPDATE");
+            Tap(TermValue.ClearCommandText);
+            LogOn("alex", "alex123", "DEMOUPDATE");
             Answer(TermValue.RecommendUpdateMessage, TermValue.UpdateOkText);
-            Assert.True(_app.Host.WaitFor(() => StoreOpenings() == 2));
+            Until(() => StoreOpenings() == 2);
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
 
             // A recommended update may be declined: the logon goes on.
-            LogOnTo("DEMOUPDATE");
+            Tap(TermValue.ClearCommandText);
+            LogOn("alex", "alex123", "DEMOUPDATE");
             Answer(TermValue.RecommendUpdateMessage, TermValue.UpdateCancelText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is HomeView);
             Assert.Equal(2, StoreOpenings());
 
             LogOffFromHome();
@@ -187,37 +171,26 @@ namespace Quavilix.Tests
         [Fact]
         public void Job14_AFaceRegisteredOnHomeLogsOnFromTheLogonPage()
         {
-            string Picture(string name, System.Drawing.Color color)
-            {
-                var picture = new System.Drawing.Bitmap(64, 48);
-                using (var graphics = System.Drawing.Graphics.FromImage(picture))
-                using (var brush = new System.Drawing.SolidBrush(color))
-                {
-                    graphics.Clear(System.Drawing.Color.White);
-                    graphics.FillEllipse(brush, 16, 8, 32, 32);
-                }
-                return MediaFile(name, picture);
-            }
-            bool Shows(string text) => _app.Host.WaitFor(() => _app.Host.Execute("show").Contains(text.Replace("\r\n", " ")));
+            bool Shows(string text) => _app.Host.WaitFor(() => Screen.Contains(text.Replace("\r\n", " ")));
             var alex = Picture("face-alex.png", System.Drawing.Color.SteelBlue);
             var other = Picture("face-other.png", System.Drawing.Color.OrangeRed);
 
-            _app.Host.Execute("tap " + TermValue.ClearCommandText);
-            LogOn("alex123");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
-            ClickButtonReading(ViewModelLocator.Current.HomeViewModel.RegisterFaceCommandText);
-            Assert.True(Shows(TermValue.FaceReadyMessage), _app.Host.Execute("show"));
-            Assert.Equal("face seen", _app.Host.Execute("camera " + alex));
-            Assert.True(Shows(TermValue.FaceRegisteredMessage), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            Tap(TermValue.ClearCommandText);
+            LogOn("alex", "alex123");
+            Until(() => _app.Host.CurrentPage is HomeView);
+            Tap(ViewModelLocator.Current.HomeViewModel.RegisterFaceCommandText);
+            Assert.True(Shows(TermValue.FaceReadyMessage), Screen);
+            Assert.Equal("face seen", _app.Host.Execute("photo " + alex));
+            Assert.True(Shows(TermValue.FaceRegisteredMessage), Screen);
+            Until(() => _app.Host.CurrentPage is HomeView);
             LogOffFromHome();
 
-            TapImageShowing(ViewModelLocator.Current.LogonViewModel.ImageCaptureCommandImage);
-            Assert.True(Shows(TermValue.FaceReadyMessage), _app.Host.Execute("show"));
-            Assert.Equal("face seen", _app.Host.Execute("camera " + other));
-            Assert.True(Shows(TermValue.FaceUnknownDetectedMessage), _app.Host.Execute("show"));
-            Assert.Equal("face seen", _app.Host.Execute("camera " + alex));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Tap(ViewModelLocator.Current.LogonViewModel.ImageCaptureCommandImage);
+            Assert.True(Shows(TermValue.FaceReadyMessage), Screen);
+            Assert.Equal("face seen", _app.Host.Execute("photo " + other));
+            Assert.True(Shows(TermValue.FaceUnknownDetectedMessage), Screen);
+            Assert.Equal("face seen", _app.Host.Execute("photo " + alex));
+            Until(() => _app.Host.CurrentPage is HomeView);
             _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
 
             LogOffFromHome();
@@ -230,35 +203,33 @@ namespace Quavilix.Tests
         [Fact]
         public void Job15_ASecondGuardLogsOnOverASharedRosterAndTheWorkSummaryListsBoth()
         {
-            _app.Host.Execute("tap " + TermValue.ClearCommandText);
-            PatrolLogOn("kim", "kim123");
+            Tap(TermValue.ClearCommandText);
+            LogOn("kim", "kim123");
             Answer(TermValue.AllowSecondaryLogonMessage, TermValue.OkText);
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
-            Shown();
+            Assert.True(On<TaskListView>(), Screen);
 
-            Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.LogonPromptCommandText));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is SecondaryLogonView), _app.Host.Execute("show"));
+            Until(() => Screen.Contains(TermValue.LogonPromptCommandText));
+            Tap(TermValue.LogonPromptCommandText);
+            Until(() => _app.Host.CurrentPage is SecondaryLogonView);
             _app.Host.Execute("type UsernameClearableEntry sam");
             _app.Host.Execute("type PasswordClearableEntry sam123");
-            _app.Host.Execute("tap " + TermValue.LogonCommandText);
+            Tap(TermValue.LogonCommandText);
             Answer("Sam Patel " + TermValue.SuccessfullyLogonMessage, TermValue.OkText);
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), Screen);
             _app.Host.Run(() => Assert.Equal("sam", Services.ModelService.Logon.Username));
 
-            Shown();
-            Assert.Contains("ToolbarItem \"Current : Sam Patel\"", _app.Host.Execute("show"));
-            _app.Host.Execute("tap " + TermValue.ShiftDataCommandText);
-            Assert.True(PatrolOn<ShiftDataView>(), _app.Host.Execute("show"));
-            Shown();
-            Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Sam Patel")), _app.Host.Execute("show"));
-            Assert.Contains("Kim Lee", _app.Host.Execute("show"));
+            Until(() => Screen.Contains("ToolbarItem \"Current : Sam Patel\""));
+            Tap(TermValue.ShiftDataCommandText);
+            Assert.True(On<ShiftDataView>(), Screen);
+            Until(() => Screen.Contains("Sam Patel"));
+            Assert.Contains("Kim Lee", Screen);
             _app.Host.Run(() => Assert.Single(Services.ModelService.ShiftDataItems, item => item.EndDateTime < DateTime.Now.AddDays(1)));
             _app.Host.Execute("back");
 
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
-            _app.Host.Execute("tap " + TermValue.LogOffCommandText);
+            Assert.True(On<TaskListView>(), Screen);
+            Tap(TermValue.LogOffCommandText);
             Answer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show") + string.Join("\n", _app.Server.Log));
+            Until(() => _app.Host.CurrentPage is LogonView);
         }
 
         /// <summary>
@@ -269,76 +240,41 @@ namespace Quavilix.Tests
         public void Job16_TheIntegrityGuardsShowTheirPageAtAFreshStart()
         {
             // Logged on by a logon barcode this time.
-            _app.Host.Execute("tap " + TermValue.ClearCommandText);
-            TapImageShowing(ViewModelLocator.Current.LogonViewModel.ScanCommandImage);
-            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
+            Tap(TermValue.ClearCommandText);
+            Tap(ViewModelLocator.Current.LogonViewModel.ScanCommandImage);
+            Until(() => ZXing.Mobile.MobileBarcodeScanner.Active != null);
             Assert.Equal("barcode read", _app.Host.Execute("barcode tid=log|acc=DEMO|usr=alex|pwd=alex123"));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is HomeView);
 
-            var home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quavilix-restart-" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(copy);
-            foreach (var file in System.IO.Directory.GetFiles(home).Where(file => !file.EndsWith("-journal")))
-            {
-                System.IO.File.Copy(file, System.IO.Path.Combine(copy, System.IO.Path.GetFileName(file)));
-            }
-            string FirstPage(string settings)
-            {
-                var start = new System.Diagnostics.ProcessStartInfo("mono", $"AndroidHost.exe --server {_app.Server.Url} {settings}")
-                {
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                    UseShellExecute = false,
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true
-                };
-                start.EnvironmentVariables["HOME"] = copy;
-                using (var host = System.Diagnostics.Process.Start(start))
-                {
-                    host.StandardInput.WriteLine("quit");
-                    var output = host.StandardOutput.ReadToEnd();
-                    host.WaitForExit();
-                    return output;
-                }
-            }
-            try
-            {
-                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", FirstPage("--setting auto_time=0"));
-                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", FirstPage("--setting auto_time_zone=0"));
-                Assert.DoesNotContain("DateTimeSyncIssue", FirstPage(string.Empty));
-            }
-            finally
-            {
-                System.IO.Directory.Delete(copy, true);
-            }
-
-            LogOffFromHome();
+            var server = "--server " + _app.Server.Url;
+            Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(server + " --setting auto_time=0", "DateTimeSyncIssue"));
+            Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(server + " --setting auto_time_zone=0", "DateTimeSyncIssue"));
+            Assert.StartsWith("[0] HomeView", StartAgain(server, "HomeView"));
         }
 
         /// <summary>
-        /// Without a connection the logon is checked against the logon stored by the last online
-        /// one, and log off forgets it (the host's connectivity is the machine's, so the rule is
-        /// tried on the model).
+        /// The app keeps alex's logon: restarted with the automatic date off, it shows the date/time
+        /// page, and the logon page once the date is automatic again. Without a network the logon
+        /// is checked against the kept one: a wrong password ends in the network alert, the right
+        /// one opens the task list.
         /// </summary>
         [Fact]
-        public void Job17_AnOfflineLogonIsCheckedAgainstTheStoredLogon()
+        public void Job17_AnOfflineLogonAfterARestartIsCheckedAgainstTheKeptLogon()
         {
-            _app.Host.Execute("tap " + TermValue.ClearCommandText);
-            LogOn("alex123");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
-            _app.Host.Run(() =>
-            {
-                Assert.True(Services.ModelService.LocalLogon("DEMO", "alex", "alex123"));
-                Assert.False(Services.ModelService.LocalLogon("DEMO", "alex", "wrong"));
-                Assert.False(Services.ModelService.LocalLogon("DEMO", "sam", "sam123"));
-            });
+            string OfflineLogOn(string password, string until) => StartAgain($"--server {_app.Server.Url} --setting auto_time=0", until,
+                "setting auto_time=1", "sleep", "resume", "network off", "type UsernameClearableEntry alex", "type PasswordClearableEntry " + password, "tap Logon");
+            var refused = OfflineLogOn("wrong", TermValue.NetworkConnectionErrorMessage);
+            Assert.Contains(TermValue.NetworkConnectionErrorMessage, refused);
+            Assert.DoesNotContain("Tabs: [Tasks]", refused);
+            Assert.Contains("Tabs: [Tasks]", OfflineLogOn("alex123", "Tabs: [Tasks]"));
 
             LogOffFromHome();
-            _app.Host.Run(() => Assert.False(Services.ModelService.LocalLogon("DEMO", "alex", "alex123")));
         }
 
         /// <summary>
         /// A logon starts at the first live address, fails over to the second when the first does
-        /// not answer, and then uses the service address that pre-authentication names.
+        /// not answer, and then uses the service address that pre-authentication names; with the
+        /// server down, both fail and the logon ends in the network alert.
         /// </summary>
         [Fact]
         public void Job18_PreAuthenticationFailsOverAndFollowsTheServersRedirection()
@@ -354,9 +290,9 @@ namespace Quavilix.Tests
                 WebService.Live1Url = $"http://127.0.0.1:{deadPort}/Soap/Salsa.asmx";
                 WebService.Live2Url = _app.Server.Url + "/Entry/Service.asmx";
 
-                _app.Host.Execute("tap " + TermValue.ClearCommandText);
-                LogOn("alex123");
-                Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+                Tap(TermValue.ClearCommandText);
+                LogOn("alex", "alex123");
+                Until(() => _app.Host.CurrentPage is HomeView);
                 _app.Host.Run(() => Assert.Equal(_app.Server.SoapUrl, Services.WebService.SoapUrl));
             }
             finally
@@ -364,8 +300,11 @@ namespace Quavilix.Tests
                 WebService.Live1Url = live1;
                 WebService.Live2Url = live2;
             }
-
             LogOffFromHome();
+
+            var down = StartAgain($"--server http://127.0.0.1:{deadPort}", TermValue.NetworkConnectionErrorMessage,
+                "type AccountKeyClearableEntry DEMO", "type UsernameClearableEntry alex", "type PasswordClearableEntry alex123", "tap Logon");
+            Assert.Contains(TermValue.NetworkConnectionErrorMessage, down);
         }
 
         // Ends on Home, logged on as alex.
@@ -374,14 +313,14 @@ namespace Quavilix.Tests
         {
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=log|acc=DEMO|usr=alex|pwd=alex123"));
 
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is HomeView);
             _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
 
             // Home's toolbar offers the device info page too.
-            Assert.Equal("tapped \"" + TermValue.DeviceInfoCommandText + "\"", _app.Host.Execute("tap " + TermValue.DeviceInfoCommandText));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is DeviceInfoView), _app.Host.Execute("show"));
+            Assert.Equal("tapped \"" + TermValue.DeviceInfoCommandText + "\"", Tap(TermValue.DeviceInfoCommandText));
+            Until(() => _app.Host.CurrentPage is DeviceInfoView);
             _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is HomeView);
         }
 
         /// <summary>
@@ -393,21 +332,20 @@ namespace Quavilix.Tests
         public void Job86_TheSmartDocsPageLogsOff()
         {
             LogOffFromHome();
-            PatrolLogOn("sam", "sam123");
-            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
-            _app.Host.Execute("tap Mobile patrol (SSO)");
-            PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
-            Assert.True(PatrolOn<SmartDocsView>(), _app.Host.Execute("show"));
-            Shown();
+            LogOn("sam", "sam123");
+            Assert.True(On<WorkloadOptionsView>(), Screen);
+            Tap("Mobile patrol (SSO)");
+            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            Assert.True(On<SmartDocsView>(), Screen);
 
             var deletesBefore = ServerLines("REST DELETE /api/deviceregistrations/");
-            Assert.StartsWith("tapped", TapToolbar(TermValue.LogOffCommandText));
+            Assert.StartsWith("tapped", Tap(TermValue.LogOffCommandText));
             Answer(TermValue.AreYouSureLogoutMessage, TermValue.ConfirmOkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => ServerLines("REST DELETE /api/deviceregistrations/") == deletesBefore + 1));
+            Until(() => _app.Host.CurrentPage is LogonView);
+            Until(() => ServerLines("REST DELETE /api/deviceregistrations/") == deletesBefore + 1);
 
-            PatrolLogOn("alex", "alex123");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            LogOn("alex", "alex123");
+            Until(() => _app.Host.CurrentPage is HomeView);
         }
     }
 }

@@ -18,84 +18,41 @@ namespace Quavilix.Tests
     /// </summary>
     public partial class AppJobTests
     {
-        /// <summary>
-        /// Taps the Home tile whose first line reads so (a tile's text holds its counters below).
-        /// The host's "tap TEXT" finds the tile itself, which takes no taps, so its button is
-        /// clicked as "tap" clicks a button.
-        /// </summary>
-        private void TapTile(string title)
-        {
-            _app.Host.Run(() =>
-            {
-                var tile = ((HomeView)_app.Host.CurrentPage).FindByName<Grid>("MetroTileGrid").Children
-                    .OfType<MetroTile>().First(t => t.Text != null && t.Text.Split('\r', '\n')[0] == title);
-                ((IButtonController)((Grid)tile.Content).Children.OfType<Button>().Single()).SendClicked();
-            });
-        }
-
-        /// <summary>
-        /// The page now on top, once shown: without a renderer nothing tells a page that it
-        /// appears, so the test does what Android's renderer does when a page comes on screen.
-        /// </summary>
-        private Page Shown()
-        {
-            return _app.Host.Run(() =>
-            {
-                var page = _app.Host.CurrentPage;
-                var shown = page.Parent is TabbedPage tabs ? tabs : page;
-                ((IPageController)shown).SendAppearing();
-                return page;
-            });
-        }
-
-        private void ShowTab(int index)
-        {
-            _app.Host.Run(() =>
-            {
-                var tabs = (TabbedPage)_app.Host.CurrentPage.Parent;
-                tabs.CurrentPage = tabs.Children[index];
-            });
-        }
-
-        private int ServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
-
         [Fact]
         public void Job30_RostersListDetailAcceptAndReject()
         {
-            TapTile("My Rosters");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView));
-            Shown();
-            Assert.Contains("Harbour Point", _app.Host.Execute("show"));
-            ShowTab(1);
-            Assert.Contains("Riverside Offices", _app.Host.Execute("show"));
+            Tap("My Rosters");
+            Assert.True(On<RostersView>(), Screen);
+            _app.Host.Execute("tab Confirmed");
+            Assert.Contains("Harbour Point", Screen);
+            _app.Host.Execute("tab Scheduled");
+            Assert.Contains("Riverside Offices", Screen);
             var posted = ServerLines("REST POST /api/rosterstatuschange alex");
 
             // Accept: a scheduled roster's detail, its toggle once, Done.
-            _app.Host.Execute("tap Riverside Offices");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is RosterView));
-            Shown();
-            var roster = (RosterViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
-            _app.Host.Run(() => roster.PerformToggleState.Execute(null));
-            _app.Host.Execute("tap Done");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView && !_app.Host.Execute("show").Contains("Riverside Offices")), _app.Host.Execute("show"));
-            ShowTab(0);
-            var confirmed = _app.Host.Execute("show");
+            Tap("Riverside Offices");
+            Until(() => _app.Host.CurrentPage is RosterView);
+            Assert.StartsWith("tapped", Tap(Numbered("Image \"commandimage_none.png")));
+            Tap("Done");
+            Until(() => _app.Host.CurrentPage.Parent is RostersView && !Screen.Contains("Riverside Offices"));
+            _app.Host.Execute("tab Confirmed");
+            var confirmed = Screen;
             Assert.Contains("Riverside Offices", confirmed);
             Assert.Contains("Confirmed (2)", confirmed);
 
             // Reject: toggled twice (accept, then reject).
-            ShowTab(1);
-            _app.Host.Execute("tap Harbour Point");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is RosterView));
-            Shown();
-            roster = (RosterViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
-            _app.Host.Run(() => { roster.PerformToggleState.Execute(null); roster.PerformToggleState.Execute(null); });
-            _app.Host.Execute("tap Done");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView rosters && rosters.Children[1].Title == "Scheduled (0)"), _app.Host.Execute("show"));
+            _app.Host.Execute("tab Scheduled");
+            Tap("Harbour Point");
+            Until(() => _app.Host.CurrentPage is RosterView);
+            Tap(Numbered("Image \"commandimage_none.png"));
+            Tap(Numbered("Image \"commandimage_accept.png"));
+            Assert.Contains("Image \"commandimage_reject.png", Screen);
+            Tap("Done");
+            Until(() => _app.Host.CurrentPage.Parent is RostersView rosters && rosters.Children[1].Title == "Scheduled (0)");
             Assert.Equal(posted + 2, ServerLines("REST POST /api/rosterstatuschange alex"));
 
             _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is HomeView);
         }
 
         [Fact]
@@ -120,70 +77,47 @@ namespace Quavilix.Tests
             });
         }
 
-        /// <summary>
-        /// Taps a toolbar item; a tabbed page's items are its own, not the shown tab's, and the
-        /// host's "tap" looks only at the tab's, so those are activated as "tap" does.
-        /// </summary>
-        private string TapToolbar(string text)
-        {
-            var said = _app.Host.Execute("tap " + text);
-            if (said.StartsWith("nothing"))
-            {
-                _app.Host.Run(() => ((IMenuItemController)((TabbedPage)_app.Host.CurrentPage.Parent).ToolbarItems.Single(item => item.Text == text)).Activate());
-                said = "tapped \"" + text + "\"";
-            }
-            return said;
-        }
-
         [Fact]
         public void Job32_HolidaysRequestCancelAndBalance()
         {
-            TapTile("My Holidays");
-            Assert.True(_app.Host.WaitFor(() => (_app.Host.CurrentPage.Parent ?? _app.Host.CurrentPage) is AbsencesView), _app.Host.Execute("show"));
-            Shown();
-            var pending = _app.Host.Execute("show");
+            Tap("My Holidays");
+            Assert.True(On<AbsencesView>(), Screen);
+            var pending = Screen;
             Assert.Contains("Family holiday", pending);
             Assert.Contains("Appointment", pending);
-            ShowTab(1);
-            Assert.Contains("Christmas", _app.Host.Execute("show"));
-            ShowTab(0);
+            _app.Host.Execute("tab Completed");
+            Assert.Contains("Christmas", Screen);
+            _app.Host.Execute("tab Pending");
 
-            TapToolbar("Balance");
+            Tap("Balance");
             Assert.Contains("14.5", _app.Host.Run(() => ((HtmlWebViewSource)Descendants(_app.Host.CurrentPage).OfType<WebView>().Single().Source).Html));
-            _app.Host.Execute("tap Close");
+            Tap("Close");
 
-            // Request a holiday.
+            // Request a holiday from a date of its own.
             var posted = ServerLines("REST POST /api/absencechange alex");
-            TapToolbar("Add");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is AbsenceView), _app.Host.Execute("show"));
-            Shown();
+            Tap("Add");
+            Until(() => _app.Host.CurrentPage.Parent is AbsenceView);
             var from = DateTime.Today.AddDays(40);
-            _app.Host.Run(() =>
-            {
-                var dates = Descendants(_app.Host.CurrentPage).OfType<DatePicker>().ToList();
-                dates[0].Date = from;
-                dates[1].Date = from.AddDays(2);
-            });
+            _app.Host.Execute($"type {Numbered("DatePicker")} {from:yyyy-MM-dd}");
+            _app.Host.Execute($"type {Numbered("DatePicker", "To:")} {from.AddDays(2):yyyy-MM-dd}");
             _app.Host.Execute("type TextBoxClearableEntry Walking trip");
-            TapToolbar("Done");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.AbsenceChangeSuccessTitle)), _app.Host.Execute("show"));
-            _app.Host.Execute("tap Ok");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is AbsencesView && _app.Host.Execute("show").Contains("Walking trip")), _app.Host.Execute("show"));
+            Tap("Done");
+            Answer(TermValue.AbsenceChangeSuccessTitle, "Ok");
+            Until(() => _app.Host.CurrentPage.Parent is AbsencesView && Screen.Contains("Walking trip"));
             Assert.Equal(posted + 1, ServerLines("REST POST /api/absencechange alex"));
+            _app.Host.Run(() => Assert.Equal(from, Services.ModelService.AbsenceWrapper.Absences.Single(absence => absence.Description == "Walking trip").From.Date));
 
             // Cancel it: its row's toggle marks it, Done sends the cancelling.
-            Shown();
-            _app.Host.Run(() => Descendants(_app.Host.CurrentPage).OfType<Xamarin.Forms.ListView>().Single().ItemsSource.Cast<AbsenceViewModel>()
-                .Single(absence => absence.Absence.Description == "Walking trip").PerformToggleState.Execute(null));
-            TapToolbar("Done");
-            Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Walking trip")), _app.Host.Execute("show"));
+            Tap(Numbered("Image", "Walking trip"));
+            Tap("Done");
+            Until(() => !Screen.Contains("Walking trip"));
             Assert.Equal(posted + 2, ServerLines("REST POST /api/absencechange alex"));
             Answer(TermValue.AbsenceChangeSuccessTitle, TermValue.OkText);
             // The server no longer lists it (it answers cancelled absences no more).
-            Assert.True(_app.Host.WaitFor(() => Services.ModelService.AbsenceWrapper.Absences.All(absence => absence.Description != "Walking trip")));
+            Until(() => Services.ModelService.AbsenceWrapper.Absences.All(absence => absence.Description != "Walking trip"));
 
             _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            Until(() => _app.Host.CurrentPage is HomeView);
         }
 
         [Fact]
@@ -211,7 +145,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job34_PaySummaryBehindItsPassword()
         {
-            TapTile("My Pay");
+            Tap("My Pay");
             var home = (HomeViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
             Assert.True(_app.Host.Run(() => home.PromptForPassword));
 
@@ -222,7 +156,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Ok");
             Assert.True(_app.Host.WaitFor(() => !home.PromptForPassword));
 
-            TapTile("My Pay");
+            Tap("My Pay");
             _app.Host.Execute("type PasswordClearableEntry alex123");
             _app.Host.Execute("tap Confirm");
             Assert.True(_app.Host.WaitFor(() => (_app.Host.CurrentPage.Parent ?? _app.Host.CurrentPage) is EmployeePaySummaryView), _app.Host.Execute("show"));
@@ -240,9 +174,8 @@ namespace Quavilix.Tests
         [Fact]
         public void Job35_ClockInByTheSiteIdAndOutByTheSiteTag()
         {
-            TapTile("My Rosters");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView));
-            Shown();
+            Tap("My Rosters");
+            Assert.True(On<RostersView>(), Screen);
             var sent = ServerLines("REST POST /api/rosterdata alex");
 
             // A tag of a site with no confirmed shift of alex's is refused.
@@ -251,7 +184,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Ok");
 
             // Clock in: the site's ID typed into the prompt.
-            TapToolbar("Display SIN Prompt");
+            Tap("Display SIN Prompt");
             _app.Host.Execute("type TextBoxEntry 1002");
             _app.Host.Execute("tap Confirm");
             Assert.True(_app.Host.WaitFor(() => ServerLines("REST POST /api/rosterdata alex") == sent + 2));
@@ -274,13 +207,11 @@ namespace Quavilix.Tests
         [Fact]
         public void Job36_ARostersDriveAndNotesAndClockInByBarcode()
         {
-            TapTile("My Rosters");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView));
-            Shown();
-            ShowTab(0);
-            _app.Host.Execute("tap Harbour Point");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is RosterView), _app.Host.Execute("show"));
-            Shown();
+            Tap("My Rosters");
+            Assert.True(On<RostersView>(), Screen);
+            _app.Host.Execute("tab Confirmed");
+            Tap("Harbour Point");
+            Until(() => _app.Host.CurrentPage is RosterView);
             var activityManager = (Android.App.ActivityManager)_app.Host.Activity.GetSystemService(Android.Content.Context.ActivityService);
             var started = _app.Host.Run(() => activityManager.StartedActivities.Count);
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.DriveCommandText));
@@ -291,17 +222,17 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView), _app.Host.Execute("show"));
 
             var posted = ServerLines("REST POST /api/rosterstatuschange alex");
-            TapToolbar(TermValue.ScanCommandText);
+            Tap(TermValue.ScanCommandText);
             Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
             Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=HP-GATE"));
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), Screen);
             Assert.Equal(posted + 1, ServerLines("REST POST /api/rosterstatuschange alex"));
             _app.Host.Run(() => Assert.Equal(System.Guid.Parse("a0000000-0000-4000-8000-000000000001"), Services.ConfigurationService.SelectedRosterXmlId));
 
             // Home is offered once the tasks are saved.
-            Assert.True(_app.Host.WaitFor(() => ViewModelLocator.Current.TaskListViewModel.CanExecuteHome, 30));
-            _app.Host.Run(() => ViewModelLocator.Current.TaskListViewModel.PerformHome.Execute(null));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Until(() => ViewModelLocator.Current.TaskListViewModel.CanExecuteHome);
+            Tap(TermValue.HomeCommandText);
+            Until(() => _app.Host.CurrentPage is HomeView);
         }
     }
 }

@@ -20,30 +20,6 @@ namespace Quavilix.Tests
         private static TaskListViewModel TaskList => ViewModelLocator.Current.TaskListViewModel;
 
         /// <summary>
-        /// Waits until the page showing is a T or lies in one (a tabbed page shows its tab).
-        /// </summary>
-        private bool PatrolOn<T>() where T : Page
-        {
-            return _app.Host.WaitFor(() =>
-            {
-                for (Element element = _app.Host.CurrentPage; element != null; element = element.Parent)
-                {
-                    if (element is T)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }, 30);
-        }
-
-        private void PatrolAnswer(string alertText, string button)
-        {
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(alertText), 30), _app.Host.Execute("show"));
-            Assert.StartsWith("answered", _app.Host.Execute("tap " + button));
-        }
-
-        /// <summary>
         /// Taps the row of the patrol that starts at this checkpoint, no sooner than ten seconds
         /// after the last selection (a patrol is selected no sooner).
         /// </summary>
@@ -58,25 +34,15 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap " + checkpointName);
         }
 
-        private void PatrolLogOn(string username, string password)
-        {
-            _app.Host.Execute("type AccountKeyClearableEntry DEMO");
-            _app.Host.Execute("type UsernameClearableEntry " + username);
-            _app.Host.Execute("type PasswordClearableEntry " + password);
-            _app.Host.Execute("tap Logon");
-        }
-
         // Leaves sam logged on, on the task list of the shift pattern he picked.
         [Fact]
         public void Job20_SamPicksAWorkloadAndItsTasksArrive()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            ClickButtonReading(TermValue.LogOffCommandText);
-            PatrolAnswer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            LogOffFromHome();
 
-            PatrolLogOn("sam", "sam123");
-            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            LogOn("sam", "sam123");
+            Assert.True(On<WorkloadOptionsView>(), _app.Host.Execute("show"));
             Assert.Contains("Mobile patrol (SSO)", _app.Host.Execute("show"));
 
             // A site's tag filters the options to that site's.
@@ -89,8 +55,8 @@ namespace Quavilix.Tests
             // The site's shift pattern is offered beside its rosters, and picked.
             var taskingBefore = ServerLines("SOAP RequestTasking sam");
             _app.Host.Execute("tap Front desk cover (SO)");
-            PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking sam"));
             _app.Host.Run(() => Assert.Equal(System.Guid.Parse("5b000000-0000-4000-8000-000000000001"), Services.ConfigurationService.CurrentRosterXmlId));
             Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), _app.Host.Execute("show"));
@@ -105,7 +71,7 @@ namespace Quavilix.Tests
 
             // The patrol's checkpoints go in their order: the car park before the main gate is refused.
             _app.Host.Execute("nfc tid=chk|cod=HP-CAR");
-            PatrolAnswer(string.Format(TermValue.WrongCheckpointMessage, "Car park", "Main gate"), TermValue.OkText);
+            Answer(string.Format(TermValue.WrongCheckpointMessage, "Car park", "Main gate"), TermValue.OkText);
 
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
@@ -118,10 +84,9 @@ namespace Quavilix.Tests
 
             // A tag of no checkpoint of the selected patrol is refused.
             _app.Host.Execute("nfc tid=chk|cod=XX-NONE");
-            PatrolAnswer(TermValue.CheckpointNotInTaskMessage, TermValue.OkText);
+            Answer(TermValue.CheckpointNotInTaskMessage, TermValue.OkText);
 
             // A checkpoint's barcode, through the scanner screen.
-            Shown();
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.ScanCommandText));
             Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
             Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=HP-CAR"));
@@ -140,7 +105,7 @@ namespace Quavilix.Tests
                 TaskList.LastNotifyDateTime = System.DateTime.MinValue;
                 TaskList.PerformPeriodicAction();
             });
-            Assert.Contains(TermValue.CheckCallLateText, Plugin.TextToSpeech.TextToSpeech.Spoken);
+            Assert.Contains("SPOKEN \"" + TermValue.CheckCallLateText, Screen);
 
             // With the configuration's windows (999 minutes unless the server says otherwise): due
             // from that long before its time, late from its time, very late that long after.
@@ -158,7 +123,7 @@ namespace Quavilix.Tests
             // An incomplete PIN is refused; the app checks only that every digit is given.
             _app.Host.Execute("type PinDigit1 4");
             _app.Host.Execute("tap Confirm");
-            PatrolAnswer(TermValue.IncompletePinProvidedMessage, TermValue.OkText);
+            Answer(TermValue.IncompletePinProvidedMessage, TermValue.OkText);
             Assert.True(_app.Host.Run(() => TaskList.AcceptsPin));
 
             foreach (var digit in new[] { 2, 3, 4 })
@@ -175,21 +140,27 @@ namespace Quavilix.Tests
         [Fact]
         public void Job23_ACheckpointIsSkippedWithAReason()
         {
-            // The popup's Manually Complete button waits for a ManualCompletionScan tag, which no
-            // scan makes; the row's own command opens the page.
-            var roof = _app.Host.Run(() => TaskList.ShiftItems.Single(row => row.IsChild && row.CheckpointName == "Roof plant room"));
-            _app.Host.Run(() => roof.PerformManuallyCompleteShift.Execute(null));
-            Assert.True(PatrolOn<ManuallyCompleteShiftView>(), _app.Host.Execute("show"));
+            // A checkpoint row's tap opens its tag popup as a manual completion; with the tag
+            // writer's feature the popup offers Write Tag as well.
+            Assert.StartsWith("tapped", Tap("Roof plant room"));
+            Until(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.ManualCompletionScan);
+            Assert.Contains("Button \"" + TermValue.WriteTagCommandText + "\"", Screen);
+            var roof = _app.Host.Run(() => TaskList.ScannedShiftItem);
+            Assert.StartsWith("tapped", Tap(TermValue.ManuallyCompleteShiftCommandText));
+            Assert.True(On<ManuallyCompleteShiftView>(), Screen);
 
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
             Assert.StartsWith("picked", _app.Host.Execute("type SkippedReasonPicker Tag missing or damaged"));
             _app.Host.Execute("type AdditionalInfoEditor Tag gone from the post");
-            _app.Host.Execute("tap ConfirmButton");
+            Tap("ConfirmButton");
 
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
+            Assert.True(On<TaskListView>(), Screen);
+            Until(() => ServerLines("SOAP TaskingResponse sam") > sentBefore);
+            Until(() => _app.Server.Log.Any(line => line != null && line.StartsWith("skipped: sam") && line.Contains("Key=2") && line.Contains("Tag gone from the post")));
             Assert.True(roof.IsCompleted);
             _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.CheckpointName == "Roof plant room"));
+            Tap(TermValue.CloseCommandText);
+            Until(() => TaskList.ScannedCheckpointTag == null);
         }
 
         // Leaves sam on the task list, the lobby checked through its form.
@@ -203,17 +174,13 @@ namespace Quavilix.Tests
             // Its popup offers the checkpoint's form.
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Lobby"), _app.Host.Execute("show"));
             Assert.StartsWith("tapped", _app.Host.Execute("tap SmartForm"));
-            Assert.True(PatrolOn<TaskTypeView>(), _app.Host.Execute("show"));
-            Shown();
+            Assert.True(On<TaskTypeView>(), _app.Host.Execute("show"));
             Until(() => Screen.Contains("Doors secure"));
-            _app.Host.Run(() =>
-            {
-                Field("Doors secure").BooleanValue = true;
-                Field("Lights off").BooleanValue = true;
-            });
+            Tap(Numbered("Image", "Doors secure"));
+            Tap(Numbered("Image", "Lights off"));
             var answersBefore = ServerLines("answer: sam 7c000000-0000-4000-8000-000000000201");
-            FormCommand(TermValue.NextCommandText);
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Tap(TermValue.NextCommandText);
+            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => ServerLines("answer: sam 7c000000-0000-4000-8000-000000000201") > answersBefore, 30));
             _app.Host.Execute("tap Close");
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag == null));
@@ -237,7 +204,7 @@ namespace Quavilix.Tests
             Assert.Equal("notification tapped", _app.Host.Execute("notification " + posted.Key));
             Assert.True(_app.Host.WaitFor(() => notificationManager.Posted.Count == 0), _app.Host.Execute("notification"));
             _app.Host.Execute("resume");
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
         }
 
         // Leaves sam logged off, alex logged on, on Home.
@@ -245,21 +212,23 @@ namespace Quavilix.Tests
         public void Job25_TheShiftEndsAtTheServer()
         {
             var endsBefore = ServerLines("SOAP ShiftEnd sam");
-            _app.Host.Execute("tap " + TermValue.ShiftEndText);
+            Tap(TermValue.ShiftEndText);
             // The prompt is the normal, premature or in-progress one, by the time of day.
             var prompts = new[] { TermValue.ConfirmShiftEndMessage, TermValue.ConfirmShiftEndPrematurelyMessage, TermValue.ConfirmInprogressShiftEndMessage };
-            Assert.True(_app.Host.WaitFor(() => prompts.Any(_app.Host.LastAlert.Contains), 30), _app.Host.Execute("show"));
-            Assert.StartsWith("answered", _app.Host.Execute("tap " + TermValue.OkText));
-            Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP ShiftEnd sam") > endsBefore, 30), _app.Host.Execute("show"));
-            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Until(() => prompts.Any(_app.Host.LastAlert.Contains));
+            Assert.StartsWith("answered", Tap(TermValue.OkText));
+            Until(() => ServerLines("SOAP ShiftEnd sam") > endsBefore);
+            Assert.True(On<WorkloadOptionsView>(), Screen);
 
-            _app.Host.Run(() => ViewModelLocator.Current.WorkloadOptionsViewModel.PerformLogOff.Execute(null));
-            PatrolAnswer(TermValue.AreYouSureLogoutMessage, TermValue.ConfirmOkText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is LogonView, 30), _app.Host.Execute("show"));
+            Until(() => Screen.Contains("ToolbarItem \"" + TermValue.LogOffCommandText));
+            Tap(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.ConfirmOkText);
+            Until(() => _app.Host.CurrentPage is LogonView);
 
-            PatrolLogOn("alex", "alex123");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            LogOn("alex", "alex123");
+            Until(() => _app.Host.CurrentPage is HomeView);
         }
+
         // Leaves alex on Home, nothing queued.
         [Fact]
         public void Job26_AnUnsentResponseSurvivesARestartAndIsSentOnce()
@@ -292,12 +261,11 @@ namespace Quavilix.Tests
         public void Job27_OpenScanningSendsEachTagScanned()
         {
             Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30));
-            TapTile(TermValue.AdvancedCommandText);
-            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
-            Shown();
+            Tap(TermValue.AdvancedCommandText);
+            Assert.True(On<WorkloadOptionsView>(), _app.Host.Execute("show"));
             var taskingBefore = ServerLines("SOAP RequestTasking alex");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.OpenScanningCommandText));
-            Assert.True(PatrolOn<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking alex"));
 
             var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
@@ -307,7 +275,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Close");
 
             Assert.True(_app.Host.WaitFor(() => TaskList.CanExecuteHome, 30));
-            _app.Host.Run(() => TaskList.PerformHome.Execute(null));
+            Tap(TermValue.HomeCommandText);
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }
 
@@ -316,8 +284,7 @@ namespace Quavilix.Tests
         public void Job28_TheSnailTrailSendsThePosition()
         {
             Assert.True(Quavilix.Sorbet.View.NavigationManager.SnailTrailTimerActive);
-            var geolocator = (Plugin.Geolocator.GeolocatorImplementation)Plugin.Geolocator.CrossGeolocator.Current;
-            geolocator.ReportPosition(new Plugin.Geolocator.Abstractions.Position { Latitude = 50.7963, Longitude = -1.1086, Timestamp = System.DateTimeOffset.Now });
+            _app.Host.Execute("gps 50.7963 -1.1086");
             var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
 
             _app.Host.Run(() => Services.TaskingResponseService.RaiseSnailTrailResponse());

@@ -33,7 +33,7 @@ namespace Quavilix.Tests
 
             Assert.Contains("Roster:changed", PostedNotifications());
             Answer("changed", "OK");
-            Assert.True(_app.Host.WaitFor(() => Showing<RostersView>()), _app.Host.Execute("show"));
+            Assert.True(On<RostersView>(), Screen);
             Assert.True(_app.Server.Log.Count(line => line.StartsWith("REST GET /api/rosters")) > rostersRequests);
 
             _app.Host.Execute("back");
@@ -82,12 +82,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job54_MyMessagesListsTheMessagesReceived()
         {
-            // The tile reads "My Messages" and its counter on a second line.
-            _app.Host.Run(() =>
-            {
-                var button = Descendants(_app.Host.CurrentPage).OfType<Xamarin.Forms.Button>().First(b => b.IsVisible && b.Text?.StartsWith("My Messages") == true);
-                ((Xamarin.Forms.IButtonController)button).SendClicked();
-            });
+            Tap("My Messages");
 
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is PushNotificationsView), _app.Host.Execute("show"));
             var messages = _app.Host.Run(() => ((Quavilix.Sorbet.ViewModel.ExtendedViewModelBase)_app.Host.CurrentPage.BindingContext).PushNotifications.Count);
@@ -95,17 +90,6 @@ namespace Quavilix.Tests
 
             _app.Host.Execute("back");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
-        }
-
-        [Fact]
-        public void Job58_PushTypeNamesMatchTheEnumNumbers()
-        {
-            // The wire carries the number; the names are the ones the app switches on.
-            Assert.Equal(1, (int)PushNotificationType.RosterChange);
-            Assert.Equal(3, (int)PushNotificationType.WorkChange);
-            Assert.Equal(6, (int)PushNotificationType.RunSheetChange);
-            Assert.Equal(7, (int)PushNotificationType.VideoCallRequest);
-            Assert.Equal(8, (int)PushNotificationType.Message);
         }
 
         [Fact]

@@ -34,38 +34,24 @@ namespace Quavilix.Tests
 
         private int RobinSent(string element) => _app.Server.Log.Count(line => line != null && line.StartsWith("kept: TaskingResponse robin") && line.Contains("<" + element));
 
-        /// <summary>
-        /// The page on top comes back on screen, as Android's renderer tells a page shown again.
-        /// </summary>
-        private void ShownAgain()
-        {
-            _app.Host.Run(() =>
-            {
-                var tabs = (IPageController)_app.Host.CurrentPage.Parent;
-                tabs.SendDisappearing();
-                tabs.SendAppearing();
-            });
-        }
-
         // Leaves robin logged on, on his run sheet.
         [Fact]
         public void Job60_TheRunSheetIsShownAndRefreshed()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
             LogOffFromHome();
-            PatrolLogOn("robin", "robin123");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            LogOn("robin", "robin123");
+            Until(() => _app.Host.CurrentPage is HomeView);
 
-            TapTile(TermValue.RunSheetCommandText);
-            Assert.True(PatrolOn<RunSheet_JobCentricView>(), _app.Host.Execute("show"));
-            Shown();
+            Tap(TermValue.RunSheetCommandText);
+            Assert.True(On<RunSheet_JobCentricView>(), Screen);
             var shown = _app.Host.Execute("show");
             Assert.True(shown.IndexOf(AlarmJob) < shown.IndexOf("Patrol: Gunwharf car park"), shown);
             Assert.Equal("Robin Hale - Mobile patrol officer", RunSheet.EmployeeDetailText);
 
             // A pull on the list downloads the sheet again.
             var downloads = ServerLines("REST GET /api/runsheet robin");
-            _app.Host.Run(() => Descendants(_app.Host.CurrentPage).OfType<RefreshView>().Single().IsRefreshing = true);
+            Assert.Equal("pulled", _app.Host.Execute("pull"));
             Assert.True(_app.Host.WaitFor(() => ServerLines("REST GET /api/runsheet robin") > downloads, 30));
             Assert.True(_app.Host.WaitFor(() => !RunSheet.IsRefreshing), _app.Host.Execute("show"));
             Assert.Contains(AlarmJob, _app.Host.Execute("show"));
@@ -83,7 +69,7 @@ namespace Quavilix.Tests
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
             Answer(TermValue.NoRejectCommentProvidedMessage, TermValue.OkText);
-            _app.Host.Run(() => RunSheet.Jobs.Single(j => j.NameText == AlarmJob).RejectComment = "Another unit is closer");
+            _app.Host.Execute($"type {Numbered("Entry", AlarmJob)} Another unit is closer");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
             Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RejectRunSheetJobMessage)), _app.Host.Execute("show"));
             Assert.StartsWith("answered", _app.Host.Execute("tap Cancel"));
@@ -106,46 +92,38 @@ namespace Quavilix.Tests
             var started = RobinSent("PatrolStartShiftItem");
             _app.Host.Execute("tap " + TermValue.StartRunSheetJobCommandText);
             Answer(TermValue.StartRunSheetJobMessage, TermValue.OkText);
-            Assert.True(PatrolOn<RunSheetJobView>(), _app.Host.Execute("show"));
+            Assert.True(On<RunSheetJobView>(), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolStartShiftItem") > started, 30));
             Assert.Equal(RunSheetJobStatus.InProgress, Job.Status);
 
             // The map tab pins the site.
-            ShowTab(2);
-            _app.Host.Run(() => ((IPageController)_app.Host.CurrentPage).SendAppearing());
-            Assert.Contains("Pin: Quay West (50.795500, -1.105500)", _app.Host.Execute("show"));
-            ShowTab(0);
+            _app.Host.Execute("tab Map");
+            Assert.Contains("Pin: Quay West (50.795500, -1.105500)", Screen);
+            _app.Host.Execute("tab " + _app.Host.Run(() => ((TabbedPage)_app.Host.CurrentPage.Parent).Children[0].Title));
 
             // The checkpoint is scanned by its tag, the form is filled in, the briefing opened.
             var scanned = RobinSent("CheckpointShiftItem");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=QW-STAIRS"));
             Assert.True(_app.Host.WaitFor(() => Job.ScannedCheckpointTag?.Name == "East stairs"), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => RobinSent("CheckpointShiftItem") > scanned, 30));
+            Tap(TermValue.CloseCommandText);
+            Until(() => Job.ScannedCheckpointTag == null);
 
+            // The activities open below their header.
             var forms = RobinSent("SmartFormShiftItem");
-            ClickButtonReading("Vehicle check");
-            Assert.True(PatrolOn<TaskTypeView>(), _app.Host.Execute("show"));
-            Quavilix.Sorbet.View.Controls.PassFailCheckBoxVisualElementView passFail = null;
-            Assert.True(_app.Host.WaitFor(() =>
-            {
-                // The form's step is built once the page is up.
-                var views = Descendants(_app.Host.CurrentPage).OfType<Quavilix.Sorbet.View.Controls.PassFailCheckBoxVisualElementView>().ToList();
-                passFail = views.Count == 1 ? views[0] : null;
-                return passFail != null;
-            }), _app.Host.Execute("show"));
-            _app.Host.Execute("type TextBoxEntry 12345");
-            _app.Host.Run(() =>
-            {
-                var tap = Descendants(passFail).OfType<Image>().SelectMany(image => image.GestureRecognizers.OfType<TapGestureRecognizer>()).Single();
-                tap.Command.Execute(tap.CommandParameter);
-            });
-            _app.Host.Run(() => ((TaskTypeViewModel)_app.Host.CurrentPage.BindingContext).PerformNext.Execute(null));
-            Assert.True(PatrolOn<RunSheetJobView>(), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("SmartFormShiftItem") > forms, 30));
-            ShownAgain();
+            Tap(Numbered("ExpanderHeader"));
+            Tap("Vehicle check");
+            Assert.True(On<TaskTypeView>(), Screen);
+            // The form's step is built once the page is up.
+            Until(() => Screen.Contains("Tyres and lights"));
+            _app.Host.Execute($"type {Numbered("Entry", "\"Mileage\"")} 12345");
+            Tap(Numbered("Image", "\"Tyres and lights\""));
+            Tap(TermValue.NextCommandText);
+            Assert.True(On<RunSheetJobView>(), Screen);
+            Until(() => RobinSent("SmartFormShiftItem") > forms);
 
             var docs = StartedWith(_app.Server.Url + "/docs/");
-            ClickButtonReading("Harbour Point site briefing");
+            Tap("Harbour Point site briefing");
             Assert.True(_app.Host.WaitFor(() => StartedWith(_app.Server.Url + "/docs/") > docs), _app.Host.Execute("show"));
             _app.Host.Run(() => Assert.Equal(new[] { "Read the site briefing" }, Job.Activities.Select(a => a.NameText)));
         }
@@ -184,9 +162,8 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => Job.ShowPendingActivitiesPrompt), _app.Host.Execute("show"));
             _app.Host.Execute("type PendingActivitiesCommentEntry Briefing read on paper");
             _app.Host.Execute("tap " + TermValue.PendingActivitiesResponseConfirmCommandText);
-            Assert.True(PatrolOn<RunSheet_JobCentricView>(), _app.Host.Execute("show"));
+            Assert.True(On<RunSheet_JobCentricView>(), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolEndShiftItem") > ended, 30));
-            ShownAgain();
             Assert.DoesNotContain(AlarmJob, _app.Host.Execute("show"));
         }
 
@@ -198,10 +175,25 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Patrol: Gunwharf car park");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.StartRunSheetJobCommandText));
             Answer(TermValue.StartRunSheetJobMessage, TermValue.OkText);
-            Assert.True(PatrolOn<RunSheetJobView>(), _app.Host.Execute("show"));
+            Assert.True(On<RunSheetJobView>(), _app.Host.Execute("show"));
+
+            // Its checkpoint's QR code is scanned once its activities are open; the popup shows
+            // the tag's text, its content and the checkpoint's online info, and closes.
+            Tap(Numbered("ExpanderHeader"));
+            Until(() => Screen.Split('\n').Any(line => line.EndsWith("ToolbarItem \"" + TermValue.ScanCommandText + "\"")));
+            Tap(TermValue.ScanCommandText);
+            Until(() => ZXing.Mobile.MobileBarcodeScanner.Active != null);
+            Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=GW-LEVEL2|txt=Check both fire doors|uri=tel:02079460004"));
+            Until(() => Job.ScannedCheckpointTag?.Code == "GW-LEVEL2");
+            var popup = Screen;
+            Assert.Contains("Label \"Check both fire doors\"", popup);
+            Assert.Contains("Button \"" + TermValue.LaunchContentTelephoneCommandText + "\"", popup);
+            Tap(TermValue.OnlineInfoCommandText);
+            Answer("The fire doors stay shut at night.", TermValue.OkText);
+            Tap(TermValue.CloseCommandText);
+            Until(() => Job.ScannedCheckpointTag == null);
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<RunSheet_JobCentricView>(), _app.Host.Execute("show"));
-            ShownAgain();
+            Assert.True(On<RunSheet_JobCentricView>(), Screen);
 
             // The sheet's per-minute check asks about the job in progress, on the sheet, whose
             // jobs were built anew when it came back.
@@ -221,7 +213,7 @@ namespace Quavilix.Tests
         public void Job65_TheRunSheetEnds()
         {
             var shiftEnds = ServerLines("SOAP ShiftEnd robin");
-            Assert.StartsWith("tapped", TapToolbar(TermValue.EndRunSheetCommandText));
+            Assert.StartsWith("tapped", Tap(TermValue.EndRunSheetCommandText));
             Answer(TermValue.ConfirmShiftEndPrematurelyMessage, TermValue.OkText);
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP ShiftEnd robin") > shiftEnds, 30));
             Assert.True(_app.Host.WaitFor(() => RunSheet.Status == RunSheetStatus.Completed), _app.Host.Execute("show"));
@@ -231,7 +223,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("back");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
             LogOffFromHome();
-            PatrolLogOn("alex", "alex123");
+            LogOn("alex", "alex123");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
         }
     }

@@ -25,10 +25,6 @@ namespace Quavilix.Tests
     {
         private TaskTypeViewModel Form => _app.Host.Run(() => (TaskTypeViewModel)_app.Host.CurrentPage.BindingContext);
 
-        private string Screen => _app.Host.Execute("show");
-
-        private void Until(Func<bool> condition, int seconds = 30) => Assert.True(_app.Host.WaitFor(condition, seconds), Screen);
-
         private string Answers(string user, int before) => string.Join("\n", _app.Server.Log.Where(line => line != null && line.StartsWith("answer: " + user)).Skip(before));
 
         /// <summary>
@@ -38,49 +34,28 @@ namespace Quavilix.Tests
         private TaskTypeViewModel OpenForm(string title, string firstField)
         {
             Until(() => !ViewModelLocator.Current.HomeViewModel.IsSaving && Services.ModelService.VisibleTaskTypes.Any(t => t.Title == title), 60);
-            TapTile("SmartForms");
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
-            Shown();
-            Assert.StartsWith("tapped", _app.Host.Execute("tap " + title));
-            Assert.True(PatrolOn<TaskTypeView>(), Screen);
-            Shown();
+            Tap("SmartForms");
+            Assert.True(On<SmartFormsView>(), Screen);
+            Assert.StartsWith("tapped", Tap(title));
+            Assert.True(On<TaskTypeView>(), Screen);
             Until(() => Screen.Contains(firstField));
             return Form;
         }
 
         /// <summary>
-        /// The view showing the field of this title on the form's page.
+        /// The view model of the field of this title on the form's page.
         /// </summary>
-        private T FieldView<T>(string title) where T : Element
+        private VisualElementViewModel Field(string title)
         {
-            return _app.Host.Run(() => Descendants(_app.Host.CurrentPage).OfType<T>().First(view => (view.BindingContext as VisualElementViewModel)?.Title == title));
-        }
-
-        private VisualElementViewModel Field(string title) => FieldView<View>(title).BindingContext as VisualElementViewModel;
-
-        private void Type(string title, string text)
-        {
-            _app.Host.Run(() => Descendants(FieldView<TextBoxVisualElementView>(title)).OfType<Entry>().First().Text = text);
+            return _app.Host.Run(() => Descendants(_app.Host.CurrentPage).OfType<View>().Select(view => view.BindingContext).OfType<VisualElementViewModel>().First(field => field.Title == title));
         }
 
         /// <summary>
-        /// Clicks the form's toolbar item reading so (Next, Previous, Quit, Pause).
+        /// Types into the entry of the field of this title.
         /// </summary>
-        private void FormCommand(string text)
+        private void Type(string title, string text)
         {
-            _app.Host.Run(() =>
-            {
-                var page = (Page)_app.Host.CurrentPage.Parent;
-                ((IMenuItemController)page.ToolbarItems.First(item => item.Text == text)).Activate();
-            });
-        }
-
-        private static string MediaFile(string name, System.Drawing.Image image)
-        {
-            var path = Path.Combine(Path.GetTempPath(), "smartforms-" + name);
-            image.Save(path, name.EndsWith(".png") ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
-            image.Dispose();
-            return path;
+            _app.Host.Execute($"type {Numbered("Entry", "\"" + title + "\"")} {text}");
         }
 
         [Fact]
@@ -89,7 +64,7 @@ namespace Quavilix.Tests
             var form = OpenForm("Site inspection", "Inspector");
 
             // A required field left empty stops the form with the form's own message.
-            FormCommand(TermValue.NextCommandText);
+            Tap(TermValue.NextCommandText);
             Answer("Enter the inspector's name", TermValue.OkText);
             Assert.Equal("Visit", _app.Host.Run(() => form.CurrentTaskTypeStep.Title));
 
@@ -97,53 +72,41 @@ namespace Quavilix.Tests
             Type("Hours", "8");
             Assert.Equal("100.00", _app.Host.Run(() => Field("Cost").StringValue));
 
-            // The asset tag's barcode is read by the camera scanner.
-            var assetTag = Field("Asset tag");
-            _app.Host.Run(() => assetTag.PerformFunctionScan.Execute(assetTag.StringValueFunctionScan));
+            // The asset tag's barcode is read by the camera scanner that its icon opens.
+            Tap(Numbered("TextBoxImage", "\"Asset tag\""));
             Until(() => ZXing.Mobile.MobileBarcodeScanner.Active != null);
             Assert.Equal("barcode read", _app.Host.Execute("barcode AST-0042"));
-            Until(() => assetTag.StringValue == "AST-0042");
+            Until(() => Field("Asset tag").StringValue == "AST-0042");
 
-            _app.Host.Run(() =>
-            {
-                FieldView<BindablePicker>("Outcome").SelectedIndex = 0;
-                Field("Areas").ValuePairs.Single(pair => pair.Value == "Lobby").PerformItemTapped.Execute(null);
-                Descendants(FieldView<CheckBoxVisualElementView>("Area tidy")).OfType<Switch>().First().IsToggled = true;
-                Descendants(FieldView<DateTimeVisualElementView>("Visited at")).OfType<DatePicker>().First().Date = DateTime.Today;
-            });
-            FormCommand(TermValue.NextCommandText);
+            _app.Host.Execute($"type {Numbered("Picker", "\"Outcome\"")} Pass");
+            Tap(Numbered("Image", "\"Lobby\""));
+            Tap(Numbered("Switch", "\"Area tidy\""));
+            _app.Host.Execute($"type {Numbered("DatePicker", "\"Visited at\"")} {DateTime.Today:yyyy-MM-dd}");
+            Tap(TermValue.NextCommandText);
             Until(() => form.CurrentTaskTypeStep?.Title == "Sign-off");
             Until(() => Screen.Contains("Take Photo"));
 
             // The camera takes a photo and a video; the signature is drawn in two strokes.
-            var media = (Plugin.Media.MediaImplementation)Plugin.Media.CrossMedia.Current;
-            media.IsCameraAvailable = true;
-            media.PhotoSource = MediaFile("photo.jpg", new System.Drawing.Bitmap(64, 48));
-            media.VideoSource = media.PhotoSource;
-            Assert.StartsWith("tapped", _app.Host.Execute("tap Take Photo"));
+            _app.Host.Execute("photo " + Picture("photo.jpg", System.Drawing.Color.SteelBlue));
+            Assert.StartsWith("tapped", Tap("Take Photo"));
             Until(() => !string.IsNullOrEmpty(Field("Photo").PhotoAsBase64String));
-            Assert.StartsWith("tapped", _app.Host.Execute("tap Take Video"));
+            Assert.StartsWith("tapped", Tap("Take Video"));
             Until(() => !string.IsNullOrEmpty(Field("Video").VideoAsBase64String));
-            _app.Host.Run(() =>
-            {
-                Descendants(FieldView<SignatureVisualElementView>("Signature")).OfType<Entry>().First().Text = "Alex Carter";
-                var pad = new Quavilix.Sorbet.Shared.Droid.Controls.SignatureViewRenderer(Descendants(FieldView<SignatureVisualElementView>("Signature")).OfType<SignatureView>().First());
-                pad.Draw(new[] { new Point { X = 10, Y = 10 }, new Point { X = 40, Y = 30 } });
-                pad.Draw(new[] { new Point { X = 50, Y = 10 }, new Point { X = 80, Y = 30 } });
-            });
-
+            Type("Signature", "Alex Carter");
+            Assert.Equal("signed", _app.Host.Execute("sign 10,10 40,30"));
+            Assert.Equal("signed", _app.Host.Execute("sign 50,10 80,30"));
             Assert.Equal(2, _app.Host.Run(() => Field("Signature").GetXmlSignature().Segments.Count));
 
             // The last step has no way on: Next finishes the form, and its answers go up.
             var answersBefore = ServerLines("answer: alex");
-            FormCommand(TermValue.NextCommandText);
+            Tap(TermValue.NextCommandText);
             Until(() => ServerLines("answer: alex") >= answersBefore + 11);
             var answers = Answers("alex", answersBefore);
             foreach (var answer in new[] { "Value=Alex Carter", "Value=100.00", "Value=AST-0042", "Value=Pass", "Value=Lobby", "Value=true", "Value=" + DateTime.Today.ToString("yyyy-MM-dd"), "MimeType=image/jpeg Content=", "MimeType=video/mp4 Content=", "Signatory=Alex Carter" })
             {
                 Assert.Contains(answer, answers);
             }
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Assert.True(On<SmartFormsView>(), Screen);
             _app.Host.Execute("back");
             Until(() => _app.Host.CurrentPage is HomeView);
         }
@@ -156,56 +119,38 @@ namespace Quavilix.Tests
             var form = OpenForm("Site inspection", "Inspector");
             Type("Inspector", "Alex Carter");
             Type("Asset tag", "AST-0041");
-            FormCommand(TermValue.NextCommandText);
+            Tap(TermValue.NextCommandText);
             Until(() => form.CurrentTaskTypeStep?.Title == "Sign-off");
             var taskXmlId = _app.Host.Run(() => form.TaskXmlId);
 
             // Pause keeps the task: its answers stay queued, not sent, and the list offers a review.
             var answersBefore = ServerLines("answer: alex");
-            FormCommand(TermValue.PauseCommandText);
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
-            Shown();
-            _app.Host.Run(() =>
-            {
-                var row = ViewModelLocator.Current.SmartFormsViewModel.MainTaskTypes.Single(item => item.Title == "Site inspection");
-                Assert.Equal(taskXmlId, row.TaskXmlId);
-                Assert.True(row.CanExecuteReviewTaskType);
-                var cells = ((ITemplatedItemsView<Cell>)Descendants(_app.Host.CurrentPage).OfType<Xamarin.Forms.ListView>().Single()).TemplatedItems;
-                var review = cells.OfType<ViewCell>().SelectMany(cell => Descendants(cell.View)).OfType<Image>()
-                    .Single(image => image.BindingContext == row && image.GestureRecognizers.Count > 0 && ((View)image.Parent).IsVisible);
-                var tap = (TapGestureRecognizer)review.GestureRecognizers[0];
-                tap.Command.Execute(tap.CommandParameter);
-            });
-            Assert.True(PatrolOn<TaskTypeReviewView>(), Screen);
-            Shown();
+            Tap(TermValue.PauseCommandText);
+            Assert.True(On<SmartFormsView>(), Screen);
+            _app.Host.Run(() => Assert.Equal(taskXmlId, ViewModelLocator.Current.SmartFormsViewModel.MainTaskTypes.Single(item => item.Title == "Site inspection").TaskXmlId));
+            Assert.StartsWith("tapped", Tap(Numbered("Image \"commandimage_reviewtasktype.png", "\"Site inspection\"")));
+            Assert.True(On<TaskTypeReviewView>(), Screen);
             var shown = Screen;
             Assert.Contains("Alex Carter", shown);
             Assert.Contains("AST-0041", shown);
 
-            // The asset tag's answer is edited and saved in the queued response.
-            _app.Host.Run(() =>
-            {
-                var reviewModel = (TaskTypeReviewViewModel)_app.Host.CurrentPage.BindingContext;
-                var assetTag = reviewModel.ValuePairs.Single(pair => pair.Value == "AST-0041");
-                assetTag.PerformEdit.Execute(null);
-                Assert.Same(assetTag, reviewModel.SelectedValuePair);
-                assetTag.SourceVisualElementViewModel.StringValue = "AST-0043";
-                assetTag.PerformCancel.Execute(null);
-                Assert.Null(reviewModel.SelectedValuePair);
-                Assert.Contains(reviewModel.ValuePairs, pair => pair.Value == "AST-0043");
-                Assert.Contains(reviewModel.ValuePairs, pair => pair.Value == "Alex Carter");
-            });
+            // The asset tag's answer is edited in the queued response.
+            Tap(Numbered("Image \"commandimage_edit.png", "\"Asset tag\""));
+            Type("Asset tag", "AST-0043");
+            Tap("commandimage_cancel.png");
+            Until(() => Screen.Contains("Label \"AST-0043\""));
+            Assert.Contains("Label \"Alex Carter\"", Screen);
             Assert.Equal(answersBefore, ServerLines("answer: alex"));
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Assert.True(On<SmartFormsView>(), Screen);
 
             // Resumed, the form goes on as the same task; quit, the task ends and all is sent.
-            Assert.StartsWith("tapped", _app.Host.Execute("tap Site inspection"));
-            Assert.True(PatrolOn<TaskTypeView>(), Screen);
+            Assert.StartsWith("tapped", Tap("Site inspection"));
+            Assert.True(On<TaskTypeView>(), Screen);
             form = Form;
             Until(() => form.CurrentTaskTypeStep != null);
             Assert.Equal(taskXmlId, _app.Host.Run(() => form.TaskXmlId));
-            FormCommand(TermValue.QuitCommandText);
+            Tap(TermValue.QuitCommandText);
             Answer(TermValue.QuitTaskTypeMessage, TermValue.ConfirmOkText);
             Until(() => ServerLines("answer: alex") > answersBefore);
             var answers = Answers("alex", answersBefore);
@@ -214,7 +159,7 @@ namespace Quavilix.Tests
             Assert.DoesNotContain("Value=AST-0041", answers);
             Assert.Equal(Guid.Empty, _app.Host.Run(() => form.TaskXmlId));
 
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Assert.True(On<SmartFormsView>(), Screen);
             _app.Host.Execute("back");
             Until(() => _app.Host.CurrentPage is HomeView);
         }
@@ -226,15 +171,15 @@ namespace Quavilix.Tests
         {
             var form = OpenForm("Site inspection", "Inspector");
             Type("Inspector", "Alex Carter");
-            _app.Host.Run(() => FieldView<BindablePicker>("Outcome").SelectedIndex = 1);
-            FormCommand(TermValue.NextCommandText);
+            _app.Host.Execute($"type {Numbered("Picker", "\"Outcome\"")} Fail");
+            Tap(TermValue.NextCommandText);
             Until(() => form.CurrentTaskTypeStep?.Title == "Defect");
             var taskXmlId = _app.Host.Run(() => form.TaskXmlId);
             Until(() => Screen.Contains("Report incident"));
             Assert.Contains("Sign off", Screen);
             Type("Defect", "Fire door does not close");
 
-            Assert.StartsWith("tapped", _app.Host.Execute("tap Report incident"));
+            Assert.StartsWith("tapped", Tap("Report incident"));
             Until(() => form.CurrentTaskTypeStep?.Title == "What happened");
             Assert.Equal("Incident report", _app.Host.Run(() => form.Title));
             Assert.Equal(taskXmlId, _app.Host.Run(() => form.TaskXmlId));
@@ -243,10 +188,10 @@ namespace Quavilix.Tests
 
             // The incident report's first step names its own Next button.
             var answersBefore = ServerLines("answer: alex");
-            Assert.StartsWith("tapped", _app.Host.Execute("tap Next"));
+            Assert.StartsWith("tapped", Tap(Numbered("Button \"Next\"")));
             Until(() => form.CurrentTaskTypeStep?.Title == "Evidence and sign-off");
-            FormCommand(TermValue.NextCommandText);
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Tap(TermValue.NextCommandText);
+            Assert.True(On<SmartFormsView>(), Screen);
             Until(() => _app.Server.Log.Skip(answersBefore).Any(line => line != null && line.Contains("Value=East stairs")));
             var answers = Answers("alex", answersBefore);
             Assert.Contains("Value=Fire door does not close", answers);
@@ -318,54 +263,38 @@ namespace Quavilix.Tests
         public void Job74_AFormFromTheTaskListGoesUpAndReturnsToTheList()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            ClickButtonReading(TermValue.LogOffCommandText);
-            PatrolAnswer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
-            Until(() => _app.Host.CurrentPage is LogonView);
-            PatrolLogOn("sam", "sam123");
-            Assert.True(PatrolOn<WorkloadOptionsView>(), Screen);
-            _app.Host.Execute("tap Reception (SO)");
-            PatrolAnswer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
-            Assert.True(PatrolOn<TaskListView>(), Screen);
+            LogOffFromHome();
+            LogOn("sam", "sam123");
+            Assert.True(On<WorkloadOptionsView>(), Screen);
+            Tap("Reception (SO)");
+            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            Assert.True(On<TaskListView>(), Screen);
 
             // The list's forms command waits while the forms downloaded after logon are saved.
-            var tapped = DateTime.MinValue;
-            Assert.True(_app.Host.WaitFor(() =>
-            {
-                if (_app.Host.CurrentPage.Parent is SmartFormsView)
-                {
-                    return true;
-                }
-                if (TaskList.CanExecuteSmartForms && DateTime.Now > tapped.AddSeconds(3))
-                {
-                    tapped = DateTime.Now;
-                    TaskList.PerformSmartForms.Execute(null);
-                }
-                return false;
-            }, 60), Screen);
-            Shown();
-            Assert.StartsWith("tapped", _app.Host.Execute("tap Vehicle check"));
-            Assert.True(PatrolOn<TaskTypeView>(), Screen);
-            Shown();
+            Until(() => TaskList.CanExecuteSmartForms, 60);
+            Tap("Incidents");
+            Assert.True(On<SmartFormsView>(), Screen);
+            Assert.StartsWith("tapped", Tap("Vehicle check"));
+            Assert.True(On<TaskTypeView>(), Screen);
             Until(() => Screen.Contains("Mileage"));
-            var form = Form;
             Type("Mileage", "12345");
 
             // A pass/fail answer must be given.
-            FormCommand(TermValue.NextCommandText);
+            Tap(TermValue.NextCommandText);
             Answer(TermValue.PassFailCheckBoxValueError, TermValue.OkText);
-            _app.Host.Run(() => Field("Tyres and lights").BooleanValue = true);
+            Tap(Numbered("Image", "\"Tyres and lights\""));
             var answersBefore = ServerLines("answer: sam");
-            FormCommand(TermValue.NextCommandText);
+            Tap(TermValue.NextCommandText);
             Until(() => _app.Server.Log.Skip(answersBefore).Any(line => line != null && line.StartsWith("answer: sam") && line.Contains("Value=12345")));
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Assert.True(On<SmartFormsView>(), Screen);
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<TaskListView>(), Screen);
+            Assert.True(On<TaskListView>(), Screen);
 
             // (The shift may have ended at the server already: sam logs off without ending it.)
-            _app.Host.Run(() => TaskList.PerformLogOff.Execute(null));
-            PatrolAnswer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
+            Tap(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
             Until(() => _app.Host.CurrentPage is LogonView);
-            PatrolLogOn("alex", "alex123");
+            LogOn("alex", "alex123");
             Until(() => _app.Host.CurrentPage is HomeView);
         }
 
@@ -506,9 +435,8 @@ namespace Quavilix.Tests
         [Fact]
         public void Job78_AFormWaitsForTheUploadQueueAndForACheckpointTag()
         {
-            TapTile("SmartForms");
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
-            Shown();
+            Tap("SmartForms");
+            Assert.True(On<SmartFormsView>(), Screen);
             var forms = ViewModelLocator.Current.SmartFormsViewModel;
             var lobby = _app.Host.Run(() => Services.ModelService.TaskTypes.Single(t => t.Title == "Lobby check").CreateViewModel(Services, forms));
 
@@ -521,16 +449,16 @@ namespace Quavilix.Tests
             _app.Host.Run(() => Services.ModelService.LastCheckpointTag = null);
             _app.Host.Run(() => lobby.PerformItemTapped.Execute(null));
             Answer(TermValue.CheckpointRequiredMessage, TermValue.OkText);
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Assert.True(On<SmartFormsView>(), Screen);
 
             // (The tag as a checkpoint scan records it.)
             _app.Host.Run(() => Services.ModelService.LastCheckpointTag = new CheckpointTag { Code = "HP-LOBBY", Name = "Lobby", CreatedDateTime = DateTime.Now });
             _app.Host.Run(() => lobby.PerformItemTapped.Execute(null));
-            Assert.True(PatrolOn<TaskTypeView>(), Screen);
+            Assert.True(On<TaskTypeView>(), Screen);
             Until(() => Screen.Contains("Doors secure"));
-            FormCommand(TermValue.QuitCommandText);
+            Tap(TermValue.QuitCommandText);
             Answer(TermValue.QuitTaskTypeMessage, TermValue.ConfirmOkText);
-            Assert.True(PatrolOn<SmartFormsView>(), Screen);
+            Assert.True(On<SmartFormsView>(), Screen);
             _app.Host.Run(() => Services.ModelService.LastCheckpointTag = null);
             _app.Host.Execute("back");
             Until(() => _app.Host.CurrentPage is HomeView);

@@ -20,44 +20,6 @@ namespace Quavilix.Tests
     /// </summary>
     public partial class AppJobTests
     {
-        [Fact]
-        public void Job40_ACheckpointTagWrittenByTheAppReadsBackAsThatCheckpoint()
-        {
-            var nfcService = new AndroidNfcService();
-            var blankTag = new Tag(Guid.NewGuid().ToByteArray());
-            _app.Host.Run(() =>
-            {
-                // WriteTagView in checkpoint mode, after the server has validated the checkpoint.
-                var writeTag = SimpleIoc.Default.GetInstance<WriteTagViewModel>();
-                writeTag.TagWriterMode = TagWriterMode.Checkpoint;
-                writeTag.CurrentCheckpoint = new CheckPoint { CheckPointCode = "HP-GATE", CustomerCode = "HP", OnSiteInfoText = "Main gate" };
-                writeTag.NfcProvider.NfcMode = NfcMode.Write;
-                writeTag.ExecuteDone();
-                Assert.True(writeTag.ReadyToWriteTag);
-                Assert.True(NfcAdapter.DeviceAdapter.Discover(blankTag));
-            });
-            Assert.True(_app.Host.WaitFor(() => blankTag.Messages.Count == 1, 30));
-
-            CheckpointTag readBack = null;
-            _app.Host.Run(() =>
-            {
-                var writeTag = SimpleIoc.Default.GetInstance<WriteTagViewModel>();
-                writeTag.Reset();
-                writeTag.NfcProvider.NfcMode = NfcMode.Read;
-
-                // Read back as SharedMainActivity.ProcessNfcRead reads a tag's intent.
-                Assert.True(NfcAdapter.DeviceAdapter.Discover(blankTag));
-                var intent = ActivityManager.FromContext(Application.Context).StartedActivities.Last(i => nfcService.GetTag(i) == blankTag);
-                var text = Encoding.UTF8.GetString(nfcService.GetNdefMessages(intent).Single().GetRecords()[0].GetPayload());
-                readBack = writeTag.PayloadService.GetCheckpointTag(text);
-            });
-
-            Assert.NotNull(readBack);
-            Assert.Equal("HP-GATE", readBack.Code);
-            Assert.Equal("Main gate", readBack.Text);
-            Assert.IsType<HomeViewModel>(_app.Host.CurrentPage.BindingContext);
-        }
-
         // The tag writer is offered only when the server grants the "Tag writer" feature: alex
         // (like sam) has it in the sample; a user without it is refused.
         [Fact]
@@ -85,45 +47,25 @@ namespace Quavilix.Tests
             });
         }
 
-        // The full path: the task list's tag-writer toolbar command, TagWriterView, "create
-        // checkpoint tag", WriteTagView validating the codes at the server, a blank tag written,
-        // then back to Home.
+        // The full path from Home: Advanced, the tag writer, "create checkpoint tag", WriteTagView
+        // validating the codes at the server, a blank tag written and read back, then Home.
         [Fact]
         public void Job42_ACheckpointTagIsWrittenThroughTheTagWriterScreens()
         {
-            _app.Host.Run(() => TaskList.PerformTagWriter.Execute(null));
-            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
-            _app.Host.Run(() => ((TagWriterViewModel)_app.Host.CurrentPage.BindingContext).PerformCreateCheckpointTag.Execute(null));
-            Assert.True(PatrolOn<WriteTagView>(), _app.Host.Execute("show"));
+            var writeTag = OpenTagWriter(TermValue.CreateCheckpointTagCommandText);
+            _app.Host.Execute($"type {Numbered("Entry", "icon_customercode.png")} HP");
+            _app.Host.Execute("type CheckpointCodeClearableEntry HP-GATE");
+            Tap(TermValue.ValidateCommandText);
+            Until(() => writeTag.ReadyToWriteTag);
 
-            WriteTagViewModel writeTag = null;
-            _app.Host.Run(() =>
-            {
-                writeTag = (WriteTagViewModel)_app.Host.CurrentPage.BindingContext;
-                writeTag.CustomerCode = "HP";
-                writeTag.CheckpointCode = "HP-GATE";
-                writeTag.PerformValidate.Execute(null);
-            });
-            Assert.True(_app.Host.WaitFor(() => writeTag.ReadyToWriteTag, 30), _app.Host.LastAlert);
-
-            var blankTag = new Tag(Guid.NewGuid().ToByteArray());
-            _app.Host.Run(() => Assert.True(NfcAdapter.DeviceAdapter.Discover(blankTag)));
-            Assert.True(_app.Host.WaitFor(() => blankTag.Messages.Count == 1, 30));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains("Success"), 30), _app.Host.LastAlert);
-            var answer = _app.Host.Execute("tap Ok");
-            if (!answer.StartsWith("answered"))
-            {
-                answer = _app.Host.Execute("tap OK");
-            }
-            Assert.StartsWith("answered", answer);
-            var text = Encoding.UTF8.GetString(blankTag.Messages[0].GetRecords()[0].GetPayload());
-            _app.Host.Run(() => Assert.Equal("HP-GATE", writeTag.PayloadService.GetCheckpointTag(text).Code));
+            Assert.Equal("tag read", _app.Host.Execute("nfc"));
+            Answer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
+            var written = _app.Host.Execute("tag");
+            _app.Host.Run(() => Assert.Equal("HP-GATE", writeTag.PayloadService.GetCheckpointTag(written).Code));
 
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
-            _app.Host.Run(() => Assert.Equal(NfcMode.Read, writeTag.NfcProvider.NfcMode));
+            Assert.True(On<TagWriterView>(), Screen);
+            TagWriterBackToHome();
         }
     }
 }

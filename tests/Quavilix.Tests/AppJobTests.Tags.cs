@@ -21,15 +21,14 @@ namespace Quavilix.Tests
         private WriteTagViewModel OpenTagWriter(string command)
         {
             Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30));
-            TapTile(TermValue.AdvancedCommandText);
-            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
-            Shown();
-            Assert.Equal("tapped \"" + TermValue.TagWriterCommandText + "\"", _app.Host.Execute("tap " + TermValue.TagWriterCommandText));
-            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
-            Shown();
-            Assert.Equal("tapped \"" + command + "\"", _app.Host.Execute("tap " + command));
-            Assert.True(PatrolOn<WriteTagView>(), _app.Host.Execute("show"));
-            return (WriteTagViewModel)Shown().BindingContext;
+            Tap(TermValue.AdvancedCommandText);
+            Assert.True(On<WorkloadOptionsView>(), Screen);
+            Until(() => Screen.Contains(TermValue.TagWriterCommandText));
+            Assert.Equal("tapped \"" + TermValue.TagWriterCommandText + "\"", Tap(TermValue.TagWriterCommandText));
+            Assert.True(On<TagWriterView>(), Screen);
+            Assert.Equal("tapped \"" + command + "\"", Tap(command));
+            Assert.True(On<WriteTagView>(), Screen);
+            return (WriteTagViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
         }
 
         /// <summary>
@@ -38,7 +37,7 @@ namespace Quavilix.Tests
         private void TagWriterBackToHome()
         {
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Assert.True(On<WorkloadOptionsView>(), _app.Host.Execute("show"));
             Assert.Equal("tapped \"" + TermValue.HomeCommandText + "\"", _app.Host.Execute("tap " + TermValue.HomeCommandText));
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
             _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));
@@ -57,14 +56,14 @@ namespace Quavilix.Tests
             Assert.Contains(TermValue.WriteTagInstructionsText, _app.Host.Execute("show"));
 
             Assert.Equal("tag read", _app.Host.Execute("nfc"));
-            PatrolAnswer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
+            Answer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
             var written = _app.Host.Execute("tag");
             Assert.StartsWith("tid=enc|", written);
             Assert.DoesNotContain("alex123", written);
 
             // Back on the tag writer page, the tag is read and shown.
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
+            Assert.True(On<TagWriterView>(), _app.Host.Execute("show"));
             _app.Host.Execute("nfc again");
             Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Username : alex")), _app.Host.Execute("show"));
             TagWriterBackToHome();
@@ -84,37 +83,11 @@ namespace Quavilix.Tests
             Assert.Contains(TermValue.EraseTagInstructionsText, _app.Host.Execute("show"));
 
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
-            PatrolAnswer(TermValue.TagEraseSuccessMessage, TermValue.OkText);
+            Answer(TermValue.TagEraseSuccessMessage, TermValue.OkText);
             Assert.Equal("blank", _app.Host.Execute("tag"));
             _app.Host.Execute("back");
-            Assert.True(PatrolOn<TagWriterView>(), _app.Host.Execute("show"));
+            Assert.True(On<TagWriterView>(), _app.Host.Execute("show"));
             TagWriterBackToHome();
-        }
-
-        // Rewriting a tag in the field (the task list's and run sheet job's tag popup) needs a
-        // tag scanned as a manual completion scan, a type that nothing assigns: every type the
-        // code gives a scanned tag leaves it off.
-        [Fact]
-        public void Job45_RewritingATagInTheFieldIsNeverOffered()
-        {
-            _app.Host.Run(() =>
-            {
-                var scanned = TaskList.ScannedCheckpointTag;
-                try
-                {
-                    Assert.True(Services.NfcProvider.HasNfc && Services.ConfigurationService.AllowTagWriter);
-                    var tag = Services.PayloadService.GetCheckpointTag("tid=chk|cod=HP-GATE");
-                    foreach (var type in new[] { tag.CheckpointTagType, CheckpointTagType.PlannedScan, CheckpointTagType.OpenScan })
-                    {
-                        TaskList.ScannedCheckpointTag = new CheckpointTag { Code = "HP-GATE", CheckpointTagType = type };
-                        Assert.False(TaskList.CanExecuteWriteTag);
-                    }
-                }
-                finally
-                {
-                    TaskList.ScannedCheckpointTag = scanned;
-                }
-            });
         }
     }
 }

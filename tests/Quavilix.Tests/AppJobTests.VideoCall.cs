@@ -32,7 +32,7 @@ namespace Quavilix.Tests
 
             Push(PushNotificationType.VideoCallRequest, "Video call", "The control room is calling");
 
-            Assert.True(_app.Host.WaitFor(() => Showing<VideoCallView>()), _app.Host.Execute("show"));
+            Assert.True(On<VideoCallView>(), Screen);
             Assert.True(ServerLines("REST GET /api/videocallconfig") > configRequests);
             Assert.Equal("session-1", _app.Host.Run(() => Services.ModelService.VideoCallConfig.SessionId));
 
@@ -73,7 +73,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("notification 0");
 
             Answer("Jobs changed", "OK");
-            Assert.True(_app.Host.WaitFor(() => Showing<RunSheet_JobCentricView>()), _app.Host.Execute("show"));
+            Assert.True(On<RunSheet_JobCentricView>(), Screen);
             Assert.True(ServerLines("REST GET /api/runsheet") > runSheetRequests);
             Assert.Equal(string.Empty, PostedNotifications());
 
@@ -85,34 +85,23 @@ namespace Quavilix.Tests
         {
             Push(PushNotificationType.Message, "Gate", "Gate code changed");
             Answer("Gate code changed", "Ok");
-            _app.Host.Run(() =>
-            {
-                var tile = Descendants(_app.Host.CurrentPage).OfType<Button>().First(b => b.IsVisible && b.Text?.StartsWith("My Messages") == true);
-                ((IButtonController)tile).SendClicked();
-            });
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is PushNotificationsView), _app.Host.Execute("show"));
-            // The page builds its list when it appears; with no renderer the host sends no
-            // Appearing, so the test sends it as Android's renderer would.
-            _app.Host.Run(() => ((IPageController)_app.Host.CurrentPage).SendAppearing());
+            Tap("My Messages");
+            Until(() => _app.Host.CurrentPage is PushNotificationsView);
             Assert.Contains(Rows(), r => r.Message == "Gate code changed");
             var messages = CurrentViewModel<PushNotificationsViewModel>();
 
             // The row's tap is bound, but the code opens nothing for it: the list stays.
-            _app.Host.Run(() =>
-            {
-                var row = Rows().First(r => r.Message == "Gate code changed");
-                row.PerformItemTapped.Execute(row);
-            });
+            Assert.StartsWith("tapped", Tap("Gate code changed"));
             Assert.IsType<PushNotificationsView>(_app.Host.CurrentPage);
 
             // Nothing in the view enters group mode; the view's Cancel and Delete buttons leave it.
             _app.Host.Run(() => messages.PerformEnterGroupMode.Execute(Rows().First(r => r.Message == "Gate code changed")));
             Assert.True(_app.Host.Run(() => messages.GroupModeOn));
-            ClickButtonReading(TermValue.CancelCommandText);
+            Tap(TermValue.CancelCommandText);
             Assert.False(_app.Host.Run(() => messages.GroupModeOn || Rows().Any(r => r.Grouped)));
 
             _app.Host.Run(() => messages.PerformEnterGroupMode.Execute(Rows().First(r => r.Message == "Gate code changed")));
-            ClickButtonReading(TermValue.RemoveSelectedItemsCommandText);
+            Tap(TermValue.RemoveSelectedItemsCommandText);
             Assert.True(_app.Host.WaitFor(() => !Rows().Any(r => r.Message == "Gate code changed")), _app.Host.Execute("show"));
             Assert.DoesNotContain(_app.Host.Run(() => Services.ModelService.PushNotifications.ToList()), n => n.Message == "Gate code changed");
 

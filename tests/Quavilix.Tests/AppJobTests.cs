@@ -35,12 +35,77 @@ namespace Quavilix.Tests
 
         private static IAggregateService Services => ViewModelLocator.Current.AggregateService;
 
-        private void LogOn(string password)
+        private string Screen => _app.Host.Execute("show");
+
+        private string Tap(string numberNameOrText) => _app.Host.Execute("tap " + numberNameOrText);
+
+        /// <summary>
+        /// Waits until the condition, read on the main thread, holds; fails showing the screen.
+        /// </summary>
+        private void Until(Func<bool> condition, int seconds = 30) => Assert.True(_app.Host.WaitFor(condition, seconds), Screen);
+
+        private int ServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
+
+        /// <summary>
+        /// The number that "show" gives the first shown element whose line holds the text, looking
+        /// from the line that holds "after" on.
+        /// </summary>
+        private string Numbered(string text, string after = "")
         {
-            _app.Host.Execute("type AccountKeyClearableEntry DEMO");
-            _app.Host.Execute("type UsernameClearableEntry alex");
+            var screen = Screen;
+            var line = screen.Split('\n').SkipWhile(l => !l.Contains(after)).FirstOrDefault(l => l.Contains(text) && !l.EndsWith("(hidden)"));
+            Assert.True(line != null, $"no \"{text}\" after \"{after}\" in{Environment.NewLine}{screen}");
+            return System.Text.RegularExpressions.Regex.Match(line, @"\[(\d+)\]").Groups[1].Value;
+        }
+
+        private static IEnumerable<Xamarin.Forms.Element> Descendants(Xamarin.Forms.Element element)
+        {
+            return new[] { element }.Concat(((Xamarin.Forms.IElementController)element).LogicalChildren.SelectMany(Descendants));
+        }
+
+        private void LogOn(string username, string password, string accountKey = "DEMO")
+        {
+            _app.Host.Execute("type AccountKeyClearableEntry " + accountKey);
+            _app.Host.Execute("type UsernameClearableEntry " + username);
             _app.Host.Execute("type PasswordClearableEntry " + password);
-            _app.Host.Execute("tap Logon");
+            Tap("Logon");
+        }
+
+        /// <summary>
+        /// Waits until the page showing is a T or lies in one (a tabbed page shows its tab).
+        /// </summary>
+        private bool On<T>() where T : Xamarin.Forms.Page
+        {
+            return _app.Host.WaitFor(() =>
+            {
+                for (Xamarin.Forms.Element element = _app.Host.CurrentPage; element != null; element = element.Parent)
+                {
+                    if (element is T)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }, 30);
+        }
+
+        /// <summary>
+        /// Answers the alert showing with the given button text, once it shows.
+        /// </summary>
+        private void Answer(string alertText, string button)
+        {
+            Until(() => _app.Host.LastAlert.Contains(alertText));
+            Assert.StartsWith("answered", Tap(button));
+        }
+
+        /// <summary>
+        /// Logs off through Home's tile, confirmed, and waits for the logon page.
+        /// </summary>
+        private void LogOffFromHome()
+        {
+            Tap(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutMessage, TermValue.OkText);
+            Until(() => _app.Host.CurrentPage is LogonView);
         }
 
         [Fact]
@@ -50,10 +115,10 @@ namespace Quavilix.Tests
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
             Assert.IsType<LogonViewModel>(_app.Host.Run(() => _app.Host.CurrentPage.BindingContext));
 
-            _app.Host.Execute("tap Logon");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.AccountKeyNotProvidedMessage)));
+            Tap("Logon");
+            Until(() => _app.Host.LastAlert.Contains(TermValue.AccountKeyNotProvidedMessage));
 
-            LogOn("wrong");
+            LogOn("alex", "wrong");
             Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.InvalidLogonTitle)));
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
         }
@@ -61,7 +126,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job02_ALogonReachesHomeWithTheServersData()
         {
-            LogOn("alex123");
+            LogOn("alex", "alex123");
 
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
             Assert.True(_app.Host.WaitFor(() => Services.ModelService.Tasking != null, 30));

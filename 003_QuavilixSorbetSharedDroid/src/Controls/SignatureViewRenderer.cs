@@ -1,7 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
+using Quavilix.Sorbet.Shared.Droid.Controls;
 using Quavilix.Sorbet.View.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRenderer(typeof(SignatureView), typeof(SignatureViewRenderer))]
 
 namespace Quavilix.Sorbet.Shared.Droid.Controls
 {
@@ -10,15 +15,13 @@ namespace Quavilix.Sorbet.Shared.Droid.Controls
     /// to the view, followed by the (-10000, -10000) point that marks the pen being lifted; the
     /// view's ClearAction empties the pad.
     /// </summary>
-    public class SignatureViewRenderer
+    public class SignatureViewRenderer : ViewRenderer<SignatureView, Android.Views.View>
     {
         private static readonly Model.Point PenUp = new Model.Point { X = -10000, Y = -10000 };
         private readonly List<Model.Point> _points = new List<Model.Point>();
 
-        public SignatureViewRenderer(SignatureView element)
+        public SignatureViewRenderer(Context context) : base(context)
         {
-            Element = element;
-            Element.ClearAction = Clear;
         }
 
         /// <summary>
@@ -26,7 +29,14 @@ namespace Quavilix.Sorbet.Shared.Droid.Controls
         /// </summary>
         public static Context CurrentContext { get; set; }
 
-        public SignatureView Element { get; }
+        protected override void OnElementChanged(ElementChangedEventArgs<SignatureView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.NewElement != null)
+            {
+                e.NewElement.ClearAction = Clear;
+            }
+        }
 
         public void Draw(IEnumerable<Model.Point> stroke)
         {

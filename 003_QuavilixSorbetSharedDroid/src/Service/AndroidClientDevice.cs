@@ -18,7 +18,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
     /// <summary>
     /// The device as the app reports it (web service headers, options XML, device info screen).
     /// The app version and identifier come from the main activity; the network state is read from
-    /// the device's network interfaces each time, and changes raise NetworkStatusChanged.
+    /// the connectivity service each time, and its changes raise NetworkStatusChanged.
     /// </summary>
     public class AndroidClientDevice : IClientDevice
     {
@@ -41,8 +41,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
             PlatformVersion = ((int)Build.VERSION.SdkInt).ToString(CultureInfo.InvariantCulture);
             PlatformSoftwareVersion = Build.VERSION.SdkInt.ToString();
 
-            NetworkChange.NetworkAvailabilityChanged += (sender, args) => RaiseNetworkStatusChanged();
-            NetworkChange.NetworkAddressChanged += (sender, args) => RaiseNetworkStatusChanged();
+            Application.Context.RegisterReceiver(new NetworkReceiver(this), new IntentFilter(Android.Net.ConnectivityManager.ConnectivityAction));
         }
 
         /// <summary>
@@ -75,7 +74,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
             }
         }
 
-        public bool IsConnected => NetworkInterface.GetIsNetworkAvailable();
+        public bool IsConnected => ((Android.Net.ConnectivityManager)Application.Context.GetSystemService(Context.ConnectivityService)).ActiveNetworkInfo?.IsConnected == true;
 
         /// <summary>
         /// Any cellular link that is up.
@@ -163,9 +162,19 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
             }
         }
 
-        private void RaiseNetworkStatusChanged()
+        private class NetworkReceiver : BroadcastReceiver
         {
-            NetworkStatusChanged?.Invoke(this, EventArgs.Empty);
+            private readonly AndroidClientDevice _device;
+
+            public NetworkReceiver(AndroidClientDevice device)
+            {
+                _device = device;
+            }
+
+            public override void OnReceive(Context context, Intent intent)
+            {
+                _device.NetworkStatusChanged?.Invoke(_device, EventArgs.Empty);
+            }
         }
 
         private static NetworkInterface[] UpInterfaces()

@@ -12,6 +12,7 @@ namespace Android.Content
     {
         public const string ActivityService = "activity";
         public const string AlarmService = "alarm";
+        public const string ConnectivityService = "connectivity";
         public const string NotificationService = "notification";
 
         private static readonly List<Registration> Receivers = new List<Registration>();
@@ -25,7 +26,7 @@ namespace Android.Content
         public ContentResolver ContentResolver => ContentResolver.App;
 
         /// <summary>The system service of that name ("notification", "alarm", "activity",
-        /// "input_method"); null for any other name.</summary>
+        /// "connectivity", "input_method"); null for any other name.</summary>
         public virtual Java.Lang.Object GetSystemService(string name)
         {
             switch (name)
@@ -34,6 +35,8 @@ namespace Android.Content
                     return Android.App.ActivityManager.System;
                 case AlarmService:
                     return Android.App.AlarmManager.System;
+                case ConnectivityService:
+                    return Android.Net.ConnectivityManager.System;
                 case NotificationService:
                     return Android.App.NotificationManager.System;
                 case "input_method":

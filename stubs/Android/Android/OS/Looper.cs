@@ -2,7 +2,7 @@
 // Host entries: Looper.PrepareMainLooper() makes the calling thread the main thread (work posted
 // from then on is queued); Looper.Loop() runs the queue on it, with a SynchronizationContext so
 // awaits return to it, until Looper.MainLooper.Quit(). While there is no main thread, posted work
-// runs at once on the posting thread.
+// runs at once on the posting thread. Each time the queue runs empty, its idle handlers run.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,6 +21,8 @@ namespace Android.OS
         }
 
         public static Looper MainLooper { get; } = new Looper();
+
+        public MessageQueue Queue { get; } = new MessageQueue();
 
         public static void PrepareMainLooper()
         {
@@ -72,6 +74,10 @@ namespace Android.OS
                 while (!_quit)
                 {
                     _queue.Take()();
+                    if (_queue.Count == 0)
+                    {
+                        Queue.Idle();
+                    }
                 }
             }
             finally
@@ -124,6 +130,27 @@ namespace Android.OS
             {
                 return this;
             }
+        }
+    }
+
+    public sealed class MessageQueue : Java.Lang.Object
+    {
+        private readonly List<IIdleHandler> _idleHandlers = new List<IIdleHandler>();
+
+        public interface IIdleHandler
+        {
+            /// <summary>Runs when the queue has no more work; false removes the handler.</summary>
+            bool QueueIdle();
+        }
+
+        public void AddIdleHandler(IIdleHandler handler)
+        {
+            _idleHandlers.Add(handler);
+        }
+
+        internal void Idle()
+        {
+            _idleHandlers.RemoveAll(handler => !handler.QueueIdle());
         }
     }
 
