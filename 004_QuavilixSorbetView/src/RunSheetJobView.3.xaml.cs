@@ -8,7 +8,7 @@ using Xamarin.Forms.Xaml;
 
 namespace Quavilix.Sorbet.View
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
+    // [XamlCompilation] stands on the piece in RunSheetJobView.xaml.cs.
     public partial class RunSheetJobView : TidyTabbedPage
     {
         bool _loading = false;

@@ -14,8 +14,12 @@ using Quavilix.Sorbet.ViewModel;
 namespace Quavilix.Sorbet.View {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RunSheetJobView : TidyTabbedPage {
-		public RunSheetJobView() {
-			InitializeComponent();
+		public RunSheetJobView() : this(null) {
+			// Each activity's row is the one CreateJobItemCell builds.
+			ActivitiesListView.ItemTemplate = new DataTemplate(CreateJobItemCell);
+		}
+		private async void navigation_clicked(object sender, EventArgs eventArgs) {
+			await Navigation.PopAsync();
 		}
 		protected override void OnAppearing(object sender, EventArgs eventArgs) {
 			base.OnAppearing(sender, eventArgs);

@@ -349,6 +349,12 @@ namespace TaskingServer
             {
                 var shiftItemXmlId = Id((string)response.Attribute("ShiftItemXmlId"));
                 var activity = (string)response.Attribute("Activity");
+                if (activity == "Skipped")
+                {
+                    // A skipped checkpoint's reason (its key and the guard's words), for whoever watches the log.
+                    var reason = response.Descendants().SelectMany(e => e.Attributes()).Select(a => $"{a.Name}={a.Value}");
+                    Console.WriteLine($"skipped: {user["LoginName"]} {shiftItemXmlId} {string.Join(" ", reason)}");
+                }
                 switch (response.Name.LocalName)
                 {
                     case "CheckpointShiftItem" when activity == "Scanned" || activity == "Skipped":

@@ -583,9 +583,20 @@ namespace Quavilix.Sorbet.ViewModel
 
         public bool CanExecuteDisplayPopup => true;
 
+        /// <summary>
+        /// Opens the owner's tag popup for this checkpoint as a manual completion, as a scan opens
+        /// it with its own type.
+        /// </summary>
         public void ExecuteDisplayPopup()
         {
-            SendAlertMessage(NavigationMessageType.NotSet, CheckpointName, CallTimeExpectedText);
+            _owner.ScannedShiftItem = this;
+            _owner.ScannedCheckpointTag = new CheckpointTag
+            {
+                Code = CheckpointCode,
+                Name = CheckpointName,
+                CreatedDateTime = DateTime.Now,
+                CheckpointTagType = CheckpointTagType.ManualCompletionScan,
+            };
         }
 
         public string DisplayPopupCommandText => CheckpointName;
