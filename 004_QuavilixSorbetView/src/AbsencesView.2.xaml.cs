@@ -197,8 +197,8 @@ namespace Quavilix.Sorbet.View
 		}
 
 		/// <summary>
-		/// Shared by both tabs. Only the items path differs; refresh and busy state bind to the same
-		/// properties on both.
+		/// Shared by both tabs. Only the items path differs; refresh, busy state and height bind to
+		/// the same properties on both.
 		/// </summary>
 		private static ListView CreateAbsencesListView(string itemsSourcePath)
 		{
@@ -212,6 +212,7 @@ namespace Quavilix.Sorbet.View
 			vListView.SetBinding(ListView.IsPullToRefreshEnabledProperty, new Binding("CanExecutePullToRefresh"));
 			vListView.SetBinding(ListView.RefreshCommandProperty, new Binding("PerformPullToRefresh"));
 			vListView.SetBinding(ListView.IsRefreshingProperty, new Binding("IsRefreshing"));
+			vListView.SetBinding(VisualElement.HeightRequestProperty, new Binding("ListViewHeightRequest"));
 			return vListView;
 		}
 

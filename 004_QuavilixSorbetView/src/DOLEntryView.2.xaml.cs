@@ -103,6 +103,7 @@ namespace Quavilix.Sorbet.View
 				    // details, centred against their combined height.
 				    Grid.SetRowSpan(image, 2);
 				    Grid.SetColumn(image, 1);
+				    image.SetBinding(VisualElement.BackgroundColorProperty, new Binding("BackgroundColour", converter: (IValueConverter)FindTemplateResource("StringToColorConverter")));
 				    image.SetBinding(TargetPlatformImage.SourceProperty, new Binding("ImageBase64", converter: (IValueConverter)FindTemplateResource("Base64ToImageConverter")));
 				    var tapGestureRecognizer = new TapGestureRecognizer();
 				    // The command resolves against the row's binding context, so each entry

@@ -152,6 +152,7 @@ namespace Quavilix.Sorbet.View
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 HorizontalOptions = LayoutOptions.CenterAndExpand
             };
+            expandedImage.SetBinding(VisualElement.BackgroundColorProperty, new Binding("BackgroundColour", converter: AppResource<IValueConverter>("StringToColorConverter")));
             expandedImage.SetBinding(Controls.TargetPlatformImage.SourceProperty, new Binding("CurrentDOLEntryComment.ImageBase64", converter: AppResource<IValueConverter>("Base64ToImageConverter")));
 
             var collapseTap = new TapGestureRecognizer();

@@ -66,6 +66,9 @@ namespace Quavilix.Sorbet.View
                 CreateCommandButton("LaunchContentCommandText", "PerformLaunchContent", "CanExecuteLaunchContent"),
                 CreateCommandButton("OnlineInfoCommandText", "PerformOnlineInfo", "CanExecuteOnlineInfo")));
             checkpointTagPanel.Children.Add(CreateButtonBar(
+                CreateCommandButton("SmartFormCommandText", "PerformSmartForm", "CanExecuteSmartForm"),
+                CreateCommandButton("ManuallyCompleteShiftCommandText", "PerformManuallyCompleteShift", "CanExecuteManuallyCompleteShift")));
+            checkpointTagPanel.Children.Add(CreateButtonBar(
                 CreateCommandButton("CloseCommandText", "PerformClose", "CanExecuteClose")));
             confirmedRootGrid.Children.Add(checkpointTagPanel);
 

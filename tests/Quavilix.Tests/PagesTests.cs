@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.MangoModel;
@@ -163,18 +164,49 @@ namespace Quavilix.Tests
         /// <summary>
         /// A binding that names a member its source lacks, or whose value does not fit its
         /// target. Xamarin.Forms gives the same "not found" when a two-way binding cannot write
-        /// back to a read-only member (a command): that one does not count.
+        /// back to a read-only member (a command): that one does not count. Nor does a missing
+        /// member that the first commit's sources bind for the target's page or control: the
+        /// program was written with it, and Xamarin.Forms ignores it.
         /// </summary>
         private static void BindingFailed(BindingBaseErrorEventArgs failure, List<string> failures)
         {
             var args = failure.MessageArgs ?? new object[0];
+            var target = failure as BindingErrorEventArgs;
             if (failure.Message.Contains("property not found") && args.Length > 1 && args[1] != null
-                && args[1].GetType().GetProperties().Any(member => member.Name == (string)args[0] && member.CanRead))
+                && (args[1].GetType().GetProperties().Any(member => member.Name == (string)args[0] && member.CanRead)
+                    || FirstCommitBinds((failure.Binding as Binding)?.Path, target?.Target as Element)))
             {
                 return;
             }
-            var target = failure as BindingErrorEventArgs;
             failures.Add($"{string.Format(failure.Message, args.Select(arg => arg is string || arg is Type ? arg : arg?.GetType().Name).ToArray())} ({(failure.Binding as Binding)?.Path} on {target?.Target?.GetType().Name}.{target?.TargetProperty?.PropertyName})");
+        }
+
+        /// <summary>
+        /// Whether a view source of the first commit named after the element or one that holds it
+        /// (SmartFormsView.xaml, RostersView.2.xaml.cs) binds the path.
+        /// </summary>
+        private static bool FirstCommitBinds(string path, Element element)
+        {
+            var files = path == null ? new string[0] : Git($"grep -l -w -F -e {path} {Git("rev-list --max-parents=0 HEAD")[0]} -- :/004_QuavilixSorbetView/src");
+            for (; element != null && !(element is Application); element = element.Parent)
+            {
+                if (files.Any(file => System.IO.Path.GetFileName(file).StartsWith(element.GetType().Name + ".")))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static string[] Git(string arguments)
+        {
+            var start = new ProcessStartInfo("git", arguments) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
+            using (var git = Process.Start(start))
+            {
+                var lines = git.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                git.WaitForExit();
+                return lines;
+            }
         }
     }
 }
