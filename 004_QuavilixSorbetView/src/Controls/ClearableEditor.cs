@@ -204,11 +204,10 @@ namespace Quavilix.Sorbet.View.Controls
             if (CompletedCommand != null && CompletedCommand.CanExecute(text))
             {
                 CompletedCommand.Execute(text);
-            }
-
-            if (ClearAfterCompleted)
-            {
-                _editor.Text = string.Empty;
+                if (ClearAfterCompleted)
+                {
+                    _editor.Text = string.Empty;
+                }
             }
         }
 
