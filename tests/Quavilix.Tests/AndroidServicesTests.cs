@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using Android.App;
@@ -9,7 +7,6 @@ using Android.Nfc;
 using Quavilix.Sorbet.Model;
 using Quavilix.Sorbet.Providers;
 using Quavilix.Sorbet.Service;
-using Quavilix.Sorbet.Service.Interfaces;
 using Quavilix.Sorbet.Shared.Droid.Service;
 using Xunit;
 
@@ -20,7 +17,7 @@ namespace Quavilix.Tests
         [Fact]
         public async Task LogonTagWrittenThroughTheNfcServiceReadsBackThroughThePayloadService()
         {
-            var payloadService = PayloadServiceOfANewDevice(out _);
+            var payloadService = PayloadServiceOfANewDevice();
             var payload = payloadService.GetPayload(new Logon { AccountKey = "ACME", Username = "guard1", Password = "s3cret" });
             Assert.StartsWith("tid=enc|", payload);
             Assert.DoesNotContain("guard1", payload);
@@ -54,9 +51,9 @@ namespace Quavilix.Tests
         }
 
         [Fact]
-        public void EncryptedCheckpointPayloadDecryptsOnlyUnderTheDevicesKey()
+        public void EncryptedCheckpointPayloadReadsBack()
         {
-            var payloadService = PayloadServiceOfANewDevice(out var encryptionService);
+            var payloadService = PayloadServiceOfANewDevice();
             var payload = payloadService.GetPayload(new CheckpointTag { Code = "GATE3", Text = "North gate", Uri = "tel:0123456789" });
 
             var checkpoint = payloadService.GetCheckpointTag(payload);
@@ -64,38 +61,14 @@ namespace Quavilix.Tests
             Assert.Equal("North gate", checkpoint.Text);
             Assert.Equal(CheckpointUriType.Telephone, checkpoint.UriType);
             Assert.Equal("0123456789", checkpoint.Recipient);
-
-            PayloadServiceOfANewDevice(out var otherDevice);
-            var encrypted = payload.Split('|')[1];
-            Assert.ThrowsAny<CryptographicException>(() => otherDevice.Decrypt(encrypted));
-            var altered = encrypted.Substring(0, 4) + (encrypted[4] == 'A' ? 'B' : 'A') + encrypted.Substring(5);
-            Assert.ThrowsAny<CryptographicException>(() => encryptionService.Decrypt(altered));
         }
 
         /// <summary>
-        /// The services as the container joins them on a device whose key DatabaseModelService
-        /// has just generated and stored, as it does at the first start.
+        /// The services as the container joins them on a device.
         /// </summary>
-        private static PayloadService PayloadServiceOfANewDevice(out AndroidEncryptionService encryptionService)
+        private static PayloadService PayloadServiceOfANewDevice()
         {
-            var keyStore = new KeyStore();
-            encryptionService = new AndroidEncryptionService(keyStore);
-            keyStore.Save(nameof(DatabaseModelService), encryptionService.GenerateKey());
-            return new PayloadService(new PayloadProvider(encryptionService), new DateTimeProvider());
-        }
-
-        /// <summary>
-        /// The device's secure storage.
-        /// </summary>
-        private sealed class KeyStore : ISecureStorageService
-        {
-            private readonly Dictionary<string, string> _values = new Dictionary<string, string>();
-
-            public bool Created { get; set; }
-
-            public void Save(string key, string value) => _values[key] = value;
-
-            public string Retrieve(string key) => _values.TryGetValue(key, out var value) ? value : string.Empty;
+            return new PayloadService(new PayloadProvider(new AndroidEncryptionService()), new DateTimeProvider());
         }
     }
 }

@@ -240,6 +240,32 @@ namespace Quavilix.Tests
         }
 
         /// <summary>
+        /// The host program started on the phone whose HOME is given, with the lines typed and
+        /// then quit: what it printed, its first page first.
+        /// </summary>
+        private string HostProgram(string home, string settings, params string[] lines)
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("mono", $"AndroidHost.exe --server {_app.Server.Url} {settings}")
+            {
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables["HOME"] = home;
+            using (var host = System.Diagnostics.Process.Start(start))
+            {
+                foreach (var line in lines.Concat(new[] { "quit" }))
+                {
+                    host.StandardInput.WriteLine(line);
+                }
+                var output = host.StandardOutput.ReadToEnd();
+                host.WaitForExit();
+                return output;
+            }
+        }
+
+        /// <summary>
         /// A fresh start of the host program on a copy of the app's data: with the automatic date
         /// or time zone off the date/time page shows first, else it does not.
         /// </summary>
@@ -260,29 +286,11 @@ namespace Quavilix.Tests
             {
                 System.IO.File.Copy(file, System.IO.Path.Combine(copy, System.IO.Path.GetFileName(file)));
             }
-            string FirstPage(string settings)
-            {
-                var start = new System.Diagnostics.ProcessStartInfo("mono", $"AndroidHost.exe --server {_app.Server.Url} {settings}")
-                {
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                    UseShellExecute = false,
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true
-                };
-                start.EnvironmentVariables["HOME"] = copy;
-                using (var host = System.Diagnostics.Process.Start(start))
-                {
-                    host.StandardInput.WriteLine("quit");
-                    var output = host.StandardOutput.ReadToEnd();
-                    host.WaitForExit();
-                    return output;
-                }
-            }
             try
             {
-                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", FirstPage("--setting auto_time=0"));
-                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", FirstPage("--setting auto_time_zone=0"));
-                Assert.DoesNotContain("DateTimeSyncIssue", FirstPage(string.Empty));
+                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", HostProgram(copy, "--setting auto_time=0"));
+                Assert.StartsWith("ContentPage #DateTimeSyncIssueContentPage", HostProgram(copy, "--setting auto_time_zone=0"));
+                Assert.DoesNotContain("DateTimeSyncIssue", HostProgram(copy, string.Empty));
             }
             finally
             {

@@ -44,7 +44,8 @@ namespace Quavilix.Tests
             _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));
         }
 
-        // A logon tag written onto a blank tag, read on the tag writer page, then used to log on.
+        // A logon tag written onto a blank tag, read on another phone and on the tag writer page, then
+        // used to log on.
         [Fact]
         public void Job43_ALogonTagWrittenByTheAppLogsOn()
         {
@@ -61,6 +62,17 @@ namespace Quavilix.Tests
             var written = _app.Host.Execute("tag");
             Assert.StartsWith("tid=enc|", written);
             Assert.DoesNotContain("alex123", written);
+
+            // Another phone, on which no one has logged on yet, reads it.
+            var phone = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quavilix-phone-" + Guid.NewGuid().ToString("N")));
+            try
+            {
+                Assert.Contains("Entry #TextBoxEntry \"alex\"", HostProgram(phone.FullName, string.Empty, "nfc " + written, "show"));
+            }
+            finally
+            {
+                phone.Delete(true);
+            }
 
             // Back on the tag writer page, the tag is read and shown.
             _app.Host.Execute("back");
