@@ -11,6 +11,13 @@ namespace Quavilix.Sorbet.ViewModel
         iOSStandard,
         UWPStandard,
         MultiSelectFlow,
-        UWPStandardForDesigner
+        UWPStandardForDesigner,
+        ListBoxList,
+        ListBoxListView,
+        FlowListView,
+        ListBoxListViewWithLeftColumn,
+        ListBoxListViewWithBigLeftColumn,
+        SecondaryListBoxList,
+        DragDropListView
     }
 }
