@@ -1,6 +1,6 @@
 // Stands in for Mono.Android's Android.App.ActivityManager: the app's task (its live activities,
-// the top one last), and the record of what the app started or broadcast, for the host to read:
-// StartedActivities, SentBroadcasts, UserDataCleared. An intent for the activity class on top with
+// the top one last), and the record of what the app started, for the host to read:
+// StartedActivities, UserDataCleared. An intent for the activity class on top with
 // ActivityFlags.SingleTop is delivered to it (OnNewIntent); any other activity is for the host to
 // create from StartedActivities.
 using System.Collections.Generic;
@@ -20,8 +20,6 @@ namespace Android.App
         internal static ActivityManager System { get; } = new ActivityManager();
 
         public IList<Intent> StartedActivities { get; } = new List<Intent>();
-
-        public IList<Intent> SentBroadcasts { get; } = new List<Intent>();
 
         public bool UserDataCleared { get; private set; }
 

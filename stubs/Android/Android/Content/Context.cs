@@ -1,5 +1,5 @@
 // Stands in for Mono.Android's Android.Content.Context: system services, starting activities and
-// broadcast receivers. Started activities and sent broadcasts are recorded on the ActivityManager
+// broadcast receivers. Started activities are recorded on the ActivityManager
 // (GetSystemService(ActivityService)) for the host to read; broadcasts are delivered on the main
 // thread to the receivers registered for their action, or to the receiver class they name.
 using System;
@@ -71,7 +71,6 @@ namespace Android.Content
 
         public virtual void SendBroadcast(Intent intent)
         {
-            Android.App.ActivityManager.System.SentBroadcasts.Add(intent);
             var targets = new List<KeyValuePair<BroadcastReceiver, Context>>();
             if (intent.ComponentType != null && typeof(BroadcastReceiver).IsAssignableFrom(intent.ComponentType))
             {
