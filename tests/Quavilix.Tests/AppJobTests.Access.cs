@@ -20,15 +20,15 @@ namespace Quavilix.Tests
     {
         /// <summary>
         /// Starts the host program anew, as Android starts the app again, on a copy of the app's
-        /// files, hands it the lines, and shows it the screen until it shows the text (30 s at
-        /// most); what it printed.
+        /// files (or, on another phone, none), hands it the lines, and shows it the screen until it
+        /// shows the text (30 s at most); what it printed.
         /// </summary>
-        private string StartAgain(string arguments, string until, params string[] lines)
+        private string StartAgain(bool onAnotherPhone, string arguments, string until, params string[] lines)
         {
             var home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             var copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "quavilix-restart-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(copy);
-            foreach (var file in System.IO.Directory.GetFiles(home).Where(file => !file.EndsWith("-journal")))
+            foreach (var file in System.IO.Directory.GetFiles(home).Where(file => !onAnotherPhone && !file.EndsWith("-journal")))
             {
                 System.IO.File.Copy(file, System.IO.Path.Combine(copy, System.IO.Path.GetFileName(file)));
             }
@@ -247,9 +247,9 @@ namespace Quavilix.Tests
             Until(() => _app.Host.CurrentPage is HomeView);
 
             var server = "--server " + _app.Server.Url;
-            Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(server + " --setting auto_time=0", "DateTimeSyncIssue"));
-            Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(server + " --setting auto_time_zone=0", "DateTimeSyncIssue"));
-            Assert.StartsWith("[0] HomeView", StartAgain(server, "HomeView"));
+            Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(false, server + " --setting auto_time=0", "DateTimeSyncIssue"));
+            Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(false, server + " --setting auto_time_zone=0", "DateTimeSyncIssue"));
+            Assert.StartsWith("[0] HomeView", StartAgain(false, server, "HomeView"));
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job17_AnOfflineLogonAfterARestartIsCheckedAgainstTheKeptLogon()
         {
-            string OfflineLogOn(string password, string until) => StartAgain($"--server {_app.Server.Url} --setting auto_time=0", until,
+            string OfflineLogOn(string password, string until) => StartAgain(false, $"--server {_app.Server.Url} --setting auto_time=0", until,
                 "setting auto_time=1", "sleep", "resume", "network off", "type UsernameClearableEntry alex", "type PasswordClearableEntry " + password, "tap Logon");
             var refused = OfflineLogOn("wrong", TermValue.NetworkConnectionErrorMessage);
             Assert.Contains(TermValue.NetworkConnectionErrorMessage, refused);
@@ -302,7 +302,7 @@ namespace Quavilix.Tests
             }
             LogOffFromHome();
 
-            var down = StartAgain($"--server http://127.0.0.1:{deadPort}", TermValue.NetworkConnectionErrorMessage,
+            var down = StartAgain(false, $"--server http://127.0.0.1:{deadPort}", TermValue.NetworkConnectionErrorMessage,
                 "type AccountKeyClearableEntry DEMO", "type UsernameClearableEntry alex", "type PasswordClearableEntry alex123", "tap Logon");
             Assert.Contains(TermValue.NetworkConnectionErrorMessage, down);
         }

@@ -43,7 +43,8 @@ namespace Quavilix.Tests
             _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));
         }
 
-        // A logon tag written onto a blank tag, read on the tag writer page, then used to log on.
+        // A logon tag written onto a blank tag, read on another phone and on the tag writer page, then
+        // used to log on.
         [Fact]
         public void Job43_ALogonTagWrittenByTheAppLogsOn()
         {
@@ -60,6 +61,10 @@ namespace Quavilix.Tests
             var written = _app.Host.Execute("tag");
             Assert.StartsWith("tid=enc|", written);
             Assert.DoesNotContain("alex123", written);
+
+            // Another phone, on which no one has logged on yet, reads it.
+            const string ReadAlex = "Entry #TextBoxEntry \"alex\"";
+            Assert.Contains(ReadAlex, StartAgain(true, "--server " + _app.Server.Url, ReadAlex, "nfc " + written));
 
             // Back on the tag writer page, the tag is read and shown.
             _app.Host.Execute("back");
