@@ -22,11 +22,11 @@ using Newtonsoft.Json;
 using Quavilix.Custard.Droid;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Shared.Droid.Controls;
-using SignatureView = Quavilix.Sorbet.View.Controls.SignatureView;
 using Quavilix.Sorbet.Shared.Droid.Service;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Application = Xamarin.Forms.Application;
+using SignatureView = Quavilix.Sorbet.View.Controls.SignatureView;
 
 namespace Quavilix.AndroidHost
 {
@@ -91,6 +91,15 @@ namespace Quavilix.AndroidHost
                 throw;
             }
             return host;
+        }
+
+        /// <summary>
+        /// Sets a device setting ("auto_time=0").
+        /// </summary>
+        public static void Set(string setting)
+        {
+            var nameAndValue = setting.Split('=');
+            Android.Provider.Settings.Global.PutInt(null, nameAndValue[0], int.Parse(nameAndValue[1]));
         }
 
         /// <summary>
@@ -188,8 +197,7 @@ namespace Quavilix.AndroidHost
                         });
                         return "position reported";
                     case "setting":
-                        var setting = rest.Split('=');
-                        Android.Provider.Settings.Global.PutInt(null, setting[0], int.Parse(setting[1]));
+                        Set(rest);
                         return "set " + rest;
                     case "network":
                         ((Android.Net.ConnectivityManager)Activity.GetSystemService(Context.ConnectivityService)).Connected = rest != "off";

@@ -11,8 +11,7 @@ namespace Quavilix.AndroidHost
         {
             for (var i = Array.IndexOf(args, "--setting"); i >= 0 && i + 1 < args.Length; i = Array.IndexOf(args, "--setting", i + 1))
             {
-                var setting = args[i + 1].Split('=');
-                Android.Provider.Settings.Global.PutInt(null, setting[0], int.Parse(setting[1]));
+                Host.Set(args[i + 1]);
             }
             var serverIndex = Array.IndexOf(args, "--server");
             var host = Host.Start(serverIndex >= 0 && serverIndex + 1 < args.Length ? args[serverIndex + 1] : null);

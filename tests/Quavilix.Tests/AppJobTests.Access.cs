@@ -331,11 +331,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job86_TheSmartDocsPageLogsOff()
         {
-            LogOffFromHome();
-            LogOn("sam", "sam123");
-            Assert.True(On<WorkloadOptionsView>(), Screen);
-            Tap("Mobile patrol (SSO)");
-            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            SamStartsTheShiftOf("Mobile patrol (SSO)");
             Assert.True(On<SmartDocsView>(), Screen);
 
             var deletesBefore = ServerLines("REST DELETE /api/deviceregistrations/");

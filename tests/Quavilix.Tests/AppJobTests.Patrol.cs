@@ -34,6 +34,18 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap " + checkpointName);
         }
 
+        /// <summary>
+        /// From Home: alex logs off, and sam logs on and starts the shift of this workload option.
+        /// </summary>
+        private void SamStartsTheShiftOf(string workloadOption)
+        {
+            LogOffFromHome();
+            LogOn("sam", "sam123");
+            Assert.True(On<WorkloadOptionsView>(), Screen);
+            Tap(workloadOption);
+            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+        }
+
         // Leaves sam logged on, on the task list of the shift pattern he picked.
         [Fact]
         public void Job20_SamPicksAWorkloadAndItsTasksArrive()

@@ -19,13 +19,8 @@ namespace Quavilix.Tests
         public void Job80_SmartDocsAreOpenedConfirmedAndReportedBeforeTheTasks()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            LogOffFromHome();
-            LogOn("sam", "sam123");
-            Assert.True(On<WorkloadOptionsView>(), Screen);
-
             // A roster with documents shows them before its tasks.
-            Tap("Mobile patrol (SSO)");
-            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            SamStartsTheShiftOf("Mobile patrol (SSO)");
             Assert.True(On<SmartDocsView>(), Screen);
             Assert.Contains("Lone working policy", Screen);
             bool IsBriefing(SmartDocViewModel doc) => doc.Name == "Harbour Point site briefing";

@@ -263,11 +263,7 @@ namespace Quavilix.Tests
         public void Job74_AFormFromTheTaskListGoesUpAndReturnsToTheList()
         {
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-            LogOffFromHome();
-            LogOn("sam", "sam123");
-            Assert.True(On<WorkloadOptionsView>(), Screen);
-            Tap("Reception (SO)");
-            Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
+            SamStartsTheShiftOf("Reception (SO)");
             Assert.True(On<TaskListView>(), Screen);
 
             // The list's forms command waits while the forms downloaded after logon are saved.
