@@ -46,6 +46,18 @@ namespace Quavilix.Tests
             Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
         }
 
+        /// <summary>
+        /// From the task list: sam logs off without ending his shift, and alex logs on again, on Home.
+        /// </summary>
+        private void SamLogsOffAndAlexOn()
+        {
+            Tap(TermValue.LogOffCommandText);
+            Answer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
+            Until(() => _app.Host.CurrentPage is LogonView);
+            LogOn("alex", "alex123");
+            Until(() => _app.Host.CurrentPage is HomeView);
+        }
+
         // Leaves sam logged on, on the task list of the shift pattern he picked.
         [Fact]
         public void Job20_SamPicksAWorkloadAndItsTasksArrive()

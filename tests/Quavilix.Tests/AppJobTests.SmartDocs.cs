@@ -60,11 +60,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("back");
             Assert.True(On<TaskListView>(), Screen);
 
-            Tap(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
-            Until(() => _app.Host.CurrentPage is LogonView);
-            LogOn("alex", "alex123");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            SamLogsOffAndAlexOn();
         }
 
         // Rests on Job80: the briefing that sam confirmed counts as read for the account. Alex

@@ -287,11 +287,7 @@ namespace Quavilix.Tests
             Assert.True(On<TaskListView>(), Screen);
 
             // (The shift may have ended at the server already: sam logs off without ending it.)
-            Tap(TermValue.LogOffCommandText);
-            Answer(TermValue.AreYouSureLogoutWithoutEndShiftMessage, TermValue.ConfirmOkText);
-            Until(() => _app.Host.CurrentPage is LogonView);
-            LogOn("alex", "alex123");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            SamLogsOffAndAlexOn();
         }
 
         private static readonly Guid First = Guid.NewGuid(), Passed = Guid.NewGuid(), Failed = Guid.NewGuid(), Outcome = Guid.NewGuid();
