@@ -77,9 +77,9 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         public bool IsConnected => ((Android.Net.ConnectivityManager)Application.Context.GetSystemService(Context.ConnectivityService)).ActiveNetworkInfo?.IsConnected == true;
 
         /// <summary>
-        /// Any cellular link that is up.
+        /// Any cellular link that is up, while the device is connected.
         /// </summary>
-        public bool IsMobile => UpInterfaces().Any(n => n.NetworkInterfaceType == NetworkInterfaceType.Ppp
+        public bool IsMobile => IsConnected && UpInterfaces().Any(n => n.NetworkInterfaceType == NetworkInterfaceType.Ppp
             || n.NetworkInterfaceType == NetworkInterfaceType.Wwanpp
             || n.NetworkInterfaceType == NetworkInterfaceType.Wwanpp2);
 
@@ -89,9 +89,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         public bool IsRoaming => false;
 
         /// <summary>
-        /// Any unmetered link that is up: Wi-Fi, or Ethernet where the device has it.
+        /// Any unmetered link that is up (Wi-Fi, or Ethernet where the device has it), while the
+        /// device is connected.
         /// </summary>
-        public bool IsWifi => UpInterfaces().Any(n => n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211
+        public bool IsWifi => IsConnected && UpInterfaces().Any(n => n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211
             || n.NetworkInterfaceType == NetworkInterfaceType.Ethernet);
 
         public event EventHandler NetworkStatusChanged;

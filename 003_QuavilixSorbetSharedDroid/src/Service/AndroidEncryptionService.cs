@@ -7,9 +7,10 @@ using Quavilix.Sorbet.Service.Interfaces;
 namespace Quavilix.Sorbet.Shared.Droid.Service
 {
     /// <summary>
-    /// Encrypts tag and barcode payloads (PayloadProvider) with AES-256-CBC under the app's key,
-    /// which the app carries, so a tag written on one phone reads on every phone running the app,
-    /// before anyone has logged on. Encrypted text is Base64 of IV (16 bytes), then ciphertext.
+    /// Encrypts tag and barcode payloads (PayloadProvider) with AES-256-CBC under one fixed key.
+    /// The first commit carries no tag key: this key was made for this build, so that every phone
+    /// reads the tags that another wrote, before anyone has logged on. Encrypted text is Base64 of
+    /// IV (16 bytes), then ciphertext.
     /// GenerateKey makes a new random key (DatabaseModelService's database password).
     /// </summary>
     public class AndroidEncryptionService : IEncryptionService

@@ -1802,9 +1802,8 @@ namespace Quavilix.Sorbet.ViewModel
             if (permissionGranted)
             {
                 // Facial logon is switched on before capture starts. It stays on even if the user
-                // leaves capture without registering. The logon page shows its face image from now.
+                // leaves capture without registering.
                 ConfigurationService.AllowFacialLogon = true;
-                SendActionMessage<LogonViewModel>(ActionMessageType.Refresh);
                 var register = new ImageCaptureViewModel(AggregateService, null)
                 {
                     LiveCamHelperMode = LiveCamHelperMode.Register,
