@@ -37,6 +37,7 @@ namespace Quavilix.AndroidHost
         private readonly Dictionary<VisualElement, Android.Views.View> _nativeViews = new Dictionary<VisualElement, Android.Views.View>();
         private List<Page> _onScreen = new List<Page>();
         private int _spokenShown;
+        private int _startedShown;
         private Thread _mainThread;
         private Tag _tag;
 
@@ -345,9 +346,8 @@ namespace Quavilix.AndroidHost
             {
                 text.AppendLine("Tabs: " + string.Join(" | ", tabbedPage.Children.Select(tab => tab == page ? "[" + tab.Title + "]" : tab.Title)));
             }
-            var elements = Elements(page).ToList();
-            Print(page, 0, text, Names(page), elements);
-            var number = elements.Count;
+            var number = 0;
+            Print(page, 0, text, Names(page), ref number);
             foreach (var item in ToolbarItems())
             {
                 text.AppendLine($"  [{number++}] ToolbarItem \"{item.Text}\"{(item.IsEnabled ? string.Empty : " (disabled)")}");
@@ -358,6 +358,12 @@ namespace Quavilix.AndroidHost
                 text.AppendLine($"SPOKEN \"{said}\"");
             }
             _spokenShown = spoken.Count;
+            var started = ActivityManager.FromContext(Activity).StartedActivities;
+            foreach (var intent in started.Skip(_startedShown).Where(intent => intent.Component?.PackageName != Activity.PackageName))
+            {
+                text.AppendLine($"started: {intent.Action} {intent.Data}");
+            }
+            _startedShown = started.Count;
             foreach (var dialog in AlertDialog.Showing)
             {
                 text.AppendLine($"DIALOG \"{dialog.Title}\": {dialog.Message}");
@@ -429,7 +435,8 @@ namespace Quavilix.AndroidHost
         }
 
         /// <summary>
-        /// The element's text, or for an image the file it shows (that is what the eye reads).
+        /// The element's text, or for an image the file it shows and for a web view its page's
+        /// text or address (that is what the eye reads).
         /// </summary>
         private static string TextOf(object element)
         {
@@ -437,19 +444,25 @@ namespace Quavilix.AndroidHost
             {
                 return (image.Source as FileImageSource)?.File;
             }
+            if (element is WebView webView)
+            {
+                return (webView.Source as UrlWebViewSource)?.Url
+                    ?? System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace((webView.Source as HtmlWebViewSource)?.Html ?? string.Empty, @"<[^>]*>|\s+", " ").Trim());
+            }
             var property = element.GetType().GetProperty("Text");
             return property?.PropertyType == typeof(string) ? (string)property.GetValue(element) : null;
         }
 
         /// <summary>
-        /// What a picker, date or time picker or switch shows.
+        /// What a picker (and its choices), date or time picker or switch shows.
         /// </summary>
         private static string ValueOf(Element element)
         {
             switch (element)
             {
                 case Picker picker:
-                    return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty;
+                    return (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty)
+                        + "\" of \"" + string.Join(" | ", picker.Items);
                 case DatePicker datePicker:
                     return datePicker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 case TimePicker timePicker:
@@ -466,13 +479,17 @@ namespace Quavilix.AndroidHost
             return text?.Replace("\r\n", " ").Replace(Environment.NewLine, " ").Replace("\n", " ");
         }
 
-        private static void Print(Element element, int depth, StringBuilder text, Dictionary<object, string> names, List<Element> elements)
+        /// <summary>
+        /// Prints the element and what it holds, numbered in the order of Elements (a list that
+        /// recycles its cells makes new ones each time, so the number is counted, not looked up).
+        /// </summary>
+        private static void Print(Element element, int depth, StringBuilder text, Dictionary<object, string> names, ref int number)
         {
             var visual = element as VisualElement;
             names.TryGetValue(element, out var name);
             name = name ?? element.AutomationId ?? element.StyleId;
             var value = TextOf(element) ?? ValueOf(element);
-            text.Append(' ', depth * 2).Append('[').Append(elements.IndexOf(element)).Append("] ").Append(element.GetType().Name);
+            text.Append(' ', depth * 2).Append('[').Append(number++).Append("] ").Append(element.GetType().Name);
             if (!string.IsNullOrEmpty(name))
             {
                 text.Append(" #").Append(name);
@@ -493,7 +510,7 @@ namespace Quavilix.AndroidHost
             text.AppendLine(visual?.IsEnabled == false ? " (disabled)" : string.Empty);
             foreach (var child in Children(element).ToList())
             {
-                Print(child, depth + 1, text, names, elements);
+                Print(child, depth + 1, text, names, ref number);
             }
         }
 
@@ -590,6 +607,8 @@ namespace Quavilix.AndroidHost
                 case InputView input:
                     input.Text = text;
                     return $"typed into {name}";
+                case Picker picker when !picker.Items.Contains(text):
+                    return $"\"{text}\" is not one of {name}'s choices: {string.Join(" | ", picker.Items)}";
                 case Picker picker:
                     picker.SelectedIndex = picker.Items.IndexOf(text);
                     return $"picked {text}";

@@ -48,13 +48,11 @@ namespace Quavilix.Tests
                 Assert.True(call.VideoMuted && call.AudioMuted);
                 Assert.Equal(TermValue.UnmuteVideoCommandText, call.MuteVideoCommandText);
                 Assert.Equal(1, switched);
-                // Back ends the call; the host pops the page before the activity's back handler
-                // looks at it (Android pops after its animation), so the call is ended here.
-                call.HandleBack();
-                Assert.True(call.BackActionInvoked);
             });
 
+            // Back ends the call.
             BackToHome();
+            Assert.True(_app.Host.Run(() => call.BackActionInvoked));
         }
 
         [Fact]

@@ -3,7 +3,8 @@
 // As Android's platform makes the renderers of a page's views when it shows the page and disposes
 // them when the page goes, a renderer is made for each view of an exported type that joins the
 // loaded application (OnElementChanged, with the view as NewElement) and disposed when the view
-// leaves it. No other view has a renderer here: the host prints pages as text.
+// leaves it. No other view has a renderer here: the host prints pages as text. A navigation page's
+// pop ends on a later turn of the main looper, as after Android's animation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -102,6 +103,18 @@ namespace Xamarin.Forms.Platform.Android
         {
             application.DescendantAdded += (sender, e) => Add(e.Element, context);
             application.DescendantRemoved += (sender, e) => Remove(e.Element);
+            // A main page joins the application without DescendantAdded.
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage) && application.MainPage != null)
+                {
+                    Add(application.MainPage, context);
+                }
+            };
+            if (application.MainPage != null)
+            {
+                Add(application.MainPage, context);
+            }
         }
 
         /// <summary>The renderer types that the app's assemblies export, by view type.</summary>
@@ -112,12 +125,28 @@ namespace Xamarin.Forms.Platform.Android
 
         private static void Add(Element element, global::Android.Content.Context context)
         {
+            if (element is NavigationPage navigationPage)
+            {
+                ((INavigationPageController)navigationPage).PopRequested -= Pop;
+                ((INavigationPageController)navigationPage).PopRequested += Pop;
+            }
             if (!Live.ContainsKey(element) && Exported.TryGetValue(element.GetType(), out var type))
             {
                 var renderer = (IRenderer)Activator.CreateInstance(type, context);
                 Live[element] = renderer;
                 renderer.SetElement((VisualElement)element);
             }
+        }
+
+        /// <summary>
+        /// As Android's renderer ends a pop after its animation, the pop ends on a later turn of
+        /// the main looper: until then the popped page is the current page.
+        /// </summary>
+        private static void Pop(object sender, Internals.NavigationRequestedEventArgs e)
+        {
+            var popped = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            global::Android.OS.Looper.MainLooper.Post(() => popped.SetResult(true));
+            e.Task = popped.Task;
         }
 
         private static void Remove(Element element)
