@@ -1,5 +1,7 @@
 // Stands in for the Azure Face client (Microsoft.Azure.CognitiveServices.Vision.Face): FaceClient
-// and its PersonGroup, PersonGroupPerson and Face operations, over one service held in memory.
+// and its PersonGroup, PersonGroupPerson and Face operations, over one service whose person groups,
+// persons and faces are kept in a file of the app's private files folder (the Personal folder), as
+// the real service keeps them across restarts of the app.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +9,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
 using Microsoft.Azure.CognitiveServices.Vision.Face.Models;
+using Newtonsoft.Json;
 
 namespace Microsoft.Azure.CognitiveServices.Vision.Face
 {
@@ -22,14 +25,14 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
 
     /// <summary>
     /// A client of the face service. The service is one for the process (every client sees the
-    /// same groups and persons) and is held in memory, so no endpoint is called. An image with
+    /// same groups and persons) and keeps them in a file, so no endpoint is called. An image with
     /// content (any bytes) shows one face, and the same image bytes are the same face: a face is
     /// identified as the person whose registered image is the same image. A call without an API
     /// key is refused.
     /// </summary>
     public class FaceClient
     {
-        internal static readonly FaceStore Store = new FaceStore();
+        internal static readonly FaceStore Store = FaceStore.Read();
 
         public FaceClient(ApiKeyServiceClientCredentials credentials)
         {
@@ -75,6 +78,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
                 {
                     Info = new PersonGroup { PersonGroupId = personGroupId, Name = name, UserData = userData }
                 };
+                FaceClient.Store.Save();
             }
             return Task.CompletedTask;
         }
@@ -112,6 +116,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
             {
                 var group = FaceClient.Store.GetGroup(personGroupId);
                 group.Trained = group.Faces.ToDictionary(f => f.Key, f => f.Value);
+                FaceClient.Store.Save();
             }
             return Task.CompletedTask;
         }
@@ -133,6 +138,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
             {
                 var person = new Person { PersonId = Guid.NewGuid(), Name = name, UserData = userData };
                 FaceClient.Store.GetGroup(personGroupId).Persons.Add(person);
+                FaceClient.Store.Save();
                 return Task.FromResult(FaceStore.Copy(person));
             }
         }
@@ -157,6 +163,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
                     person.Name = name;
                 if (userData != null)
                     person.UserData = userData;
+                FaceClient.Store.Save();
             }
             return Task.CompletedTask;
         }
@@ -178,6 +185,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
                 var face = new PersistedFace { PersistedFaceId = Guid.NewGuid() };
                 person.PersistedFaceIds.Add(face.PersistedFaceId);
                 group.Faces[key] = personId;
+                FaceClient.Store.Save();
                 return Task.FromResult(face);
             }
         }
@@ -265,8 +273,10 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
 
     internal class FaceStore
     {
+        private static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".faceservice");
+
         public readonly Dictionary<Guid, string> DetectedFaces = new Dictionary<Guid, string>();
-        public readonly Dictionary<string, Group> Groups = new Dictionary<string, Group>();
+        public Dictionary<string, Group> Groups = new Dictionary<string, Group>();
 
         public class Group
         {
@@ -274,6 +284,22 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
             public readonly List<Person> Persons = new List<Person>();
             public readonly Dictionary<string, Guid> Faces = new Dictionary<string, Guid>();
             public Dictionary<string, Guid> Trained;
+        }
+
+        /// <summary>
+        /// The groups kept in the file (detected faces are not kept), or none when there is no file.
+        /// </summary>
+        public static FaceStore Read()
+        {
+            var store = new FaceStore();
+            if (File.Exists(FilePath))
+                store.Groups = JsonConvert.DeserializeObject<Dictionary<string, Group>>(File.ReadAllText(FilePath));
+            return store;
+        }
+
+        public void Save()
+        {
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Groups));
         }
 
         public Group GetGroup(string personGroupId)
