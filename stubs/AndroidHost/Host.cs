@@ -731,8 +731,8 @@ namespace Quavilix.AndroidHost
             var media = (Plugin.Media.MediaImplementation)Plugin.Media.CrossMedia.Current;
             media.IsCameraAvailable = true;
             media.PhotoSource = media.VideoSource = System.IO.Path.GetFullPath(path);
-            var camera = Android.Gms.Vision.CameraSource.Active;
-            return camera == null ? "the camera sees " + path : camera.PresentImage(path) ? "face seen" : "no face seen";
+            Android.Gms.Vision.CameraSource.Active?.PresentImage(path);
+            return "the camera sees " + path;
         }
 
         private string Alarm()

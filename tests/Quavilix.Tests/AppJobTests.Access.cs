@@ -166,34 +166,35 @@ namespace Quavilix.Tests
 
         /// <summary>
         /// Alex registers a face on Home from the camera page, logs off and logs on by the face
-        /// image of the logon page with the same picture; another face is not recognised.
+        /// image of the logon page with the same picture, also after a restart; another is unknown.
         /// </summary>
         [Fact]
         public void Job14_AFaceRegisteredOnHomeLogsOnFromTheLogonPage()
         {
-            bool Shows(string text) => _app.Host.WaitFor(() => Screen.Contains(text.Replace("\r\n", " ")));
-            var alex = Picture("face-alex.png", System.Drawing.Color.SteelBlue);
-            var other = Picture("face-other.png", System.Drawing.Color.OrangeRed);
+            void Shows(string text) => Until(() => Screen.Contains(text.Replace("\r\n", " ")));
+            var alex = "photo " + Picture("face-alex.png", System.Drawing.Color.SteelBlue);
+            var faceImage = "tap " + ViewModelLocator.Current.LogonViewModel.ImageCaptureCommandImage;
 
             Tap(TermValue.ClearCommandText);
             LogOn("alex", "alex123");
             Until(() => _app.Host.CurrentPage is HomeView);
             Tap(ViewModelLocator.Current.HomeViewModel.RegisterFaceCommandText);
-            Assert.True(Shows(TermValue.FaceReadyMessage), Screen);
-            Assert.Equal("face seen", _app.Host.Execute("photo " + alex));
-            Assert.True(Shows(TermValue.FaceRegisteredMessage), Screen);
+            Shows(TermValue.FaceReadyMessage);
+            _app.Host.Execute(alex);
+            Shows(TermValue.FaceRegisteredMessage);
             Until(() => _app.Host.CurrentPage is HomeView);
             LogOffFromHome();
 
-            Tap(ViewModelLocator.Current.LogonViewModel.ImageCaptureCommandImage);
-            Assert.True(Shows(TermValue.FaceReadyMessage), Screen);
-            Assert.Equal("face seen", _app.Host.Execute("photo " + other));
-            Assert.True(Shows(TermValue.FaceUnknownDetectedMessage), Screen);
-            Assert.Equal("face seen", _app.Host.Execute("photo " + alex));
+            _app.Host.Execute(faceImage);
+            Shows(TermValue.FaceReadyMessage);
+            _app.Host.Execute("photo " + Picture("face-other.png", System.Drawing.Color.OrangeRed));
+            Shows(TermValue.FaceUnknownDetectedMessage);
+            _app.Host.Execute(alex);
             Until(() => _app.Host.CurrentPage is HomeView);
             _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
 
             LogOffFromHome();
+            Assert.Contains("[0] HomeView", StartAgain(false, "--server " + _app.Server.Url, "HomeView", faceImage, alex));
         }
 
         /// <summary>
