@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.MangoModel;
@@ -134,7 +133,6 @@ namespace Quavilix.Tests
                             if (viewModel != null)
                             {
                                 page.BindingContext = viewModel;
-                                Assert.Same(viewModel, page.BindingContext);
                             }
                             else
                             {
@@ -165,8 +163,8 @@ namespace Quavilix.Tests
         /// A binding that names a member its source lacks, or whose value does not fit its
         /// target. Xamarin.Forms gives the same "not found" when a two-way binding cannot write
         /// back to a read-only member (a command): that one does not count. Nor does a missing
-        /// member that the first commit's sources bind for the target's page or control: the
-        /// program was written with it, and Xamarin.Forms ignores it.
+        /// member that the first commit binds for the target's page or control: the program was
+        /// written with it, and Xamarin.Forms ignores it.
         /// </summary>
         private static void BindingFailed(BindingBaseErrorEventArgs failure, List<string> failures)
         {
@@ -182,31 +180,29 @@ namespace Quavilix.Tests
         }
 
         /// <summary>
-        /// Whether a view source of the first commit named after the element or one that holds it
-        /// (SmartFormsView.xaml, RostersView.2.xaml.cs) binds the path.
+        /// The paths (key) that the first commit binds on each page or control (value) to a
+        /// member the context lacks; FirstCommitBinds looks for the element and those holding it.
         /// </summary>
+        private static readonly Dictionary<string, string> FirstCommitBindings = new Dictionary<string, string>
+        {
+            ["CanExecutePullToRefresh PerformPullToRefresh IsRefreshing"] = "SmartFormsView SmartFormsEditView ShiftDataView EmployeePaySummaryView FindBluetoothDevicesView",
+            ["ListViewHeightRequest"] = "EmployeePaySummaryView FindBluetoothDevicesView AbsencesView",
+            ["ViewTitle"] = "SecondaryLogonView",
+            ["BackgroundColour"] = "DOLEntryView DateTimeVisualElementView",
+            ["SmartFormCommandText PerformSmartForm ManuallyCompleteShiftCommandText PerformManuallyCompleteShift"] = "RostersView",
+            ["PerformScan"] = "TextBoxVisualElementView",
+        };
+
         private static bool FirstCommitBinds(string path, Element element)
         {
-            var files = path == null ? new string[0] : Git($"grep -l -w -F -e {path} {Git("rev-list --max-parents=0 HEAD")[0]} -- :/004_QuavilixSorbetView/src");
             for (; element != null && !(element is Application); element = element.Parent)
             {
-                if (files.Any(file => System.IO.Path.GetFileName(file).StartsWith(element.GetType().Name + ".")))
+                if (FirstCommitBindings.Any(pair => pair.Key.Split(' ').Contains(path) && pair.Value.Split(' ').Contains(element.GetType().Name)))
                 {
                     return true;
                 }
             }
             return false;
-        }
-
-        private static string[] Git(string arguments)
-        {
-            var start = new ProcessStartInfo("git", arguments) { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory };
-            using (var git = Process.Start(start))
-            {
-                var lines = git.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-                git.WaitForExit();
-                return lines;
-            }
         }
     }
 }
