@@ -191,6 +191,7 @@ namespace Quavilix.Tests
             ["BackgroundColour"] = "DOLEntryView DateTimeVisualElementView",
             ["SmartFormCommandText PerformSmartForm ManuallyCompleteShiftCommandText PerformManuallyCompleteShift"] = "RostersView",
             ["PerformScan"] = "TextBoxVisualElementView",
+            ["PerformWriteTag"] = "WriteTagView",
         };
 
         private static bool FirstCommitBinds(string path, Element element)
