@@ -21,7 +21,7 @@ namespace Quavilix.Tests
         /// <summary>
         /// Starts the host program anew, as Android starts the app again, on a copy of the app's
         /// files (or, on another phone, none), hands it the lines, and shows it the screen until it
-        /// shows the text (30 s at most); what it printed.
+        /// shows the text or the server logs it (30 s at most); what it printed.
         /// </summary>
         private string StartAgain(bool onAnotherPhone, string arguments, string until, params string[] lines)
         {
@@ -52,7 +52,7 @@ namespace Quavilix.Tests
                     {
                         host.StandardInput.WriteLine(line);
                     }
-                    for (var until30 = DateTime.Now.AddSeconds(30); !Output().Contains(until) && DateTime.Now < until30; System.Threading.Thread.Sleep(500))
+                    for (var until30 = DateTime.Now.AddSeconds(30); !Output().Contains(until) && !_app.Server.Log.Any(line => line != null && line.Contains(until)) && DateTime.Now < until30; System.Threading.Thread.Sleep(500))
                     {
                         host.StandardInput.WriteLine("show");
                     }

@@ -12,8 +12,8 @@ namespace Quavilix.Tests
 {
     /// <summary>
     /// The patrol jobs as sam works them: workload choice, the task list, scans, a check call, a
-    /// skipped checkpoint, reminders and the shift end. Job20 logs alex off and sam on; Job21-Job24
-    /// leave sam on the task list; Job25 ends the shift and logs alex on again, on Home.
+    /// skipped checkpoint, reminders and the shift end. Job20 logs alex off and sam on; Job21-Job25
+    /// leave sam on the task list; Job26 ends the shift and logs alex on again, on Home.
     /// </summary>
     public partial class AppJobTests
     {
@@ -156,7 +156,7 @@ namespace Quavilix.Tests
             }
             _app.Host.Execute("tap Confirm");
             Assert.True(_app.Host.WaitFor(() => !TaskList.AcceptsPin));
-            Assert.True(_app.Host.WaitFor(() => _app.Server.Log.Any(line => line != null && line.StartsWith("kept: TaskingResponse sam") && line.Contains("<CheckCallShiftItem")), 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("sam", "CheckCallShiftItem") > 0, 30));
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
         }
 
@@ -189,7 +189,7 @@ namespace Quavilix.Tests
 
         // Leaves sam on the task list, the lobby checked through its form.
         [Fact]
-        public void Job23_ThenTheNextPatrolsCheckpointOpensItsForm()
+        public void Job24_TheNextPatrolsCheckpointOpensItsForm()
         {
             SelectPatrol("Lobby");
             Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem?.CheckpointName == "Lobby"), _app.Host.Execute("show"));
@@ -212,7 +212,7 @@ namespace Quavilix.Tests
 
         // Leaves sam on the task list, the app resumed.
         [Fact]
-        public void Job24_OnSleepRemindersAreSetAndTheirNotificationReopensTheApp()
+        public void Job25_OnSleepRemindersAreSetAndTheirNotificationReopensTheApp()
         {
             var alarmManager = _app.Host.Run(() => (Android.App.AlarmManager)_app.Host.Activity.GetSystemService(Android.Content.Context.AlarmService));
             var notificationManager = _app.Host.Run(() => (Android.App.NotificationManager)_app.Host.Activity.GetSystemService(Android.Content.Context.NotificationService));
@@ -233,7 +233,7 @@ namespace Quavilix.Tests
 
         // Leaves sam logged off, alex logged on, on Home.
         [Fact]
-        public void Job25_TheShiftEndsAtTheServer()
+        public void Job26_TheShiftEndsAtTheServer()
         {
             var endsBefore = ServerLines("SOAP ShiftEnd sam");
             Tap(TermValue.ShiftEndText);
@@ -251,32 +251,6 @@ namespace Quavilix.Tests
 
             LogOn("alex", "alex123");
             Until(() => _app.Host.CurrentPage is HomeView);
-        }
-
-        // Leaves alex on Home, nothing queued.
-        [Fact]
-        public void Job26_AnUnsentResponseSurvivesARestartAndIsSentOnce()
-        {
-            int CheckCallsKept() => _app.Server.Log.Count(line => line != null && line.StartsWith("kept: TaskingResponse alex") && line.Contains("<CheckCallShiftItem"));
-            var sentBefore = CheckCallsKept();
-            var shiftItemXmlId = System.Guid.NewGuid();
-            bool Queued(TaskingResponse response) => response.Xml.Contains(shiftItemXmlId.ToString());
-            var afterRestart = _app.Host.Run(() =>
-            {
-                Services.TaskingResponseService.RaiseCheckCallResponse(new ShiftItemBase { XmlId = shiftItemXmlId, CallType = CallType.CheckCall }, "2468");
-                // The app's database as a restarted app opens it: its model service first, then the queue.
-                var database = new Quavilix.Sorbet.Shared.Droid.Service.SorbetSqliteDatabaseService();
-                new DatabaseModelService(database, new GalaSoft.MvvmLight.Messaging.Messenger(),
-                    GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.IEncryptionService>(), GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.ISecureStorageService>(),
-                    GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Service.Interfaces.IResolver>(), GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<Quavilix.Sorbet.Providers.Interfaces.IApplicationVersionProvider>());
-                return database.GetTable<TaskingResponse>().Count(Queued);
-            });
-            Assert.Equal(1, afterRestart);
-
-            _app.Host.Run(() => Services.UploadService.UploadTaskingResponses());
-            Assert.True(_app.Host.WaitFor(() => Services.TaskingResponseService.GetTaskingResponseCount(Queued) == 0, 30));
-            Assert.True(_app.Host.WaitFor(() => !Services.UploadService.UploadInProgress));
-            Assert.Equal(sentBefore + 1, CheckCallsKept());
         }
 
         // Alex starts open scanning from the workload options that Home's Advanced tile opens:

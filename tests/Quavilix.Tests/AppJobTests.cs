@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GalaSoft.MvvmLight.Ioc;
-using GalaSoft.MvvmLight.Messaging;
 using Mango.Domain.Xml;
 using Quavilix.Sorbet.MangoModel;
 using Quavilix.Sorbet.Model;
-using Quavilix.Sorbet.Providers.Interfaces;
 using Quavilix.Sorbet.Service;
 using Quavilix.Sorbet.Service.Interfaces;
-using Quavilix.Sorbet.Shared.Droid.Service;
 using Quavilix.Sorbet.View;
 using Quavilix.Sorbet.ViewModel;
 using Xunit;
@@ -45,6 +41,11 @@ namespace Quavilix.Tests
         private void Until(Func<bool> condition, int seconds = 30) => Assert.True(_app.Host.WaitFor(condition, seconds), Screen);
 
         private int ServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
+
+        /// <summary>
+        /// How many of the user's tasking responses that hold this element the server kept.
+        /// </summary>
+        private int Sent(string user, string element) => _app.Server.Log.Count(line => line != null && line.StartsWith("kept: TaskingResponse " + user) && line.Contains("<" + element));
 
         /// <summary>
         /// The number that "show" gives the first shown element whose line holds the text, looking
@@ -139,49 +140,24 @@ namespace Quavilix.Tests
             Assert.Contains(_app.Server.Log, line => line.StartsWith("SOAP RequestTasking alex"));
         }
 
+        // The app started again on a copy of its files reopens as alex with the message received
+        // and sends the response left queued when its network returns; the app sends its own
+        // copy once, though each of its uploaders starts then.
         [Fact]
-        public void Job03_WhatIsSavedIsReadBackAfterARestart()
+        public void Job03_WhatIsSavedAndQueuedSurvivesARestartAndIsSentOnce()
         {
-            var shiftItemXmlId = Guid.NewGuid();
-            Services.ModelService.SetShiftItems(new List<ShiftItemBase> { new ShiftItemBase { XmlId = shiftItemXmlId, CallType = CallType.CheckCall } }).Wait();
-            _app.Host.Run(() =>
-            {
-                var modelService = Services.ModelService;
-                modelService.MarkShiftItemAsComplete(modelService.ShiftItems.Single(item => item.XmlId == shiftItemXmlId));
-                modelService.Process(new PushNotification { Title = "Roster changed", Message = "Tomorrow starts at 07:00", ReceivedDateTime = DateTime.Now });
-            });
+            _app.Host.Execute("network off");
+            Push(PushNotificationType.Message, "Roster changed", "Tomorrow starts at 07:00");
+            Answer("Tomorrow starts at 07:00", "Ok");
+            _app.Host.Run(() => Services.TaskingResponseService.RaiseCheckCallResponse(new ShiftItemBase { XmlId = Guid.NewGuid(), CallType = CallType.CheckCall }, "2468"));
 
-            var restarted = _app.Host.Run(() => new DatabaseModelService(new SorbetSqliteDatabaseService(), new Messenger(),
-                SimpleIoc.Default.GetInstance<IEncryptionService>(), SimpleIoc.Default.GetInstance<ISecureStorageService>(),
-                SimpleIoc.Default.GetInstance<IResolver>(), SimpleIoc.Default.GetInstance<IApplicationVersionProvider>()));
+            var restarted = StartAgain(false, "--server " + _app.Server.Url, "<CheckCallShiftItem", "network off", "network on");
+            Assert.Contains("My Messages 1", restarted);
+            Assert.Equal(1, Sent("alex", "CheckCallShiftItem"));
 
-            _app.Host.Run(() =>
-            {
-                Assert.Equal("alex", restarted.Logon.Username);
-                Assert.True(restarted.ShiftItems.Single(item => item.XmlId == shiftItemXmlId).State.IsCompleted);
-                Assert.Contains(restarted.PushNotifications, notification => notification.Title == "Roster changed");
-            });
-        }
-
-        [Fact]
-        public void Job04_UploadSendsEachQueuedResponseOnce()
-        {
-            int queued = 0;
-            _app.Host.Run(() =>
-            {
-                var shiftItem = new ShiftItemBase { XmlId = Guid.NewGuid(), CallType = CallType.CheckCall };
-                Services.TaskingResponseService.RaiseCheckCallResponse(shiftItem, "1234");
-                queued = Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty);
-            });
-            Assert.True(queued > 0);
-            var sentBefore = _app.Server.Log.Count(line => line.StartsWith("SOAP TaskingResponse"));
-
-            _app.Host.Run(() => System.Threading.Tasks.Task.WhenAll(Services.UploadService.UploadTaskingResponses(), Services.UploadService.UploadTaskingResponses()));
-            Assert.True(_app.Host.WaitFor(() => Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty) == 0, 30));
-            _app.Host.Run(() => Services.UploadService.UploadTaskingResponses());
-            Assert.True(_app.Host.WaitFor(() => !Services.UploadService.UploadInProgress));
-
-            Assert.Equal(queued, _app.Server.Log.Count(line => line.StartsWith("SOAP TaskingResponse")) - sentBefore);
+            _app.Host.Execute("network on");
+            Until(() => Sent("alex", "CheckCallShiftItem") == 2 && !Services.UploadService.UploadInProgress && Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty) == 0);
+            Assert.Equal(2, Sent("alex", "CheckCallShiftItem"));
         }
 
         [Fact]
@@ -244,20 +220,6 @@ namespace Quavilix.Tests
                 Assert.Contains(taskList.ShiftItems, row => row.IsChild && row.Parent == firstPatrol);
                 Assert.True(firstPatrol.Children.First().CanProcess(taskList.NextShiftItem.ShiftItem.XmlId));
                 Assert.False(firstPatrol.Children.Last().CanProcess(taskList.NextShiftItem.ShiftItem.XmlId));
-
-                var checkCall = rows.First();
-                Assert.True(checkCall.IsLate);
-                checkCall.PerformCheckCallItemTapped.Execute(null);
-                Assert.True(taskList.AcceptsPin);
-                Assert.Same(checkCall, taskList.CurrentCheckCallShiftItem);
-                checkCall.PinDigit1 = "1";
-                checkCall.PerformConfirm.Execute(null);
-                Assert.False(checkCall.IsCompleted, "an incomplete PIN is refused");
-                checkCall.PinDigit2 = checkCall.PinDigit3 = checkCall.PinDigit4 = checkCall.PinDigit5 = "2";
-                checkCall.PerformConfirm.Execute(null);
-                Assert.True(checkCall.IsCompleted);
-                Assert.False(taskList.AcceptsPin);
-                Assert.DoesNotContain(taskList.ShiftItems, row => row.IsCheckCallShiftItem);
             });
         }
     }
