@@ -319,8 +319,7 @@ namespace Quavilix.Tests
             // Home's toolbar offers the device info page too.
             Assert.Equal("tapped \"" + TermValue.DeviceInfoCommandText + "\"", Tap(TermValue.DeviceInfoCommandText));
             Until(() => _app.Host.CurrentPage is DeviceInfoView);
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         /// <summary>

@@ -45,8 +45,7 @@ namespace Quavilix.Tests
             Assert.False(devices.Discovering);
             Assert.False(BluetoothAdapter.DefaultAdapter.IsDiscovering);
 
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            BackToHome();
         }
 
         [Fact]
@@ -80,8 +79,7 @@ namespace Quavilix.Tests
                     Services.EstimoteService.IsActive = false;
                 });
             }
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            BackToHome();
         }
     }
 }

@@ -51,8 +51,7 @@ namespace Quavilix.Tests
             Until(() => _app.Host.CurrentPage.Parent is RostersView rosters && rosters.Children[1].Title == "Scheduled (0)");
             Assert.Equal(posted + 2, ServerLines("REST POST /api/rosterstatuschange alex"));
 
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         [Fact]
@@ -116,8 +115,7 @@ namespace Quavilix.Tests
             // The server no longer lists it (it answers cancelled absences no more).
             Until(() => Services.ModelService.AbsenceWrapper.Absences.All(absence => absence.Description != "Walking trip"));
 
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         [Fact]
@@ -164,8 +162,7 @@ namespace Quavilix.Tests
             Assert.Contains("LOC: Riverside Offices", pay);
             Assert.Contains("Paid Amount:", pay);
 
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            BackToHome();
         }
 
         /// <summary>
@@ -198,8 +195,7 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => Services.ModelService.ListOfRosters.Rosters.Single(roster => roster.XmlId == riverside).Status == RosterStatus.Completed), _app.Host.Execute("show"));
             Assert.Equal(posted + 1, ServerLines("REST POST /api/rosterstatuschange alex"));
 
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            BackToHome();
         }
 
         // A confirmed roster's detail offers the drive to its site and its notes; its site's
@@ -231,8 +227,7 @@ namespace Quavilix.Tests
 
             // Home is offered once the tasks are saved.
             Until(() => ViewModelLocator.Current.TaskListViewModel.CanExecuteHome);
-            Tap(TermValue.HomeCommandText);
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome("tap " + TermValue.HomeCommandText);
         }
     }
 }

@@ -266,15 +266,14 @@ namespace Quavilix.Tests
             Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking alex"));
 
-            var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
+            var sentBefore = Sent("alex", "CheckpointShiftItem");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-CAR"));
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.OpenScan), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => ServerLines("kept: TaskingResponse alex <Tasking") > sentBefore && _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")).Contains("<Responses><CheckpointShiftItem "), 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("alex", "CheckpointShiftItem") > sentBefore, 30));
             _app.Host.Execute("tap Close");
 
             Assert.True(_app.Host.WaitFor(() => TaskList.CanExecuteHome, 30));
-            Tap(TermValue.HomeCommandText);
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            BackToHome("tap " + TermValue.HomeCommandText);
         }
 
         // On Home the snail-trail timer runs; each tick queues the position and uploads it.
@@ -283,12 +282,11 @@ namespace Quavilix.Tests
         {
             Assert.True(Quavilix.Sorbet.View.NavigationManager.SnailTrailTimerActive);
             _app.Host.Execute("gps 50.7963 -1.1086");
-            var sentBefore = ServerLines("kept: TaskingResponse alex <Tasking");
+            var sentBefore = Sent("alex", "SnailTrail");
 
             _app.Host.Run(() => Services.TaskingResponseService.RaiseSnailTrailResponse());
             _app.Host.Run(() => Services.UploadService.UploadTaskingResponses());
-            Assert.True(_app.Host.WaitFor(() => ServerLines("kept: TaskingResponse alex <Tasking") > sentBefore, 30));
-            Assert.Contains("<Responses><SnailTrail ", _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")));
+            Assert.True(_app.Host.WaitFor(() => Sent("alex", "SnailTrail") > sentBefore, 30));
             Assert.Contains("<Gps Lat=\"50.7963\"", _app.Server.Log.Last(line => line != null && line.StartsWith("kept: TaskingResponse alex")));
         }
     }

@@ -36,8 +36,7 @@ namespace Quavilix.Tests
             Assert.True(On<RostersView>(), Screen);
             Assert.True(_app.Server.Log.Count(line => line.StartsWith("REST GET /api/rosters")) > rostersRequests);
 
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            BackToHome();
         }
 
         [Fact]
@@ -77,19 +76,6 @@ namespace Quavilix.Tests
 
             Assert.True(_app.Host.WaitFor(() => Requests() > requests), _app.Host.Execute("show"));
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
-        }
-
-        [Fact]
-        public void Job54_MyMessagesListsTheMessagesReceived()
-        {
-            Tap("My Messages");
-
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is PushNotificationsView), _app.Host.Execute("show"));
-            var messages = _app.Host.Run(() => ((Quavilix.Sorbet.ViewModel.ExtendedViewModelBase)_app.Host.CurrentPage.BindingContext).PushNotifications.Count);
-            Assert.True(messages > 0, _app.Host.Execute("show"));
-
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
         }
 
         [Fact]

@@ -32,8 +32,6 @@ namespace Quavilix.Tests
             typeof(NavigationManager).GetMethod("PerformPerMinuteAction", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ViewLocator.Current.NavigationManager, null);
         });
 
-        private int RobinSent(string element) => _app.Server.Log.Count(line => line != null && line.StartsWith("kept: TaskingResponse robin") && line.Contains("<" + element));
-
         // Leaves robin logged on, on his run sheet.
         [Fact]
         public void Job60_TheRunSheetIsShownAndRefreshed()
@@ -61,11 +59,11 @@ namespace Quavilix.Tests
         [Fact]
         public void Job61_AnAlarmJobIsAcceptedStartedAndWorked()
         {
-            var accepted = RobinSent("PatrolAcceptShiftItem");
+            var accepted = Sent("robin", "PatrolAcceptShiftItem");
             _app.Host.Execute("tap " + AlarmJob);
 
             // Decline asks for a comment, then for a confirmation; declined, nothing is sent.
-            var rejected = RobinSent("PatrolRejectShiftItem");
+            var rejected = Sent("robin", "PatrolRejectShiftItem");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
             Answer(TermValue.NoRejectCommentProvidedMessage, TermValue.OkText);
@@ -74,11 +72,11 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RejectRunSheetJobMessage)), _app.Host.Execute("show"));
             Assert.StartsWith("answered", _app.Host.Execute("tap Cancel"));
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.CancelCommandText));
-            Assert.Equal(rejected, RobinSent("PatrolRejectShiftItem"));
+            Assert.Equal(rejected, Sent("robin", "PatrolRejectShiftItem"));
 
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.AcceptCommandText));
             Answer(TermValue.AcceptRunSheetJobMessage, TermValue.OkText);
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolAcceptShiftItem") > accepted, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolAcceptShiftItem") > accepted, 30));
             Assert.Equal(RunSheetJobStatus.Accepted, _app.Host.Run(() => RunSheet.Jobs.Single(j => j.NameText == AlarmJob).Status));
 
             // The accepted job offers navigation, a call and the start.
@@ -89,11 +87,11 @@ namespace Quavilix.Tests
             Assert.Equal(maps + 1, StartedWith(TermValue.NavigationUri + "PO13TZ"));
             Assert.Equal(calls + 1, StartedWith("tel:02079460003"));
 
-            var started = RobinSent("PatrolStartShiftItem");
+            var started = Sent("robin", "PatrolStartShiftItem");
             _app.Host.Execute("tap " + TermValue.StartRunSheetJobCommandText);
             Answer(TermValue.StartRunSheetJobMessage, TermValue.OkText);
             Assert.True(On<RunSheetJobView>(), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolStartShiftItem") > started, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolStartShiftItem") > started, 30));
             Assert.Equal(RunSheetJobStatus.InProgress, Job.Status);
 
             // The map tab pins the site.
@@ -102,15 +100,15 @@ namespace Quavilix.Tests
             _app.Host.Execute("tab " + _app.Host.Run(() => ((TabbedPage)_app.Host.CurrentPage.Parent).Children[0].Title));
 
             // The checkpoint is scanned by its tag, the form is filled in, the briefing opened.
-            var scanned = RobinSent("CheckpointShiftItem");
+            var scanned = Sent("robin", "CheckpointShiftItem");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=QW-STAIRS"));
             Assert.True(_app.Host.WaitFor(() => Job.ScannedCheckpointTag?.Name == "East stairs"), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("CheckpointShiftItem") > scanned, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "CheckpointShiftItem") > scanned, 30));
             Tap(TermValue.CloseCommandText);
             Until(() => Job.ScannedCheckpointTag == null);
 
             // The activities open below their header.
-            var forms = RobinSent("SmartFormShiftItem");
+            var forms = Sent("robin", "SmartFormShiftItem");
             Tap(Numbered("ExpanderHeader"));
             Tap("Vehicle check");
             Assert.True(On<TaskTypeView>(), Screen);
@@ -120,7 +118,7 @@ namespace Quavilix.Tests
             Tap(Numbered("Image", "\"Tyres and lights\""));
             Tap(TermValue.NextCommandText);
             Assert.True(On<RunSheetJobView>(), Screen);
-            Until(() => RobinSent("SmartFormShiftItem") > forms);
+            Until(() => Sent("robin", "SmartFormShiftItem") > forms);
 
             var docs = StartedWith(_app.Server.Url + "/docs/");
             Tap("Harbour Point site briefing");
@@ -137,16 +135,16 @@ namespace Quavilix.Tests
             CheckAfter(minutes - 1);
             Assert.False(Job.ShowPatrolSiteSafePrompt);
 
-            var prompted = RobinSent("PatrolSiteSafePromptedShiftItem");
+            var prompted = Sent("robin", "PatrolSiteSafePromptedShiftItem");
             CheckAfter(minutes + 1);
             Assert.True(Job.ShowPatrolSiteSafePrompt);
             Assert.Contains(TermValue.PatrolSiteSafePromptMessage, _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolSiteSafePromptedShiftItem") > prompted, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafePromptedShiftItem") > prompted, 30));
 
-            var acknowledged = RobinSent("PatrolSiteSafeAcknowledgedShiftItem");
+            var acknowledged = Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem");
             _app.Host.Execute("type PatrolSiteSafeCommentEntry All clear, false alarm");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.PatrolSiteSafeResponseYesCommandText));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolSiteSafeAcknowledgedShiftItem") > acknowledged, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem") > acknowledged, 30));
             Assert.True(Job.PatrolSiteSafeCompleted);
             Assert.False(Job.ShowPatrolSiteSafePrompt);
             Assert.False(Job.PerMinuteActionEnabled);
@@ -157,13 +155,13 @@ namespace Quavilix.Tests
         public void Job63_TheJobEndsWithAComment()
         {
             // The briefing is still open, so the end asks why.
-            var ended = RobinSent("PatrolEndShiftItem");
+            var ended = Sent("robin", "PatrolEndShiftItem");
             _app.Host.Execute("tap " + TermValue.EndRunSheetJobCommandText);
             Assert.True(_app.Host.WaitFor(() => Job.ShowPendingActivitiesPrompt), _app.Host.Execute("show"));
             _app.Host.Execute("type PendingActivitiesCommentEntry Briefing read on paper");
             _app.Host.Execute("tap " + TermValue.PendingActivitiesResponseConfirmCommandText);
             Assert.True(On<RunSheet_JobCentricView>(), _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolEndShiftItem") > ended, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolEndShiftItem") > ended, 30));
             Assert.DoesNotContain(AlarmJob, _app.Host.Execute("show"));
         }
 
@@ -197,14 +195,14 @@ namespace Quavilix.Tests
 
             // The sheet's per-minute check asks about the job in progress, on the sheet, whose
             // jobs were built anew when it came back.
-            var prompted = RobinSent("PatrolSiteSafePromptedShiftItem");
+            var prompted = Sent("robin", "PatrolSiteSafePromptedShiftItem");
             CheckAfter(_app.Host.Run(() => RunSheet.PatrolSiteSafeJobViewModel.PatrolSiteSafePromptMinutes) + 1);
             Assert.Contains(TermValue.PatrolSiteSafePromptMessage, _app.Host.Execute("show"));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolSiteSafePromptedShiftItem") > prompted, 30));
-            var acknowledged = RobinSent("PatrolSiteSafeAcknowledgedShiftItem");
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafePromptedShiftItem") > prompted, 30));
+            var acknowledged = Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem");
             _app.Host.Execute("type PatrolSiteSafeCommentEntry Gate forced, police called");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.PatrolSiteSafeResponseNoCommandText));
-            Assert.True(_app.Host.WaitFor(() => RobinSent("PatrolSiteSafeAcknowledgedShiftItem") > acknowledged, 30));
+            Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem") > acknowledged, 30));
             Assert.DoesNotContain(TermValue.PatrolSiteSafePromptMessage, _app.Host.Execute("show"));
         }
 
@@ -220,8 +218,7 @@ namespace Quavilix.Tests
             Assert.Empty(_app.Host.Run(() => RunSheet.Jobs));
             Assert.False(RunSheet.CanExecuteEndRunSheet);
 
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
+            BackToHome();
             LogOffFromHome();
             LogOn("alex", "alex123");
             Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));

@@ -81,8 +81,7 @@ namespace Quavilix.Tests
             Assert.Equal(reports + 1, ServerLines("kept: SmartDocsReadReport alex"));
             Until(() => !Screen.Contains("themeimage_smartdocs.png"));
 
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         /// <summary>

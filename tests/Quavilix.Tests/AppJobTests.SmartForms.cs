@@ -107,8 +107,7 @@ namespace Quavilix.Tests
                 Assert.Contains(answer, answers);
             }
             Assert.True(On<SmartFormsView>(), Screen);
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         // Job 19: a paused form's answers wait in the queue; they are reviewed and one corrected
@@ -160,8 +159,7 @@ namespace Quavilix.Tests
             Assert.Equal(Guid.Empty, _app.Host.Run(() => form.TaskXmlId));
 
             Assert.True(On<SmartFormsView>(), Screen);
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         // The answer picks the next step; the step's own buttons lead on, one of them into
@@ -197,8 +195,7 @@ namespace Quavilix.Tests
             Assert.Contains("Value=Fire door does not close", answers);
             Assert.Contains("Value=Fail", answers);
 
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
 
         // Job 20: the designer's pages are routed on Windows only (TaskTypeEdit goes to the form
@@ -452,8 +449,7 @@ namespace Quavilix.Tests
             Answer(TermValue.QuitTaskTypeMessage, TermValue.ConfirmOkText);
             Assert.True(On<SmartFormsView>(), Screen);
             _app.Host.Run(() => Services.ModelService.LastCheckpointTag = null);
-            _app.Host.Execute("back");
-            Until(() => _app.Host.CurrentPage is HomeView);
+            BackToHome();
         }
     }
 }

@@ -14,17 +14,6 @@ namespace Quavilix.Tests
     /// </summary>
     public partial class AppJobTests
     {
-        private T CurrentViewModel<T>() where T : class
-        {
-            return _app.Host.Run(() => (_app.Host.CurrentPage.BindingContext ?? _app.Host.CurrentPage.Parent?.BindingContext) as T);
-        }
-
-        private void BackToHome()
-        {
-            _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView), _app.Host.Execute("show"));
-        }
-
         [Fact]
         public void Job55_AVideoCallPushOpensTheCallWithTheServersConfig()
         {

@@ -91,6 +91,23 @@ namespace Quavilix.Tests
         }
 
         /// <summary>
+        /// The view model of the page showing (or of the tabbed page it lies in).
+        /// </summary>
+        private T CurrentViewModel<T>() where T : class
+        {
+            return _app.Host.Run(() => (_app.Host.CurrentPage.BindingContext ?? _app.Host.CurrentPage.Parent?.BindingContext) as T);
+        }
+
+        /// <summary>
+        /// The back button (or the line given, such as a tap of Home), and a wait for Home.
+        /// </summary>
+        private void BackToHome(string line = "back")
+        {
+            _app.Host.Execute(line);
+            Until(() => _app.Host.CurrentPage is HomeView);
+        }
+
+        /// <summary>
         /// Answers the alert showing with the given button text, once it shows.
         /// </summary>
         private void Answer(string alertText, string button)
@@ -147,8 +164,10 @@ namespace Quavilix.Tests
         public void Job03_WhatIsSavedAndQueuedSurvivesARestartAndIsSentOnce()
         {
             _app.Host.Execute("network off");
-            Push(PushNotificationType.Message, "Roster changed", "Tomorrow starts at 07:00");
+            Push(PushNotificationType.Message, "Shift", "Tomorrow starts at 07:00");
             Answer("Tomorrow starts at 07:00", "Ok");
+            // (Its notification takes over the pending intent of NFC's dispatch until a resume.)
+            SleepAndResume();
             _app.Host.Run(() => Services.TaskingResponseService.RaiseCheckCallResponse(new ShiftItemBase { XmlId = Guid.NewGuid(), CallType = CallType.CheckCall }, "2468"));
 
             var restarted = StartAgain(false, "--server " + _app.Server.Url, "<CheckCallShiftItem", "network off", "network on");
