@@ -54,18 +54,20 @@ namespace Quavilix.Tests
         {
             var writeTag = OpenTagWriter(TermValue.CreateCheckpointTagCommandText);
             _app.Host.Execute($"type {Numbered("Entry", "icon_customercode.png")} HP");
-            _app.Host.Execute("type CheckpointCodeClearableEntry HP-GATE");
+            _app.Host.Execute("type CheckpointCodeClearableEntry HP-CAR");
             Tap(TermValue.ValidateCommandText);
             Until(() => writeTag.ReadyToWriteTag);
 
             Assert.Equal("tag read", _app.Host.Execute("nfc"));
             Answer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
-            var written = _app.Host.Execute("tag");
-            _app.Host.Run(() => Assert.Equal("HP-GATE", writeTag.PayloadService.GetCheckpointTag(written).Code));
 
+            // The tag holds the checkpoint's text and link from the server.
             _app.Host.Execute("back");
             Assert.True(On<TagWriterView>(), Screen);
-            TagWriterBackToHome();
+            _app.Host.Execute("nfc again");
+            Until(() => Screen.Contains("Checkpoint Code : HP-CAR  Text : Call the duty manager if the barrier is up.  URI : tel:02079460001"));
+            _app.Host.Execute("back");
+            BackToHome("tap " + TermValue.HomeCommandText);
         }
     }
 }

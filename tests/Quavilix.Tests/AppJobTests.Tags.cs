@@ -28,23 +28,11 @@ namespace Quavilix.Tests
             Assert.True(On<TagWriterView>(), Screen);
             Assert.Equal("tapped \"" + command + "\"", Tap(command));
             Assert.True(On<WriteTagView>(), Screen);
-            return (WriteTagViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
+            return CurrentViewModel<WriteTagViewModel>();
         }
 
-        /// <summary>
-        /// Back from the tag writer page to the workload options, and Home from there.
-        /// </summary>
-        private void TagWriterBackToHome()
-        {
-            _app.Host.Execute("back");
-            Assert.True(On<WorkloadOptionsView>(), _app.Host.Execute("show"));
-            Assert.Equal("tapped \"" + TermValue.HomeCommandText + "\"", _app.Host.Execute("tap " + TermValue.HomeCommandText));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
-            _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));
-        }
-
-        // A logon tag written onto a blank tag, read on another phone and on the tag writer page, then
-        // used to log on.
+        // A logon tag written protected onto a blank tag, read on another phone and on the tag writer
+        // page, then used to log on.
         [Fact]
         public void Job43_ALogonTagWrittenByTheAppLogsOn()
         {
@@ -52,6 +40,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("type AccountKeyClearableEntry DEMO");
             _app.Host.Execute("type UsernameClearableEntry alex");
             _app.Host.Execute("type PasswordClearableEntry alex123");
+            Assert.Equal("switched to True", Tap(Numbered("Switch")));
             Assert.Equal("tapped \"" + TermValue.DoneCommandText + "\"", _app.Host.Execute("tap " + TermValue.DoneCommandText));
             Assert.True(writeTag.ReadyToWriteTag);
             Assert.Contains(TermValue.WriteTagInstructionsText, _app.Host.Execute("show"));
@@ -60,7 +49,7 @@ namespace Quavilix.Tests
             Answer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
             var written = _app.Host.Execute("tag");
             Assert.StartsWith("tid=enc|", written);
-            Assert.DoesNotContain("alex123", written);
+            Assert.DoesNotContain("alex", written);
 
             // Another phone, on which no one has logged on yet, reads it.
             const string ReadAlex = "Entry #TextBoxEntry \"alex\"";
@@ -71,7 +60,8 @@ namespace Quavilix.Tests
             Assert.True(On<TagWriterView>(), _app.Host.Execute("show"));
             _app.Host.Execute("nfc again");
             Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Username : alex")), _app.Host.Execute("show"));
-            TagWriterBackToHome();
+            _app.Host.Execute("back");
+            BackToHome("tap " + TermValue.HomeCommandText);
 
             LogOffFromHome();
             Assert.Equal("tag read", _app.Host.Execute("nfc again"));
@@ -87,12 +77,18 @@ namespace Quavilix.Tests
             _app.Host.Run(() => Assert.Equal(NfcMode.Erase, writeTag.NfcProvider.NfcMode));
             Assert.Contains(TermValue.EraseTagInstructionsText, _app.Host.Execute("show"));
 
+            // The logon tag of Job43 was written protected.
+            Assert.Equal("tag read", _app.Host.Execute("nfc again"));
+            Answer(TermValue.TagWriterModeEraseReadOnlyTagDiscoveredMessage, TermValue.OkText);
+
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
             Answer(TermValue.TagEraseSuccessMessage, TermValue.OkText);
             Assert.Equal("blank", _app.Host.Execute("tag"));
             _app.Host.Execute("back");
             Assert.True(On<TagWriterView>(), _app.Host.Execute("show"));
-            TagWriterBackToHome();
+            _app.Host.Execute("back");
+            BackToHome("tap " + TermValue.HomeCommandText);
+            _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));
         }
     }
 }
