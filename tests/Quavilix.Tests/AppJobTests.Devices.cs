@@ -29,7 +29,7 @@ namespace Quavilix.Tests
                 home.ExecuteFindBluetoothDevices();
             });
             Assert.True(On<FindBluetoothDevicesView>(), Screen);
-            var devices = (FindBluetoothDevicesViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
+            var devices = CurrentViewModel<FindBluetoothDevicesViewModel>();
 
             Until(() => Screen.Contains(TermValue.StartCommandText));
             Assert.Equal("tapped \"" + TermValue.StartCommandText + "\"", Tap(TermValue.StartCommandText));

@@ -135,7 +135,7 @@ namespace Quavilix.Tests
             _app.Host.Run(() =>
             {
                 var absences = Services.ModelService.AbsenceWrapper.Absences.Where(absence => absence.MatchesAbsenceType(AbsenceType.Holiday)).ToList();
-                var home = (HomeViewModel)_app.Host.CurrentPage.BindingContext;
+                var home = CurrentViewModel<HomeViewModel>();
                 Assert.EndsWith($"P({absences.Count(absence => absence.IsPending())}) C({absences.Count(absence => absence.IsCompleted())})", home.MyHolidaysCommandText);
             });
         }
@@ -144,7 +144,7 @@ namespace Quavilix.Tests
         public void Job34_PaySummaryBehindItsPassword()
         {
             Tap("My Pay");
-            var home = (HomeViewModel)_app.Host.Run(() => _app.Host.CurrentPage.BindingContext);
+            var home = CurrentViewModel<HomeViewModel>();
             Assert.True(_app.Host.Run(() => home.PromptForPassword));
 
             _app.Host.Execute("type PasswordClearableEntry wrong");

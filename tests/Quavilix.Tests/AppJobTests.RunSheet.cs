@@ -19,16 +19,16 @@ namespace Quavilix.Tests
     {
         private const string AlarmJob = "Alarm response: Quay West";
 
-        private RunSheetViewModel RunSheet => _app.Host.Run(() => (RunSheetViewModel)_app.Host.CurrentPage.Parent.BindingContext);
+        private RunSheetViewModel RunSheet => CurrentViewModel<RunSheetViewModel>();
 
-        private RunSheetJobViewModel Job => _app.Host.Run(() => (RunSheetJobViewModel)_app.Host.CurrentPage.Parent.BindingContext);
+        private RunSheetJobViewModel Job => CurrentViewModel<RunSheetJobViewModel>();
 
         /// <summary>
         /// What the per-minute timer does at a tick that many minutes after its first one.
         /// </summary>
         private void CheckAfter(int minutes) => _app.Host.Run(() =>
         {
-            ((Quavilix.Sorbet.ViewModel.Interfaces.Handlers.IPerMinuteActionHandler)_app.Host.CurrentPage.Parent.BindingContext).LastPerMinuteActionDateTime = DateTime.Now.AddMinutes(-minutes);
+            CurrentViewModel<Quavilix.Sorbet.ViewModel.Interfaces.Handlers.IPerMinuteActionHandler>().LastPerMinuteActionDateTime = DateTime.Now.AddMinutes(-minutes);
             typeof(NavigationManager).GetMethod("PerformPerMinuteAction", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ViewLocator.Current.NavigationManager, null);
         });
 

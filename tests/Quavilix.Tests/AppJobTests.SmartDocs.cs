@@ -141,8 +141,10 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => DOLList.Entries.Count == 0 && Services.ModelService.DOLEntryComments.Count == 0));
             Assert.DoesNotContain("Broken window", _app.Host.Execute("show"));
 
-            _app.Host.Run(() => TaskList.PerformHome.Execute(null));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            // Back through the task list's forms to the task list, and its Home.
+            _app.Host.Execute("back");
+            _app.Host.Execute("back");
+            BackToHome("tap " + TermValue.HomeCommandText);
         }
     }
 }

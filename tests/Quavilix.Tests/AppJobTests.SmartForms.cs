@@ -23,8 +23,6 @@ namespace Quavilix.Tests
     /// </summary>
     public partial class AppJobTests
     {
-        private TaskTypeViewModel Form => _app.Host.Run(() => (TaskTypeViewModel)_app.Host.CurrentPage.BindingContext);
-
         private string Answers(string user, int before) => string.Join("\n", _app.Server.Log.Where(line => line != null && line.StartsWith("answer: " + user)).Skip(before));
 
         /// <summary>
@@ -39,16 +37,13 @@ namespace Quavilix.Tests
             Assert.StartsWith("tapped", Tap(title));
             Assert.True(On<TaskTypeView>(), Screen);
             Until(() => Screen.Contains(firstField));
-            return Form;
+            return CurrentViewModel<TaskTypeViewModel>();
         }
 
         /// <summary>
-        /// The view model of the field of this title on the form's page.
+        /// The field of this title in the form's current step.
         /// </summary>
-        private VisualElementViewModel Field(string title)
-        {
-            return _app.Host.Run(() => Descendants(_app.Host.CurrentPage).OfType<View>().Select(view => view.BindingContext).OfType<VisualElementViewModel>().First(field => field.Title == title));
-        }
+        private static VisualElementViewModel Field(TaskTypeViewModel form, string title) => form.CurrentTaskTypeStep.VisualElements.Single(field => field.Title == title);
 
         /// <summary>
         /// Types into the entry of the field of this title.
@@ -70,13 +65,13 @@ namespace Quavilix.Tests
 
             Type("Inspector", "Alex Carter");
             Type("Hours", "8");
-            Assert.Equal("100.00", _app.Host.Run(() => Field("Cost").StringValue));
+            Assert.Equal("100.00", _app.Host.Run(() => Field(form, "Cost").StringValue));
 
             // The asset tag's barcode is read by the camera scanner that its icon opens.
             Tap(Numbered("TextBoxImage", "\"Asset tag\""));
             Until(() => ZXing.Mobile.MobileBarcodeScanner.Active != null);
             Assert.Equal("barcode read", _app.Host.Execute("barcode AST-0042"));
-            Until(() => Field("Asset tag").StringValue == "AST-0042");
+            Until(() => Field(form, "Asset tag").StringValue == "AST-0042");
 
             _app.Host.Execute($"type {Numbered("Picker", "\"Outcome\"")} Pass");
             Tap(Numbered("Image", "\"Lobby\""));
@@ -89,13 +84,13 @@ namespace Quavilix.Tests
             // The camera takes a photo and a video; the signature is drawn in two strokes.
             _app.Host.Execute("photo " + Picture("photo.jpg", System.Drawing.Color.SteelBlue));
             Assert.StartsWith("tapped", Tap("Take Photo"));
-            Until(() => !string.IsNullOrEmpty(Field("Photo").PhotoAsBase64String));
+            Until(() => !string.IsNullOrEmpty(Field(form, "Photo").PhotoAsBase64String));
             Assert.StartsWith("tapped", Tap("Take Video"));
-            Until(() => !string.IsNullOrEmpty(Field("Video").VideoAsBase64String));
+            Until(() => !string.IsNullOrEmpty(Field(form, "Video").VideoAsBase64String));
             Type("Signature", "Alex Carter");
             Assert.Equal("signed", _app.Host.Execute("sign 10,10 40,30"));
             Assert.Equal("signed", _app.Host.Execute("sign 50,10 80,30"));
-            Assert.Equal(2, _app.Host.Run(() => Field("Signature").GetXmlSignature().Segments.Count));
+            Assert.Equal(2, _app.Host.Run(() => Field(form, "Signature").GetXmlSignature().Segments.Count));
 
             // The last step has no way on: Next finishes the form, and its answers go up.
             var answersBefore = ServerLines("answer: alex");
@@ -146,7 +141,7 @@ namespace Quavilix.Tests
             // Resumed, the form goes on as the same task; quit, the task ends and all is sent.
             Assert.StartsWith("tapped", Tap("Site inspection"));
             Assert.True(On<TaskTypeView>(), Screen);
-            form = Form;
+            form = CurrentViewModel<TaskTypeViewModel>();
             Until(() => form.CurrentTaskTypeStep != null);
             Assert.Equal(taskXmlId, _app.Host.Run(() => form.TaskXmlId));
             Tap(TermValue.QuitCommandText);
@@ -303,8 +298,6 @@ namespace Quavilix.Tests
 
         private static TextBoxVisualElement TextBox(string title) => new TextBoxVisualElement { XmlId = Guid.NewGuid(), Title = title, Restriction = TextRestriction.None };
 
-        private VisualElementViewModel On(TaskTypeViewModel form, string title) => form.CurrentTaskTypeStep.VisualElements.Single(field => field.Title == title);
-
         [Fact]
         public void Job75_TheAnswerChoosesTheNextStepAndALoopBackAddsAFreshCopy()
         {
@@ -321,14 +314,14 @@ namespace Quavilix.Tests
                 Assert.Equal("First", form.CurrentTaskTypeStep.Title);
 
                 // No answer matches: the choice without a match leads on.
-                On(form, "Outcome").ValuePairIndex = 0;
+                Field(form, "Outcome").ValuePairIndex = 0;
                 form.PerformNext.Execute(null);
                 Assert.Equal("Passed", form.CurrentTaskTypeStep.Title);
                 form.PerformPrevious.Execute(null);
                 Assert.Equal("First", form.CurrentTaskTypeStep.Title);
 
                 // The matching answer wins over the choice without a match.
-                On(form, "Outcome").ValuePairIndex = 1;
+                Field(form, "Outcome").ValuePairIndex = 1;
                 form.PerformNext.Execute(null);
                 Assert.Equal("Failed", form.CurrentTaskTypeStep.Title);
                 Assert.Equal("2 of 3", form.NavigationOverview);
@@ -366,24 +359,24 @@ namespace Quavilix.Tests
                     Step(Passed, "Second", new VisualElement[] { echo }));
 
                 // The expression is prefix + answer + suffix, evaluated by NCalc in the target's format.
-                On(form, "Hours").StringValue = "4";
-                Assert.Equal("18.0", On(form, "Total").StringValue);
-                Assert.True(On(form, "Total").IsValidWithoutWarning);
-                On(form, "Hours").StringValue = ")";
-                Assert.True(On(form, "Total").ChainError);
-                Assert.False(On(form, "Total").IsValidWithoutWarning);
-                On(form, "Hours").StringValue = "1.5";
-                Assert.Equal("10.5", On(form, "Total").StringValue);
+                Field(form, "Hours").StringValue = "4";
+                Assert.Equal("18.0", Field(form, "Total").StringValue);
+                Assert.True(Field(form, "Total").IsValidWithoutWarning);
+                Field(form, "Hours").StringValue = ")";
+                Assert.True(Field(form, "Total").ChainError);
+                Assert.False(Field(form, "Total").IsValidWithoutWarning);
+                Field(form, "Hours").StringValue = "1.5";
+                Assert.Equal("10.5", Field(form, "Total").StringValue);
 
                 // Time ranges are summed rather than evaluated.
                 var ranges = new VisualElementViewModel(total, null, Services, form.CurrentTaskTypeStep) { ChainPrefix = "08:00TO12:00PLUS13:00TO17:30" };
                 Assert.StartsWith("8 hrs 30 mins", ranges.CalculateValue());
 
                 // An answer chained forward shows in the later step's field.
-                On(form, "Name").StringValue = "Alex Carter";
+                Field(form, "Name").StringValue = "Alex Carter";
                 form.PerformNext.Execute(null);
                 Assert.Equal("Second", form.CurrentTaskTypeStep.Title);
-                Assert.Equal("Alex Carter", On(form, "Echo").StringValue);
+                Assert.Equal("Alex Carter", Field(form, "Echo").StringValue);
             });
         }
 
@@ -410,17 +403,17 @@ namespace Quavilix.Tests
                 _app.Host.Run(mend);
             }
 
-            _app.Host.Run(() => { On(form, "Reference").StringValue = "ab-12"; On(form, "Note").StringValue = "Too long"; });
-            Refused("Enter a reference such as AB-12", () => On(form, "Reference").StringValue = "AB-12");
-            Refused(string.Format(TermValue.MaxLengthError, 5), () => On(form, "Note").StringValue = "Short");
-            Refused(TermValue.PassFailCheckBoxValueError, () => On(form, "Lights").BooleanValue = false);
-            Refused(string.Format(TermValue.MinCountError, 1), () => On(form, "Areas").ValuePairs.First().PerformItemTapped.Execute(null));
+            _app.Host.Run(() => { Field(form, "Reference").StringValue = "ab-12"; Field(form, "Note").StringValue = "Too long"; });
+            Refused("Enter a reference such as AB-12", () => Field(form, "Reference").StringValue = "AB-12");
+            Refused(string.Format(TermValue.MaxLengthError, 5), () => Field(form, "Note").StringValue = "Short");
+            Refused(TermValue.PassFailCheckBoxValueError, () => Field(form, "Lights").BooleanValue = false);
+            Refused(string.Format(TermValue.MinCountError, 1), () => Field(form, "Areas").ValuePairs.First().PerformItemTapped.Execute(null));
             _app.Host.Run(() => form.PerformNext.Execute(null));
             Assert.Equal("Second", _app.Host.Run(() => form.CurrentTaskTypeStep.Title));
         }
 
         // A form is refused while the upload queue is over its threshold, and a form that needs a
-        // checkpoint opens only once a checkpoint's tag has been read.
+        // checkpoint opens only once a checkpoint's tag has been read; ends on Home.
         [Fact]
         public void Job78_AFormWaitsForTheUploadQueueAndForACheckpointTag()
         {
@@ -435,20 +428,25 @@ namespace Quavilix.Tests
             Answer(TermValue.UploaderThresholdReachedMessage, TermValue.OkText);
             _app.Host.Run(() => Services.Messenger.Send(0));
 
+            // The last tag is held in memory only: none, as after a start.
             _app.Host.Run(() => Services.ModelService.LastCheckpointTag = null);
             _app.Host.Run(() => lobby.PerformItemTapped.Execute(null));
             Answer(TermValue.CheckpointRequiredMessage, TermValue.OkText);
-            Assert.True(On<SmartFormsView>(), Screen);
+            BackToHome();
 
-            // (The tag as a checkpoint scan records it.)
-            _app.Host.Run(() => Services.ModelService.LastCheckpointTag = new CheckpointTag { Code = "HP-LOBBY", Name = "Lobby", CreatedDateTime = DateTime.Now });
+            // The lobby's tag read in open scanning.
+            Tap(TermValue.AdvancedCommandText);
+            Assert.True(On<WorkloadOptionsView>(), Screen);
+            Tap(TermValue.OpenScanningCommandText);
+            Assert.True(On<TaskListView>(), Screen);
+            Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-LOBBY"));
+            Assert.StartsWith("tapped", Tap(TermValue.CloseCommandText));
             _app.Host.Run(() => lobby.PerformItemTapped.Execute(null));
             Assert.True(On<TaskTypeView>(), Screen);
             Until(() => Screen.Contains("Doors secure"));
             Tap(TermValue.QuitCommandText);
             Answer(TermValue.QuitTaskTypeMessage, TermValue.ConfirmOkText);
             Assert.True(On<SmartFormsView>(), Screen);
-            _app.Host.Run(() => Services.ModelService.LastCheckpointTag = null);
             BackToHome();
         }
     }

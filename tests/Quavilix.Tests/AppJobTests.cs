@@ -131,7 +131,7 @@ namespace Quavilix.Tests
         {
             Assert.Equal(string.Empty, _app.StartErrors);
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
-            Assert.IsType<LogonViewModel>(_app.Host.Run(() => _app.Host.CurrentPage.BindingContext));
+            Assert.NotNull(CurrentViewModel<LogonViewModel>());
 
             Tap("Logon");
             Until(() => _app.Host.LastAlert.Contains(TermValue.AccountKeyNotProvidedMessage));
