@@ -159,7 +159,7 @@ namespace Quavilix.Tests
 
         // The app started again on a copy of its files reopens as alex with the message received
         // and sends the response left queued when its network returns; the app sends its own
-        // copy once, though each of its uploaders starts then.
+        // copy once, though two uploads start.
         [Fact]
         public void Job03_WhatIsSavedAndQueuedSurvivesARestartAndIsSentOnce()
         {
@@ -174,8 +174,10 @@ namespace Quavilix.Tests
             Assert.Contains("My Messages 1", restarted);
             Assert.Equal(1, Sent("alex", "CheckCallShiftItem"));
 
+            // The network returns twice over (as Wi-Fi and mobile data do): two uploads at once.
             _app.Host.Execute("network on");
-            Until(() => Sent("alex", "CheckCallShiftItem") == 2 && !Services.UploadService.UploadInProgress && Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty) == 0);
+            _app.Host.Execute("network on");
+            Until(() => Sent("alex", "CheckCallShiftItem") >= 2 && !Services.UploadService.UploadInProgress && Services.TaskingResponseService.GetTaskingResponseCount(response => response.TaskXmlId == Guid.Empty) == 0);
             Assert.Equal(2, Sent("alex", "CheckCallShiftItem"));
         }
 
