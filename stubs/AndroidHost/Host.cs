@@ -447,7 +447,7 @@ namespace Quavilix.AndroidHost
             if (element is WebView webView)
             {
                 return (webView.Source as UrlWebViewSource)?.Url
-                    ?? System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace((webView.Source as HtmlWebViewSource)?.Html ?? string.Empty, @"<[^>]*>|\s+", " ").Trim());
+                    ?? System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace((webView.Source as HtmlWebViewSource)?.Html ?? string.Empty, @"(<[^>]*>|\s)+", " ").Trim());
             }
             var property = element.GetType().GetProperty("Text");
             return property?.PropertyType == typeof(string) ? (string)property.GetValue(element) : null;

@@ -138,8 +138,7 @@ namespace Quavilix.Tests
         [Fact]
         public void Job13_TheCompatibilityChecksUpdateAnswersOpenTheStore()
         {
-            var activityManager = (ActivityManager)_app.Host.Activity.GetSystemService(Context.ActivityService);
-            int StoreOpenings() => _app.Host.Run(() => activityManager.StartedActivities.Count(intent => intent.Data?.ToString().StartsWith("market://details?id=") == true));
+            int StoreOpenings() => Started("market://details?id=");
 
             // The account key field shows only while no key is held: Clear empties it.
             Tap(TermValue.ClearCommandText);

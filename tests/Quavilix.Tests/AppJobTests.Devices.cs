@@ -37,7 +37,7 @@ namespace Quavilix.Tests
             Assert.True(BluetoothAdapter.DefaultAdapter.IsDiscovering);
             Assert.Equal("bluetooth device found", _app.Host.Execute("bluetooth 00:11:22:33:44:55 Pixel"));
             _app.Host.Execute("bluetooth 00:11:22:33:44:55 Pixel");
-            Assert.Contains("Label \"Pixel\"", _app.Host.Execute("show"));
+            Assert.Contains("Label \"Pixel\"", Screen);
             Assert.Single(devices.BluetoothDevices);
 
             // Start again stops the scan.
@@ -63,12 +63,12 @@ namespace Quavilix.Tests
             });
             try
             {
-                Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is EstimotesView), _app.Host.Execute("show"));
+                Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is EstimotesView), Screen);
                 Assert.Equal("beacon ranged", _app.Host.Execute("beacon " + checkpoint.XmlId));
-                Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Label \"HP-BEACON\"")), _app.Host.Execute("show"));
+                Assert.True(_app.Host.WaitFor(() => Screen.Contains("Label \"HP-BEACON\"")), Screen);
 
                 _app.Host.Execute("tap " + TermValue.ClearCommandText);
-                Assert.DoesNotContain("HP-BEACON", _app.Host.Execute("show"));
+                Assert.DoesNotContain("HP-BEACON", Screen);
             }
             finally
             {

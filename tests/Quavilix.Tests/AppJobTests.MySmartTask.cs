@@ -89,7 +89,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tab Pending");
 
             Tap("Balance");
-            Assert.Contains("14.5", _app.Host.Run(() => ((HtmlWebViewSource)Descendants(_app.Host.CurrentPage).OfType<WebView>().Single().Source).Html));
+            Assert.Contains("WebView \"You have 14.5 days", Screen);
             Tap("Close");
 
             // Request a holiday from a date of its own.
@@ -157,8 +157,8 @@ namespace Quavilix.Tests
             Tap("My Pay");
             _app.Host.Execute("type PasswordClearableEntry alex123");
             _app.Host.Execute("tap Confirm");
-            Assert.True(_app.Host.WaitFor(() => (_app.Host.CurrentPage.Parent ?? _app.Host.CurrentPage) is EmployeePaySummaryView), _app.Host.Execute("show"));
-            var pay = _app.Host.Execute("show");
+            Assert.True(_app.Host.WaitFor(() => (_app.Host.CurrentPage.Parent ?? _app.Host.CurrentPage) is EmployeePaySummaryView), Screen);
+            var pay = Screen;
             Assert.Contains("LOC: Riverside Offices", pay);
             Assert.Contains("Paid Amount:", pay);
 
@@ -177,7 +177,7 @@ namespace Quavilix.Tests
 
             // A tag of a site with no confirmed shift of alex's is refused.
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-ROOF"));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RosterDataFailureTitle)), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RosterDataFailureTitle)), Screen);
             _app.Host.Execute("tap Ok");
 
             // Clock in: the site's ID typed into the prompt.
@@ -186,13 +186,13 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Confirm");
             Assert.True(_app.Host.WaitFor(() => ServerLines("REST POST /api/rosterdata alex") == sent + 2));
             var riverside = _app.Host.Run(() => ViewModelLocator.Current.RostersViewModel.ConfirmedRosters.Single(roster => roster.LocationName == "Riverside Offices").XmlId);
-            Assert.True(_app.Host.WaitFor(() => Services.ModelService.ListOfRosters.Rosters.Single(roster => roster.XmlId == riverside).Status == RosterStatus.InProgress), _app.Host.Execute("show"));
-            Assert.Contains("Label \"InProgress\"", _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Services.ModelService.ListOfRosters.Rosters.Single(roster => roster.XmlId == riverside).Status == RosterStatus.InProgress), Screen);
+            Assert.Contains("Label \"InProgress\"", Screen);
 
             // Clock out: the site's tag.
             var posted = ServerLines("REST POST /api/rosterstatuschange alex");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=RO-DOOR"));
-            Assert.True(_app.Host.WaitFor(() => Services.ModelService.ListOfRosters.Rosters.Single(roster => roster.XmlId == riverside).Status == RosterStatus.Completed), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Services.ModelService.ListOfRosters.Rosters.Single(roster => roster.XmlId == riverside).Status == RosterStatus.Completed), Screen);
             Assert.Equal(posted + 1, ServerLines("REST POST /api/rosterstatuschange alex"));
 
             BackToHome();
@@ -208,18 +208,17 @@ namespace Quavilix.Tests
             _app.Host.Execute("tab Confirmed");
             Tap("Harbour Point");
             Until(() => _app.Host.CurrentPage is RosterView);
-            var activityManager = (Android.App.ActivityManager)_app.Host.Activity.GetSystemService(Android.Content.Context.ActivityService);
-            var started = _app.Host.Run(() => activityManager.StartedActivities.Count);
+            var drives = Started(TermValue.NavigationUri + "PO1");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.DriveCommandText));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => activityManager.StartedActivities.Skip(started).Any(intent => intent.Data?.ToString().Contains("PO1") == true))), _app.Host.Run(() => string.Join(", ", activityManager.StartedActivities.Select(intent => intent.Data?.ToString()))));
+            Until(() => Started(TermValue.NavigationUri + "PO1") > drives);
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.DisplayNotesCommandText));
             Answer("Keys are in the gatehouse safe.", TermValue.OkText);
             _app.Host.Execute("back");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage.Parent is RostersView), Screen);
 
             var posted = ServerLines("REST POST /api/rosterstatuschange alex");
             Tap(TermValue.ScanCommandText);
-            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), Screen);
             Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=HP-GATE"));
             Assert.True(On<TaskListView>(), Screen);
             Assert.Equal(posted + 1, ServerLines("REST POST /api/rosterstatuschange alex"));

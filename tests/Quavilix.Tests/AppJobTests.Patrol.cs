@@ -66,24 +66,24 @@ namespace Quavilix.Tests
             LogOffFromHome();
 
             LogOn("sam", "sam123");
-            Assert.True(On<WorkloadOptionsView>(), _app.Host.Execute("show"));
-            Assert.Contains("Mobile patrol (SSO)", _app.Host.Execute("show"));
+            Assert.True(On<WorkloadOptionsView>(), Screen);
+            Assert.Contains("Mobile patrol (SSO)", Screen);
 
             // A site's tag filters the options to that site's.
             var optionsBefore = ServerLines("SOAP RequestWorkloadOptions sam");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=RO-DOOR"));
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP RequestWorkloadOptions sam") > optionsBefore, 30));
-            Assert.True(_app.Host.WaitFor(() => !_app.Host.Execute("show").Contains("Mobile patrol (SSO)")), _app.Host.Execute("show"));
-            Assert.Contains("Reception (SO)", _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => !Screen.Contains("Mobile patrol (SSO)")), Screen);
+            Assert.Contains("Reception (SO)", Screen);
 
             // The site's shift pattern is offered beside its rosters, and picked.
             var taskingBefore = ServerLines("SOAP RequestTasking sam");
             _app.Host.Execute("tap Front desk cover (SO)");
             Answer(TermValue.StartShiftConfirmationMessage, TermValue.OkText);
-            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), Screen);
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking sam"));
             _app.Host.Run(() => Assert.Equal(System.Guid.Parse("5b000000-0000-4000-8000-000000000001"), Services.ConfigurationService.CurrentRosterXmlId));
-            Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ShiftItems.Any(row => row.CheckpointName == "Main gate")), Screen);
         }
 
         // Leaves sam on the task list, the Harbour Point patrol selected, the main gate and the car park scanned.
@@ -91,7 +91,7 @@ namespace Quavilix.Tests
         public void Job21_APatrolsCheckpointsAreScannedByNfcAndBarcode()
         {
             SelectPatrol("Main gate");
-            Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), Screen);
 
             // The patrol's checkpoints go in their order: the car park before the main gate is refused.
             _app.Host.Execute("nfc tid=chk|cod=HP-CAR");
@@ -99,7 +99,7 @@ namespace Quavilix.Tests
 
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-GATE"));
-            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Main gate"), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Main gate"), Screen);
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP TaskingResponse sam") > sentBefore, 30));
             _app.Host.Run(() => Assert.DoesNotContain(TaskList.ShiftItems, row => row.IsChild && row.CheckpointName == "Main gate"));
 
@@ -112,9 +112,9 @@ namespace Quavilix.Tests
 
             // A checkpoint's barcode, through the scanner screen.
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.ScanCommandText));
-            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => ZXing.Mobile.MobileBarcodeScanner.Active != null), Screen);
             Assert.Equal("barcode read", _app.Host.Execute("barcode tid=chk|cod=HP-CAR"));
-            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Car park"), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Car park"), Screen);
             _app.Host.Execute("tap Close");
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag == null));
         }
@@ -142,7 +142,7 @@ namespace Quavilix.Tests
 
             var sentBefore = ServerLines("SOAP TaskingResponse sam");
             _app.Host.Execute("tap " + TermValue.CheckCallText);
-            Assert.True(_app.Host.WaitFor(() => TaskList.AcceptsPin), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.AcceptsPin), Screen);
 
             // An incomplete PIN is refused; the app checks only that every digit is given.
             _app.Host.Execute("type PinDigit1 4");
@@ -192,19 +192,19 @@ namespace Quavilix.Tests
         public void Job24_TheNextPatrolsCheckpointOpensItsForm()
         {
             SelectPatrol("Lobby");
-            Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem?.CheckpointName == "Lobby"), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem?.CheckpointName == "Lobby"), Screen);
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-LOBBY"));
 
             // Its popup offers the checkpoint's form.
-            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Lobby"), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.Name == "Lobby"), Screen);
             Assert.StartsWith("tapped", _app.Host.Execute("tap SmartForm"));
-            Assert.True(On<TaskTypeView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskTypeView>(), Screen);
             Until(() => Screen.Contains("Doors secure"));
             Tap(Numbered("Image", "Doors secure"));
             Tap(Numbered("Image", "Lights off"));
             var answersBefore = ServerLines("answer: sam 7c000000-0000-4000-8000-000000000201");
             Tap(TermValue.NextCommandText);
-            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), Screen);
             Assert.True(_app.Host.WaitFor(() => ServerLines("answer: sam 7c000000-0000-4000-8000-000000000201") > answersBefore, 30));
             _app.Host.Execute("tap Close");
             Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag == null));
@@ -228,7 +228,7 @@ namespace Quavilix.Tests
             Assert.Equal("notification tapped", _app.Host.Execute("notification " + posted.Key));
             Assert.True(_app.Host.WaitFor(() => notificationManager.Posted.Count == 0), _app.Host.Execute("notification"));
             _app.Host.Execute("resume");
-            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), Screen);
         }
 
         // Leaves sam logged off, alex logged on, on Home.
@@ -260,15 +260,15 @@ namespace Quavilix.Tests
         {
             Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30));
             Tap(TermValue.AdvancedCommandText);
-            Assert.True(On<WorkloadOptionsView>(), _app.Host.Execute("show"));
+            Assert.True(On<WorkloadOptionsView>(), Screen);
             var taskingBefore = ServerLines("SOAP RequestTasking alex");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.OpenScanningCommandText));
-            Assert.True(On<TaskListView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskListView>(), Screen);
             Assert.Equal(taskingBefore + 1, ServerLines("SOAP RequestTasking alex"));
 
             var sentBefore = Sent("alex", "CheckpointShiftItem");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=HP-CAR"));
-            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.OpenScan), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.OpenScan), Screen);
             Assert.True(_app.Host.WaitFor(() => Sent("alex", "CheckpointShiftItem") > sentBefore, 30));
             _app.Host.Execute("tap Close");
 

@@ -48,21 +48,17 @@ namespace Quavilix.Tests
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
         }
 
-        private int StartedWith(string scheme)
-        {
-            return _app.Host.Run(() => ActivityManager.FromContext(Application.Context).StartedActivities.Count(i => i.Data?.ToString().StartsWith(scheme) == true));
-        }
 
         [Fact]
         public void Job52_TheHomeTilesCallAndEmailTheControlRoom()
         {
-            var calls = StartedWith("tel:");
-            var emails = StartedWith("mailto:");
+            var calls = Started("tel:");
+            var emails = Started("mailto:");
 
             _app.Host.Execute("tap Call Control Room");
-            Assert.True(_app.Host.WaitFor(() => StartedWith("tel:") > calls), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Started("tel:") > calls), Screen);
             _app.Host.Execute("tap Email Control Room");
-            Assert.True(_app.Host.WaitFor(() => StartedWith("mailto:") > emails), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Started("mailto:") > emails), Screen);
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
         }
 
@@ -74,7 +70,7 @@ namespace Quavilix.Tests
 
             _app.Host.Execute("tap SOS");
 
-            Assert.True(_app.Host.WaitFor(() => Requests() > requests), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Requests() > requests), Screen);
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
         }
 
@@ -88,7 +84,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("resume");
             _app.Host.Execute("notification 0");
 
-            Assert.False(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains("Once only"), 3), _app.Host.Execute("show"));
+            Assert.False(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains("Once only"), 3), Screen);
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
         }
     }

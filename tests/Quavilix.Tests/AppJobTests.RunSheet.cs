@@ -43,7 +43,7 @@ namespace Quavilix.Tests
 
             Tap(TermValue.RunSheetCommandText);
             Assert.True(On<RunSheet_JobCentricView>(), Screen);
-            var shown = _app.Host.Execute("show");
+            var shown = Screen;
             Assert.True(shown.IndexOf(AlarmJob) < shown.IndexOf("Patrol: Gunwharf car park"), shown);
             Assert.Equal("Robin Hale - Mobile patrol officer", RunSheet.EmployeeDetailText);
 
@@ -51,8 +51,8 @@ namespace Quavilix.Tests
             var downloads = ServerLines("REST GET /api/runsheet robin");
             Assert.Equal("pulled", _app.Host.Execute("pull"));
             Assert.True(_app.Host.WaitFor(() => ServerLines("REST GET /api/runsheet robin") > downloads, 30));
-            Assert.True(_app.Host.WaitFor(() => !RunSheet.IsRefreshing), _app.Host.Execute("show"));
-            Assert.Contains(AlarmJob, _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => !RunSheet.IsRefreshing), Screen);
+            Assert.Contains(AlarmJob, Screen);
         }
 
         // Leaves robin on the alarm job's page, the job in progress.
@@ -69,7 +69,7 @@ namespace Quavilix.Tests
             Answer(TermValue.NoRejectCommentProvidedMessage, TermValue.OkText);
             _app.Host.Execute($"type {Numbered("Entry", AlarmJob)} Another unit is closer");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.RejectCommandText));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RejectRunSheetJobMessage)), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains(TermValue.RejectRunSheetJobMessage)), Screen);
             Assert.StartsWith("answered", _app.Host.Execute("tap Cancel"));
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.CancelCommandText));
             Assert.Equal(rejected, Sent("robin", "PatrolRejectShiftItem"));
@@ -81,16 +81,16 @@ namespace Quavilix.Tests
 
             // The accepted job offers navigation, a call and the start.
             _app.Host.Execute("tap " + AlarmJob);
-            int maps = StartedWith(TermValue.NavigationUri + "PO13TZ"), calls = StartedWith("tel:02079460003");
+            int maps = Started(TermValue.NavigationUri + "PO13TZ"), calls = Started("tel:02079460003");
             _app.Host.Execute("tap " + TermValue.NavigateCommandText);
             _app.Host.Execute("tap " + TermValue.CallCommandText);
-            Assert.Equal(maps + 1, StartedWith(TermValue.NavigationUri + "PO13TZ"));
-            Assert.Equal(calls + 1, StartedWith("tel:02079460003"));
+            Assert.Equal(maps + 1, Started(TermValue.NavigationUri + "PO13TZ"));
+            Assert.Equal(calls + 1, Started("tel:02079460003"));
 
             var started = Sent("robin", "PatrolStartShiftItem");
             _app.Host.Execute("tap " + TermValue.StartRunSheetJobCommandText);
             Answer(TermValue.StartRunSheetJobMessage, TermValue.OkText);
-            Assert.True(On<RunSheetJobView>(), _app.Host.Execute("show"));
+            Assert.True(On<RunSheetJobView>(), Screen);
             Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolStartShiftItem") > started, 30));
             Assert.Equal(RunSheetJobStatus.InProgress, Job.Status);
 
@@ -102,7 +102,7 @@ namespace Quavilix.Tests
             // The checkpoint is scanned by its tag, the form is filled in, the briefing opened.
             var scanned = Sent("robin", "CheckpointShiftItem");
             Assert.Equal("tag read", _app.Host.Execute("nfc tid=chk|cod=QW-STAIRS"));
-            Assert.True(_app.Host.WaitFor(() => Job.ScannedCheckpointTag?.Name == "East stairs"), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Job.ScannedCheckpointTag?.Name == "East stairs"), Screen);
             Assert.True(_app.Host.WaitFor(() => Sent("robin", "CheckpointShiftItem") > scanned, 30));
             Tap(TermValue.CloseCommandText);
             Until(() => Job.ScannedCheckpointTag == null);
@@ -120,9 +120,9 @@ namespace Quavilix.Tests
             Assert.True(On<RunSheetJobView>(), Screen);
             Until(() => Sent("robin", "SmartFormShiftItem") > forms);
 
-            var docs = StartedWith(_app.Server.Url + "/docs/");
+            var docs = Started(_app.Server.Url + "/docs/");
             Tap("Harbour Point site briefing");
-            Assert.True(_app.Host.WaitFor(() => StartedWith(_app.Server.Url + "/docs/") > docs), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Started(_app.Server.Url + "/docs/") > docs), Screen);
             _app.Host.Run(() => Assert.Equal(new[] { "Read the site briefing" }, Job.Activities.Select(a => a.NameText)));
         }
 
@@ -138,7 +138,7 @@ namespace Quavilix.Tests
             var prompted = Sent("robin", "PatrolSiteSafePromptedShiftItem");
             CheckAfter(minutes + 1);
             Assert.True(Job.ShowPatrolSiteSafePrompt);
-            Assert.Contains(TermValue.PatrolSiteSafePromptMessage, _app.Host.Execute("show"));
+            Assert.Contains(TermValue.PatrolSiteSafePromptMessage, Screen);
             Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafePromptedShiftItem") > prompted, 30));
 
             var acknowledged = Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem");
@@ -157,12 +157,12 @@ namespace Quavilix.Tests
             // The briefing is still open, so the end asks why.
             var ended = Sent("robin", "PatrolEndShiftItem");
             _app.Host.Execute("tap " + TermValue.EndRunSheetJobCommandText);
-            Assert.True(_app.Host.WaitFor(() => Job.ShowPendingActivitiesPrompt), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Job.ShowPendingActivitiesPrompt), Screen);
             _app.Host.Execute("type PendingActivitiesCommentEntry Briefing read on paper");
             _app.Host.Execute("tap " + TermValue.PendingActivitiesResponseConfirmCommandText);
-            Assert.True(On<RunSheet_JobCentricView>(), _app.Host.Execute("show"));
+            Assert.True(On<RunSheet_JobCentricView>(), Screen);
             Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolEndShiftItem") > ended, 30));
-            Assert.DoesNotContain(AlarmJob, _app.Host.Execute("show"));
+            Assert.DoesNotContain(AlarmJob, Screen);
         }
 
         // Leaves robin on his run sheet, the patrol in progress, its site reported unsafe.
@@ -173,7 +173,7 @@ namespace Quavilix.Tests
             _app.Host.Execute("tap Patrol: Gunwharf car park");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.StartRunSheetJobCommandText));
             Answer(TermValue.StartRunSheetJobMessage, TermValue.OkText);
-            Assert.True(On<RunSheetJobView>(), _app.Host.Execute("show"));
+            Assert.True(On<RunSheetJobView>(), Screen);
 
             // Its checkpoint's QR code is scanned once its activities are open; the popup shows
             // the tag's text, its content and the checkpoint's online info, and closes.
@@ -197,13 +197,13 @@ namespace Quavilix.Tests
             // jobs were built anew when it came back.
             var prompted = Sent("robin", "PatrolSiteSafePromptedShiftItem");
             CheckAfter(_app.Host.Run(() => RunSheet.PatrolSiteSafeJobViewModel.PatrolSiteSafePromptMinutes) + 1);
-            Assert.Contains(TermValue.PatrolSiteSafePromptMessage, _app.Host.Execute("show"));
+            Assert.Contains(TermValue.PatrolSiteSafePromptMessage, Screen);
             Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafePromptedShiftItem") > prompted, 30));
             var acknowledged = Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem");
             _app.Host.Execute("type PatrolSiteSafeCommentEntry Gate forced, police called");
             Assert.StartsWith("tapped", _app.Host.Execute("tap " + TermValue.PatrolSiteSafeResponseNoCommandText));
             Assert.True(_app.Host.WaitFor(() => Sent("robin", "PatrolSiteSafeAcknowledgedShiftItem") > acknowledged, 30));
-            Assert.DoesNotContain(TermValue.PatrolSiteSafePromptMessage, _app.Host.Execute("show"));
+            Assert.DoesNotContain(TermValue.PatrolSiteSafePromptMessage, Screen);
         }
 
         // Leaves robin logged off, alex logged on, on Home.
@@ -214,14 +214,14 @@ namespace Quavilix.Tests
             Assert.StartsWith("tapped", Tap(TermValue.EndRunSheetCommandText));
             Answer(TermValue.ConfirmShiftEndPrematurelyMessage, TermValue.OkText);
             Assert.True(_app.Host.WaitFor(() => ServerLines("SOAP ShiftEnd robin") > shiftEnds, 30));
-            Assert.True(_app.Host.WaitFor(() => RunSheet.Status == RunSheetStatus.Completed), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => RunSheet.Status == RunSheetStatus.Completed), Screen);
             Assert.Empty(_app.Host.Run(() => RunSheet.Jobs));
             Assert.False(RunSheet.CanExecuteEndRunSheet);
 
             BackToHome();
             LogOffFromHome();
             LogOn("alex", "alex123");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), Screen);
         }
     }
 }

@@ -29,9 +29,9 @@ namespace Quavilix.Tests
             var reportsBefore = ServerLines("kept: SmartDocsReadReport sam");
             Tap(TermValue.DoneCommandText);
             Answer(TermValue.InvalidSmartDocsMessage, TermValue.OkText);
-            var opened = StartedWith("http://");
+            var opened = Started("http://");
             Tap(Numbered("Image \"icon_defaultfile.png"));
-            Assert.Equal(opened + 1, StartedWith("http://"));
+            Assert.Equal(opened + 1, Started("http://"));
             // iOS opens it in the app instead: the download service fetches it for the viewer,
             // which stays unlicensed (and reads only PDFs).
             var briefing = _app.Host.Run(() => ViewModelLocator.Current.SmartDocsViewModel.SmartDocs.Single(IsBriefing));
@@ -89,7 +89,7 @@ namespace Quavilix.Tests
         /// </summary>
         private void FillInDOLForm(string entryText, string editorText, string category)
         {
-            Assert.True(On<TaskTypeView>(), _app.Host.Execute("show"));
+            Assert.True(On<TaskTypeView>(), Screen);
             if (entryText != null)
             {
                 _app.Host.Execute("type TextBoxClearableEntry " + entryText);
@@ -122,28 +122,30 @@ namespace Quavilix.Tests
             Assert.True(_app.Host.WaitFor(() => Services.ModelService.TaskTypes.Any(t => t.Name == "Daily occurrence log comment"), 30));
             Tap(TermValue.AddEntryCommandText);
             FillInDOLForm("Broken window", "Glass swept up, area taped off", "Maintenance");
-            Assert.True(_app.Host.WaitFor(() => Services.ModelService.DOLEntries.Any(e => e.Subject == "Broken window" && e.Category == "Maintenance" && e.CreatedBy == "alex")), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Services.ModelService.DOLEntries.Any(e => e.Subject == "Broken window" && e.Category == "Maintenance" && e.CreatedBy == "alex")), Screen);
 
             OpenDOL();
-            Assert.Contains("Broken window", _app.Host.Execute("show"));
+            Assert.Contains("Broken window", Screen);
             // No list row binds the entry's tap command either.
             var entry = _app.Host.Run(() => DOLList.Entries.Single(e => e.Subject == "Broken window"));
             _app.Host.Run(() => entry.PerformItemTapped.Execute(entry));
             Assert.True(On<DOLEntryView>(), Screen);
-            Assert.Contains("Glass swept up, area taped off", _app.Host.Execute("show"));
+            Assert.Contains("Glass swept up, area taped off", Screen);
             Tap(TermValue.AddCommentCommandText);
             FillInDOLForm(null, "Police informed", null);
-            Assert.True(_app.Host.WaitFor(() => Services.ModelService.DOLEntryComments.Count(c => c.DOLEntryXmlId == entry.XmlId) == 2), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Services.ModelService.DOLEntryComments.Count(c => c.DOLEntryXmlId == entry.XmlId) == 2), Screen);
             Assert.True(_app.Host.Run(() => Services.ModelService.DOLEntryComments.Any(c => c.Comment == "Police informed" && c.CreatedBy == "alex")));
 
             OpenDOL();
             Tap(TermValue.DeleteCommandText);
             Assert.True(_app.Host.WaitFor(() => DOLList.Entries.Count == 0 && Services.ModelService.DOLEntryComments.Count == 0));
-            Assert.DoesNotContain("Broken window", _app.Host.Execute("show"));
+            Assert.DoesNotContain("Broken window", Screen);
 
             // Back through the task list's forms to the task list, and its Home.
             _app.Host.Execute("back");
+            Assert.True(On<SmartFormsView>(), Screen);
             _app.Host.Execute("back");
+            Assert.True(On<TaskListView>(), Screen);
             BackToHome("tap " + TermValue.HomeCommandText);
         }
     }

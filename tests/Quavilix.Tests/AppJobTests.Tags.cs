@@ -43,7 +43,7 @@ namespace Quavilix.Tests
             Assert.Equal("switched to True", Tap(Numbered("Switch")));
             Assert.Equal("tapped \"" + TermValue.DoneCommandText + "\"", _app.Host.Execute("tap " + TermValue.DoneCommandText));
             Assert.True(writeTag.ReadyToWriteTag);
-            Assert.Contains(TermValue.WriteTagInstructionsText, _app.Host.Execute("show"));
+            Assert.Contains(TermValue.WriteTagInstructionsText, Screen);
 
             Assert.Equal("tag read", _app.Host.Execute("nfc"));
             Answer(TermValue.TagWriteSuccessMessage, TermValue.OkText);
@@ -57,15 +57,15 @@ namespace Quavilix.Tests
 
             // Back on the tag writer page, the tag is read and shown.
             _app.Host.Execute("back");
-            Assert.True(On<TagWriterView>(), _app.Host.Execute("show"));
+            Assert.True(On<TagWriterView>(), Screen);
             _app.Host.Execute("nfc again");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.Execute("show").Contains("Username : alex")), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Screen.Contains("Username : alex")), Screen);
             _app.Host.Execute("back");
             BackToHome("tap " + TermValue.HomeCommandText);
 
             LogOffFromHome();
             Assert.Equal("tag read", _app.Host.Execute("nfc again"));
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), Screen);
             _app.Host.Run(() => Assert.Equal("alex", Services.ModelService.Logon.Username));
             Assert.True(_app.Host.WaitFor(() => _app.Host.Run(() => ViewModelLocator.Current.HomeViewModel.CanExecuteAdvanced), 30), "the logon's saving ends");
         }
@@ -75,7 +75,7 @@ namespace Quavilix.Tests
         {
             var writeTag = OpenTagWriter(TermValue.EraseTagCommandText);
             _app.Host.Run(() => Assert.Equal(NfcMode.Erase, writeTag.NfcProvider.NfcMode));
-            Assert.Contains(TermValue.EraseTagInstructionsText, _app.Host.Execute("show"));
+            Assert.Contains(TermValue.EraseTagInstructionsText, Screen);
 
             // The logon tag of Job43 was written protected.
             Assert.Equal("tag read", _app.Host.Execute("nfc again"));
@@ -85,7 +85,7 @@ namespace Quavilix.Tests
             Answer(TermValue.TagEraseSuccessMessage, TermValue.OkText);
             Assert.Equal("blank", _app.Host.Execute("tag"));
             _app.Host.Execute("back");
-            Assert.True(On<TagWriterView>(), _app.Host.Execute("show"));
+            Assert.True(On<TagWriterView>(), Screen);
             _app.Host.Execute("back");
             BackToHome("tap " + TermValue.HomeCommandText);
             _app.Host.Run(() => Assert.Equal(NfcMode.Read, Services.NfcProvider.NfcMode));

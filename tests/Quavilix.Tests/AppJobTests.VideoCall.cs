@@ -51,7 +51,7 @@ namespace Quavilix.Tests
 
             // A push that arrives while an alert shows is only notified; its tap acts on it.
             Push(PushNotificationType.Message, "Busy", "Hold on");
-            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains("Hold on")), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.LastAlert.Contains("Hold on")), Screen);
             Push(PushNotificationType.RunSheetChange, "Runsheet", "Jobs changed");
             Answer("Hold on", "Ok");
             Assert.Contains("Runsheet:Jobs changed", PostedNotifications());
@@ -89,7 +89,7 @@ namespace Quavilix.Tests
 
             _app.Host.Run(() => messages.PerformEnterGroupMode.Execute(Rows().First(r => r.Message == "Gate code changed")));
             Tap(TermValue.RemoveSelectedItemsCommandText);
-            Assert.True(_app.Host.WaitFor(() => !Rows().Any(r => r.Message == "Gate code changed")), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => !Rows().Any(r => r.Message == "Gate code changed")), Screen);
             Assert.DoesNotContain(_app.Host.Run(() => Services.ModelService.PushNotifications.ToList()), n => n.Message == "Gate code changed");
 
             BackToHome();
@@ -108,7 +108,7 @@ namespace Quavilix.Tests
         {
             Push(PushNotificationType.WorkChange, "Work", "Tasks changed");
 
-            Assert.True(_app.Host.WaitFor(() => Services.ConfigurationService.TaskListChangePending), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => Services.ConfigurationService.TaskListChangePending), Screen);
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
             Assert.Equal(string.Empty, PostedNotifications());
             _app.Host.Run(() => Services.ConfigurationService.TaskListChangePending = false);

@@ -31,7 +31,29 @@ namespace Quavilix.Tests
 
         private static IAggregateService Services => ViewModelLocator.Current.AggregateService;
 
-        private string Screen => _app.Host.Execute("show");
+        private readonly List<string> _started = new List<string>();
+
+        /// <summary>
+        /// What "show" prints; it keeps the lines that tell of the apps started since the last one.
+        /// </summary>
+        private string Screen
+        {
+            get
+            {
+                var screen = _app.Host.Execute("show");
+                _started.AddRange(screen.Split('\n').Where(line => line.StartsWith("started: ")));
+                return screen;
+            }
+        }
+
+        /// <summary>
+        /// How many apps "show" has told this test were started with data that starts so.
+        /// </summary>
+        private int Started(string data)
+        {
+            _ = Screen;
+            return _started.Count(line => line.Contains(" " + data));
+        }
 
         private string Tap(string numberNameOrText) => _app.Host.Execute("tap " + numberNameOrText);
 
@@ -146,7 +168,7 @@ namespace Quavilix.Tests
         {
             LogOn("alex", "alex123");
 
-            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), _app.Host.Execute("show"));
+            Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is HomeView, 30), Screen);
             Assert.True(_app.Host.WaitFor(() => Services.ModelService.Tasking != null, 30));
             _app.Host.Run(() =>
             {
