@@ -138,19 +138,17 @@ namespace Quavilix.Tests
         [Fact]
         public void Job13_TheCompatibilityChecksUpdateAnswersOpenTheStore()
         {
-            int StoreOpenings() => Started("market://details?id=");
-
             // The account key field shows only while no key is held: Clear empties it.
             Tap(TermValue.ClearCommandText);
             LogOn("alex", "alex123", "DEMOREQUIRE");
             Answer(TermValue.RequireUpdateMessage, TermValue.UpdateOkText);
-            Until(() => StoreOpenings() == 1);
+            Until(() => Started("market://details?id=") == 1);
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
 
             Tap(TermValue.ClearCommandText);
             LogOn("alex", "alex123", "DEMOUPDATE");
             Answer(TermValue.RecommendUpdateMessage, TermValue.UpdateOkText);
-            Until(() => StoreOpenings() == 2);
+            Until(() => Started("market://details?id=") == 2);
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
 
             // A recommended update may be declined: the logon goes on.
@@ -158,7 +156,7 @@ namespace Quavilix.Tests
             LogOn("alex", "alex123", "DEMOUPDATE");
             Answer(TermValue.RecommendUpdateMessage, TermValue.UpdateCancelText);
             Until(() => _app.Host.CurrentPage is HomeView);
-            Assert.Equal(2, StoreOpenings());
+            Assert.Equal(2, Started("market://details?id="));
 
             LogOffFromHome();
         }
