@@ -454,15 +454,14 @@ namespace Quavilix.AndroidHost
         }
 
         /// <summary>
-        /// What a picker (and its choices), date or time picker or switch shows.
+        /// What a picker, date or time picker or switch shows.
         /// </summary>
         private static string ValueOf(Element element)
         {
             switch (element)
             {
                 case Picker picker:
-                    return (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty)
-                        + "\" of \"" + string.Join(" | ", picker.Items);
+                    return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty;
                 case DatePicker datePicker:
                     return datePicker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 case TimePicker timePicker:
@@ -497,6 +496,10 @@ namespace Quavilix.AndroidHost
             if (value != null)
             {
                 text.Append(" \"").Append(OneLine(value)).Append('"');
+            }
+            if (element is Picker picker)
+            {
+                text.Append(" of \"").Append(string.Join(" | ", picker.Items)).Append('"');
             }
             if (element is Page page && !string.IsNullOrEmpty(page.Title))
             {

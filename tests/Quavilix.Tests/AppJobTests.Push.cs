@@ -48,7 +48,6 @@ namespace Quavilix.Tests
             Assert.IsType<HomeView>(_app.Host.CurrentPage);
         }
 
-
         [Fact]
         public void Job52_TheHomeTilesCallAndEmailTheControlRoom()
         {
