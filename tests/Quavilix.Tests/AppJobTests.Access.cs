@@ -232,7 +232,8 @@ namespace Quavilix.Tests
 
         /// <summary>
         /// A fresh start of the host program on a copy of the app's data: with the automatic date
-        /// or time zone off the date/time page shows first, else it does not.
+        /// or time zone off the date/time page shows first, else Home does, in the terms that the
+        /// logon stored.
         /// </summary>
         [Fact]
         public void Job16_TheIntegrityGuardsShowTheirPageAtAFreshStart()
@@ -247,7 +248,9 @@ namespace Quavilix.Tests
             var server = "--server " + _app.Server.Url;
             Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(false, server + " --setting auto_time=0", "DateTimeSyncIssue"));
             Assert.StartsWith("Tabs: [Date Time Sync Issue]", StartAgain(false, server + " --setting auto_time_zone=0", "DateTimeSyncIssue"));
-            Assert.StartsWith("[0] HomeView", StartAgain(false, server, "HomeView"));
+            var home = StartAgain(false, server, "HomeView");
+            Assert.StartsWith("[0] HomeView", home);
+            Assert.Contains("My Rosters", home);
         }
 
         /// <summary>

@@ -61,6 +61,8 @@ namespace Quavilix.Sorbet.Service
 			// Tables are created only after the password is set, since the database is encrypted
 			// with it.
 			CreateTables();
+			// The terms stored at an earlier logon reach the resolver now, before a page reads one.
+			_ = this.ListOfTerms;
 		}
 
 		/// <summary>
