@@ -160,6 +160,16 @@ namespace Quavilix.AndroidHost
             return false;
         }
 
+        /// <summary>
+        /// Ends the main looper once the work already queued on it has run, and waits for its thread
+        /// (10 s at most), so that no app work still runs while the program ends.
+        /// </summary>
+        public void Quit()
+        {
+            Looper.MainLooper.Quit();
+            _mainThread.Join(10000);
+        }
+
         public Page CurrentPage => Run(() => Current(Application.Current?.MainPage));
 
         /// <summary>

@@ -1,6 +1,6 @@
 // The host program's entry: starts the app (see Host), prints its first page and then acts on one
-// typed line at a time until "quit" or the end of input. "--setting NAME=VALUE" sets a device
-// setting (such as auto_time=0) before the app starts.
+// typed line at a time until "quit" or the end of input, and then ends the app's main looper.
+// "--setting NAME=VALUE" sets a device setting (such as auto_time=0) before the app starts.
 using System;
 
 namespace Quavilix.AndroidHost
@@ -26,6 +26,7 @@ namespace Quavilix.AndroidHost
                     break;
                 }
             }
+            host.Quit();
         }
     }
 }

@@ -57,7 +57,10 @@ namespace Quavilix.Tests
                         host.StandardInput.WriteLine("show");
                     }
                     host.StandardInput.WriteLine("quit");
-                    host.WaitForExit(30000);
+                    if (!host.WaitForExit(30000))
+                    {
+                        host.Kill();
+                    }
                 }
             }
             finally
