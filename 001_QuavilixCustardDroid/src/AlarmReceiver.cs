@@ -35,7 +35,7 @@ namespace Quavilix.Custard.Droid
 					channelId = RemoteNotificationsService.ChannelId;
 				}
 
-				var notification = context.CreateNotification(pushNotification, resultPendingIntent, Icon, channelId);
+				var notification = context.CreateNotification(pushNotification, resultPendingIntent, Icon != 0 ? Icon : Resource.Drawable.Icon, channelId);
 				notification.SetLatestEventInfo (context,
 					pushNotification.Title, pushNotification.Message,
 					resultPendingIntent);	
