@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -29,7 +30,7 @@ namespace Mango.Domain.Xml
         [XmlAttribute("ScheduleDate")]
         public string ScheduleDateString 
         {
-            get { return ScheduleDate.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return ScheduleDate.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { ScheduleDate = DateTime.Parse(value); }
         }
 
