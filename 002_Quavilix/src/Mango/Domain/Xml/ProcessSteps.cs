@@ -38,14 +38,16 @@ namespace Mango.Domain.Xml
 
             if (!string.IsNullOrEmpty(xml))
             {
-                // Content lacking a Results element anywhere is wrapped in one, so multiple
-                // sibling nodes still parse as a single root.
-                if (xml.IndexOf("Results") == -1)
-                {
-                    xml = string.Format("<Results>{0}</Results>", xml);
-                }
+                // Content is wrapped in a Results element, so multiple sibling nodes still parse
+                // as a single root; a lone Results element is then taken as the root itself.
+                xml = string.Format("<Results>{0}</Results>", xml);
 
                 results = XElement.Parse(xml).RemoveAllNamespaces();
+
+                if (results.Nodes().Count() == 1 && results.Elements("Results").Count() == 1)
+                {
+                    results = results.Element("Results");
+                }
             }
 
             return results;
