@@ -31,7 +31,7 @@ namespace Mango.Domain.Xml
             set { DateFinalCancelled = DateTime.Parse(value); }
         }
 
-        public bool ShouldSerializeDateFinalCompletedString()
+        public bool ShouldSerializeDateFinalCancelledString()
         {
             return Helpers.ShouldSerialize<DateTime>(this.DateFinalCancelled);
         }
