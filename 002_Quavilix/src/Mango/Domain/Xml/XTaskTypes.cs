@@ -488,6 +488,10 @@ namespace Mango.Domain.Xml {
             return this.MultiLine == true;
         }
 
+        public new bool ShouldSerializeDefaultValue() {
+            return !String.IsNullOrEmpty(this.DefaultValue);
+        }
+
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Format
         {
