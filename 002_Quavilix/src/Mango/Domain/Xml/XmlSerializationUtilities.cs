@@ -73,8 +73,7 @@ namespace Mango.Domain.Xml
             if (xml != null)
             {
                 XmlReader xmlReader = XmlReader.Create(new StringReader(xml));
-                // The subtype argument reaches the cache but not the serializer it creates, so TS
-                // changes nothing about how T is read.
+                // The subtype is handed to the serializer as an extra type, so T may be read as TS.
                 result = XmlSerializerCache[typeof (T), typeof(TS)].Deserialize(xmlReader) as T;
             }
 

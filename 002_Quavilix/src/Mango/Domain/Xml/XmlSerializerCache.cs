@@ -12,8 +12,7 @@ namespace Mango.Domain.Xml {
     /// </summary>
     public class XmlSerializerCache {
         /// <summary>
-        /// Keyed on the type's ToString text alone; subtype and root override are not part of the
-        /// key.
+        /// Keyed on the type name together with the subtype and the root override element name.
         /// </summary>
         private Dictionary<string, XmlSerializer> _cache = new Dictionary<string, XmlSerializer>();
         private bool _enabled = true;
@@ -88,9 +87,9 @@ namespace Mango.Domain.Xml {
             XmlSerializer result = null;
 
             if (Enabled) {
-                // Because the key ignores rootOverride, the first serializer made for a type is
-                // handed back for every later override.
-                string key = type.ToString();
+                // The key includes the subtype and root override, so each combination gets its own
+                // serializer.
+                string key = GetKey(type, subType, rootOverride);
 
                 // The Dictionary has no locking, so calls from more than one thread at once may
                 // corrupt it.
@@ -100,23 +99,22 @@ namespace Mango.Domain.Xml {
                 else {
                     // Serializers made with a root override are not reused by the framework, so
                     // each uncached one generates new code.
-                    result = new XmlSerializer(type, rootOverride);
+                    result = new XmlSerializer(type, null, subType != null ? new Type[] { subType } : new Type[0], rootOverride, null);
                     _cache.Add(key, result);
                 }
             }
             else {
-                result = new XmlSerializer(type, rootOverride);
+                result = new XmlSerializer(type, null, subType != null ? new Type[] { subType } : new Type[0], rootOverride, null);
             }
 
             return result;
         }
 
         /// <summary>
-        /// This key does take in the override and the subtype, yet GetXmlSerializer keys on
-        /// type.ToString() instead.
+        /// This key takes in the override and the subtype, and GetXmlSerializer keys on it.
         /// </summary>
         private static string GetKey(Type type, Type subType, XmlRootAttribute rootOverride) {
-            string result = type.Name;
+            string result = type.ToString();
 
             if (rootOverride != null) {
                 result = result + "." + rootOverride.ElementName;
