@@ -48,10 +48,10 @@ namespace Quavilix.Sorbet.Model
 			if (this.Body != newTag.Body)
 				return false;
 
-			// One-sided tolerance: this tag may be at most 10 s later than the other, e.g.
-			// 12:00:09 vs 12:00:00 is equal, 12:00:11 is not, while any amount earlier passes, so
-			// a.Equals(b) need not equal b.Equals(a).
-			if (this.CreatedDateTime > newTag.CreatedDateTime.AddSeconds(10))
+			// Symmetric tolerance: the two creation times may differ by at most 10 s, e.g.
+			// 12:00:09 vs 12:00:00 is equal, 12:00:11 is not, whichever tag is earlier, so
+			// a.Equals(b) equals b.Equals(a).
+			if ((this.CreatedDateTime - newTag.CreatedDateTime).Duration() > TimeSpan.FromSeconds(10))
 				return false;
 
 			return true;
