@@ -238,10 +238,9 @@ namespace Quavilix.Sorbet.Service
         {
             get
             {
-                // This getter and the other string login getters below do not check whether
-                // Configuration is null, unlike the value getters, so they must only be read once
-                // the row exists.
-                if (string.IsNullOrEmpty(_modelService.Configuration.PrimaryLoginName))
+                // This getter and the other string login getters below return an empty string
+                // when Configuration is null, like the value getters.
+                if (string.IsNullOrEmpty(_modelService.Configuration?.PrimaryLoginName))
                 {
                     return string.Empty;
                 }
@@ -262,7 +261,7 @@ namespace Quavilix.Sorbet.Service
         {
             get
             {
-                if(string.IsNullOrEmpty(_modelService.Configuration.LastAccountKeyPrefix))
+                if(string.IsNullOrEmpty(_modelService.Configuration?.LastAccountKeyPrefix))
                 {
                     return string.Empty;
                 }
@@ -283,7 +282,7 @@ namespace Quavilix.Sorbet.Service
         {
             get
             {
-                if (string.IsNullOrEmpty(_modelService.Configuration.LastAccountKey))
+                if (string.IsNullOrEmpty(_modelService.Configuration?.LastAccountKey))
                 {
                     return string.Empty;
                 }
@@ -350,7 +349,7 @@ namespace Quavilix.Sorbet.Service
         {
             get
             {
-                if (string.IsNullOrEmpty(_modelService.Configuration.LastUsername))
+                if (string.IsNullOrEmpty(_modelService.Configuration?.LastUsername))
                 {
                     return string.Empty;
                 }
