@@ -381,9 +381,10 @@ namespace Quavilix.Sorbet.Service
             {
                 if (value != null)
                 {
-					// Only customers are cleared here. Custom field rows from earlier assignments
-					// stay in their table and are read back again when their customer id matches.
+					// Customers and the custom field rows from earlier assignments are cleared
+					// here before the new ones are inserted.
 					_databaseService.DeleteAllFromTable<Customer>();
+					_databaseService.DeleteAllFromTable<CustomField>();
 
 					foreach (var customer in value)
                     {
