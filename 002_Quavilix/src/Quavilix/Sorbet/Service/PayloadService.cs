@@ -131,13 +131,13 @@ namespace Quavilix.Sorbet.Service
                 case CheckpointUriType.Sms:
                     var smsParts = checkPointTag.Uri.Replace(UriSmsPrefix, string.Empty).Split(new[] { UriSmsBodyPrefix }, StringSplitOptions.RemoveEmptyEntries);
                     checkPointTag.Recipient = smsParts[0];
-                    checkPointTag.Body = smsParts[1];
+                    checkPointTag.Body = smsParts.Length > 1 ? smsParts[1] : null;
                     break;
                 case CheckpointUriType.Email:
                     var emailParts = checkPointTag.Uri.Replace(UriMailToPrefix, string.Empty).Split(new[] { UriMailToSubjectPrefix, UriMailToBodyPrefix }, StringSplitOptions.RemoveEmptyEntries);
                     checkPointTag.Recipient = emailParts[0];
-                    checkPointTag.Subject = emailParts[1];
-                    checkPointTag.Body = emailParts[2];
+                    checkPointTag.Subject = emailParts.Length > 1 ? emailParts[1] : null;
+                    checkPointTag.Body = emailParts.Length > 2 ? emailParts[2] : null;
                     break;
                 default:
                     break;
