@@ -2171,7 +2171,8 @@ namespace Quavilix.Sorbet.ViewModel
                         taskTypeViewModel?.NavigateToTaskType();
 
                         // Lets the back button on the task type modal return to Home instead of the previous page
-                        taskTypeViewModel.ExecuteBackNavigationMessageType = NavigationMessageType.Home;
+                        if (taskTypeViewModel != null)
+                            taskTypeViewModel.ExecuteBackNavigationMessageType = NavigationMessageType.Home;
                     }
                     else
                     {
