@@ -232,8 +232,20 @@ namespace Quavilix.Sorbet.ViewModel
                     AppStoreService.LaunchStoreListing();
                 }, async () =>
                 {
-                    IsBusy = true; 
-                    await PerformAuthenticate(currentLogon);
+                    try
+                    {
+                        IsBusy = true;
+                        await PerformAuthenticate(currentLogon);
+                    }
+                    catch (ErrorException eventException)
+                    {
+                        ProcessException(eventException);
+                    }
+                    catch (Exception exception)
+                    {
+                        exception.Tag();
+                        ProcessNetworkConnectionError();
+                    }
                 }, TermValue.UpdateOkText, TermValue.UpdateCancelText);
             });
         }
