@@ -222,9 +222,9 @@ namespace Quavilix.Sorbet.ViewModel
                 case PushNotificationType.RunSheetChange:
                     var runSheet = await WebService.GetRunSheet(ModelService.Logon);
                     // Jobs in the new sheet that the comparer finds no match for in the current
-                    // sheet are flagged as New. This reads ModelService.RunSheet.Jobs before the
-                    // null check below.
-                    foreach (var job in runSheet.Jobs.Except(ModelService.RunSheet.Jobs, new RunSheetJobEquatityComparer()))
+                    // sheet are flagged as New. With no current sheet or job list, every job is
+                    // treated as unmatched.
+                    foreach (var job in runSheet.Jobs.Except(ModelService.RunSheet?.Jobs ?? Enumerable.Empty<RunSheetJob>(), new RunSheetJobEquatityComparer()))
                     {
                         job.DownloadStatus = RunSheetJobDownloadStatus.New;
                     }
