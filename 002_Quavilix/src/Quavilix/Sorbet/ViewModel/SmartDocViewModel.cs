@@ -330,6 +330,8 @@ namespace Quavilix.Sorbet.ViewModel {
             BeginningEndActivated?.Invoke();
             AtBeginning = !AtBeginning;
             RaisePropertyChanged(() => PerformBeginningEnd);
+            RaisePropertyChanged(() => BeginningEndCommandText);
+            RaisePropertyChanged(() => BeginningEndCommandImage);
         }
 
         public string BeginningEndCommandText => AtBeginning ? TermValue.EndCommandText : TermValue.BeginningCommandText;
