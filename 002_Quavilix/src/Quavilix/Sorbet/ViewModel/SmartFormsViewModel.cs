@@ -579,6 +579,7 @@ namespace Quavilix.Sorbet.ViewModel
             // returns null.
             if (MainTaskTypes != null)
             {
+                taskTypes = taskTypes ?? new List<TaskType>();
                 foreach (var taskType in taskTypes)
                 {
                     taskType.ApplicationVersion = ClientDevice.ApplicationVersion;
