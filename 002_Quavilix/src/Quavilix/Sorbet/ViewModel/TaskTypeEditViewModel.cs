@@ -470,7 +470,7 @@ namespace Quavilix.Sorbet.ViewModel
             {
                 foreach (TaskTypeStep step in taskType.Steps)
                 {
-                    step.Navigation.Remove(navigationChoice);
+                    step.Navigation?.Remove(navigationChoice);
                 }
             }
 
@@ -2763,6 +2763,10 @@ namespace Quavilix.Sorbet.ViewModel
 
             ResetPropertiesForClone(clonedVisualElement);
 
+            if (nextTaskTypeStep.VisualElements == null)
+            {
+                nextTaskTypeStep.VisualElements = new List<VisualElement>();
+            }
             if (nextTaskTypeStep.VisualElements.Count > 0)
             {
                 clonedVisualElement.Sequence = nextTaskTypeStep.VisualElements.Max(ve => ve.Sequence) + 10;
