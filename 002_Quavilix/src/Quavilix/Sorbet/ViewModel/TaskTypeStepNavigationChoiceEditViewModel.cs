@@ -456,7 +456,7 @@ namespace Quavilix.Sorbet.ViewModel
                             break;
                         }
                     }
-                    if (!hasIndex)
+                    if (!hasIndex && _stepValuePairs.Count > 0)
                     {
                         _stepValuePairIndex = -1;
                         // If the saved step is not in the list, the first step is selected and
