@@ -97,8 +97,8 @@ namespace Quavilix.Sorbet.ViewModel
 
 
 		/// <summary>
-		/// Every read fills the list if it is empty, moves CurrentVisualElement to the first
-		/// element in creation order, and returns a new copy sorted by Sequence. Adding to or
+		/// Every read fills the list if it is empty, moves CurrentVisualElement to the element
+		/// with the lowest Sequence when no element of the list is current, and returns a new copy sorted by Sequence. Adding to or
 		/// removing from the returned list leaves the step's own list as it was.
 		/// </summary>
 		public List<VisualElementViewModel> VisualElements
@@ -112,14 +112,15 @@ namespace Quavilix.Sorbet.ViewModel
 
                 PopulateVisualElements();
 
-                // This is the first element as created, not the one with the lowest Sequence. Each
-                // read also resets any selection made since the last read.
-                if (_visualElements.Count > 0)
-                    CurrentVisualElement = _visualElements[0];
-
 				// OrderBy is a stable sort, so elements with equal Sequence keep their creation
 				// order.
-				return _visualElements.OrderBy(ve => ve.Sequence).ToList();
+				var orderedVisualElements = _visualElements.OrderBy(ve => ve.Sequence).ToList();
+
+                // A selection made since the last read is kept while it is still in the list.
+                if (orderedVisualElements.Count > 0 && !_visualElements.Contains(CurrentVisualElement))
+                    CurrentVisualElement = orderedVisualElements[0];
+
+				return orderedVisualElements;
             }
 
             set
@@ -554,8 +555,7 @@ namespace Quavilix.Sorbet.ViewModel
         public IEnumerable<VisualElementEditViewModel> VisualElementsForEdit
         {
             // Every element must be a VisualElementEditViewModel, or enumerating this throws
-            // InvalidCastException. Each enumeration also reads VisualElements and so resets
-            // CurrentVisualElement.
+            // InvalidCastException. Each enumeration also reads VisualElements.
             get { return VisualElements.Cast<VisualElementEditViewModel>(); }
         }
         public IEnumerable<VisualElementEditViewModel> VisualElementsForClone
