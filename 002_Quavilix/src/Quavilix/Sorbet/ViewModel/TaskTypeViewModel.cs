@@ -889,9 +889,10 @@ namespace Quavilix.Sorbet.ViewModel
 							}
 							else if (visualElement.IsPassFailCheckBox)
 							{
-								// Pass/fail values are compared ignoring case. Match must not be
-								// null here.
-								if (navigation.Match.ToUpper() == visualElement.BooleanValue.ToString().ToUpper())
+								// Pass/fail values are compared ignoring case. A null Match is
+								// skipped here.
+								if (navigation.Match != null &&
+									navigation.Match.ToUpper() == visualElement.BooleanValue.ToString().ToUpper())
 								{
 									navigationChoice = navigation;
 									break;
@@ -1712,33 +1713,33 @@ namespace Quavilix.Sorbet.ViewModel
 
 		/// <summary>
 		/// A custom button whose text equals Previous, Quit or Next, ignoring case, runs that
-		/// built-in command instead of following its navigation choice. Texts are then cleared
-		/// unless CanResetCommandText is false.
+		/// built-in command instead of following its navigation choice. Texts are cleared before
+		/// that command runs unless CanResetCommandText is false.
 		/// </summary>
 		public bool ExecuteNavigationBasedOnCommandText(string commandText)
 		{
-			bool success = false;
-			if (commandText.ToUpper() == PreviousCommandText.ToUpper())
-			{
-				ExecutePrevious();
-				success = true;
-			}
-			else if (commandText.ToUpper() == QuitCommandText.ToUpper())
-			{
-				ExecuteQuit();
-				success = true;
-			}
-			else if (commandText.ToUpper() == NextCommandText.ToUpper())
-			{
-				ExecuteNext();
-				success = true;
-			}
+			bool success = commandText.ToUpper() == PreviousCommandText.ToUpper()
+				|| commandText.ToUpper() == QuitCommandText.ToUpper()
+				|| commandText.ToUpper() == NextCommandText.ToUpper();
 
 			if (success && CanResetCommandText)
 			{
 				FirstCommandText = string.Empty;
 				SecondCommandText = string.Empty;
 				ThirdCommandText = string.Empty;
+			}
+
+			if (commandText.ToUpper() == PreviousCommandText.ToUpper())
+			{
+				ExecutePrevious();
+			}
+			else if (commandText.ToUpper() == QuitCommandText.ToUpper())
+			{
+				ExecuteQuit();
+			}
+			else if (commandText.ToUpper() == NextCommandText.ToUpper())
+			{
+				ExecuteNext();
 			}
 			return success;
 		}
