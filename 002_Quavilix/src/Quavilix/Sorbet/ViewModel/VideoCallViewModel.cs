@@ -25,12 +25,23 @@ namespace Quavilix.Sorbet.ViewModel
 			Messenger.Register<MessageResponse>(this, ActionMessageType.OnSleep, ProcessOnSleep);
 		}
 
+		private bool _videoMutedOnSleep;
+		private bool _audioMutedOnSleep;
+
 		private void ProcessOnSleep(MessageResponse messageResponse)
 		{
-			// These calls toggle rather than force muting, so sleep and then resume cancel each
-			// other out only when both toggles run in pairs.
-			ExecuteMuteVideo();
-			ExecuteMuteAudio();
+			// These calls toggle rather than force muting, so only unmuted streams are toggled
+			// and remembered for resume.
+			if (!VideoMuted)
+			{
+				ExecuteMuteVideo();
+				_videoMutedOnSleep = true;
+			}
+			if (!AudioMuted)
+			{
+				ExecuteMuteAudio();
+				_audioMutedOnSleep = true;
+			}
 		}
 
 		#region ViewTitle
@@ -119,8 +130,18 @@ namespace Quavilix.Sorbet.ViewModel
 			base.ProcessOnResume(messageResponse);
 			// Toggling again on resume reverses the toggle made on sleep and restores the earlier
 			// state.
-			ExecuteMuteVideo();
-			ExecuteMuteAudio();
+			if (_videoMutedOnSleep)
+			{
+				_videoMutedOnSleep = false;
+				if (VideoMuted)
+					ExecuteMuteVideo();
+			}
+			if (_audioMutedOnSleep)
+			{
+				_audioMutedOnSleep = false;
+				if (AudioMuted)
+					ExecuteMuteAudio();
+			}
 		}
 
 		/// <summary>
