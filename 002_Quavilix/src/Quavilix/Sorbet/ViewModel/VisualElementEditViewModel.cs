@@ -2964,13 +2964,13 @@ namespace Quavilix.Sorbet.ViewModel
                     {
                         if (SelectedValuePairs.Count > 0)
                         {
-                            validationRule = string.Format("^({0})", string.Join("|", SelectedValuePairs.Select(vm => vm.Value)));
+                            validationRule = string.Format("^({0})", string.Join("|", SelectedValuePairs.Select(vm => Regex.Escape(vm.Value ?? string.Empty))));
                         }
                     }
                     else
                     {
                         validationRule = string.Format("^({0})",
-                            string.Join("|", valuePairs.Select(vm => vm.Value)));
+                            string.Join("|", valuePairs.Select(vm => Regex.Escape(vm.Value ?? string.Empty))));
                     }
                 }
             }
