@@ -956,7 +956,7 @@ namespace Quavilix.Sorbet.ViewModel
 					convertedDictionary?.TryGetValue(stringValue.ToUpper(), out convertedValue);
 					if (string.IsNullOrEmpty(convertedValue))
 					{
-						convertedDictionary?.TryGetValue("Default", out convertedValue);
+						convertedDictionary?.TryGetValue("Default".ToUpper(), out convertedValue);
 					}
                 }
 			}
@@ -1202,7 +1202,10 @@ namespace Quavilix.Sorbet.ViewModel
                             // CollectionChanged, and so PopulateChainPrefix runs once per change.
                             if (MultiSelect)
                             {
-                                SelectedValuePairs.Remove(ValuePairs[oldValuePairIndex]);
+                                if (oldValuePairIndex < ValuePairs.Count)
+                                {
+                                    SelectedValuePairs.Remove(ValuePairs[oldValuePairIndex]);
+                                }
                             }
                             else
                             {
