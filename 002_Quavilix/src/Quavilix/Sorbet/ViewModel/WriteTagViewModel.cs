@@ -580,7 +580,7 @@ namespace Quavilix.Sorbet.ViewModel
 
 			if (scanResult != null)
 			{
-                AnalyticsService.TagEvent(scanResult.Barcode);
+                AnalyticsService.TagEvent(nameof(ExecuteScan));
 
                 if (!string.IsNullOrEmpty(scanResult.Barcode))
                 {
