@@ -45,8 +45,8 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 // foreground.
                 var currentActivity = _activityManager.GetRunningTasks(1).FirstOrDefault();
 
-                // With no running task reported, the message is dropped: no notification is shown
-                // and nothing is forwarded.
+                // With no running task reported, the message is still shown as a notification but
+                // nothing is forwarded.
                 if (currentActivity != null && currentActivity.TopActivity != null)
                 {
                     // Counts as foreground only when the top activity belongs to this package and
@@ -61,6 +61,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                     {
                         HandleMessageForBackground(ApplicationContext, remoteMessage);
                     }
+                }
+                else
+                {
+                    HandleMessageForBackground(ApplicationContext, remoteMessage);
                 }
             }
             catch (Exception exception)
