@@ -72,20 +72,20 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 				}
 				var account = GetAccountFromStore(accountStore, _clientDevice.UniqueIdentifier);
 
-				// Only a missing account is created. When the account already exists, the key and
-				// value are not written.
+				// Only a missing account is created. The key and value are then written to the
+				// new or existing account.
 				if (account == null)
 				{
 					account = new Account(_clientDevice.UniqueIdentifier);
-					account.Properties.Add(key, value);
+				}
+				account.Properties[key] = value;
 
-					if(accountStore != null)
-					{
-						accountStore.Save(account, ServiceId);
-						// The migration has to run after the first save because an empty store
-						// skips it on earlier calls.
-						MigrateAllAccountsAsync(ServiceId, accountStore.FindAccountsForService(ServiceId)).Wait();
-					}
+				if(accountStore != null)
+				{
+					accountStore.Save(account, ServiceId);
+					// The migration has to run after the first save because an empty store
+					// skips it on earlier calls.
+					MigrateAllAccountsAsync(ServiceId, accountStore.FindAccountsForService(ServiceId)).Wait();
 				}
 
 				Created = true;
