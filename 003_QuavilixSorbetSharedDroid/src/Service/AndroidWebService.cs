@@ -610,10 +610,9 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
                 var response = await client.Execute<ListOfTerms>(request);
 
-                // Here Data is dereferenced without a null check, so a response that yields no
-                // Data raises an exception, which is tagged and rethrown. A non-null Terms list is
-                // the success marker, since status codes are ignored.
-                return response.Data.Terms != null ? response.Data : response.ProcessError<ListOfTerms>();
+                // A response that yields no Data is also routed to ProcessError. A non-null Terms
+                // list is the success marker, since status codes are ignored.
+                return response.Data?.Terms != null ? response.Data : response.ProcessError<ListOfTerms>();
             }
             catch (ErrorException errorException)
             {
@@ -677,7 +676,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
                 // A non-null Rosters list marks success; otherwise the body goes to ProcessError.
                 // An empty list still counts as success.
-                return response.Data.Rosters != null ? response.Data : response.ProcessError<ListOfRosters>();
+                return response.Data?.Rosters != null ? response.Data : response.ProcessError<ListOfRosters>();
             }
             catch (ErrorException errorException)
             {
@@ -739,9 +738,9 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
                 var response = await client.Execute<AbsenceWrapper>(request);
 
-                // A non-null Absences collection is the success marker. Data itself is not
-                // null-checked.
-                return response.Data.Absences != null ? response.Data : response.ProcessError<AbsenceWrapper>();
+                // A non-null Absences collection is the success marker. A null Data is also
+                // routed to error processing.
+                return response.Data?.Absences != null ? response.Data : response.ProcessError<AbsenceWrapper>();
             }
             catch (ErrorException errorException)
             {
@@ -825,7 +824,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
                 // A non-null Jobs list marks a valid run sheet; otherwise the body goes to error
                 // processing.
-                return response.Data.Jobs != null ? response.Data : response.ProcessError<RunSheet>();
+                return response.Data?.Jobs != null ? response.Data : response.ProcessError<RunSheet>();
             }
             catch (ErrorException errorException)
             {
@@ -855,9 +854,9 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
                 var response = await client.Execute<EmployeePaySummaryData>(request);
 
-                // A non-null EmployeePaySummaryRecords list marks success. Data is dereferenced
-                // without a null check.
-                return response.Data.EmployeePaySummaryRecords != null ? response.Data : response.ProcessError<EmployeePaySummaryData>();
+                // A non-null EmployeePaySummaryRecords list marks success. A null Data is also
+                // routed to error processing.
+                return response.Data?.EmployeePaySummaryRecords != null ? response.Data : response.ProcessError<EmployeePaySummaryData>();
             }
             catch (ErrorException errorException)
             {
