@@ -439,8 +439,6 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                                         matrix.PostRotate(90);
                                         break;
                                     case Android.Media.ExifInterface.OrientationRotate270:
-                                        w = resizeHeight;
-                                        h = resizeWidth;
                                         matrix.PostRotate(270);
                                         break;
                                 }
@@ -708,7 +706,7 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         {
             using (var stream = new MemoryStream())
             {
-                bitmap.Compress(Bitmap.CompressFormat.Jpeg, 0, stream);
+                bitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
                 return stream.ToArray();
             }
         }
