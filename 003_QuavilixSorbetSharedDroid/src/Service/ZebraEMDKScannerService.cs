@@ -195,6 +195,8 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         /// </summary>
         private Task<ScanResult> PerformNativeScan()
         {
+            var readStarted = false;
+
             try
             {
                 // The device can be null after a disconnect or pause, so it is set up again on
@@ -238,6 +240,8 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                         {
                             _scanner.Read();
                         }
+
+                        readStarted = true;
                     }
                     catch (ScannerException e)
                     {
@@ -258,7 +262,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 _analyticsService.TagException(e, nameof(PerformNativeScan));
             }
 
+            _scanResult?.TrySetResult(null);
             _scanResult = new TaskCompletionSource<ScanResult>();
+            if (!readStarted)
+                _scanResult.TrySetResult(null);
             return _scanResult.Task;
         }
 
