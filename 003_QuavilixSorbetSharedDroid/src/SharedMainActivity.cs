@@ -345,7 +345,11 @@ namespace Quavilix.Sorbet.Shared.Droid
                     _bluetoothAdapter.CancelDiscovery();
                 }
 
-                UnregisterReceiver(_deviceDiscoveredReceiver);
+                if (_deviceDiscoveredReceiver != null)
+                {
+                    UnregisterReceiver(_deviceDiscoveredReceiver);
+                    _deviceDiscoveredReceiver = null;
+                }
             }
         }
         #endregion
