@@ -1,5 +1,6 @@
 using Quavilix.Sorbet.ViewModel;
 using System;
+using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -10,19 +11,31 @@ namespace Quavilix.Sorbet.View
 	{
 		public AbsenceView()
 		{
-			// The XAML sets no BindingContext, so the handler below is attached only if a context
-			// already exists when construction finishes; a context assigned later never gets it.
+			// The XAML sets no BindingContext, so the handler below follows whichever context is
+			// current, moving from the old view model to the new one whenever it is assigned.
 			InitializeComponent();
-			if (BindingContext is AbsenceViewModel viewModel)
+			AbsenceViewModel subscribedViewModel = null;
+			PropertyChangedEventHandler onViewModelChanged = (sender, args) =>
 			{
-				viewModel.PropertyChanged += (sender, args) =>
+				if (args.PropertyName == nameof(AbsenceViewModel.PerformDone))
 				{
-					if (args.PropertyName == nameof(AbsenceViewModel.PerformDone))
-					{
-						PopulateToolbar(this.BindingContext as AbsenceViewModel);
-					}
-				};
-			}
+					PopulateToolbar(this.BindingContext as AbsenceViewModel);
+				}
+			};
+			EventHandler attachViewModel = (sender, args) =>
+			{
+				if (subscribedViewModel != null)
+				{
+					subscribedViewModel.PropertyChanged -= onViewModelChanged;
+				}
+				subscribedViewModel = BindingContext as AbsenceViewModel;
+				if (subscribedViewModel != null)
+				{
+					subscribedViewModel.PropertyChanged += onViewModelChanged;
+				}
+			};
+			BindingContextChanged += attachViewModel;
+			attachViewModel(this, EventArgs.Empty);
 
 			Appearing += async (sender, args) =>
 			{
