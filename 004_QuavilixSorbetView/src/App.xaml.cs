@@ -31,12 +31,13 @@ namespace Quavilix.Sorbet.View
                     Task.Run(async () => { await navigationPermissionProvider.RequestAccess(); });
                 }
 
-                // Only the first App instance is registered. A later instance does not replace it
+                // The latest App instance is registered. A later instance replaces an earlier one
                 // as the IMainPageManager.
-                if (!SimpleIoc.Default.IsRegistered<IMainPageManager>())
+                if (SimpleIoc.Default.IsRegistered<IMainPageManager>())
                 {
-                    SimpleIoc.Default.Register<IMainPageManager>(() => { return this; });
+                    SimpleIoc.Default.Unregister<IMainPageManager>();
                 }
+                SimpleIoc.Default.Register<IMainPageManager>(() => { return this; });
 
                 // A null navigation page means nothing has been built yet. Otherwise the existing
                 // page and its state are reused, and StartUpType is Resumed.
