@@ -226,9 +226,9 @@ namespace Quavilix.Sorbet.View.Controls
 
         private void SetItemsSource(VisualElementEditViewModel visualElementEditViewModel, string propertyName)
         {
-            // Only the picker whose StyleId names the changed property reloads, so several pickers
-            // can share one view model.
-            if (StyleId.ToUpper() == propertyName.ToUpper())
+            // Only a picker without a StyleId, or whose StyleId names the changed property, reloads,
+            // so several pickers can share one view model.
+            if (string.IsNullOrEmpty(StyleId) || StyleId.ToUpper() == propertyName.ToUpper())
             {
                 ItemsSource = null;
 
