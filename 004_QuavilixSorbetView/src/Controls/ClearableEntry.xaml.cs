@@ -19,6 +19,8 @@ namespace Quavilix.Sorbet.View.Controls
         /// </summary>
         public bool ClearAfterCompleted { get; set; }
 
+        private EventHandler _completedCommandHandler;
+
         /// <summary>
         /// Constructor
         /// </summary>
@@ -205,11 +207,6 @@ namespace Quavilix.Sorbet.View.Controls
         private static void CompletedCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var newValueAsICommand = newValue as ICommand;
-            // Setting the command to null returns early and attaches no handler.
-            if (newValueAsICommand == null)
-            {
-                return;
-            }
 
             // Bindable has been changed
             var clearableTextBox = bindable as ClearableEntry;
@@ -218,9 +215,21 @@ namespace Quavilix.Sorbet.View.Controls
                 return;
             }
 
-            // Each time a non-null command is assigned, another Completed handler is attached, and
-            // the new command is captured in it. Empty or null text never reaches the command.
-            clearableTextBox.TextBoxEntry.Completed += (sender, args) =>
+            if (clearableTextBox._completedCommandHandler != null)
+            {
+                clearableTextBox.TextBoxEntry.Completed -= clearableTextBox._completedCommandHandler;
+                clearableTextBox._completedCommandHandler = null;
+            }
+
+            // Setting the command to null returns early and attaches no handler.
+            if (newValueAsICommand == null)
+            {
+                return;
+            }
+
+            // Each time a non-null command is assigned, the previous Completed handler is replaced,
+            // and the new command is captured in it. Empty or null text never reaches the command.
+            clearableTextBox._completedCommandHandler = (sender, args) =>
             {
                 if (!string.IsNullOrEmpty(clearableTextBox.TextBoxEntry.Text))
                 {
@@ -235,6 +244,7 @@ namespace Quavilix.Sorbet.View.Controls
                     }
                 }
             };
+            clearableTextBox.TextBoxEntry.Completed += clearableTextBox._completedCommandHandler;
         }
 
         /// <summary>
