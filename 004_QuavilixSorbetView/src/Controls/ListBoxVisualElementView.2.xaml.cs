@@ -162,6 +162,7 @@ namespace Quavilix.Sorbet.View.Controls
             listBoxListViewWithLeftColumn.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
 
             listBoxListViewWithLeftColumn.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ListViewType", BindingMode.Default, (IValueConverter)Application.Current.Resources["ListViewTypeToBooleanConverter"], ListViewType.ListBoxListViewWithLeftColumn));
+            listBoxListViewWithLeftColumn.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(VisualElementViewModel.SelectedValuePair), BindingMode.TwoWay);
             listBoxListViewWithLeftColumn.ItemTemplate = new DataTemplate(() =>
                 {
                     ContentView control = new ContentView();
@@ -195,6 +196,7 @@ namespace Quavilix.Sorbet.View.Controls
             listBoxListViewWithBigLeftColumn.HorizontalOptions = LayoutOptions.FillAndExpand;
             listBoxListViewWithBigLeftColumn.Style = ((Style)Application.Current.Resources["ListBoxVisualElementListViewStyle"]);
             listBoxListViewWithBigLeftColumn.SetBinding(Xamarin.Forms.VisualElement.IsVisibleProperty, new Binding("ListViewType", BindingMode.Default, (IValueConverter)Application.Current.Resources["ListViewTypeToBooleanConverter"], ListViewType.ListBoxListViewWithBigLeftColumn));
+            listBoxListViewWithBigLeftColumn.SetBinding(Xamarin.Forms.ListView.SelectedItemProperty, nameof(VisualElementViewModel.SelectedValuePair), BindingMode.TwoWay);
             listBoxListViewWithBigLeftColumn.ItemTemplate = new DataTemplate(() =>
                 {
                     ContentView control = new ContentView();
