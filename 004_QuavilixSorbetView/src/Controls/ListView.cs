@@ -25,7 +25,7 @@ namespace Quavilix.Sorbet.View.Controls
 
         private void OnItemTapped(object sender, ItemTappedEventArgs e)
         {
-            if (e.Item != null && ItemClickCommand != null && ItemClickCommand.CanExecute(e))
+            if (e.Item != null && ItemClickCommand != null && ItemClickCommand.CanExecute(e.Item))
             {
                 ItemClickCommand.Execute(e.Item);
                 // Clearing the selection after the command runs keeps the tapped row from staying
