@@ -16,6 +16,8 @@ namespace Quavilix.Sorbet.View.Controls
         public event EventHandler Completed;
         public event EventHandler TextChanged;
 
+        private EventHandler completedCommandHandler;
+
         public bool ClearAfterCompleted { get; set; }
         public bool AllowInputFilters { get; set; } = true;
 
@@ -50,7 +52,7 @@ namespace Quavilix.Sorbet.View.Controls
 
                 if (Device.RuntimePlatform == Device.UWP)
                 {
-                    if (CompletedCommand != null)
+                    if (CompletedCommand != null && completedCommandHandler == null)
                     {
                         CompletedCommand.Execute(null);
                     }
@@ -198,13 +200,20 @@ namespace Quavilix.Sorbet.View.Controls
 
         private static void CompletedCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            var previousEntry = bindable as PasswordClearableEntry;
+            if (previousEntry != null && previousEntry.completedCommandHandler != null)
+            {
+                previousEntry.TextBoxEntry.Completed -= previousEntry.completedCommandHandler;
+                previousEntry.completedCommandHandler = null;
+            }
+
             var newValueAsICommand = newValue as ICommand;
             if (newValueAsICommand != null)
             {
                 var clearableTextBox = bindable as PasswordClearableEntry;
                 if (clearableTextBox != null)
                 {
-                    clearableTextBox.TextBoxEntry.Completed += (sender, args) =>
+                    clearableTextBox.completedCommandHandler = (sender, args) =>
                     {
                         if (!string.IsNullOrEmpty(clearableTextBox.TextBoxEntry.Text))
                         {
@@ -215,6 +224,7 @@ namespace Quavilix.Sorbet.View.Controls
                             }
                         }
                     };
+                    clearableTextBox.TextBoxEntry.Completed += clearableTextBox.completedCommandHandler;
                 }
             }
 
