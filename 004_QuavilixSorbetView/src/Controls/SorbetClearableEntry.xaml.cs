@@ -217,19 +217,25 @@ namespace Quavilix.Sorbet.View.Controls
                                                    defaultValue: null,
                                                    defaultBindingMode: BindingMode.TwoWay, propertyChanged: CompletedCommandPropertyChanged);
 
+        EventHandler completedCommandHandler;
+
         private static void CompletedCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            if (bindable is SorbetClearableEntry previousOwner && previousOwner.completedCommandHandler != null)
+            {
+                previousOwner.TextBoxEntry.Completed -= previousOwner.completedCommandHandler;
+                previousOwner.completedCommandHandler = null;
+            }
             if (newValue is ICommand newValueAsICommand)
             {
                 var clearableTextBox = bindable as SorbetClearableEntry;
                 if (clearableTextBox != null)
                 {
-                    // Each non-null assignment adds another Completed handler and none is ever
-                    // removed, so after the command is rebound N times, one Completed runs N
-                    // commands, each with the text as it was when the handler runs. The handler
-                    // holds on to the command it was created with, not the current
-                    // CompletedCommand value.
-                    clearableTextBox.TextBoxEntry.Completed += (sender, args) =>
+                    // Each assignment replaces the earlier Completed handler, so one Completed
+                    // runs only the current command, with the text as it is when the handler
+                    // runs. The handler holds on to the command it was created with, not the
+                    // current CompletedCommand value.
+                    clearableTextBox.completedCommandHandler = (sender, args) =>
                     {
                         // Empty or null text never reaches the command, so an empty Completed does
                         // nothing here. Because the clearing step sits inside this check, there is
@@ -246,6 +252,7 @@ namespace Quavilix.Sorbet.View.Controls
                             }
                         }
                     };
+                    clearableTextBox.TextBoxEntry.Completed += clearableTextBox.completedCommandHandler;
                 }
             }
         }
@@ -441,10 +448,15 @@ namespace Quavilix.Sorbet.View.Controls
                 }
                 else
                 {
-                    // Off UWP the Entry is always unfocused first, even when HasFocus becomes
-                    // true. The refocus then comes back about 100 ms later through the view
+                    // Off UWP the Entry is unfocused first, even when HasFocus becomes true,
+                    // unless it already has focus, in which case nothing changes. The refocus
+                    // then comes back about 100 ms later through the view
                     // model's delayed action service. If the BindingContext is not an
                     // ExtendedViewModelBase, setting HasFocus to true leaves the Entry unfocused.
+                    if (setValue && clearableEntry.TextBoxEntry.IsFocused)
+                    {
+                        return;
+                    }
                     clearableEntry.TextBoxEntry.Unfocus();
                     if (setValue)
                     {
