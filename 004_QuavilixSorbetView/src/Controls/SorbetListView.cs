@@ -36,7 +36,7 @@ namespace Quavilix.Sorbet.View.Controls
             // A tap with no item does nothing.
             if (e.Item != null)
             {
-                if ((ItemClickCommand != null) && (ItemClickCommand.CanExecute(e)))
+                if ((ItemClickCommand != null) && (ItemClickCommand.CanExecute(e.Item)))
                 {
                     ItemClickCommand.Execute(e.Item);
 
