@@ -17,7 +17,7 @@ namespace Quavilix.Sorbet.View.Converters
                 {
                     // The parameter is read as alpha, so it should be within 0 to 1. For example,
                     // "0.3" gives the theme RGB at 30% alpha.
-                    if (parameter != null && double.TryParse(parameter.ToString(), out double resultOpacity))
+                    if (parameter != null && double.TryParse(parameter.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double resultOpacity))
                     {
                         toReturn = result ? Color.FromRgba(AppTheme.Color.R, AppTheme.Color.G, AppTheme.Color.B, resultOpacity) : AppTheme.Color;
                     }
