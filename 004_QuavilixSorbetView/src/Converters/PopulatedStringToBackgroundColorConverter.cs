@@ -18,13 +18,11 @@ namespace Quavilix.Sorbet.View.Converters
                     object formsColorResource = null;
                     if(parameter != null)
                     {
-                        // A Color parameter is returned even when the string is populated, before
-                        // the string is checked.
+                        // A Color parameter is used as the highlight colour once the string is checked.
                         if(parameter is Color)
                         {
-                            // This Likely Was a static Resource - Return Straight away
-                            var convertedOnToColor = (Color)parameter;
-                            return convertedOnToColor;
+                            // This Likely Was a static Resource - Use it as is
+                            formsColorResource = parameter;
                         }
                         else
                         {
