@@ -16,10 +16,9 @@ namespace Quavilix.Sorbet.View
     public static class Extensions
     {
         /// <summary>
-        /// Only one handler is held at a time: attaching or detaching any page replaces it for all
-        /// pages.
+        /// Each attached page keeps its own handler.
         /// </summary>
-        private static IIsPortraitHandler _isPortraitHandler;
+        private static readonly Dictionary<Page, IIsPortraitHandler> _isPortraitHandlers = new Dictionary<Page, IIsPortraitHandler>();
         private static double _width;
         private static double _height;
 
@@ -248,7 +247,7 @@ namespace Quavilix.Sorbet.View
 
         public static void AttachIsPortrait(this Page p, IIsPortraitHandler isPortraitHandler)
         {
-            _isPortraitHandler = isPortraitHandler;
+            _isPortraitHandlers[p] = isPortraitHandler;
             // Removing before adding keeps repeated attach calls from subscribing the handler
             // twice.
             p.SizeChanged -= IsPortraitOnSizeChanged;
@@ -257,8 +256,8 @@ namespace Quavilix.Sorbet.View
 
         public static void DetachIsPortrait(this Page p, IIsPortraitHandler isPortraitHandler)
         {
-            // Detaching still stores the given handler as the current one.
-            _isPortraitHandler = isPortraitHandler;
+            // Detaching forgets the handler stored for this page.
+            _isPortraitHandlers.Remove(p);
             p.SizeChanged -= IsPortraitOnSizeChanged;
         }
 
@@ -282,12 +281,13 @@ namespace Quavilix.Sorbet.View
             _height = page.Height;
 
             // The handler resolved from the container supplies the value. It is copied onto the
-            // handler passed to AttachIsPortrait, not onto the resolved instance, and nothing
+            // handler this page was attached with, not onto the resolved instance, and nothing
             // happens when resolution gives null.
             var instance = SimpleIoc.Default.GetInstanceWithErrorHandling<IIsPortraitHandler>();
 
-            if (instance != null)
-                _isPortraitHandler.IsPortrait = instance.IsPortrait;
+            IIsPortraitHandler pageHandler;
+            if (instance != null && _isPortraitHandlers.TryGetValue(page, out pageHandler))
+                pageHandler.IsPortrait = instance.IsPortrait;
 
         }
 
