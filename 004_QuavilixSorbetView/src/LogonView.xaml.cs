@@ -41,8 +41,9 @@ namespace Quavilix.Sorbet.View
 		 // Toolbar items on Windows platforms need to be created after the page has appeared.
 		 if (Device.OS == TargetPlatform.WinPhone || Device.OS == TargetPlatform.Windows)
 		 {
-			 // This runs on every Appearing, so a page shown twice calls it again and adds the
-			 // four items again.
+			 // This runs on every Appearing, so the toolbar is emptied before the four items are
+			 // added again.
+			 ToolbarItems.Clear();
 			 PopulateToolbar(ViewModelLocator.Current.LogonViewModel);
 			 RaiseToolbarPopulated();
 		 }
