@@ -897,51 +897,55 @@ namespace Quavilix.Sorbet.View
 			if (!PushNotificationAlertShown)
 			{
 				PushNotificationAlertShown = true;
-
-				switch (pushNotification.GetPushNotificationType())
+				try
 				{
-					case PushNotificationType.RosterChange:
-						await ProcessRosterChange(pushNotification);
-						break;
+					switch (pushNotification.GetPushNotificationType())
+					{
+						case PushNotificationType.RosterChange:
+							await ProcessRosterChange(pushNotification);
+							break;
 
-					case PushNotificationType.ShiftItem:
-						ProcessShiftItem(pushNotification);
-						break;
+						case PushNotificationType.ShiftItem:
+							ProcessShiftItem(pushNotification);
+							break;
 
-					case PushNotificationType.WorkChange:
-						await ProcessWorkChange(pushNotification);
-						break;
+						case PushNotificationType.WorkChange:
+							await ProcessWorkChange(pushNotification);
+							break;
 
-					case PushNotificationType.AbsenceApproval:
-						await ProcessAbsenceApproval(pushNotification);
-						break;
+						case PushNotificationType.AbsenceApproval:
+							await ProcessAbsenceApproval(pushNotification);
+							break;
 
-					case PushNotificationType.AbsenceRejection:
-						await ProcessAbsenceRejection(pushNotification);
-						break;
+						case PushNotificationType.AbsenceRejection:
+							await ProcessAbsenceRejection(pushNotification);
+							break;
 
-					case PushNotificationType.RunSheetChange:
-						await ProcessRunSheetChange(pushNotification);
-						break;
+						case PushNotificationType.RunSheetChange:
+							await ProcessRunSheetChange(pushNotification);
+							break;
 
-					case PushNotificationType.VideoCallRequest:
-						await ProcessVideoCallRequest(pushNotification);
-						break;
+						case PushNotificationType.VideoCallRequest:
+							await ProcessVideoCallRequest(pushNotification);
+							break;
 
-					case PushNotificationType.Message:
-						await ProcessMessage(pushNotification);
-						break;
+						case PushNotificationType.Message:
+							await ProcessMessage(pushNotification);
+							break;
 
-					default:
-						await ProcessDefault(pushNotification);
-						break;
+						default:
+							await ProcessDefault(pushNotification);
+							break;
+					}
+
+					_themeSetter.SetTheme();
 				}
-
-				_themeSetter.SetTheme();
-
-				// Not reset in a finally block; if processing throws the flag stays set and later
-				// notifications are ignored.
-				PushNotificationAlertShown = false;
+				finally
+				{
+					// Reset in a finally block so a failure in processing does not block later
+					// notifications.
+					PushNotificationAlertShown = false;
+				}
 			}
 		}
 
