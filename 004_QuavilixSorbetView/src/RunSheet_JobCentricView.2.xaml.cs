@@ -58,7 +58,7 @@ namespace Quavilix.Sorbet.View
             // Clearing first keeps a single grouping in place.
             source.GroupDescriptors.Clear();
             source.GroupDescriptors.Add(
-              new PropertyGroupDescriptor() { PropertyName = "AssociatedJobs", SortOrder = SortOrder.Ascending });
+              new PropertyGroupDescriptor() { PropertyName = "AssociatedJob", SortOrder = SortOrder.Ascending });
             JobsListView.ItemsSource = source;
         }
 
