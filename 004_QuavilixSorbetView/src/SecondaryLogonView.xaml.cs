@@ -17,14 +17,16 @@ namespace Quavilix.Sorbet.View
 
             this.AttachIsPortrait(ViewModel.ViewModelLocator.Current.SecondaryLogonViewModel);
 
-            // Runs on every appearance, so returning to the page adds the two toolbar items again
-            // unless ToolbarItems is emptied elsewhere.
+            // Runs on every appearance, so ToolbarItems is emptied before the two toolbar items
+            // are added again.
             this.Appearing += (sender, args) =>
             {
                 // Only Windows Phone and Windows get toolbar commands; the navigation bar is
                 // hidden, and other platforms rely on the page buttons.
                 if (Device.OS == TargetPlatform.WinPhone || Device.OS == TargetPlatform.Windows)
                 {
+                    this.ToolbarItems.Clear();
+
                     this.PopulateToolbar(ViewModel.ViewModelLocator.Current.SecondaryLogonViewModel);
 
                     this.RaiseToolbarPopulated();
