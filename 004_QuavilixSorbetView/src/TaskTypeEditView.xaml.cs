@@ -149,6 +149,7 @@ namespace Quavilix.Sorbet.View
                                 if (visualElementStackLayout == VisualElementsStackLayoutRight)
                                 {
                                     PopulateToolbar(viewModel);
+                                    MainStackLayout = null;
                                 }
 
                                 PopulateVisualElementsStackLayout(visualElementStackLayout, viewModel);
@@ -392,9 +393,13 @@ namespace Quavilix.Sorbet.View
                         PlatformToolbar = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Center };
                     }
 
-                    PlatformToolbar.Populate(ToolbarItems);
+                    var platformToolbar = visualElementStackLayout == VisualElementsStackLayoutRight
+                        ? PlatformToolbar
+                        : new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.Center };
 
-                    visualElementStackLayout.Children.Add(PlatformToolbar);
+                    platformToolbar.Populate(ToolbarItems);
+
+                    visualElementStackLayout.Children.Add(platformToolbar);
                     visualElementStackLayout.Children.Add(new NotificationBars { BindingContext = taskTypeEditViewModel });
                     visualElementStackLayout.Children.Add(new IsBusyNotificationBar { BindingContext = taskTypeEditViewModel });
 
