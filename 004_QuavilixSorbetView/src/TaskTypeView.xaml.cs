@@ -142,9 +142,9 @@ namespace Quavilix.Sorbet.View {
             }
 
             // PlatformToolbar is created inside PopulateVisualElementsStackLayout, so it is null
-            // until that method has run once. Calling this method before then, as from OnAppearing
-            // on Android, throws.
-            PlatformToolbar.Populate(ToolbarItems);
+            // until that method has run once. Before then, as from OnAppearing on Android, only
+            // the page toolbar items are rebuilt.
+            PlatformToolbar?.Populate(ToolbarItems);
         }
 
         private void PopulateVisualElementsStackLayout(StackLayout visualElementStackLayout, TaskTypeViewModel taskTypeViewModel) {
@@ -161,6 +161,7 @@ namespace Quavilix.Sorbet.View {
                 if (taskTypeViewModel.CurrentTaskTypeStep != null) {
                     if (StepStackLayoutLookup.ContainsKey(taskTypeViewModel.CurrentTaskTypeStep)) {
                         stackLayout = StepStackLayoutLookup[taskTypeViewModel.CurrentTaskTypeStep];
+                        useExpandView = taskTypeViewModel.CurrentTaskTypeStep.VisualElements.Any(x => x.IsSignature);
 
                         var firstCanExecuteFunctionScanVisualElementXmlId = Guid.Empty;
                         if (StepGuidLookup.ContainsKey(taskTypeViewModel.CurrentTaskTypeStep)) {
@@ -299,8 +300,8 @@ namespace Quavilix.Sorbet.View {
 
                     if (!useExpandView) {
                         // A step that has only one element is also given the whole page, the same
-                        // as a step with a signature. On a cached layout useExpandView is never
-                        // set by the loop, so this count decides it alone.
+                        // as a step with a signature. On a cached layout useExpandView is set
+                        // from the step's elements before this count is checked.
                         useExpandView = taskTypeViewModel.CurrentTaskTypeStep.VisualElements.Count == 1;
                     }
 
