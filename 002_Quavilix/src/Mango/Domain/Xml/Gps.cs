@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -22,7 +23,7 @@ namespace Mango.Domain.Xml
         [XmlAttribute("Time")]
         public string TimeString
         {
-            get { return Time.ToString("yyyy-MM-ddTHH:mm:ss.fffzzzz"); }
+            get { return Time.ToString("yyyy-MM-ddTHH:mm:ss.fffzzzz", CultureInfo.InvariantCulture); }
             set { Time = DateTime.Parse(value); }
         }
 

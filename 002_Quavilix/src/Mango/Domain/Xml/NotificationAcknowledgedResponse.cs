@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -19,7 +20,7 @@ namespace Mango.Domain.Xml
         [XmlAttribute("DateAcknowledged")]
         public string DateAcknowledgedString
         {
-            get { return DateAcknowledged.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateAcknowledged.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateAcknowledged = DateTime.Parse(value); }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -61,7 +62,7 @@ namespace Mango.Domain.Xml
             // Always written, even for DateTime.MinValue, since this class has no ShouldSerialize
             // method for the string. The offset comes from the DateTime's Kind, local offset
             // unless Utc.
-            get { return CallTime.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return CallTime.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             // DateTime.Parse throws on null or malformed text.
             set { CallTime = DateTime.Parse(value); }
         }

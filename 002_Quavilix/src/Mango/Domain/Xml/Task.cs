@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -162,7 +163,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("ScheduleDate")]
         public string ScheduleDateString {
-            get { return ScheduleDate.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return ScheduleDate.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { ScheduleDate = DateTime.Parse(value); }
         }
         
@@ -202,7 +203,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("DueDate")]
         public string DueDateString {
-            get { return DueDate.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DueDate.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DueDate = DateTime.Parse(value); }
         }
         

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -28,7 +29,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("DateAccepted")]
         public string DateAcceptedString {
-            get { return DateAccepted.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateAccepted.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateAccepted = DateTime.Parse(value); }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml {
@@ -27,7 +28,7 @@ namespace Mango.Domain.Xml {
         /// <remarks/>
         [XmlAttributeAttribute("DateCompleted")]
         public string DateCompletedString {
-            get { return DateCompleted.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateCompleted.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateCompleted = DateTime.Parse(value); }
         }
 

@@ -3,6 +3,7 @@ namespace Mango.Domain.Xml
     using System;
     using System.CodeDom.Compiler;
     using System.Diagnostics;
+    using System.Globalization;
     using System.Xml.Serialization;
 
     /// <remarks/>
@@ -27,7 +28,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("DateFinalCompleted")]
         public string DateFinalCompletedString {
-            get { return DateFinalCompleted.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateFinalCompleted.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateFinalCompleted = DateTime.Parse(value); }
         }
 

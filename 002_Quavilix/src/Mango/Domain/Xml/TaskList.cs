@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -112,7 +113,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("DateIssued")]
         public string DateIssuedString {
-            get { return DateIssued.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateIssued.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateIssued = DateTime.Parse(value); }
         }
 

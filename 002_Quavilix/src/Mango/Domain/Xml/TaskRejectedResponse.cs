@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -30,7 +31,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("DateRejected")]
         public string DateRejectedString {
-            get { return DateRejected.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateRejected.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateRejected = DateTime.Parse(value); }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Mango.Domain.Xml
@@ -30,7 +31,7 @@ namespace Mango.Domain.Xml
         /// <remarks/>
         [XmlAttributeAttribute("DateReleased")]
         public string DateReleasedString {
-            get { return DateReleased.ToString("yyyy-MM-ddTHH:mm:sszzzz"); }
+            get { return DateReleased.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture); }
             set { DateReleased = DateTime.Parse(value); }
         }
 

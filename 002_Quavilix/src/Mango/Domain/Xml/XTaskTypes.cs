@@ -2,6 +2,7 @@
 
 namespace Mango.Domain.Xml {
     using System;
+    using System.Globalization;
     using System.Xml.Serialization;
     using Quavilix.Sorbet.MangoModel;
 
@@ -42,7 +43,7 @@ namespace Mango.Domain.Xml {
         {
             get
             {
-                return this.Expires.ToString("yyyy-MM-ddTHH:mm:sszzzz");
+                return this.Expires.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture);
             }
             set
             {
@@ -427,7 +428,7 @@ namespace Mango.Domain.Xml {
         {
             get
             {
-                return this.DateCarriedOut.ToString("yyyy-MM-ddTHH:mm:sszzzz");
+                return this.DateCarriedOut.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture);
             }
             set
             {
@@ -531,7 +532,7 @@ namespace Mango.Domain.Xml {
         {
             get
             {
-                return this.DateCreated.ToString("yyyy-MM-ddTHH:mm:sszzzz");
+                return this.DateCreated.ToString("yyyy-MM-ddTHH:mm:sszzzz", CultureInfo.InvariantCulture);
             }
             set
             {
