@@ -671,16 +671,11 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         private static void RaiseScanEventHandler(IScannerService scannerService, ScanResult scanResult)
         {
             // Only accepted scans are sent to analytics, tagged with the scanner service's runtime
-            // type name. If no analytics service was resolved, tagging is skipped.
+            // type name and without the barcode, which may hold a logon. If no analytics service
+            // was resolved, tagging is skipped.
             if (scanResult.Success)
             {
-                AnalyticsService?.TagEvent(
-                    scannerService.GetType().Name,
-                    new Dictionary<string, string>
-                    {
-                        { "Barcode" ,scanResult.Barcode},
-                    }
-                );
+                AnalyticsService?.TagEvent(scannerService.GetType().Name);
             }
 
             scannerService.ScanEventHandler(scanResult);

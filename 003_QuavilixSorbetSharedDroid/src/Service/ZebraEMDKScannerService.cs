@@ -281,8 +281,8 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 {
                     var barcode = scanResult.Text;
 
-                    // The decoded text goes to analytics under the key "Barcode".
-                    _analyticsService.TagEvent(GetType().Name, new System.Collections.Generic.Dictionary<string, string> { { "Barcode", barcode } });
+                    // Only the scan goes to analytics, not the decoded text, which may hold a logon.
+                    _analyticsService.TagEvent(GetType().Name);
 
                     return new ScanResult(barcode);
                 }

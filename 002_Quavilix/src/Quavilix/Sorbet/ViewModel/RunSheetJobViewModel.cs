@@ -1119,8 +1119,8 @@ namespace Quavilix.Sorbet.ViewModel
 
             if (scanResult != null)
             {
-                // Every scanned barcode is logged to analytics, including empty ones.
-                AnalyticsService.TagEvent(scanResult.Barcode, true);
+                // Every scan is logged to analytics by name, without the barcode, which may hold a logon.
+                AnalyticsService.TagEvent(nameof(ExecuteScan), true);
 
                 if (!string.IsNullOrEmpty(scanResult.Barcode))
                 {

@@ -485,7 +485,7 @@ namespace Quavilix.Sorbet.ViewModel
 
             if (scanResult != null)
             {
-                AnalyticsService.TagEvent(scanResult.Barcode, true);
+                AnalyticsService.TagEvent(nameof(ExecuteScan), true);
                 if (!string.IsNullOrEmpty(scanResult.Barcode))
                 {
                     var checkpointTag = PayloadService.GetCheckpointTag(scanResult.Barcode);
