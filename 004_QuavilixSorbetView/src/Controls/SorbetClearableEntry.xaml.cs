@@ -49,10 +49,10 @@ namespace Quavilix.Sorbet.View.Controls
                      TextBoxEntry.IsEnabled = true;
                  }
 
-                 // On UWP, CompletedCommand runs a second time, here with a null parameter and
-                 // with no empty-text check, in addition to the handlers added in
-                 // CompletedCommandPropertyChanged. A command bound on UWP must accept null.
-                 if (Device.RuntimePlatform == "UWP")
+                 // On UWP, CompletedCommand runs here with a null parameter and with no empty-text
+                 // check, unless CompletedCommandPropertyChanged has attached its handler, as
+                 // PasswordClearableEntry does. A command bound on UWP must accept null.
+                 if (Device.RuntimePlatform == "UWP" && completedCommandHandler == null)
                  {
                      CompletedCommand?.Execute(null);
                  }
