@@ -154,7 +154,17 @@ namespace Quavilix.Tests
             Until(() => Started("market://details?id=") == 2);
             Assert.IsType<LogonView>(_app.Host.CurrentPage);
 
-            // A recommended update may be declined: the logon goes on.
+            // A recommended update may be declined: the logon goes on, and a server that then
+            // fails ends it in the network alert.
+            Tap(TermValue.ClearCommandText);
+            LogOn("alex", "alex123", "DEMOUPDATE");
+            Until(() => _app.Host.LastAlert.Contains(TermValue.RecommendUpdateMessage));
+            var soapUrl = _app.Host.Run(() => Services.WebService.SoapUrl);
+            _app.Host.Run(() => Services.WebService.SoapUrl = DeadUrl() + "/Soap/Salsa.asmx");
+            Answer(TermValue.RecommendUpdateMessage, TermValue.UpdateCancelText);
+            Answer(TermValue.NetworkConnectionErrorMessage, "Ok");
+            _app.Host.Run(() => Services.WebService.SoapUrl = soapUrl);
+
             Tap(TermValue.ClearCommandText);
             LogOn("alex", "alex123", "DEMOUPDATE");
             Answer(TermValue.RecommendUpdateMessage, TermValue.UpdateCancelText);
@@ -285,13 +295,10 @@ namespace Quavilix.Tests
         {
             var live1 = WebService.Live1Url;
             var live2 = WebService.Live2Url;
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            var deadPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var dead = DeadUrl();
             try
             {
-                WebService.Live1Url = $"http://127.0.0.1:{deadPort}/Soap/Salsa.asmx";
+                WebService.Live1Url = dead + "/Soap/Salsa.asmx";
                 WebService.Live2Url = _app.Server.Url + "/Entry/Service.asmx";
 
                 Tap(TermValue.ClearCommandText);
@@ -306,7 +313,7 @@ namespace Quavilix.Tests
             }
             LogOffFromHome();
 
-            var down = StartAgain(false, $"--server http://127.0.0.1:{deadPort}", TermValue.NetworkConnectionErrorMessage,
+            var down = StartAgain(false, "--server " + dead, TermValue.NetworkConnectionErrorMessage,
                 "type AccountKeyClearableEntry DEMO", "type UsernameClearableEntry alex", "type PasswordClearableEntry alex123", "tap Logon");
             Assert.Contains(TermValue.NetworkConnectionErrorMessage, down);
         }

@@ -62,6 +62,18 @@ namespace Quavilix.Tests
         /// </summary>
         private void Until(Func<bool> condition, int seconds = 30) => Assert.True(_app.Host.WaitFor(condition, seconds), Screen);
 
+        /// <summary>
+        /// An address on this machine where nothing listens.
+        /// </summary>
+        private static string DeadUrl()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return $"http://127.0.0.1:{port}";
+        }
+
         private int ServerLines(string start) => _app.Server.Log.Count(line => line != null && line.StartsWith(start));
 
         /// <summary>
