@@ -39,6 +39,14 @@ namespace Quavilix.Tests
                 Assert.Equal(1, switched);
             });
 
+            // Asleep, the muted camera and microphone stay off, and so they are after the resume.
+            foreach (var line in new[] { "sleep", "resume" })
+            {
+                _app.Host.Execute(line);
+                Assert.Contains(TermValue.UnmuteVideoCommandText, Screen);
+                Assert.Contains(TermValue.UnmuteAudioCommandText, Screen);
+            }
+
             // Back ends the call.
             BackToHome();
             Assert.True(_app.Host.Run(() => call.BackActionInvoked));
