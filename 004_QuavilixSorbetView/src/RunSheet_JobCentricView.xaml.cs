@@ -16,7 +16,7 @@ namespace Quavilix.Sorbet.View
         {
             InitializeComponent();
 
-            // Each job is one expander row, built in code (RunSheet_JobCentricView.3).
+            // Each job is one expander row, built in code (RunSheet_JobCentricView.JobTemplate).
             JobsListView.ItemTemplate = new DataTemplate(LoadJobTemplate);
         }
 

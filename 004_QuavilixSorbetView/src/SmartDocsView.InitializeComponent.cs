@@ -9,7 +9,7 @@ namespace Quavilix.Sorbet.View
 
 		/// <summary>
 		/// Builds one tab; list cells pick a per-platform template via selector (each a row of
-		/// SmartDocsView.4).
+		/// SmartDocsView.DocumentCell).
 		/// </summary>
 		private void InitializeComponent()
 		{

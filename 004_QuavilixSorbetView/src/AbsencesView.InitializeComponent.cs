@@ -217,8 +217,8 @@ namespace Quavilix.Sorbet.View
 		}
 
 		/// <summary>
-		/// Pending rows carry the toggle (AbsencesView.6); completed rows are read-only
-		/// (AbsencesView.4).
+		/// Pending rows carry the toggle (AbsencesView.AbsenceCellTemplate); completed rows are read-only
+		/// (AbsencesView.RowTemplate).
 		/// </summary>
 		private object LoadPendingAbsenceTemplate()
 		{
