@@ -124,7 +124,7 @@ namespace Quavilix.Sorbet.View
                 listView.SetBinding(ListView.IsRefreshingProperty, isRefreshingPath);
                 listView.SetBinding(VisualElement.HeightRequestProperty, "ListViewHeightRequest");
                 listView.SeparatorVisibility = SeparatorVisibility.None;
-                listView.ItemTemplate = new DataTemplate(new bo(this).LoadDataTemplate);
+                listView.ItemTemplate = new DataTemplate(new RosterCellTemplate(this).LoadDataTemplate);
                 return listView;
             }
 

@@ -2,7 +2,7 @@ namespace Quavilix.Sorbet.View
 {
     public partial class RostersView : global::Xamarin.Forms.TabbedPage
     {
-        private sealed partial class bo
+        private sealed partial class RosterCellTemplate
         {
             /// <summary>
             /// The page the rows belong to: static resources not found on a row's own elements are
@@ -10,7 +10,7 @@ namespace Quavilix.Sorbet.View
             /// </summary>
             private readonly object[] parentValues;
 
-            internal bo(RostersView page)
+            internal RosterCellTemplate(RostersView page)
             {
                 parentValues = new object[] { page };
             }
@@ -291,9 +291,9 @@ namespace Quavilix.Sorbet.View
                 global::Xamarin.Forms.Xaml.Internals.XamlServiceProvider serviceProvider = new global::Xamarin.Forms.Xaml.Internals.XamlServiceProvider();
                 serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IProvideValueTarget), valueTargetProvider);
                 serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IReferenceProvider), valueTargetProvider);
-                // Types resolve against the assembly that contains bo, so the "local" and
+                // Types resolve against the assembly that contains RosterCellTemplate, so the "local" and
                 // "controls" prefixes point at that assembly.
-                serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IXamlTypeResolver), new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(namespaceResolver, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Quavilix.Sorbet.View.RostersView.bo)).Assembly));
+                serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IXamlTypeResolver), new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver(namespaceResolver, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Quavilix.Sorbet.View.RostersView.RosterCellTemplate)).Assembly));
                 // The line and position are carried only so a failed lookup can report where the
                 // resource was referenced; they do not change what is resolved.
                 serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider(new global::Xamarin.Forms.Xaml.XmlLineInfo(lineNumber, linePosition)));

@@ -6,14 +6,14 @@ namespace Quavilix.Sorbet.View
 	
 	public partial class SmartDocsView : global::Quavilix.Sorbet.View.Controls.TidyTabbedPage, global::Quavilix.Sorbet.View.Interfaces.IToolbarPopulator
 	{
-		private sealed partial class r
+		private sealed partial class RowTemplate
 		{
 			/// <summary>
 			/// The page the rows belong to, searched for resources before the application.
 			/// </summary>
 			private readonly object[] parentValues;
 
-			internal r(SmartDocsView page)
+			internal RowTemplate(SmartDocsView page)
 			{
 				parentValues = new object[] { page };
 			}

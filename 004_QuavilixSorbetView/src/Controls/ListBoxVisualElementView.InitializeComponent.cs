@@ -78,11 +78,11 @@ namespace Quavilix.Sorbet.View.Controls
 
                     nameColDef2.Width = new GridLength(1, GridUnitType.Star);
                     nameGrid.ColumnDefinitions.Add(nameColDef2);
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
 
                     return new ViewCell { View = control };
@@ -108,11 +108,11 @@ namespace Quavilix.Sorbet.View.Controls
 
                     nameColDef2.Width = new GridLength(1, GridUnitType.Star);
                     nameGrid.ColumnDefinitions.Add(nameColDef2);
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
                     return new ViewCell { View = control };
                 });
@@ -144,11 +144,11 @@ namespace Quavilix.Sorbet.View.Controls
                     nameColDef1.Width = new GridLength(1, GridUnitType.Auto);
                     nameGrid.ColumnDefinitions.Add(nameColDef1);
 
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, "Text");
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, "Text");
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
 
                     return control;
@@ -179,11 +179,11 @@ namespace Quavilix.Sorbet.View.Controls
 
                     nameColDef3.Width = new GridLength(1, GridUnitType.Star);
                     nameGrid.ColumnDefinitions.Add(nameColDef3);
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
 
                     return new ViewCell { View = control };
@@ -210,11 +210,11 @@ namespace Quavilix.Sorbet.View.Controls
 
                     nameColDef2.Width = new GridLength(1, GridUnitType.Star);
                     nameGrid.ColumnDefinitions.Add(nameColDef2);
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
 
                     return new ViewCell { View = control };
@@ -241,11 +241,11 @@ namespace Quavilix.Sorbet.View.Controls
 
                     nameColDef2.Width = new GridLength(1, GridUnitType.Star);
                     nameGrid.ColumnDefinitions.Add(nameColDef2);
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
 
                     return new ViewCell { View = control };
@@ -271,11 +271,11 @@ namespace Quavilix.Sorbet.View.Controls
 
                     nameColDef2.Width = new GridLength(1, GridUnitType.Star);
                     nameGrid.ColumnDefinitions.Add(nameColDef2);
-                    Label fsNameSpace = new Label();
+                    Label valueLabel = new Label();
 
-                    fsNameSpace.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
-                    fsNameSpace.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
-                    nameGrid.Children.Add(fsNameSpace, 0, 0);
+                    valueLabel.Style = (Style)Application.Current.Resources["InformationContainerStyle"];
+                    valueLabel.SetBinding(Label.TextProperty, nameof(ValuePairViewModel.Value));
+                    nameGrid.Children.Add(valueLabel, 0, 0);
                     control.Content = nameGrid;
 
                     return new ViewCell { View = control };
