@@ -74,9 +74,8 @@ namespace Quavilix.Sorbet.Shared.Droid
                 var scannerService = SimpleIoc.Default.GetInstanceWithErrorHandling<Sorbet.Service.Interfaces.IScannerService>();
                 scannerService?.OnResume();
             }
-            catch (Exception exception)
+            catch (Exception)
             {
-                var message = exception.Message;
             }
             RegisterNfcAdapter();
         }
@@ -100,9 +99,8 @@ namespace Quavilix.Sorbet.Shared.Droid
                 }
 
             }
-            catch (Exception exception)
+            catch (Exception)
             {
-                var message = exception.Message;
             }
         }
 
@@ -678,9 +676,8 @@ namespace Quavilix.Sorbet.Shared.Droid
                 var notificationManager = (global::Android.App.NotificationManager)GetSystemService("notification");
                 notificationManager.CancelAll();
             }
-            catch (Exception exception)
+            catch (Exception)
             {
-                var message = exception.Message;
             }
         }
         /// <summary>

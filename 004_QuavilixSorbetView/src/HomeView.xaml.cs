@@ -35,7 +35,7 @@ namespace Quavilix.Sorbet.View
         {
             base.OnAppearing(sender, eventArgs);
 
-            (ViewModelLocator.Current.HomeViewModel as ExtendedViewModelBase)
+            ViewModelLocator.Current.HomeViewModel
                 .SendActionMessage<HomeViewModel>(ActionMessageType.Refresh);
 
             // Rebuilt on each appearance so that only currently visible tiles take part.

@@ -302,7 +302,7 @@ namespace Quavilix.Sorbet.View
                 // StaticResourceExtension fails if the key is found in none of the parents or the
                 // application resources, so every key used in this cell must be defined in one of
                 // them.
-                return ((global::Xamarin.Forms.Xaml.IMarkupExtension)staticResource).ProvideValue(serviceProvider);
+                return staticResource.ProvideValue(serviceProvider);
             }
         }
     }

@@ -130,7 +130,7 @@ namespace Quavilix.Sorbet.View
 				boxView.SetValue(Xamarin.Forms.Grid.RowProperty, 3);
 				boxView.SetValue(Xamarin.Forms.Grid.ColumnProperty, 0);
 				boxView.SetValue(Xamarin.Forms.Grid.ColumnSpanProperty, 3);
-				((Xamarin.Forms.VisualElement)(boxView)).BackgroundColor = ((Xamarin.Forms.Color)(FindResource("SpacerLineColor")));
+				boxView.BackgroundColor = ((Xamarin.Forms.Color)(FindResource("SpacerLineColor")));
 				sectionLayout.Children.Add(boxView);
 
 				// The grid becomes the cell's only view. Every child must be added before this so

@@ -214,7 +214,7 @@ namespace Microsoft.Azure.CognitiveServices.Vision.Face
                 {
                     var faceId = Guid.NewGuid();
                     FaceClient.Store.DetectedFaces[faceId] = key;
-                    faces.Add(new DetectedFace { FaceId = returnFaceId == false ? (Guid?)null : faceId });
+                    faces.Add(new DetectedFace { FaceId = returnFaceId == false ? null : faceId });
                 }
             }
             return Task.FromResult(faces);

@@ -38,10 +38,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
                 // Storage is requested only after camera permission is granted. Either denial
                 // gives Failure, the same result as a hardware or exception failure.
-                var cameraPermIsGranted = await ((IPermissionRequester)_permissionRequester).RequestCameraPermission().ConfigureAwait(true);
+                var cameraPermIsGranted = await _permissionRequester.RequestCameraPermission().ConfigureAwait(true);
                 if (cameraPermIsGranted)
                 {
-                    var storagePermGranted = await ((IPermissionRequester)_permissionRequester).RequestStoragePermission().ConfigureAwait(true);
+                    var storagePermGranted = await _permissionRequester.RequestStoragePermission().ConfigureAwait(true);
                     if (storagePermGranted)
                         return await PerformTakePhoto().ConfigureAwait(true);
                 }
@@ -142,10 +142,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                     return CameraServiceResult.Failure;
                 }
 
-                var cameraPermIsGranted = await ((IPermissionRequester)_permissionRequester).RequestCameraPermission().ConfigureAwait(true);
+                var cameraPermIsGranted = await _permissionRequester.RequestCameraPermission().ConfigureAwait(true);
                 if (cameraPermIsGranted)
                 {
-                    var storagePermGranted = await ((IPermissionRequester)_permissionRequester).RequestStoragePermission().ConfigureAwait(true);
+                    var storagePermGranted = await _permissionRequester.RequestStoragePermission().ConfigureAwait(true);
                     if (storagePermGranted)
                         return await PerformTakeVideo().ConfigureAwait(true);
                 }

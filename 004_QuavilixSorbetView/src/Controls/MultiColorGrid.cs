@@ -50,7 +50,7 @@ namespace Quavilix.Sorbet.View.Controls
             // dimmed.
             if ((newValue is ICommand) && ((bindable as MultiColorGrid) != null))
             {
-                ((MultiColorGrid) bindable).Opacity = ((ICommand) newValue).CanExecute(((MultiColorGrid) bindable).CommandParameter) ? ((double) 1) : ((double) 0.5);
+                ((MultiColorGrid) bindable).Opacity = ((ICommand) newValue).CanExecute(((MultiColorGrid) bindable).CommandParameter) ? 1 : 0.5;
             }
         }
 

@@ -353,7 +353,7 @@ namespace Quavilix.Sorbet.View.Controls
 
         public object EntryIconCommandParameter
         {
-            get { return (object)GetValue(EntryIconCommandParameterProperty); }
+            get { return GetValue(EntryIconCommandParameterProperty); }
             set
             {
                 SetValue(EntryIconCommandParameterProperty, value);
@@ -562,7 +562,7 @@ namespace Quavilix.Sorbet.View.Controls
 
         public object ClearIconCommandParameter
         {
-            get { return (object)GetValue(ClearIconCommandParameterProperty); }
+            get { return GetValue(ClearIconCommandParameterProperty); }
             set
             {
                 SetValue(ClearIconCommandParameterProperty, value);

@@ -17,14 +17,14 @@ namespace Quavilix.Sorbet.View.Controls
         /// The string properties default to an empty string rather than null, and bind one-way from
         /// the source.
         /// </summary>
-        public static readonly BindableProperty OriginalImageProperty = BindableProperty.Create<SorbetImage, string>((Expression<Func<SorbetImage, string>>)(p => p.OriginalImage), string.Empty, BindingMode.OneWay, null, null, null, null, null);
-        public static readonly BindableProperty InvertedImageProperty = BindableProperty.Create<SorbetImage, string>((Expression<Func<SorbetImage, string>>)(p => p.InvertedImage), string.Empty, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty OriginalImageProperty = BindableProperty.Create<SorbetImage, string>(p => p.OriginalImage, string.Empty, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty InvertedImageProperty = BindableProperty.Create<SorbetImage, string>(p => p.InvertedImage, string.Empty, BindingMode.OneWay, null, null, null, null, null);
         /// <summary>
         /// Highlighting is off unless set to true.
         /// </summary>
-        public static readonly BindableProperty AllowHighlightProperty = BindableProperty.Create<SorbetImage, bool>((Expression<Func<SorbetImage, bool>>)(p => p.AllowHighlight), false, BindingMode.OneWay, null, null, null, null, null);
-        public static readonly BindableProperty ReferenceStyleIdProperty = BindableProperty.Create<SorbetImage, string>((Expression<Func<SorbetImage, string>>)(p => p.ReferenceStyleId), string.Empty, BindingMode.OneWay, null, null, null, null, null);
-        public static readonly BindableProperty ToolTipTextProperty = BindableProperty.Create<SorbetImage, string>((Expression<Func<SorbetImage, string>>)(p => p.ToolTipText), string.Empty, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty AllowHighlightProperty = BindableProperty.Create<SorbetImage, bool>(p => p.AllowHighlight, false, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty ReferenceStyleIdProperty = BindableProperty.Create<SorbetImage, string>(p => p.ReferenceStyleId, string.Empty, BindingMode.OneWay, null, null, null, null, null);
+        public static readonly BindableProperty ToolTipTextProperty = BindableProperty.Create<SorbetImage, string>(p => p.ToolTipText, string.Empty, BindingMode.OneWay, null, null, null, null, null);
 
         public string OriginalImage
         {

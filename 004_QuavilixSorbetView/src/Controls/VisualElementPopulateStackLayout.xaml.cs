@@ -93,7 +93,7 @@ namespace Quavilix.Sorbet.View.Controls
         {
             get
             {
-                return ((Object)GetValue(PopulateCommandParameterProperty));
+                return GetValue(PopulateCommandParameterProperty);
             }
             set
             {

@@ -70,7 +70,7 @@ namespace Android.Graphics
             var jpeg = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
             using (var parameters = new EncoderParameters(1))
             {
-                parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)Math.Max(0, Math.Min(100, quality)));
+                parameters.Param[0] = new EncoderParameter(Encoder.Quality, Math.Max(0, Math.Min(100, quality)));
                 Image.Save(stream, jpeg, parameters);
             }
 

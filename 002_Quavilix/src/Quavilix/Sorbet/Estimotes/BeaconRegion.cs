@@ -83,12 +83,12 @@ namespace Quavilix.Sorbet.Estimotes
             }
 
             // If we get this far, we can test Major/Minor for null
-            if ((int?)this.Major != (int?)other.Major)
+            if (this.Major != other.Major)
             {
                 return false;
             }
 
-            if ((int?)this.Minor != (int?)other.Minor)
+            if (this.Minor != other.Minor)
             {
                 return false;
             }

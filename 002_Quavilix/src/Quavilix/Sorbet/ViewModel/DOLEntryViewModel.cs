@@ -155,7 +155,7 @@ namespace Quavilix.Sorbet.ViewModel
 		public void Refresh()
 		{
 			this.RaisePropertyChanged(() => Comments);
-			((IDelayedActionService)this.DelayedActionService).ProcessDelayedAction(TimeSpan.FromMilliseconds(250), () => this.RaisePropertyChanged(() => CommentsCount));
+			this.DelayedActionService.ProcessDelayedAction(TimeSpan.FromMilliseconds(250), () => this.RaisePropertyChanged(() => CommentsCount));
 		}
 
 		#endregion

@@ -261,7 +261,6 @@ namespace Quavilix.Sorbet.ViewModel
 
         private void ExtendedViewModelBase_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            var propertyName = e.PropertyName;
         }
 
         /// <summary>

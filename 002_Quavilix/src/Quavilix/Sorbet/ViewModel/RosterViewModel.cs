@@ -979,7 +979,7 @@ namespace Quavilix.Sorbet.ViewModel
         {
             // A command started from the parent list shows its busy state on the rosters view
             // model, otherwise on this one.
-            return commandOrigin == CommandOrigin.Parent ? (IBusyHandler)ViewModelLocator.Current.RostersViewModel : this;
+            return commandOrigin == CommandOrigin.Parent ? ViewModelLocator.Current.RostersViewModel : this;
         }
 
         public string SmartDocsCommandText

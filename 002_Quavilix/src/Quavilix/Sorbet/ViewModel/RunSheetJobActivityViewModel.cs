@@ -205,7 +205,7 @@ namespace Quavilix.Sorbet.ViewModel
                         Extensions.CreateViewModel(
                             TaskType,
                             AggregateService,
-                            this) as TaskTypeViewModel;
+                            this);
 
                     if (viewModel != null)
                     {

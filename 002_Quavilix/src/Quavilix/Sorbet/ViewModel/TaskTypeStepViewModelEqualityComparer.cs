@@ -8,7 +8,7 @@ namespace Quavilix.Sorbet.ViewModel
         {
             // Casting to object bypasses any overloaded operator; two nulls, or one null, compare
             // unequal rather than equal.
-            if ((object)x != null && (object)y != null)
+            if (x != null && y != null)
                 return x.XmlId == y.XmlId;
             else
                 return false;

@@ -2667,7 +2667,7 @@ namespace Quavilix.Sorbet.ViewModel
 					}
 					break;
 			}
-			return Math.Ceiling((double)ValuePairs.Count / (double)ListBoxVisualElementListViewColumnCount) * rowHeight;
+			return Math.Ceiling((double)ValuePairs.Count / ListBoxVisualElementListViewColumnCount) * rowHeight;
 		}
 
         public bool HasFocus
