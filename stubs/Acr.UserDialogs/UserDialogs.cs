@@ -68,7 +68,7 @@ namespace Acr.UserDialogs
 
         public void HideLoading()
         {
-            // 004 pushes no modal page of its own, so the popup is the top one while it shows.
+            // Quavilix.Sorbet.View pushes no modal page of its own, so the popup is the top one while it shows.
             var navigation = Application.Current?.MainPage?.Navigation;
             if (navigation != null && navigation.ModalStack.LastOrDefault() == _loadingPage)
             {

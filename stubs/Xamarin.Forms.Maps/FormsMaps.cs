@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms.Maps' Android start-up call (Xamarin.FormsMaps.Init, which 003's
+// Stand-in for Xamarin.Forms.Maps' Android start-up call (Xamarin.FormsMaps.Init, which Quavilix.Sorbet.Shared.Droid's
 // SharedMainActivity makes): the stand-in Map needs no map service, so there is nothing to set up.
 namespace Xamarin
 {

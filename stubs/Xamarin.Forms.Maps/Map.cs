@@ -13,7 +13,7 @@ namespace Xamarin.Forms.Maps
                 propertyChanged: (bindable, oldValue, newValue) => ((Map)bindable).ShowRegion());
 
         /// <summary>
-        /// The stand-in has no location of its own to show; 004 sets this to false.
+        /// The stand-in has no location of its own to show; Quavilix.Sorbet.View sets this to false.
         /// </summary>
         public static readonly BindableProperty IsShowingUserProperty =
             BindableProperty.Create(nameof(IsShowingUser), typeof(bool), typeof(Map), false);

@@ -1,4 +1,4 @@
-// Stands in for Mono.Android's Android.Manifest.Permission: the permission names 003 requests.
+// Stands in for Mono.Android's Android.Manifest.Permission: the permission names Quavilix.Sorbet.Shared.Droid requests.
 namespace Android
 {
     public static class Manifest

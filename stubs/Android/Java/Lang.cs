@@ -1,5 +1,5 @@
 // Stands in for Mono.Android's Java.Lang and Java.Lang.Reflect bindings: the Java base object and
-// the reflection calls 003 makes on it (Class.GetDeclaredField, Field.SetBoolean), done with .NET
+// the reflection calls Quavilix.Sorbet.Shared.Droid makes on it (Class.GetDeclaredField, Field.SetBoolean), done with .NET
 // reflection over the stand-in's own types.
 using System.Reflection;
 

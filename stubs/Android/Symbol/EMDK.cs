@@ -327,7 +327,7 @@ namespace Symbol.XamarinEMDK.Barcode
         }
     }
 
-    /// <summary>The scanner settings 003 changes: imager beam time and two decoders.</summary>
+    /// <summary>The scanner settings Quavilix.Sorbet.Shared.Droid changes: imager beam time and two decoders.</summary>
     public sealed class ScannerConfig : Java.Lang.Object
     {
         public ReaderParameters ReaderParams { get; private set; } = new ReaderParameters();

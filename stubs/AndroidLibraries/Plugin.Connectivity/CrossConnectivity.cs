@@ -1,5 +1,5 @@
 // Stands in for Plugin.Connectivity (Xam.Plugin.Connectivity): CrossConnectivity.Current, which
-// 003 registers in the container; no member of it is called.
+// Quavilix.Sorbet.Shared.Droid registers in the container; no member of it is called.
 using Plugin.Connectivity.Abstractions;
 
 namespace Plugin.Connectivity.Abstractions

@@ -20,7 +20,7 @@ namespace Telerik.XamarinForms.DataControls
                 propertyChanged: (bindable, oldValue, newValue) => ((RadListView)bindable).OnItemsSourceChanged(oldValue, newValue));
 
         /// <summary>
-        /// The stand-in selects nothing on a tap, which is what None (the mode 004 sets) asks for.
+        /// The stand-in selects nothing on a tap, which is what None (the mode Quavilix.Sorbet.View sets) asks for.
         /// </summary>
         public static readonly BindableProperty SelectionModeProperty =
             BindableProperty.Create(nameof(SelectionMode), typeof(SelectionMode), typeof(RadListView), SelectionMode.None);

@@ -1,6 +1,6 @@
 // The library's resource ids, in the form Xamarin.Android generates for a class library from
 // Resources/ (layout, raw, and the ids the layouts declare). The values are the ones the app
-// (001, Resources/Resource.designer.cs) gives the same resources, so each id names one resource.
+// (Quavilix.Custard.Droid, Resources/Resource.designer.cs) gives the same resources, so each id names one resource.
 namespace Quavilix.Sorbet.Shared.Droid
 {
     [global::System.CodeDom.Compiler.GeneratedCode("Xamarin.Android.Build.Tasks", "1.0.0.0")]

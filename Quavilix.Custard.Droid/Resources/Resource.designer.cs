@@ -1,5 +1,5 @@
 // The app's resource ids, in the form Xamarin.Android generates from Resources/ (its own and those
-// of the library 003): 0x7F, then the type, then the entry in name order. Checked in: Debian's aapt
+// of the library Quavilix.Sorbet.Shared.Droid): 0x7F, then the type, then the entry in name order. Checked in: Debian's aapt
 // cannot compile layouts here without the Android platform's android.jar, which no package serves.
 // A new resource takes the next free entry of its type, so existing ids keep their values.
 namespace Quavilix.Custard.Droid
