@@ -200,17 +200,16 @@ namespace Quavilix.Sorbet.View.Controls
 
         private static void CompletedCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var previousEntry = bindable as PasswordClearableEntry;
-            if (previousEntry != null && previousEntry.completedCommandHandler != null)
+            var clearableTextBox = bindable as PasswordClearableEntry;
+            if (clearableTextBox != null && clearableTextBox.completedCommandHandler != null)
             {
-                previousEntry.TextBoxEntry.Completed -= previousEntry.completedCommandHandler;
-                previousEntry.completedCommandHandler = null;
+                clearableTextBox.TextBoxEntry.Completed -= clearableTextBox.completedCommandHandler;
+                clearableTextBox.completedCommandHandler = null;
             }
 
             var newValueAsICommand = newValue as ICommand;
             if (newValueAsICommand != null)
             {
-                var clearableTextBox = bindable as PasswordClearableEntry;
                 if (clearableTextBox != null)
                 {
                     clearableTextBox.completedCommandHandler = (sender, args) =>

@@ -221,14 +221,14 @@ namespace Quavilix.Sorbet.View.Controls
 
         private static void CompletedCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            if (bindable is SorbetClearableEntry previousOwner && previousOwner.completedCommandHandler != null)
+            var clearableTextBox = bindable as SorbetClearableEntry;
+            if (clearableTextBox != null && clearableTextBox.completedCommandHandler != null)
             {
-                previousOwner.TextBoxEntry.Completed -= previousOwner.completedCommandHandler;
-                previousOwner.completedCommandHandler = null;
+                clearableTextBox.TextBoxEntry.Completed -= clearableTextBox.completedCommandHandler;
+                clearableTextBox.completedCommandHandler = null;
             }
             if (newValue is ICommand newValueAsICommand)
             {
-                var clearableTextBox = bindable as SorbetClearableEntry;
                 if (clearableTextBox != null)
                 {
                     // Each assignment replaces the earlier Completed handler, so one Completed
