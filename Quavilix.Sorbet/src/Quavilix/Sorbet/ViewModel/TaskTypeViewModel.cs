@@ -1718,30 +1718,29 @@ namespace Quavilix.Sorbet.ViewModel
 		/// </summary>
 		public bool ExecuteNavigationBasedOnCommandText(string commandText)
 		{
-			bool success = commandText.ToUpper() == PreviousCommandText.ToUpper()
-				|| commandText.ToUpper() == QuitCommandText.ToUpper()
-				|| commandText.ToUpper() == NextCommandText.ToUpper();
+			Action command = null;
+			if (commandText.ToUpper() == PreviousCommandText.ToUpper())
+			{
+				command = ExecutePrevious;
+			}
+			else if (commandText.ToUpper() == QuitCommandText.ToUpper())
+			{
+				command = ExecuteQuit;
+			}
+			else if (commandText.ToUpper() == NextCommandText.ToUpper())
+			{
+				command = ExecuteNext;
+			}
 
-			if (success && CanResetCommandText)
+			if (command != null && CanResetCommandText)
 			{
 				FirstCommandText = string.Empty;
 				SecondCommandText = string.Empty;
 				ThirdCommandText = string.Empty;
 			}
 
-			if (commandText.ToUpper() == PreviousCommandText.ToUpper())
-			{
-				ExecutePrevious();
-			}
-			else if (commandText.ToUpper() == QuitCommandText.ToUpper())
-			{
-				ExecuteQuit();
-			}
-			else if (commandText.ToUpper() == NextCommandText.ToUpper())
-			{
-				ExecuteNext();
-			}
-			return success;
+			command?.Invoke();
+			return command != null;
 		}
 
 		public bool CanResetCommandText { get; set; } = true;
