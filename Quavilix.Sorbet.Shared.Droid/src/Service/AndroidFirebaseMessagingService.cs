@@ -45,22 +45,15 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
                 // foreground.
                 var currentActivity = _activityManager.GetRunningTasks(1).FirstOrDefault();
 
-                // With no running task reported, the message is still shown as a notification but
-                // nothing is forwarded.
-                if (currentActivity != null && currentActivity.TopActivity != null)
+                // Counts as foreground only when the top activity belongs to this package and its
+                // class name ends in ".MainActivity". Any other screen of the app, or no running
+                // task reported, takes the background path: the message is still shown as a
+                // notification but nothing is forwarded.
+                if (currentActivity != null && currentActivity.TopActivity != null
+                    && currentActivity.TopActivity.PackageName == PackageName && currentActivity.TopActivity.ClassName.EndsWith(".MainActivity"))
                 {
-                    // Counts as foreground only when the top activity belongs to this package and
-                    // its class name ends in ".MainActivity"; any other screen of the app takes
-                    // the background path.
-                    if (currentActivity.TopActivity.PackageName == PackageName && currentActivity.TopActivity.ClassName.EndsWith(".MainActivity"))
-                    {
-                        // App in forground
-                        HandleMessageForForeground(ApplicationContext, remoteMessage);
-                    }
-                    else
-                    {
-                        HandleMessageForBackground(ApplicationContext, remoteMessage);
-                    }
+                    // App in forground
+                    HandleMessageForForeground(ApplicationContext, remoteMessage);
                 }
                 else
                 {
