@@ -85,6 +85,7 @@ namespace Mango.Domain.Xml {
         /// <param name="rootOverride"></param>
         protected XmlSerializer GetXmlSerializer(Type type, Type subType, XmlRootAttribute rootOverride) {
             XmlSerializer result = null;
+            Type[] extraTypes = subType != null ? new Type[] { subType } : Type.EmptyTypes;
 
             if (Enabled) {
                 // The key includes the subtype and root override, so each combination gets its own
@@ -99,12 +100,12 @@ namespace Mango.Domain.Xml {
                 else {
                     // Serializers made with a root override are not reused by the framework, so
                     // each uncached one generates new code.
-                    result = new XmlSerializer(type, null, subType != null ? new Type[] { subType } : new Type[0], rootOverride, null);
+                    result = new XmlSerializer(type, null, extraTypes, rootOverride, null);
                     _cache.Add(key, result);
                 }
             }
             else {
-                result = new XmlSerializer(type, null, subType != null ? new Type[] { subType } : new Type[0], rootOverride, null);
+                result = new XmlSerializer(type, null, extraTypes, rootOverride, null);
             }
 
             return result;
