@@ -43,8 +43,9 @@ namespace Quavilix.Tests
             foreach (var line in new[] { "sleep", "resume" })
             {
                 _app.Host.Execute(line);
-                Assert.Contains(TermValue.UnmuteVideoCommandText, Screen);
-                Assert.Contains(TermValue.UnmuteAudioCommandText, Screen);
+                var screen = Screen;
+                Assert.Contains(TermValue.UnmuteVideoCommandText, screen);
+                Assert.Contains(TermValue.UnmuteAudioCommandText, screen);
             }
 
             // Back ends the call.
