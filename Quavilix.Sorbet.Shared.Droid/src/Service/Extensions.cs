@@ -62,9 +62,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             // Subscribed before the request is started, so a completion raised quickly cannot slip
             // past the handler.
-            client.PreAuthenticateCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.PreAuthenticateAsync(accountKey, optionsXml.Serialize());
+            EventHandler<PreAuthenticateCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.PreAuthenticateCompleted -= handler; ctr.Dispose(); });
+            client.PreAuthenticateCompleted += handler;
+            client.PreAuthenticateAsync(accountKey, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -74,9 +75,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.AuthenticateCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.AuthenticateAsync(accountKey, userName, password, device, optionsXml.Serialize());
+            EventHandler<AuthenticateCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.AuthenticateCompleted -= handler; ctr.Dispose(); });
+            client.AuthenticateCompleted += handler;
+            client.AuthenticateAsync(accountKey, userName, password, device, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -86,9 +88,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestTaskingCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestTaskingAsync(accountKey, userName, password, device, optionsXml.Serialize());
+            EventHandler<RequestTaskingCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestTaskingCompleted -= handler; ctr.Dispose(); });
+            client.RequestTaskingCompleted += handler;
+            client.RequestTaskingAsync(accountKey, userName, password, device, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
         
@@ -98,9 +101,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestTaskTypesCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestTaskTypesAsync(accountKey, userName, password, device, taskTypeListXml, optionsXml.Serialize());
+            EventHandler<RequestTaskTypesCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestTaskTypesCompleted -= handler; ctr.Dispose(); });
+            client.RequestTaskTypesCompleted += handler;
+            client.RequestTaskTypesAsync(accountKey, userName, password, device, taskTypeListXml, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -110,9 +114,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.ConfirmDownloadResponseCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.ConfirmDownloadResponseAsync(accountKey, userName, password, device, confirmationCode, optionsXml.Serialize());
+            EventHandler<ConfirmDownloadResponseCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.ConfirmDownloadResponseCompleted -= handler; ctr.Dispose(); });
+            client.ConfirmDownloadResponseCompleted += handler;
+            client.ConfirmDownloadResponseAsync(accountKey, userName, password, device, confirmationCode, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -122,9 +127,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestCheckPointCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestCheckPointAsync(accountKey, userName, password, device, customerCode, checkpointCode, optionsXml.Serialize());
+            EventHandler<RequestCheckPointCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestCheckPointCompleted -= handler; ctr.Dispose(); });
+            client.RequestCheckPointCompleted += handler;
+            client.RequestCheckPointAsync(accountKey, userName, password, device, customerCode, checkpointCode, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -134,9 +140,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestCheckPointOffSiteInfoCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestCheckPointOffSiteInfoAsync(accountKey, userName, password, device, checkpointCode, optionsXml.Serialize());
+            EventHandler<RequestCheckPointOffSiteInfoCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestCheckPointOffSiteInfoCompleted -= handler; ctr.Dispose(); });
+            client.RequestCheckPointOffSiteInfoCompleted += handler;
+            client.RequestCheckPointOffSiteInfoAsync(accountKey, userName, password, device, checkpointCode, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -146,9 +153,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestCheckPointsOfCustomerCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestCheckPointsOfCustomerAsync(accountKey, userName, password, device, customerCode, optionsXml.Serialize());
+            EventHandler<RequestCheckPointsOfCustomerCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestCheckPointsOfCustomerCompleted -= handler; ctr.Dispose(); });
+            client.RequestCheckPointsOfCustomerCompleted += handler;
+            client.RequestCheckPointsOfCustomerAsync(accountKey, userName, password, device, customerCode, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -158,9 +166,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestConfigurationCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestConfigurationAsync(accountKey, userName, password, device, configurationUse, groupFilter, optionsXml.Serialize());
+            EventHandler<RequestConfigurationCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestConfigurationCompleted -= handler; ctr.Dispose(); });
+            client.RequestConfigurationCompleted += handler;
+            client.RequestConfigurationAsync(accountKey, userName, password, device, configurationUse, groupFilter, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -170,9 +179,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestCustomerCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestCustomerAsync(accountKey, userName, password, device, customerCode, optionsXml.Serialize());
+            EventHandler<RequestCustomerCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestCustomerCompleted -= handler; ctr.Dispose(); });
+            client.RequestCustomerCompleted += handler;
+            client.RequestCustomerAsync(accountKey, userName, password, device, customerCode, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -182,9 +192,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestCustomerOffSiteInfoCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestCustomerOffSiteInfoAsync(accountKey, userName, password, device, customerCode, optionsXml.Serialize());
+            EventHandler<RequestCustomerOffSiteInfoCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestCustomerOffSiteInfoCompleted -= handler; ctr.Dispose(); });
+            client.RequestCustomerOffSiteInfoCompleted += handler;
+            client.RequestCustomerOffSiteInfoAsync(accountKey, userName, password, device, customerCode, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -194,9 +205,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestHasWorkChangedCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestHasWorkChangedAsync(accountKey, userName, password, device, period, optionsXml.Serialize());
+            EventHandler<RequestHasWorkChangedCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestHasWorkChangedCompleted -= handler; ctr.Dispose(); });
+            client.RequestHasWorkChangedCompleted += handler;
+            client.RequestHasWorkChangedAsync(accountKey, userName, password, device, period, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -206,9 +218,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestNotificationsCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestNotificationsAsync(accountKey, userName, password, device, optionsXml.Serialize());
+            EventHandler<RequestNotificationsCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestNotificationsCompleted -= handler; ctr.Dispose(); });
+            client.RequestNotificationsCompleted += handler;
+            client.RequestNotificationsAsync(accountKey, userName, password, device, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -218,9 +231,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestUserCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestUserAsync(accountKey, userName, password, device, requestedLoginName, optionsXml.Serialize());
+            EventHandler<RequestUserCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestUserCompleted -= handler; ctr.Dispose(); });
+            client.RequestUserCompleted += handler;
+            client.RequestUserAsync(accountKey, userName, password, device, requestedLoginName, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -230,9 +244,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestUsersCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestUsersAsync(accountKey, userName, password, device, optionsXml.Serialize());
+            EventHandler<RequestUsersCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestUsersCompleted -= handler; ctr.Dispose(); });
+            client.RequestUsersCompleted += handler;
+            client.RequestUsersAsync(accountKey, userName, password, device, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -242,9 +257,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.ShiftEndCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.ShiftEndAsync(accountKey, userName, password, device, shiftItemXmlId, optionsXml.Serialize());
+            EventHandler<ShiftEndCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.ShiftEndCompleted -= handler; ctr.Dispose(); });
+            client.ShiftEndCompleted += handler;
+            client.ShiftEndAsync(accountKey, userName, password, device, shiftItemXmlId, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -254,9 +270,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.TaskingResponseCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.TaskingResponseAsync(accountKey, userName, password, device, taskingResponseXml, optionsXml.Serialize());
+            EventHandler<TaskingResponseCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.TaskingResponseCompleted -= handler; ctr.Dispose(); });
+            client.TaskingResponseCompleted += handler;
+            client.TaskingResponseAsync(accountKey, userName, password, device, taskingResponseXml, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -266,9 +283,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.UnhandledErrorResponseCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.UnhandledErrorResponseAsync(accountKey, userName, password, device, taskingResponseXml, errorResponseXml, optionsXml.Serialize());
+            EventHandler<UnhandledErrorResponseCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.UnhandledErrorResponseCompleted -= handler; ctr.Dispose(); });
+            client.UnhandledErrorResponseCompleted += handler;
+            client.UnhandledErrorResponseAsync(accountKey, userName, password, device, taskingResponseXml, errorResponseXml, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -278,9 +296,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.CompatibilityCheckCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.CompatibilityCheckAsync(accountKey, optionsXml.Serialize());
+            EventHandler<CompatibilityCheckCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.CompatibilityCheckCompleted -= handler; ctr.Dispose(); });
+            client.CompatibilityCheckCompleted += handler;
+            client.CompatibilityCheckAsync(accountKey, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -290,9 +309,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestWorkloadOptionsCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestWorkloadOptionsAsync(accountKey, userName, password, device, filterXml, optionsXml.Serialize());
+            EventHandler<RequestWorkloadOptionsCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestWorkloadOptionsCompleted -= handler; ctr.Dispose(); });
+            client.RequestWorkloadOptionsCompleted += handler;
+            client.RequestWorkloadOptionsAsync(accountKey, userName, password, device, filterXml, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -302,9 +322,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.RequestSmartDocsCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.RequestSmartDocsAsync(accountKey, userName, password, device, filterXml, optionsXml.Serialize());
+            EventHandler<RequestSmartDocsCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.RequestSmartDocsCompleted -= handler; ctr.Dispose(); });
+            client.RequestSmartDocsCompleted += handler;
+            client.RequestSmartDocsAsync(accountKey, userName, password, device, filterXml, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -314,9 +335,10 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
 
             var ctr = new System.Threading.CancellationTokenSource(CancellationTokenSourceTimeSpan).Token.Register(() => { tcs.TrySetCanceled(); });
 
-            client.SmartDocsReadReportCompleted +=
-                (s, e) => TransferCompletion(tcs, e, () => e);
-            client.SmartDocsReadReportAsync(accountKey, userName, password, device, smartDocsReadReportXml, optionsXml.Serialize());
+            EventHandler<SmartDocsReadReportCompletedEventArgs> handler = null;
+            handler = (s, e) => TransferCompletion(tcs, e, () => e, () => { client.SmartDocsReadReportCompleted -= handler; ctr.Dispose(); });
+            client.SmartDocsReadReportCompleted += handler;
+            client.SmartDocsReadReportAsync(accountKey, userName, password, device, smartDocsReadReportXml, optionsXml.Serialize(), tcs);
             return tcs.Task;
         }
 
@@ -324,10 +346,18 @@ namespace Quavilix.Sorbet.Shared.Droid.Service
         /// Settles the task from the generated client's completion event. Error is checked before
         /// Cancelled, so a failed call surfaces its exception rather than a bare cancellation. The
         /// Try* calls make settling first-wins: if the timeout has already cancelled the task, a
-        /// late reply is ignored, and a timeout that fires after the reply does nothing.
+        /// late reply is ignored, and a timeout that fires after the reply does nothing. The client
+        /// raises one event for every call of an operation, so each call passes its own task as the
+        /// user state, takes only its own reply, and then detaches its handler and timeout.
         /// </summary>
-        private static void TransferCompletion<T>(TaskCompletionSource<T> tcs, System.ComponentModel.AsyncCompletedEventArgs e, Func<T> getResult)
+        private static void TransferCompletion<T>(TaskCompletionSource<T> tcs, System.ComponentModel.AsyncCompletedEventArgs e, Func<T> getResult, Action detach)
         {
+            if (e.UserState != tcs)
+            {
+                return;
+            }
+
+            detach();
             if (e.Error != null)
             {
                 tcs.TrySetException(e.Error);
