@@ -169,6 +169,14 @@ namespace Quavilix.Tests
             Assert.StartsWith("tapped", Tap("Roof plant room"));
             Until(() => TaskList.ScannedCheckpointTag?.CheckpointTagType == CheckpointTagType.ManualCompletionScan);
             Assert.Contains("Button \"" + TermValue.WriteTagCommandText + "\"", Screen);
+
+            // With the server out of reach, Write Tag ends in an alert and keeps its text.
+            var soapUrl = _app.Host.Run(() => Services.WebService.SoapUrl);
+            _app.Host.Run(() => Services.WebService.SoapUrl = DeadUrl() + "/Soap/Salsa.asmx");
+            Tap(TermValue.WriteTagCommandText);
+            Answer(TermValue.InvalidCheckpointMessage, TermValue.OkText);
+            _app.Host.Run(() => Services.WebService.SoapUrl = soapUrl);
+            Assert.Contains("Button \"" + TermValue.WriteTagCommandText + "\"", Screen);
             var roof = _app.Host.Run(() => TaskList.ScannedShiftItem);
             Assert.StartsWith("tapped", Tap(TermValue.ManuallyCompleteShiftCommandText));
             Assert.True(On<ManuallyCompleteShiftView>(), Screen);

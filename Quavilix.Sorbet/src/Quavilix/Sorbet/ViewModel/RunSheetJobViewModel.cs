@@ -935,9 +935,19 @@ namespace Quavilix.Sorbet.ViewModel
                 var customerCode = ScannedShiftItem.CustomerCode;
                 var guardCode = ScannedShiftItem.CheckpointCode;
 
-                var response = await WebService.RequestCheckpoint(ModelService.Logon, customerCode, guardCode);
+                // A failed request counts as no checkpoint, so the alert below shows and the button
+                // text goes back to its default.
+                Response response = null;
+                try
+                {
+                    response = await WebService.RequestCheckpoint(ModelService.Logon, customerCode, guardCode);
+                }
+                catch (Exception ex)
+                {
+                    ex.Tag();
+                }
 
-                if (response.Data != null && response.Data.Tasking != null && response.Data.Tasking.CheckPoints != null)
+                if (response?.Data != null && response.Data.Tasking != null && response.Data.Tasking.CheckPoints != null)
                 {
                     if (response.Data.Tasking.CheckPoints.Count > 0)
                     {

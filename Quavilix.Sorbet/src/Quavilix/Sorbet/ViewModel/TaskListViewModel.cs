@@ -2885,9 +2885,19 @@ namespace Quavilix.Sorbet.ViewModel
                 var customerCode = ScannedShiftItem.CustomerCode;
                 var checkpointCode = ScannedShiftItem.CheckpointCode;
 
-                var response = await WebService.RequestCheckpoint(ModelService.Logon, customerCode, checkpointCode);
+                // A failed request counts as no checkpoint, so the alert below shows and the button
+                // text goes back to its default.
+                Response response = null;
+                try
+                {
+                    response = await WebService.RequestCheckpoint(ModelService.Logon, customerCode, checkpointCode);
+                }
+                catch (Exception e)
+                {
+                    SorbetExtensions.Tag(e, "ExecuteWriteTag", null);
+                }
 
-                if (response.Data != null && response.Data.Tasking != null && response.Data.Tasking.CheckPoints != null)
+                if (response?.Data != null && response.Data.Tasking != null && response.Data.Tasking.CheckPoints != null)
                 {
                     if (response.Data.Tasking.CheckPoints.Count > 0)
                     {
