@@ -90,6 +90,9 @@ namespace Quavilix.Tests
         [Fact]
         public void Job21_APatrolsCheckpointsAreScannedByNfcAndBarcode()
         {
+            // A tag scanned before a patrol is selected asks for one, and is read again once one is.
+            _app.Host.Execute("nfc tid=chk|cod=HP-CAR");
+            Answer(TermValue.PleaseSelectATaskMessage, TermValue.OkText);
             SelectPatrol("Main gate");
             Assert.True(_app.Host.WaitFor(() => TaskList.CheckedShiftItem != null), Screen);
 

@@ -1527,16 +1527,16 @@ namespace Quavilix.Sorbet.ViewModel
         }
 
         // Rejects a tag equal to the last one processed, which stops repeated NFC reads of a tag
-        // held against the phone. LastCheckpointTag is updated only after the tag has been
-        // processed.
+        // held against the phone. LastCheckpointTag is updated before the tag is processed, so
+        // processing can clear it again.
         private void HandleCheckpointNfcResult(CheckpointTag checkPointTag)
         {
             if (ModelService.LastCheckpointTag != null)
             {
                 if (!checkPointTag.Equals(ModelService.LastCheckpointTag))
                 {
-                    ProcessCheckpointTag(checkPointTag);
                     ModelService.LastCheckpointTag = checkPointTag;
+                    ProcessCheckpointTag(checkPointTag);
                 }
                 else
                 {
@@ -1545,8 +1545,8 @@ namespace Quavilix.Sorbet.ViewModel
             }
             else
             {
-                ProcessCheckpointTag(checkPointTag);
                 ModelService.LastCheckpointTag = checkPointTag;
+                ProcessCheckpointTag(checkPointTag);
             }
         }
 
