@@ -64,8 +64,11 @@ namespace Quavilix.Tests
             try
             {
                 Assert.True(_app.Host.WaitFor(() => _app.Host.CurrentPage is EstimotesView), Screen);
+                var sentBefore = Sent("alex", "CheckpointShiftItem");
                 Assert.Equal("beacon ranged", _app.Host.Execute("beacon " + checkpoint.XmlId));
                 Assert.True(_app.Host.WaitFor(() => Screen.Contains("Label \"HP-BEACON\"")), Screen);
+                // Alex's task list, open scanning since Job27, sends the beacon as an open scan.
+                Until(() => Sent("alex", "CheckpointShiftItem") > sentBefore);
 
                 _app.Host.Execute("tap " + TermValue.ClearCommandText);
                 Assert.DoesNotContain("HP-BEACON", Screen);

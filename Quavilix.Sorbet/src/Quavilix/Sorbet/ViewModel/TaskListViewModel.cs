@@ -131,7 +131,8 @@ namespace Quavilix.Sorbet.ViewModel
         }
 
         // A beacon is handled like a tag scan. The tag is built from the matched item, and a
-        // planned scan has the PlannedScan type.
+        // planned scan has the PlannedScan type; an open scan matches no item, so its tag carries
+        // the beacon's UUID as its code.
         private void ProcessEstimoteDevice(EstimoteDevice estimoteDevice)
         {
             try
@@ -155,8 +156,7 @@ namespace Quavilix.Sorbet.ViewModel
                         HapticFeedbackService.Feedback(500);
                         ProcessOpenCheckpointScan(new CheckpointTag
                                                       {
-                                                          Code = scannedShiftItem.CheckpointCode,
-                                                          Name = scannedShiftItem.CheckpointName,
+                                                          Code = estimoteDevice.Uuid,
                                                           CreatedDateTime = DateTime.Now
                                                       });
                         break;
