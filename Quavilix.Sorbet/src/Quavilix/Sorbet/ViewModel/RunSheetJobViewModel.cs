@@ -802,7 +802,7 @@ namespace Quavilix.Sorbet.ViewModel
         public void ExecuteSmartForm()
         {
             // The work is deferred by 1 ms, presumably so the busy indicator can render before the
-            // form is built. IsBusy is only cleared when a view model is created.
+            // form is built.
             IsBusy = true;
 
             DelayedActionService.ProcessDelayedAction(TimeSpan.FromMilliseconds(1), () =>
@@ -819,9 +819,9 @@ namespace Quavilix.Sorbet.ViewModel
                     taskTypeViewModel.NavigateToTaskType();
 
                     taskTypeViewModel.ExecuteBackNavigationMessageType = NavigationMessageType.GoBack;
-
-                    IsBusy = false;
                 }
+
+                IsBusy = false;
             });
         }
 
