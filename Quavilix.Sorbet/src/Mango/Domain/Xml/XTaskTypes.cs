@@ -672,6 +672,9 @@ namespace Mango.Domain.Xml {
 
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool IsDefault { get; set; }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public int ConfigurationGroupId { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.33440")]

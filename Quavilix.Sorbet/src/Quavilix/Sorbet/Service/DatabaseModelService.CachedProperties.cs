@@ -520,14 +520,14 @@ namespace Quavilix.Sorbet.Service
                 if (_configurationGroups == null)
                 {
                     _configurationGroups = _databaseService.GetTable<ConfigurationGroup>().ToList();
+                    var valuePairs = _databaseService.GetTable<ValuePair>().Where(valuePair =>
+                        valuePair.ParentXmlId == ConfigurationGroupXmlId).ToList();
 
                     foreach (var configurationGroup in _configurationGroups)
                     {
-                        // Every group is given the same pairs, all rows under
-                        // ConfigurationGroupXmlId, because the stored pairs do not record which
-                        // group they came from.
-                        configurationGroup.Value = _databaseService.GetTable<ValuePair>().Where(valuePair =>
-                            valuePair.ParentXmlId == ConfigurationGroupXmlId).ToList();
+                        // Each group is given the pairs stored under its own id.
+                        configurationGroup.Value = valuePairs.Where(valuePair =>
+                            valuePair.ConfigurationGroupId == configurationGroup.Id).ToList();
                     }
                 }
 
@@ -555,10 +555,11 @@ namespace Quavilix.Sorbet.Service
                         var distinctValuePairs = new List<ValuePair>();
 
                         // Duplicates are only removed within one group, so equal pairs in two
-                        // groups are both stored and are then read back into every group.
+                        // groups are both stored, each under its own group's id.
                         foreach (var valuePair in configurationGroup.Value)
                         {
                             valuePair.ParentXmlId = ConfigurationGroupXmlId;
+                            valuePair.ConfigurationGroupId = configurationGroup.Id;
 
                             if (!distinctValuePairs.Contains(valuePair, new ValuePairEqualityComparer()))
                             {
